@@ -1,0 +1,12 @@
+namespace CloudBLL.BLL
+{
+    /// <summary>
+    /// Unknown at 0 marks a storage kind that has not been set.
+    /// </summary>
+    public enum StorageType
+    {
+        Unknown = 0,
+        StorageService = 1,
+        Azure = 2
+    }
+}
