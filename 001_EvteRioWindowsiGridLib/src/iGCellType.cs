@@ -1,0 +1,9 @@
+namespace EvteRio.Windows.iGridLib
+{
+	/// <summary> What a cell shows. </summary>
+	public enum iGCellType
+	{
+		Text,
+		Check
+	}
+}

@@ -1,0 +1,4 @@
+namespace EvteRio.Windows.iGridLib
+{
+	public delegate void iGCustomDrawCellGetHeightEventHandler(object sender, iGCustomDrawCellGetHeightEventArgs e);
+}

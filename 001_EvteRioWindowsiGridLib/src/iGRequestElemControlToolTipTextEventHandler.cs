@@ -1,0 +1,4 @@
+namespace EvteRio.Windows.iGridLib
+{
+	public delegate void iGRequestElemControlToolTipTextEventHandler(object sender, iGRequestElemControlToolTipTextEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace EvteRio.Windows.iGridLib
+{
+	public delegate void iGScrollBarCustomButtonMouseDownUpEventHandler(object sender, iGScrollBarCustomButtonMouseDownUpEventArgs e);
+}

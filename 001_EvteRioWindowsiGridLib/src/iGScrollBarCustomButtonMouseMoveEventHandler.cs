@@ -1,0 +1,4 @@
+namespace EvteRio.Windows.iGridLib
+{
+	public delegate void iGScrollBarCustomButtonMouseMoveEventHandler(object sender, iGScrollBarCustomButtonMouseMoveEventArgs e);
+}
