@@ -816,6 +816,7 @@ namespace EvteRio.Windows.iGridLib
 		private int fColSizing = -1;
 		private int fColSizingStartX;
 		private int fColSizingStartWidth;
+		private bool fCursorOnSizingEdge;
 
 		private bool fRedraw = true;
 		private int fUpdateCount;
@@ -1129,6 +1130,7 @@ namespace EvteRio.Windows.iGridLib
 		/// </summary>
 		public void DoAutoResizeCols()
 		{
+			UpdateScrollBars();
 			int available = GetCellsRect().Width;
 			List<iGCol> free = new List<iGCol>();
 			foreach(iGCol col in fCols)
@@ -1740,6 +1742,7 @@ namespace EvteRio.Windows.iGridLib
 			if(fUpdatingScrollBars)
 				return;
 			fUpdatingScrollBars = true;
+			bool vChanged;
 			try
 			{
 				Rectangle inner = GetInnerRect();
@@ -1754,18 +1757,20 @@ namespace EvteRio.Windows.iGridLib
 				int cellsHeight = areaHeight - (h ? hHeight : 0);
 				fVScrollBar.Bar.Bounds = new Rectangle(inner.Right - vWidth, inner.Top, vWidth, Math.Max(0, inner.Height - (h ? hHeight : 0)));
 				fHScrollBar.Bar.Bounds = new Rectangle(inner.Left, inner.Bottom - hHeight, Math.Max(0, inner.Width - (v ? vWidth : 0)), hHeight);
-				bool vChanged = fVScrollBar.SetRange(rowsHeight - cellsHeight, cellsHeight, v);
+				vChanged = fVScrollBar.SetRange(rowsHeight - cellsHeight, cellsHeight, v);
 				if(vChanged && fAutoResizeCols)
 					DoAutoResizeCols();
 				int cellsWidth = inner.Width - rowHdrWidth - (v ? vWidth : 0);
 				fHScrollBar.SetRange(GetColsWidth() - cellsWidth, cellsWidth, h);
-				if(vChanged)
-					OnVScrollBarVisibleChanged(EventArgs.Empty);
 			}
 			finally
 			{
 				fUpdatingScrollBars = false;
 			}
+			// Raised when the layout is done, so a handler that changes column widths lays the
+			// grid out again.
+			if(vChanged)
+				OnVScrollBarVisibleChanged(EventArgs.Empty);
 		}
 
 		private static bool IsScrollBarNeeded(iGScrollBar bar, bool overflow)
@@ -2228,7 +2233,14 @@ namespace EvteRio.Windows.iGridLib
 				fCols[fColSizing].Width = Math.Max(1, fColSizingStartWidth + e.X - fColSizingStartX);
 				return;
 			}
-			Cursor = GetColSizingEdgeAt(e.Location) >= 0 ? Cursors.VSplit : Cursors.Default;
+			// The cursor is changed only on the way onto or off a sizing edge, so a cursor that a
+			// CellMouseEnter handler sets stays.
+			bool sizingEdge = GetColSizingEdgeAt(e.Location) >= 0;
+			if(sizingEdge != fCursorOnSizingEdge)
+			{
+				fCursorOnSizingEdge = sizingEdge;
+				Cursor = sizingEdge ? Cursors.VSplit : Cursors.Default;
+			}
 			SetColHdrUnderMouse(GetColHdrAt(e.Location));
 			iGCellNavigator cell = GetCellAt(e.Location);
 			SetCellUnderMouse(cell);
