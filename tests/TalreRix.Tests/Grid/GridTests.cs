@@ -180,6 +180,26 @@ namespace TalreRix.Tests.Grid
 		}
 
 		[Fact]
+		public void MouseMovesRaiseCellEnterAndLeaveAndColHdrMouseLeave()
+		{
+			AddRows("master", "model");
+			List<string> events = new List<string>();
+			fGrid.CellMouseEnter += (s, e) => events.Add("enter " + e.RowIndex + "," + e.ColIndex);
+			fGrid.CellMouseLeave += (s, e) => events.Add("leave " + e.RowIndex + "," + e.ColIndex);
+			fGrid.CellMouseMove += (s, e) => events.Add("move " + e.Bounds);
+			fGrid.ColHdrMouseLeave += (s, e) => events.Add("hdr leave " + e.ColIndex);
+
+			Mouse("OnMouseMove", CellPoint(1, 10));
+			Mouse("OnMouseMove", CellPoint(1, 120));
+			Mouse("OnMouseMove", new Point(120, 5));
+			Mouse("OnMouseMove", CellPoint(0, 10));
+
+			Assert.Equal(new[] { "enter 1,0", "move {X=0,Y=38,Width=100,Height=18}", "leave 1,0", "enter 1,1",
+				"move {X=100,Y=38,Width=80,Height=18}", "leave 1,1", "hdr leave 1", "enter 0,0",
+				"move {X=0,Y=20,Width=100,Height=18}" }, events);
+		}
+
+		[Fact]
 		public void ClickOnACheckCellTogglesItUnlessDisabled()
 		{
 			AddRows("master", "model");
