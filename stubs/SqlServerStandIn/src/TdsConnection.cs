@@ -44,33 +44,15 @@ namespace SqlServerStandIn
 				while (ReadMessage(out type, out status, out payload))
 				{
 					if ((status & 0x18) != 0) _Session.Reset(_LoginDatabase);
-					switch (type)
+					try
 					{
-						case PreLogin:
-							Send(PreLoginResponse());
-							break;
-						case Login7:
-							if (!HandleLogin(payload)) return;
-							break;
-						case SqlBatch:
-							string text = Encoding.Unicode.GetString(payload, HeadersLength(payload), payload.Length - HeadersLength(payload));
-							Trace("batch", text);
-							Send(Results(_Executor.ExecuteScript(text, null), false));
-							break;
-						case Rpc:
-							Send(HandleRpc(payload));
-							break;
-						case Attention:
-							var response = new TdsResponse(_Instance.ServerName);
-							response.DoneToken(TdsResponse.Done, TdsResponse.DoneAttention, 0, 0);
-							Send(response.ToArray());
-							break;
-						default:
-							var refused = new TdsResponse(_Instance.ServerName);
-							refused.Message(50000, 1, 16, string.Format("SqlServerStandIn does not handle TDS packets of type 0x{0:X2}.", type), 1);
-							refused.DoneToken(TdsResponse.Done, TdsResponse.DoneError, 0, 0);
-							Send(refused.ToArray());
-							break;
+						if (!Handle(type, payload)) return;
+					}
+					catch (Exception exc) when (!(exc is IOException))
+					{
+						// a fault of the stand-in itself: the client gets it as an error and the connection stays
+						Console.WriteLine("spid {0} failed: {1}", _Spid, exc);
+						SendError(new SqlError(50000, 16, 1, 1, "SqlServerStandIn failed: " + exc.Message));
 					}
 				}
 			}
@@ -81,6 +63,41 @@ namespace SqlServerStandIn
 			{
 				_Client.Close();
 			}
+		}
+
+		/// <summary>Answers one request; false when the connection is to close (a refused login).</summary>
+		private bool Handle(byte type, byte[] payload)
+		{
+			switch (type)
+			{
+				case PreLogin:
+					Send(PreLoginResponse());
+					break;
+				case Login7:
+					return HandleLogin(payload);
+				case SqlBatch:
+					string text = Encoding.Unicode.GetString(payload, HeadersLength(payload), payload.Length - HeadersLength(payload));
+					Trace("batch", text);
+					Send(Results(_Executor.ExecuteScript(text, null), false));
+					break;
+				case Rpc:
+					Send(HandleRpc(payload));
+					break;
+				case Attention:
+					var response = new TdsResponse(_Instance.ServerName);
+					response.DoneToken(TdsResponse.Done, TdsResponse.DoneAttention, 0, 0);
+					Send(response.ToArray());
+					break;
+				default:
+					SendError(new SqlError(50000, 16, 1, 1, string.Format("SqlServerStandIn does not handle TDS packets of type 0x{0:X2}.", type)));
+					break;
+			}
+			return true;
+		}
+
+		private void SendError(SqlError error)
+		{
+			Send(Results(new List<StatementResult> { new StatementResult { Error = error } }, false));
 		}
 
 		private byte[] PreLoginResponse()
@@ -125,9 +142,7 @@ namespace SqlServerStandIn
 				refusal = new SqlError(4060, 11, 1, 1, string.Format("Cannot open database \"{0}\" requested by the login. The login failed.", database));
 			if (refusal != null)
 			{
-				response.Message(refusal.Number, refusal.State, refusal.Class, refusal.Message, refusal.Line);
-				response.DoneToken(TdsResponse.Done, TdsResponse.DoneError, 0, 0);
-				Send(response.ToArray());
+				SendError(refusal);
 				return false;
 			}
 

@@ -79,14 +79,19 @@ namespace SqlServerStandIn
 			_Writer.Write(new[] { (byte)version.Major, (byte)version.Minor, (byte)(version.Build >> 8), (byte)version.Build });
 		}
 
-		/// <summary>COLMETADATA and ROW tokens; a column is int, bigint or nvarchar(4000) after its values.</summary>
+		/// <summary>
+		/// COLMETADATA and ROW tokens. A column's type follows its values: int, bigint, bit, float,
+		/// datetime, varbinary(max), nvarchar(4000), or nvarchar(max) when a value is longer.
+		/// </summary>
 		public void Table(string[] columns, List<object[]> rows)
 		{
 			var types = new byte[columns.Length];
 			for (int c = 0; c < columns.Length; c++)
 			{
 				object sample = rows.Select(r => r[c]).FirstOrDefault(v => v != null);
-				types[c] = sample is string ? (byte)0xE7 : sample is long ? (byte)8 : (byte)4;
+				types[c] = sample == null || sample is int ? (byte)0x26 : sample is long ? (byte)0x7F : sample is bool ? (byte)0x68
+					: sample is double || sample is float ? (byte)0x6D : sample is DateTime ? (byte)0x6F : sample is byte[] ? (byte)0xA5
+					: rows.Any(r => r[c] != null && Text(r[c]).Length > 4000) ? (byte)0xFF : (byte)0xE7;
 			}
 			_Writer.Write((byte)0x81);
 			_Writer.Write((ushort)columns.Length);
@@ -94,16 +99,17 @@ namespace SqlServerStandIn
 			{
 				_Writer.Write(0u);
 				_Writer.Write((ushort)0x0001);
-				if (types[c] == 0xE7)
+				switch (types[c])
 				{
-					_Writer.Write((byte)0xE7);
-					_Writer.Write((ushort)8000);
-					_Writer.Write(Collation);
-				}
-				else
-				{
-					_Writer.Write((byte)0x26);
-					_Writer.Write(types[c]);
+					case 0xE7: case 0xFF: case 0xA5:
+						_Writer.Write(types[c] == 0xA5 ? (byte)0xA5 : (byte)0xE7);
+						_Writer.Write(types[c] == 0xE7 ? (ushort)8000 : (ushort)0xFFFF);
+						if (types[c] != 0xA5) _Writer.Write(Collation);
+						break;
+					default:
+						_Writer.Write(types[c] == 0x7F ? (byte)0x26 : types[c]);
+						_Writer.Write(FixedLength(types[c]));
+						break;
 				}
 				BVarChar(columns[c]);
 			}
@@ -111,21 +117,54 @@ namespace SqlServerStandIn
 			{
 				_Writer.Write((byte)0xD1);
 				for (int c = 0; c < columns.Length; c++)
-				{
-					object value = row[c];
-					if (types[c] == 0xE7)
-					{
-						if (value == null) { _Writer.Write((ushort)0xFFFF); continue; }
-						string text = Convert.ToString(value);
-						if (text.Length > 4000) text = text.Substring(0, 4000);
-						_Writer.Write((ushort)(2 * text.Length));
-						_Writer.Write(Encoding.Unicode.GetBytes(text));
-					}
-					else if (value == null) _Writer.Write((byte)0);
-					else if (types[c] == 8) { _Writer.Write((byte)8); _Writer.Write(Convert.ToInt64(value)); }
-					else { _Writer.Write((byte)4); _Writer.Write(Convert.ToInt32(value)); }
-				}
+					Value(types[c], row[c]);
 			}
+		}
+
+		private static byte FixedLength(byte type)
+		{
+			return type == 0x26 ? (byte)4 : type == 0x68 ? (byte)1 : (byte)8;
+		}
+
+		private void Value(byte type, object value)
+		{
+			switch (type)
+			{
+				case 0xE7:
+					if (value == null) { _Writer.Write((ushort)0xFFFF); return; }
+					byte[] text = Encoding.Unicode.GetBytes(Text(value));
+					_Writer.Write((ushort)text.Length);
+					_Writer.Write(text);
+					return;
+				case 0xFF:
+				case 0xA5:
+					// a partially length-prefixed value: total length, one chunk, a zero-length chunk
+					if (value == null) { _Writer.Write(ulong.MaxValue); return; }
+					byte[] data = value as byte[] ?? Encoding.Unicode.GetBytes(Text(value));
+					_Writer.Write((ulong)data.Length);
+					if (data.Length > 0) { _Writer.Write(data.Length); _Writer.Write(data); }
+					_Writer.Write(0);
+					return;
+			}
+			if (value == null) { _Writer.Write((byte)0); return; }
+			_Writer.Write(FixedLength(type));
+			switch (type)
+			{
+				case 0x26: _Writer.Write(Convert.ToInt32(value)); break;
+				case 0x7F: _Writer.Write(Convert.ToInt64(value)); break;
+				case 0x68: _Writer.Write(Convert.ToBoolean(value)); break;
+				case 0x6D: _Writer.Write(Convert.ToDouble(value)); break;
+				case 0x6F:
+					TimeSpan since = Convert.ToDateTime(value) - new DateTime(1900, 1, 1);
+					_Writer.Write((int)Math.Floor(since.TotalDays));
+					_Writer.Write((uint)Math.Round((since.TotalDays - Math.Floor(since.TotalDays)) * 86400 * 300));
+					break;
+			}
+		}
+
+		private static string Text(object value)
+		{
+			return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		public void ReturnStatus(int value)
