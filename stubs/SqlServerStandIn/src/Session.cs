@@ -4,7 +4,6 @@ namespace SqlServerStandIn
 {
 	internal class Session
 	{
-		public string Login;
 		public string Database = "master";
 		public bool ParseOnly;
 		public bool NoCount;

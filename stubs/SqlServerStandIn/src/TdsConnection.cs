@@ -147,7 +147,6 @@ namespace SqlServerStandIn
 			}
 
 			if (database.Length > 0) _LoginDatabase = _Instance.FindDatabase(database).Name;
-			_Session.Login = user;
 			_Session.Reset(_LoginDatabase);
 			response.EnvChange(1, _LoginDatabase, "master");
 			response.Message(5701, 2, 0, string.Format("Changed database context to '{0}'.", _LoginDatabase), 1);
