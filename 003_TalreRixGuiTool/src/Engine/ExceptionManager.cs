@@ -31,38 +31,11 @@ namespace TalreRix.GuiTool.Engine
         }
 
         /// <summary>
-        /// Writes the type once, then the message, source and Data of each inner exception,
-        /// indenting two more spaces per level.
+        /// The agent's ErrorManager builds the same text for its logs, so both use its builder.
         /// </summary>
         static string PrepareErrorText(Exception exception, string additionalInfo)
         {
-            var sb = new StringBuilder();
-            sb.AppendLine(exception.GetType().ToString());
-            var tabIndent = "";
-            while (true)
-            {
-                sb.AppendFormat("{0}Message=\"{1}\"\r\n", tabIndent, exception.Message);
-                sb.AppendFormat("{0}Source=\"{1}\"\r\n", tabIndent, exception.Source);
-                if (exception.Data != null && exception.Data.Count > 0)
-                {
-                    sb.AppendFormat("{0}Data:\r\n", tabIndent);
-                    foreach (System.Collections.DictionaryEntry item in exception.Data)
-                    {
-                        sb.AppendFormat("{0}{1}: \"{2}\"\r\n", tabIndent, item.Key, item.Value);
-                    }
-                }
-                exception = exception.InnerException;
-                // The loop ends after the innermost exception, so exactly one block is written per
-                // nesting level.
-                if (exception == null)
-                    break;
-                sb.AppendFormat("\r\n{0}InnerException:\r\n", tabIndent);
-                tabIndent += "  ";
-            }
-            // The extra info is appended once at the end, not for each level.
-            if (!string.IsNullOrEmpty(additionalInfo))
-                sb.AppendFormat("\r\nAdditional info: {0}", additionalInfo);
-            return sb.ToString();
+            return ErrorManager.PrepareErrorText(exception, additionalInfo);
         }
 
         /// <summary>

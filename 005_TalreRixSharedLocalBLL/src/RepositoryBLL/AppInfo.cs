@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+
+namespace TalreRix.RepositoryBLL
+{
+	/// <summary>
+	/// Where the programs keep their data and logs, and their version. The data folder is
+	/// TALRERIX_DATA when that variable is set, else TalreRix under the user's local application
+	/// data, so it is writable without root.
+	/// </summary>
+	public static class AppInfo
+	{
+		public const string DataFolderVariable = "TALRERIX_DATA";
+
+		public static string AppDataLocal
+		{
+			get
+			{
+				var folder = Environment.GetEnvironmentVariable(DataFolderVariable);
+				if (string.IsNullOrEmpty(folder))
+					folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "TalreRix");
+				Directory.CreateDirectory(folder);
+				return folder;
+			}
+		}
+
+		public static string AppLogFolder
+		{
+			get { return Path.Combine(AppDataLocal, "Logs"); }
+		}
+
+		public static string Version
+		{
+			get { return typeof(AppInfo).Assembly.GetName().Version.ToString(); }
+		}
+	}
+}

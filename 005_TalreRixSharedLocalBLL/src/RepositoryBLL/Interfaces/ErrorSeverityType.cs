@@ -1,0 +1,9 @@
+namespace TalreRix.RepositoryBLL.Interfaces
+{
+	public enum ErrorSeverityType
+	{
+		Information,
+		Warning,
+		Error
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace TalreRix.SharedLocalBLL.DAL
+{
+	[Serializable]
+	public enum ServiceFailReason
+	{
+		None,
+		Other,
+		ServerUnavailable,
+		ServerErrorType2
+	}
+}

@@ -1,0 +1,11 @@
+namespace TalreRix.SharedLocalBLL
+{
+	/// <summary>
+	/// Who sends an error report.
+	/// </summary>
+	public enum ErrorSenderType
+	{
+		Agent,
+		EmailByApi
+	}
+}
