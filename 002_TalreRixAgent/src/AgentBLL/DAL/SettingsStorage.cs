@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using TalreRix.AgentBLL.DalServiceObjects;
+using TalreRix.RepositoryBLL;
+
+namespace TalreRix.AgentBLL.DAL
+{
+	/// <summary>
+	/// The agent's main storage: its configuration items and its revisions. A new storage gets a
+	/// new agent id.
+	/// </summary>
+	public class SettingsStorage : SqliteStorage
+	{
+		public const int CurrentVersion = 65;
+
+		private static readonly object _Lock = new object();
+		private static SettingsStorage _Inst;
+
+		public readonly ConfigurationItems Configuration;
+
+		public readonly RevRegistrator RevRegistrator;
+
+		public static SettingsStorage Inst
+		{
+			get
+			{
+				lock (_Lock)
+					return _Inst ?? (_Inst = new SettingsStorage(GetDefaultFileName()));
+			}
+		}
+
+		/// <summary>
+		/// Opens the storage in the data folder anew, creating it when it is missing.
+		/// </summary>
+		public static SettingsStorage Open()
+		{
+			lock (_Lock)
+				return _Inst = new SettingsStorage(GetDefaultFileName());
+		}
+
+		public static string GetDefaultFileName()
+		{
+			return Path.Combine(AppInfo.AppDataLocal, "AgentSettings.sqlite");
+		}
+
+		private SettingsStorage(string fileName)
+			: base(fileName, new MainUpgradeStorage(), CurrentVersion)
+		{
+			Configuration = new ConfigurationItems(this);
+			RevRegistrator = new RevRegistrator(this);
+			if (WasCreated)
+				Configuration.AgentID.SetValue(Guid.NewGuid());
+		}
+	}
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Threading;
+using TalreRix.AgentBLL.DAL;
+using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
+using TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore;
+using TalreRix.RepositoryBLL.Interfaces;
+
+namespace TalreRix.AgentBLL
+{
+	/// <summary>
+	/// The agent's working parts: its storages (opened, or created at their current version) and
+	/// its worker threads.
+	/// </summary>
+	public class ServiceCore
+	{
+		public static ServiceCore Instance { get; private set; }
+
+		public IErrorManager CoreErrorManager { get; private set; }
+
+		public AgentConfig Config { get; private set; }
+
+		public SettingsStorage Settings { get; private set; }
+
+		/// <summary>
+		/// The workers StartAllThreads starts, the UMS pulse among them; each comes with its job.
+		/// </summary>
+		private readonly List<Thread> _Workers = new List<Thread>();
+
+		private Thread _UmsPulseThread;
+
+		public ServiceCore(IErrorManager errorManager, AgentConfig config)
+		{
+			CoreErrorManager = errorManager;
+			Config = config;
+			Settings = SettingsStorage.Open();
+			SettingsStorageFU.Open();
+			SettingsStorageSR.Open();
+			Instance = this;
+		}
+
+		public void StartAllThreads()
+		{
+			lock (_Workers)
+				foreach (var worker in _Workers)
+					worker.Start();
+		}
+
+		public void StartOnlyUmsPulseThread(IErrorManager errorManager)
+		{
+			if (_UmsPulseThread != null)
+				_UmsPulseThread.Start();
+		}
+
+		/// <summary>
+		/// Workers are background threads; each is given a moment to end.
+		/// </summary>
+		public void StopAllThreads()
+		{
+			lock (_Workers)
+				foreach (var worker in _Workers)
+					if (worker.IsAlive)
+						worker.Join(1000);
+		}
+	}
+}
