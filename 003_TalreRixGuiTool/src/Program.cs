@@ -1,5 +1,8 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
+using TalreRix.GuiTool.Engine;
+using TalreRix.SharedLocalBLL;
 
 namespace TalreRix.GuiTool
 {
@@ -13,6 +16,23 @@ namespace TalreRix.GuiTool
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+
+            // An error that escapes a window's handler is reported; one that escapes any other
+            // thread ends the program, so its report closes it.
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            Application.ThreadException += (s, e) => ExceptionManager.TrySendReport(e.Exception, false);
+            AppDomain.CurrentDomain.UnhandledException += (s, e) =>
+            {
+                var ex = e.ExceptionObject as Exception;
+                if (ex != null)
+                    ExceptionManager.TrySendReport(ex, true);
+            };
+
+            // The work folder and the user's registry key exist before any window reads them.
+            string workFolder = RepositoryBLL.AppInfo.GuiToolWorkFolder;
+            using (RegistryWorker.Instance.GetRegistryKeyForUser())
+            {
+            }
 
             using (var mainForm = new MainForm())
             {

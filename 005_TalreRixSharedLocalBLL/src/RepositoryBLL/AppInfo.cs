@@ -33,5 +33,18 @@ namespace TalreRix.RepositoryBLL
 		{
 			get { return typeof(AppInfo).Assembly.GetName().Version.ToString(); }
 		}
+
+		/// <summary>
+		/// The GUI tool's own files (window layout, agent list), created on first use.
+		/// </summary>
+		public static string GuiToolWorkFolder
+		{
+			get
+			{
+				var folder = Path.Combine(AppDataLocal, "GuiTool");
+				Directory.CreateDirectory(folder);
+				return folder;
+			}
+		}
 	}
 }

@@ -26,7 +26,7 @@ namespace TalreRix.AgentBLL.Connectivity
 			var mode = ServiceManager.AccessMode;
 			return new ServiceQueryResult<HandshakeInfo>
 			{
-				Value = new HandshakeInfo { Version = AppInfo.Version, AccessMode = mode },
+				Value = new HandshakeInfo { Version = RepositoryBLL.AppInfo.Version, AccessMode = mode },
 				Error = mode == ServiceAccessMode.Normal ? null : ServiceManager.SafeModeErrorMessage,
 				FailReason = mode == ServiceAccessMode.Normal ? ServiceFailReason.None : ServiceFailReason.ServerUnavailable
 			};

@@ -28,7 +28,7 @@ namespace TalreRix.SharedLocalBLL.DAL
 
 		public static string GetDefaultFileName()
 		{
-			return Path.Combine(AppInfo.AppDataLocal, "AgentConfig.xml");
+			return Path.Combine(RepositoryBLL.AppInfo.AppDataLocal, "AgentConfig.xml");
 		}
 
 		/// <summary>

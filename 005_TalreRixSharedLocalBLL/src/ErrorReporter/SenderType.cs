@@ -1,0 +1,10 @@
+using System;
+
+namespace TalreRix.ErrorReporter
+{
+	[Serializable]
+	public enum SenderType
+	{
+		Application
+	}
+}
