@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.Remoting;
+using TalreRix.SharedLocalBLL.DAL;
+
+namespace TalreRix.GuiTool.Engine
+{
+    /// <summary>
+    /// One agent as the GUI knows it: where it listens, its state, the connection to its service
+    /// manager once made, and the SQL Servers registered in it.
+    /// </summary>
+    public class AgentWrapper
+    {
+        public readonly string Host;
+        public int Port;
+
+        public AgentStatus Status;
+
+        /// <summary>
+        /// Set while the last connection attempt failed; the tree shows the server as failed.
+        /// </summary>
+        public string ErrorText;
+
+        /// <summary>
+        /// Null until a connection has been made.
+        /// </summary>
+        public ServiceQueryExecutor QueryExecutor;
+
+        /// <summary>
+        /// The agent's version, from its handshake.
+        /// </summary>
+        public HandshakeInfo Versions;
+
+        /// <summary>
+        /// Identifies this GUI's session to the agent.
+        /// </summary>
+        public readonly Guid SessionId = Guid.NewGuid();
+
+        public readonly List<SqlServerItem> SqlServers = new List<SqlServerItem>();
+
+        public AgentWrapper(string host, int port)
+        {
+            Host = host;
+            Port = port;
+            Status = AgentStatus.Connecting;
+        }
+
+        /// <summary>
+        /// The agent of this machine: the GUI reaches it without SQL Server and can start and
+        /// stop its service.
+        /// </summary>
+        public bool IsLocalServer
+        {
+            get { return AgentListStore.IsLocalHost(Host); }
+        }
+
+        public bool IsNotConnected
+        {
+            get { return QueryExecutor == null; }
+        }
+
+        public bool CanExecuteQueries()
+        {
+            if (QueryExecutor == null || !string.IsNullOrEmpty(ErrorText)) return false;
+            switch (Status)
+            {
+                case AgentStatus.Active:
+                case AgentStatus.NotActivated:
+                case AgentStatus.Deactivated:
+                case AgentStatus.AccountIsBlocked:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        public SqlServerItem AddSqlServer(SqlServerInfo info)
+        {
+            var item = new SqlServerItem { SqlServerInfo = info, Agent = this };
+            SqlServers.Add(item);
+            return item;
+        }
+
+        /// <summary>
+        /// Connects again and takes the state the agent answers. The local agent's service state
+        /// is read first; an agent that does not answer is marked failed (AgentNotAccessible).
+        /// </summary>
+        public AgentConnectionResult RefreshStatus()
+        {
+            var state = ServiceState.Running;
+            if (IsLocalServer)
+                using (var adapter = new LocalAgentAdapter())
+                    state = adapter.GetAgentStatus().State;
+
+            try
+            {
+                return AgentConnector.ConnectTo(AgentListStore.ChannelOptions, this, null, state, null);
+            }
+            catch (Exception ex)
+            {
+                if (!(ex is WebException || ex is SocketException || ex is RemotingException))
+                    throw;
+                QueryExecutor = null;
+                Status = AgentStatus.Failed;
+                ErrorText = ex.Message;
+                var result = new AgentConnectionResult();
+                result.AddMessage(AgentConnectionMsgType.AgentNotAccessible);
+                return result;
+            }
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Collections;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Http;
+using TalreRix.SharedLocalBLL;
+using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.SecureChannel;
+
+namespace TalreRix.GuiTool.Engine
+{
+    /// <summary>
+    /// The agent's service manager as the GUI calls it: each call goes over the agent's HTTP
+    /// Remoting channel. An agent that can't be reached throws WebException from the call.
+    /// </summary>
+    public class ServiceQueryExecutor : IServiceManager_10
+    {
+        private static readonly object _ChannelLock = new object();
+        private static bool _ChannelRegistered;
+
+        private readonly IServiceManager_10 _Remote;
+
+        public readonly string Url;
+
+        /// <param name="channelOptions">Properties of the client channel (such as "timeout" in
+        /// milliseconds); the first executor of the process registers the channel with them.</param>
+        public ServiceQueryExecutor(string host, int port, IDictionary channelOptions)
+        {
+            RegisterChannel(channelOptions);
+            Url = string.Format("http://{0}:{1}/{2}", host, port, RemotingServerHelper.ObjectUri);
+            _Remote = (IServiceManager_10)Activator.GetObject(typeof(IServiceManager_10), Url);
+        }
+
+        private static void RegisterChannel(IDictionary channelOptions)
+        {
+            lock (_ChannelLock)
+            {
+                if (_ChannelRegistered) return;
+                IDictionary props = new Hashtable();
+                if (channelOptions != null)
+                    foreach (DictionaryEntry option in channelOptions)
+                        props[option.Key] = option.Value;
+                props["name"] = "TalreRix.GuiTool.Client";
+                ChannelServices.RegisterChannel(new HttpClientChannel(props, new BinaryClientFormatterSinkProvider()), false);
+                _ChannelRegistered = true;
+            }
+        }
+
+        public ServiceQueryResult<HandshakeInfo> Handshake()
+        {
+            return _Remote.Handshake();
+        }
+
+        public ServiceQueryResult<string> GetOption(int configurationItemId)
+        {
+            return _Remote.GetOption(configurationItemId);
+        }
+
+        public ServiceQueryResult SetOption(int configurationItemId, string value)
+        {
+            return _Remote.SetOption(configurationItemId, value);
+        }
+
+        public ServiceQueryResult SetConfigSettings(AgentConfigSettings settings)
+        {
+            return _Remote.SetConfigSettings(settings);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Data.SqlClient;
+
+namespace TalreRix.SharedLocalBLL.DAL
+{
+	/// <summary>
+	/// A registered SQL Server: the agent's id for it, its name (host\instance[,port]), the name
+	/// shown in the tree, and how to log in.
+	/// </summary>
+	[Serializable]
+	public class SqlServerInfo
+	{
+		public int Id;
+
+		public string Name;
+
+		public bool WinAuth;
+
+		public string Login;
+
+		public string Password;
+
+		private string _DisplayName;
+
+		/// <summary>
+		/// The name shown in the tree; the server's own name while none is given.
+		/// </summary>
+		public string DisplayName
+		{
+			get { return string.IsNullOrEmpty(_DisplayName) ? Name : _DisplayName; }
+			set { _DisplayName = value; }
+		}
+
+		public string GetConnectionString()
+		{
+			var builder = new SqlConnectionStringBuilder
+			{
+				DataSource = Name,
+				InitialCatalog = "master",
+				IntegratedSecurity = WinAuth,
+				Encrypt = false
+			};
+			if (!WinAuth)
+			{
+				builder.UserID = Login ?? string.Empty;
+				builder.Password = Password ?? string.Empty;
+			}
+			return builder.ConnectionString;
+		}
+	}
+}
