@@ -200,6 +200,27 @@ namespace TalreRix.Tests.Grid
 		}
 
 		[Fact]
+		public void RowsAddRangeFillsTheCellsFromThePatternsLikeTheDownloadStatusForm()
+		{
+			// The designer code of the download status form: three rows, each with one pattern more
+			// than there are columns (here three columns, so four a row).
+			iGCellPattern[] cells = new iGCellPattern[12];
+			for(int i = 0; i < cells.Length; i++)
+				cells[i] = new iGCellPattern();
+			cells[1].Value = "Remaining:";
+			cells[2].Value = "15 files (1.7 GB)";
+			cells[9].Value = "Downloading:";
+
+			fGrid.Rows.AddRange(new[] { new iGRowPattern(), new iGRowPattern(), new iGRowPattern() }, cells);
+
+			Assert.Equal(3, fGrid.Rows.Count);
+			Assert.Equal("Remaining:", fGrid.Cells[0, 0].Value);
+			Assert.Equal("15 files (1.7 GB)", fGrid.Cells[0, 1].Value);
+			Assert.Equal("Downloading:", fGrid.Cells[2, 0].Value);
+			Assert.Null(fGrid.Cells[2, 1].Value);
+		}
+
+		[Fact]
 		public void ClickOnACheckCellTogglesItUnlessDisabled()
 		{
 			AddRows("master", "model");
