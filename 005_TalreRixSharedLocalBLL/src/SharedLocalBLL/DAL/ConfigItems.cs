@@ -1,3 +1,4 @@
+using System;
 using System.Configuration;
 
 namespace TalreRix.SharedLocalBLL.DAL
@@ -13,10 +14,15 @@ namespace TalreRix.SharedLocalBLL.DAL
 			get { return Get("DF_AER_SERVICE_URL", "https://aer.service.example/ErrorReportService.asmx"); }
 		}
 
+		/// <summary>
+		/// Reads the app domain's config file by name: Mono's AppSettings would look for a config
+		/// file beside this library when the app domain has no entry assembly.
+		/// </summary>
 		private static string Get(string name, string defaultValue)
 		{
-			var value = ConfigurationManager.AppSettings[name];
-			return string.IsNullOrEmpty(value) ? defaultValue : value;
+			var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+			var setting = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).AppSettings.Settings[name];
+			return setting == null || string.IsNullOrEmpty(setting.Value) ? defaultValue : setting.Value;
 		}
 	}
 }

@@ -31,6 +31,11 @@ namespace TalreRix.SharedLocalBLL.SecureChannel
 			var serverProvider = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
 			var channel = new HttpServerChannel(props, serverProvider);
 			ChannelServices.RegisterChannel(channel, false);
+			// The service stays registered when the channel closes; a channel opened again in the
+			// same process publishes the same object.
+			foreach (var entry in RemotingConfiguration.GetRegisteredWellKnownServiceTypes())
+				if (entry.ObjectUri == ObjectUri && entry.ObjectType == serviceType)
+					return;
 			RemotingConfiguration.RegisterWellKnownServiceType(serviceType, ObjectUri, WellKnownObjectMode.Singleton);
 		}
 
