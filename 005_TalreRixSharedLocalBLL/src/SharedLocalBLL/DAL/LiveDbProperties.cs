@@ -1,0 +1,16 @@
+using System;
+
+namespace TalreRix.SharedLocalBLL.DAL
+{
+	/// <summary>
+	/// A database as its SQL Server reports it now.
+	/// </summary>
+	[Serializable]
+	public class LiveDbProperties
+	{
+		public string Name;
+		public DatabaseState State;
+		public bool IsReadOnly;
+		public bool IsInStandBy;
+	}
+}

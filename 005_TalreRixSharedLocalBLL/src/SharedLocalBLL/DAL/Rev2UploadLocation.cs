@@ -1,0 +1,15 @@
+using System;
+
+namespace TalreRix.SharedLocalBLL.DAL
+{
+	/// <summary>
+	/// A revision's upload to one location.
+	/// </summary>
+	[Serializable]
+	public class Rev2UploadLocation
+	{
+		public int LocationId;
+
+		public UploadStatus UploadStatus;
+	}
+}
