@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Threading;
 using System.ComponentModel;
-using Ionic.Utils.Zip;
+using Ionic.Zip;
 
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.Utils;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data.SqlClient;
 using TalreRix.AgentBLL;
+using TalreRix.SharedLocalBLL.Features;
 using TalreRix.GuiTool.SqlServerInteroperating;
 
 namespace TalreRix.GuiTool.Engine
@@ -44,6 +45,8 @@ namespace TalreRix.GuiTool.Engine
             var handshake = executor.Handshake();
             agent.QueryExecutor = executor;
             agent.Versions = handshake.Value;
+            // No plan is known to the agent yet, so nothing a plan gates is allowed.
+            agent.Features = new FeaturesManager(handshake.Value != null ? handshake.Value.AgentId : Guid.Empty, null);
 
             if (handshake.Value == null || handshake.Value.AccessMode != ServiceAccessMode.Normal)
             {

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Runtime.Remoting;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Features;
 
 namespace TalreRix.GuiTool.Engine
 {
@@ -32,6 +33,11 @@ namespace TalreRix.GuiTool.Engine
         /// The agent's version, from its handshake.
         /// </summary>
         public HandshakeInfo Versions;
+
+        /// <summary>
+        /// What the agent's account may do; null until a connection has been made.
+        /// </summary>
+        public FeaturesManager Features;
 
         /// <summary>
         /// Identifies this GUI's session to the agent.
@@ -74,6 +80,14 @@ namespace TalreRix.GuiTool.Engine
                 default:
                     return false;
             }
+        }
+
+        /// <summary>
+        /// Query parameters that sign the customer portal in as this agent's account.
+        /// </summary>
+        public string GetAuthParamsForService()
+        {
+            return "agentid=" + Uri.EscapeDataString((Features != null ? Features.AgentId : Guid.Empty).ToString());
         }
 
         public SqlServerItem AddSqlServer(SqlServerInfo info)

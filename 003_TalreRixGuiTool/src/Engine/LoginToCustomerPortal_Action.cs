@@ -9,6 +9,7 @@ namespace TalreRix.GuiTool.Engine
 		/// Nothing
 		/// </summary>
 		Unknown	= 0,
+		Login	= Unknown,
 		/// <summary>
 		/// Purchase Plan
 		/// </summary>

@@ -6,7 +6,12 @@ namespace TalreRix.GuiTool.Engine
 	public enum SelectedObjectType
 	{
 		Unknown		= 0,
+		None		= Unknown,
 		SqlServer	= 1,
-		Database	= 2
+		Database	= 2,
+		/// <summary>
+		/// All servers at once: no single server is selected.
+		/// </summary>
+		All			= 3
 	}
 }

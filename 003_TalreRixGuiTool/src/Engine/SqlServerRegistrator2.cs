@@ -6,7 +6,7 @@ using TalreRix.SharedLocalBLL.Agents;
 using System.Data.SqlClient;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.GuiTool.SqlServerInteroperating;
-using Ionic.Utils.Zip;
+using Ionic.Zip;
 
 namespace TalreRix.GuiTool.Engine
 {

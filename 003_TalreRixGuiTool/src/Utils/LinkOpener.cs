@@ -7,7 +7,7 @@ using TalreRix.SharedLocalBLL.Utils;
 using System.Diagnostics;
 using System.ComponentModel;
 using System.IO;
-using Ionic.Utils.Zip;
+using Ionic.Zip;
 using TalreRix.SharedLocalBLL.DAL;
 using System.Threading;
 

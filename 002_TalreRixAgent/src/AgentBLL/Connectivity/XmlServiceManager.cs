@@ -26,7 +26,12 @@ namespace TalreRix.AgentBLL.Connectivity
 			var mode = ServiceManager.AccessMode;
 			return new ServiceQueryResult<HandshakeInfo>
 			{
-				Value = new HandshakeInfo { Version = RepositoryBLL.AppInfo.Version, AccessMode = mode },
+				Value = new HandshakeInfo
+				{
+					Version = RepositoryBLL.AppInfo.Version,
+					AccessMode = mode,
+					AgentId = mode == ServiceAccessMode.Normal && SettingsStorage.Inst != null ? SettingsStorage.Inst.Configuration.AgentID.GetValue() : Guid.Empty
+				},
 				Error = mode == ServiceAccessMode.Normal ? null : ServiceManager.SafeModeErrorMessage,
 				FailReason = mode == ServiceAccessMode.Normal ? ServiceFailReason.None : ServiceFailReason.ServerUnavailable
 			};

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Threading;
 using System.Collections.Generic;
-using Ionic.Utils.Zip;
+using Ionic.Zip;
 using System.Security.Cryptography;
 
 using TalreRix.GuiTool.Utils;

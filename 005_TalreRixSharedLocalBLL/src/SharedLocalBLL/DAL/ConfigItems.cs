@@ -13,6 +13,11 @@ namespace TalreRix.SharedLocalBLL.DAL
 			get { return Get("DF_AER_SERVICE_URL", "https://aer.service.example/ErrorReportService.asmx"); }
 		}
 
+		public static string DF_CUSTOMER_PORTAL_DEFAULT_URL
+		{
+			get { return Get("DF_CUSTOMER_PORTAL_DEFAULT_URL", "https://portal.service.example/Login.aspx"); }
+		}
+
 		private static string Get(string name, string defaultValue)
 		{
 			var value = ConfigurationManager.AppSettings[name];

@@ -12,5 +12,10 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public string Version;
 
 		public ServiceAccessMode AccessMode;
+
+		/// <summary>
+		/// The agent's own id; empty while it runs in safe mode.
+		/// </summary>
+		public Guid AgentId;
 	}
 }

@@ -31,6 +31,14 @@ namespace TalreRix.SharedLocalBLL.DAL
 			set { _DisplayName = value; }
 		}
 
+		/// <summary>
+		/// The name the server is registered under (host\instance[,port]), which tells it apart.
+		/// </summary>
+		public string InstanceName
+		{
+			get { return Name; }
+		}
+
 		public string GetConnectionString()
 		{
 			var builder = new SqlConnectionStringBuilder

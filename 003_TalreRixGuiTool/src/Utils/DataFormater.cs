@@ -1,0 +1,48 @@
+using System;
+using System.Globalization;
+
+namespace TalreRix.GuiTool.Utils
+{
+    /// <summary>
+    /// Dates, sizes and ratios as the lists show them.
+    /// </summary>
+    internal static class DataFormater
+    {
+        private static readonly string[] SizeUnits = { "bytes", "KB", "MB", "GB", "TB" };
+
+        public static string GetFormatDate(DateTime date)
+        {
+            return date.ToString("g", CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// 1536 gives "1.5 KB"; below a kilobyte the bytes are shown as they are.
+        /// </summary>
+        public static string GetFormatSize(long size)
+        {
+            double value = size;
+            int unit = 0;
+            while (Math.Abs(value) >= 1024 && unit < SizeUnits.Length - 1)
+            {
+                value /= 1024;
+                unit++;
+            }
+            return unit == 0
+                ? string.Format("{0} {1}", size, SizeUnits[0])
+                : string.Format("{0:0.##} {1}", value, SizeUnits[unit]);
+        }
+
+        /// <summary>
+        /// How much of the original size the stored file takes, in percent; 0 for an empty backup.
+        /// </summary>
+        public static double GetRatio(long storedSize, long originalSize)
+        {
+            return originalSize <= 0 ? 0 : 100.0 * storedSize / originalSize;
+        }
+
+        public static string GetFormatRatio(long storedSize, long originalSize)
+        {
+            return string.Format("{0:0}%", GetRatio(storedSize, originalSize));
+        }
+    }
+}

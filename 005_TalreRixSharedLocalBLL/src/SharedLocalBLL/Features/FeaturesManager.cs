@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace TalreRix.SharedLocalBLL.Features
+{
+	/// <summary>
+	/// What the account an agent is activated under may do. An agent whose plan is not known
+	/// (not activated, or the plan not received) may do nothing that a plan gates.
+	/// </summary>
+	[Serializable]
+	public class FeaturesManager
+	{
+		public readonly Guid AgentId;
+
+		private readonly HashSet<QuotaCanDo> _Allowed;
+
+		public FeaturesManager(Guid agentId, IEnumerable<QuotaCanDo> allowed)
+		{
+			AgentId = agentId;
+			_Allowed = new HashSet<QuotaCanDo>(allowed ?? new QuotaCanDo[0]);
+		}
+
+		public bool CanDo(QuotaCanDo what)
+		{
+			return _Allowed.Contains(what);
+		}
+	}
+}
