@@ -23,6 +23,12 @@ namespace EvteRio.Windows.iGridLib
 			get { return fGrid.GetColIndex(this); }
 		}
 
+		/// <summary> The column's left edge in the grid's client area, after scrolling. </summary>
+		public int X
+		{
+			get { return fGrid.GetColLeft(Index); }
+		}
+
 		public string Key
 		{
 			get { return fPattern.Key; }

@@ -1786,7 +1786,7 @@ namespace EvteRio.Windows.iGridLib
 			}
 		}
 
-		private int GetColLeft(int colIndex)
+		internal int GetColLeft(int colIndex)
 		{
 			int x = GetCellsRect().Left - fHScrollBar.Value;
 			for(int i = 0; i < colIndex; i++)

@@ -4,13 +4,10 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Utils;
-using TalreRix.MyFormsBL;
-using TalreRix.RepositoryBLL.DAL;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.StorageSharedTypes;
-using TalreRix.StorageSharedTypes.TransportTypes;
 
 namespace TalreRix.GuiTool.Engine
 {

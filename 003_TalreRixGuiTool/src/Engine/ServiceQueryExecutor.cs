@@ -4,6 +4,7 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Http;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.SecureChannel;
 
 namespace TalreRix.GuiTool.Engine
@@ -63,6 +64,61 @@ namespace TalreRix.GuiTool.Engine
         public ServiceQueryResult SetConfigSettings(AgentConfigSettings settings)
         {
             return _Remote.SetConfigSettings(settings);
+        }
+
+        public ServiceQueryResult<EGuiState> GetGuiState(Guid sessionId)
+        {
+            return _Remote.GetGuiState(sessionId);
+        }
+
+        public ServiceQueryResult ResetGuiState(Guid sessionId, EGuiState state)
+        {
+            return _Remote.ResetGuiState(sessionId, state);
+        }
+
+        public ServiceQueryResult<BannerMessage[]> GetBannerMessages(int[] sqlServerIds)
+        {
+            return _Remote.GetBannerMessages(sqlServerIds);
+        }
+
+        public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
+        {
+            return _Remote.GetDatabasesForSqlServer(sqlServerId);
+        }
+
+        public ServiceQueryResult<SummaryInfo> GetSummaryInfo(string sqlServerName, string databaseName)
+        {
+            return _Remote.GetSummaryInfo(sqlServerName, databaseName);
+        }
+
+        public ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName)
+        {
+            return _Remote.GetSchedules(sqlServerName);
+        }
+
+        public ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range)
+        {
+            return _Remote.GetRevisionHistory(sqlServerName, databaseName, range);
+        }
+
+        public ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range)
+        {
+            return _Remote.GetErrors(sqlServerName, databaseName, range);
+        }
+
+        public ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName)
+        {
+            return _Remote.GetScheduledRestoreTasks(sqlServerName);
+        }
+
+        public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)
+        {
+            return _Remote.GetRestoreHistory(sqlServerName, databaseName, range, backupTypes, onlyFailed);
+        }
+
+        public ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid)
+        {
+            return _Remote.TryRestoreAgain(taskId, revisionGuid);
         }
     }
 }

@@ -1,4 +1,6 @@
+using System;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.DALSerializable;
 
 namespace TalreRix.SharedLocalBLL
 {
@@ -23,5 +25,38 @@ namespace TalreRix.SharedLocalBLL
 		/// Stores the connection settings; the agent opens its channel with them at its next start.
 		/// </summary>
 		ServiceQueryResult SetConfigSettings(AgentConfigSettings settings);
+
+		/// <summary>
+		/// The parts of the dashboard whose data changed since the GUI session last reset them; a
+		/// session the agent has not seen yet gets all of them.
+		/// </summary>
+		ServiceQueryResult<EGuiState> GetGuiState(Guid sessionId);
+
+		ServiceQueryResult ResetGuiState(Guid sessionId, EGuiState state);
+
+		/// <summary>
+		/// The banners for the given registered SQL Servers (by id).
+		/// </summary>
+		ServiceQueryResult<BannerMessage[]> GetBannerMessages(int[] sqlServerIds);
+
+		ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId);
+
+		/// <summary>
+		/// The dashboard's data of a registered SQL Server (by name); databaseName empty means the
+		/// whole server.
+		/// </summary>
+		ServiceQueryResult<SummaryInfo> GetSummaryInfo(string sqlServerName, string databaseName);
+
+		ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName);
+
+		ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range);
+
+		ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range);
+
+		ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName);
+
+		ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed);
+
+		ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid);
 	}
 }

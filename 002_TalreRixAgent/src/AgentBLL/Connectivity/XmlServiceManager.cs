@@ -1,8 +1,10 @@
 using System;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.RepositoryBLL;
+using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.DALSerializable;
 
 namespace TalreRix.AgentBLL.Connectivity
 {
@@ -50,6 +52,72 @@ namespace TalreRix.AgentBLL.Connectivity
 		public ServiceQueryResult SetConfigSettings(AgentConfigSettings settings)
 		{
 			return Execute(r => settings.Save(AgentConfigSettings.GetDefaultFileName()), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<EGuiState> GetGuiState(Guid sessionId)
+		{
+			return Execute(r => r.Value = GuiSessionStates.Get(sessionId), new ServiceQueryResult<EGuiState>());
+		}
+
+		public ServiceQueryResult ResetGuiState(Guid sessionId, EGuiState state)
+		{
+			return Execute(r => GuiSessionStates.Reset(sessionId, state), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// Banners come from the account's cloud service, which this agent has not heard from.
+		/// </summary>
+		public ServiceQueryResult<BannerMessage[]> GetBannerMessages(int[] sqlServerIds)
+		{
+			return Execute(r => r.Value = new BannerMessage[0], new ServiceQueryResult<BannerMessage[]>());
+		}
+
+		// The agent keeps no registered SQL Servers yet (registration is a job of its own), so
+		// every server asked about is unknown to it.
+
+		public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
+		{
+			return Execute(r => { throw NotRegistered(sqlServerId.ToString()); }, new ServiceQueryResult<DatabaseItemInfo[]>());
+		}
+
+		public ServiceQueryResult<SummaryInfo> GetSummaryInfo(string sqlServerName, string databaseName)
+		{
+			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<SummaryInfo>());
+		}
+
+		public ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName)
+		{
+			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<ScheduleGroup[]>());
+		}
+
+		public ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range)
+		{
+			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<TransRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range)
+		{
+			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<ErrorItem[]>());
+		}
+
+		public ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName)
+		{
+			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<RestoreSummarySectionContent>());
+		}
+
+		public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)
+		{
+			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<RestoredRevision[]>());
+		}
+
+		public ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid)
+		{
+			return Execute(r => { throw new KnownException(string.Format("Restore task {0} does not exist.", taskId)); }, new ServiceQueryResult());
+		}
+
+		private static Exception NotRegistered(string sqlServer)
+		{
+			return new KnownException(string.Format("SQL Server {0} is not registered in this agent.", sqlServer));
 		}
 
 		private static TResult Execute<TResult>(Action<TResult> body, TResult result)

@@ -1,5 +1,3 @@
-using TalreRix.SharedLocalBLL.AgentServices;
-using TalreRix.SharedLocalBLL.AppUtilManager;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.DALSerializable;
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
-using TalreRix.GuiTool.Logic;
 using TalreRix.GuiTool.UiStyle;
 using TalreRix.GuiTool.UserControls.General;
 using TalreRix.GuiTool.Utils;
