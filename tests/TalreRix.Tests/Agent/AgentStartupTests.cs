@@ -15,6 +15,7 @@ using TalreRix.RepositoryBLL;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.SecureChannel;
+using AppInfo = TalreRix.RepositoryBLL.AppInfo;
 using Xunit;
 
 namespace TalreRix.Tests.Agent

@@ -14,6 +14,11 @@ namespace TalreRix.SharedLocalBLL.DAL
 			get { return Get("DF_AER_SERVICE_URL", "https://aer.service.example/ErrorReportService.asmx"); }
 		}
 
+		public static string DF_CUSTOMER_PORTAL_DEFAULT_URL
+		{
+			get { return Get("DF_CUSTOMER_PORTAL_DEFAULT_URL", "https://portal.service.example/Login.aspx"); }
+		}
+
 		/// <summary>
 		/// Reads the app domain's config file by name: Mono's AppSettings would look for a config
 		/// file beside this library when the app domain has no entry assembly.
