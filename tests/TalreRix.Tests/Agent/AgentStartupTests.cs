@@ -11,7 +11,7 @@ using TalreRix.Agent;
 using TalreRix.AgentBLL;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
-using TalreRix.RepositoryBLL;
+using AppInfo = TalreRix.RepositoryBLL.AppInfo;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.SecureChannel;
@@ -21,15 +21,16 @@ namespace TalreRix.Tests.Agent
 {
 	/// <summary>
 	/// Runs the agent's startup in-process, each test with its own data folder and a free port,
-	/// and stops it afterwards.
+	/// and stops it afterwards. The data folder and event log are set through the process's
+	/// environment, so the tests that set it run one at a time.
 	/// </summary>
+	[Collection("Process environment")]
 	public class AgentStartupTests : IDisposable
 	{
 		static readonly string EventLogFolder = Path.Combine(Path.GetTempPath(), "talrerix-tests-eventlog-" + Guid.NewGuid());
 
 		static AgentStartupTests()
 		{
-			Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + EventLogFolder);
 			var props = new Hashtable { { "name", "agent-tests-client" } };
 			ChannelServices.RegisterChannel(new HttpClientChannel(props, new BinaryClientFormatterSinkProvider { Next = new ResponseBufferingSinkProvider() }), false);
 		}
@@ -42,6 +43,7 @@ namespace TalreRix.Tests.Agent
 		{
 			Directory.CreateDirectory(_Folder);
 			Environment.SetEnvironmentVariable(AppInfo.DataFolderVariable, _Folder);
+			Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + EventLogFolder);
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			_Port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -53,7 +55,14 @@ namespace TalreRix.Tests.Agent
 		{
 			Call("OnStop");
 			Environment.SetEnvironmentVariable(AppInfo.DataFolderVariable, null);
-			Directory.Delete(_Folder, true);
+			try
+			{
+				Directory.Delete(_Folder, true);
+			}
+			catch (IOException)
+			{
+				// A failed error report is logged from a thread of its own, maybe just now.
+			}
 		}
 
 		void Call(string method, params object[] args)
