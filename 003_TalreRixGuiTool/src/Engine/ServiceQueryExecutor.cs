@@ -40,7 +40,7 @@ namespace TalreRix.GuiTool.Engine
                     foreach (DictionaryEntry option in channelOptions)
                         props[option.Key] = option.Value;
                 props["name"] = "TalreRix.GuiTool.Client";
-                ChannelServices.RegisterChannel(new HttpClientChannel(props, new BinaryClientFormatterSinkProvider()), false);
+                ChannelServices.RegisterChannel(new HttpClientChannel(props, new BinaryClientFormatterSinkProvider { Next = new ResponseBufferingSinkProvider() }), false);
                 _ChannelRegistered = true;
             }
         }
