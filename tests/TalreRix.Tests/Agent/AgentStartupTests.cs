@@ -118,6 +118,10 @@ namespace TalreRix.Tests.Agent
 			Assert.Null(agent.SetOption(1001, "backup at 02:00").Error);
 			Assert.Equal("backup at 02:00", agent.GetOption(1001).Value);
 			Assert.Null(agent.GetOption(1002).Value);
+			Assert.Null(agent.SetConfigSettings(new AgentConfigSettings { Port = 20001, OnlyLocalConnection = false }).Error);
+			var saved = AgentConfigSettings.Load(AgentConfigSettings.GetDefaultFileName());
+			Assert.Equal(20001, saved.Port);
+			Assert.False(saved.OnlyLocalConnection);
 		}
 
 		[Fact]
@@ -157,6 +161,20 @@ namespace TalreRix.Tests.Agent
 			Assert.Equal(65L, Query(file, "PRAGMA user_version"));
 			Assert.Contains("successfully updated from version 60 to version 65", AgentLog);
 			Assert.Equal("BackupFailed", Query(file, "SELECT Status FROM Revisions"));
+		}
+
+		[Fact]
+		public void AFailedUpgradeStepLeavesTheAgentInSafeModeAtThePreviousVersion()
+		{
+			var file = SettingsStorage.GetDefaultFileName();
+			Execute(file, "CREATE TABLE Configuration (Id INTEGER PRIMARY KEY, Value TEXT);");
+
+			Start();
+
+			Assert.Equal(ServiceAccessMode.SafeNoConnections, ServiceManager.AccessMode);
+			Assert.Equal("An error occurred while upgrading the configuration database AgentSettings.sqlite", ServiceManager.SafeModeErrorMessage);
+			Assert.Contains("An error occurred when updating local settings storage from version 0 to version 65.", AgentLog);
+			Assert.Equal(0L, Query(file, "PRAGMA user_version"));
 		}
 
 		[Fact]
