@@ -11,7 +11,7 @@ using TalreRix.Agent;
 using TalreRix.AgentBLL;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
-using TalreRix.RepositoryBLL;
+using AppInfo = TalreRix.RepositoryBLL.AppInfo;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.SecureChannel;
@@ -22,15 +22,16 @@ namespace TalreRix.Tests.Agent
 {
 	/// <summary>
 	/// Runs the agent's startup in-process, each test with its own data folder and a free port,
-	/// and stops it afterwards.
+	/// and stops it afterwards. The data folder and event log are set through the process's
+	/// environment, so the tests that set it run one at a time.
 	/// </summary>
+	[Collection("Process environment")]
 	public class AgentStartupTests : IDisposable
 	{
 		static readonly string EventLogFolder = Path.Combine(Path.GetTempPath(), "talrerix-tests-eventlog-" + Guid.NewGuid());
 
 		static AgentStartupTests()
 		{
-			Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + EventLogFolder);
 			var props = new Hashtable { { "name", "agent-tests-client" } };
 			ChannelServices.RegisterChannel(new HttpClientChannel(props, new BinaryClientFormatterSinkProvider { Next = new ResponseBufferingSinkProvider() }), false);
 		}
@@ -43,6 +44,7 @@ namespace TalreRix.Tests.Agent
 		{
 			Directory.CreateDirectory(_Folder);
 			Environment.SetEnvironmentVariable(AppInfo.DataFolderVariable, _Folder);
+			Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + EventLogFolder);
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			_Port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -54,7 +56,14 @@ namespace TalreRix.Tests.Agent
 		{
 			Call("OnStop");
 			Environment.SetEnvironmentVariable(AppInfo.DataFolderVariable, null);
-			Directory.Delete(_Folder, true);
+			try
+			{
+				Directory.Delete(_Folder, true);
+			}
+			catch (IOException)
+			{
+				// A failed error report is logged from a thread of its own, maybe just now.
+			}
 		}
 
 		void Call(string method, params object[] args)
@@ -110,6 +119,10 @@ namespace TalreRix.Tests.Agent
 			Assert.Null(agent.SetOption(1001, "backup at 02:00").Error);
 			Assert.Equal("backup at 02:00", agent.GetOption(1001).Value);
 			Assert.Null(agent.GetOption(1002).Value);
+			Assert.Null(agent.SetConfigSettings(new AgentConfigSettings { Port = 20001, OnlyLocalConnection = false }).Error);
+			var saved = AgentConfigSettings.Load(AgentConfigSettings.GetDefaultFileName());
+			Assert.Equal(20001, saved.Port);
+			Assert.False(saved.OnlyLocalConnection);
 		}
 
 		[Fact]
@@ -149,6 +162,20 @@ namespace TalreRix.Tests.Agent
 			Assert.Equal(65L, Query(file, "PRAGMA user_version"));
 			Assert.Contains("successfully updated from version 60 to version 65", AgentLog);
 			Assert.Equal("BackupFailed", Query(file, "SELECT Status FROM Revisions"));
+		}
+
+		[Fact]
+		public void AFailedUpgradeStepLeavesTheAgentInSafeModeAtThePreviousVersion()
+		{
+			var file = SettingsStorage.GetDefaultFileName();
+			Execute(file, "CREATE TABLE Configuration (Id INTEGER PRIMARY KEY, Value TEXT);");
+
+			Start();
+
+			Assert.Equal(ServiceAccessMode.SafeNoConnections, ServiceManager.AccessMode);
+			Assert.Equal("An error occurred while upgrading the configuration database AgentSettings.sqlite", ServiceManager.SafeModeErrorMessage);
+			Assert.Contains("An error occurred when updating local settings storage from version 0 to version 65.", AgentLog);
+			Assert.Equal(0L, Query(file, "PRAGMA user_version"));
 		}
 
 		[Fact]
