@@ -82,6 +82,12 @@ namespace EvteRio.Windows.iGridLib
 			}
 		}
 
+		/// <summary> The least Value: the rows or columns start at the top or left edge. </summary>
+		public int Minimum
+		{
+			get { return 0; }
+		}
+
 		/// <summary> How far an arrow click or an arrow key moves. </summary>
 		public int SmallChange
 		{

@@ -6,7 +6,18 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.MenuStrip menuMain;
         private System.Windows.Forms.ToolStripMenuItem menuFile;
         private System.Windows.Forms.ToolStripMenuItem menuFileExit;
+        private System.Windows.Forms.ToolStripMenuItem menuView;
+        private System.Windows.Forms.ToolStripMenuItem menuRefresh;
+        private System.Windows.Forms.ToolStripMenuItem menuAgent;
+        internal System.Windows.Forms.ToolStripMenuItem menuAgentStart;
+        internal System.Windows.Forms.ToolStripMenuItem menuAgentStop;
         private System.Windows.Forms.ToolStrip toolMain;
+        private System.Windows.Forms.ToolStripButton toolRefresh;
+        internal System.Windows.Forms.ToolStripButton toolAgentStart;
+        internal System.Windows.Forms.ToolStripButton toolAgentStop;
+        private System.Windows.Forms.StatusStrip statusMain;
+        internal System.Windows.Forms.ToolStripStatusLabel labelAgentState;
+        public TalreRix.GuiTool.UserControls.MainArea MA;
 
         protected override void Dispose(bool disposing)
         {
@@ -22,14 +33,29 @@ namespace TalreRix.GuiTool
             this.menuMain = new System.Windows.Forms.MenuStrip();
             this.menuFile = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuView = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuRefresh = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgent = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgentStart = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgentStop = new System.Windows.Forms.ToolStripMenuItem();
             this.toolMain = new System.Windows.Forms.ToolStrip();
+            this.toolRefresh = new System.Windows.Forms.ToolStripButton();
+            this.toolAgentStart = new System.Windows.Forms.ToolStripButton();
+            this.toolAgentStop = new System.Windows.Forms.ToolStripButton();
+            this.statusMain = new System.Windows.Forms.StatusStrip();
+            this.labelAgentState = new System.Windows.Forms.ToolStripStatusLabel();
+            this.MA = new TalreRix.GuiTool.UserControls.MainArea();
             this.menuMain.SuspendLayout();
+            this.toolMain.SuspendLayout();
+            this.statusMain.SuspendLayout();
             this.SuspendLayout();
             // 
             // menuMain
             // 
             this.menuMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.menuFile});
+            this.menuFile,
+            this.menuView,
+            this.menuAgent});
             this.menuMain.Location = new System.Drawing.Point(0, 0);
             this.menuMain.Name = "menuMain";
             this.menuMain.Size = new System.Drawing.Size(984, 24);
@@ -48,17 +74,100 @@ namespace TalreRix.GuiTool
             this.menuFileExit.Text = "E&xit";
             this.menuFileExit.Click += new System.EventHandler(this.menuFileExit_Click);
             // 
+            // menuView
+            // 
+            this.menuView.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuRefresh});
+            this.menuView.Name = "menuView";
+            this.menuView.Text = "&View";
+            // 
+            // menuRefresh
+            // 
+            this.menuRefresh.Name = "menuRefresh";
+            this.menuRefresh.ShortcutKeys = System.Windows.Forms.Keys.F5;
+            this.menuRefresh.Text = "&Refresh";
+            this.menuRefresh.Click += new System.EventHandler(this.menuRefresh_Click);
+            // 
+            // menuAgent
+            // 
+            this.menuAgent.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuAgentStart,
+            this.menuAgentStop});
+            this.menuAgent.Name = "menuAgent";
+            this.menuAgent.Text = "&Agent";
+            // 
+            // menuAgentStart
+            // 
+            this.menuAgentStart.Name = "menuAgentStart";
+            this.menuAgentStart.Text = "&Start Agent";
+            this.menuAgentStart.Click += new System.EventHandler(this.menuAgentStart_Click);
+            // 
+            // menuAgentStop
+            // 
+            this.menuAgentStop.Name = "menuAgentStop";
+            this.menuAgentStop.Text = "S&top Agent";
+            this.menuAgentStop.Click += new System.EventHandler(this.menuAgentStop_Click);
+            // 
             // toolMain
             // 
+            this.toolMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolRefresh,
+            this.toolAgentStart,
+            this.toolAgentStop});
             this.toolMain.Location = new System.Drawing.Point(0, 24);
             this.toolMain.Name = "toolMain";
             this.toolMain.Size = new System.Drawing.Size(984, 25);
             this.toolMain.TabIndex = 1;
             // 
+            // toolRefresh
+            // 
+            this.toolRefresh.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolRefresh.Name = "toolRefresh";
+            this.toolRefresh.Text = "Refresh";
+            this.toolRefresh.Click += new System.EventHandler(this.menuRefresh_Click);
+            // 
+            // toolAgentStart
+            // 
+            this.toolAgentStart.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolAgentStart.Name = "toolAgentStart";
+            this.toolAgentStart.Text = "Start Agent";
+            this.toolAgentStart.Click += new System.EventHandler(this.menuAgentStart_Click);
+            // 
+            // toolAgentStop
+            // 
+            this.toolAgentStop.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolAgentStop.Name = "toolAgentStop";
+            this.toolAgentStop.Text = "Stop Agent";
+            this.toolAgentStop.Click += new System.EventHandler(this.menuAgentStop_Click);
+            // 
+            // statusMain
+            // 
+            this.statusMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.labelAgentState});
+            this.statusMain.Location = new System.Drawing.Point(0, 689);
+            this.statusMain.Name = "statusMain";
+            this.statusMain.Size = new System.Drawing.Size(984, 22);
+            this.statusMain.TabIndex = 3;
+            // 
+            // labelAgentState
+            // 
+            this.labelAgentState.Name = "labelAgentState";
+            this.labelAgentState.Text = "";
+            // 
+            // MA
+            // 
+            this.MA.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.MA.Location = new System.Drawing.Point(0, 49);
+            this.MA.Name = "MA";
+            this.MA.Size = new System.Drawing.Size(984, 640);
+            this.MA.TabIndex = 2;
+            // 
             // MainForm
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.ClientSize = new System.Drawing.Size(984, 711);
+            this.Controls.Add(this.MA);
+            this.Controls.Add(this.statusMain);
             this.Controls.Add(this.toolMain);
             this.Controls.Add(this.menuMain);
             this.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
@@ -68,6 +177,10 @@ namespace TalreRix.GuiTool
             this.Text = "SQL Cloud Backup";
             this.menuMain.ResumeLayout(false);
             this.menuMain.PerformLayout();
+            this.toolMain.ResumeLayout(false);
+            this.toolMain.PerformLayout();
+            this.statusMain.ResumeLayout(false);
+            this.statusMain.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool.Utils;
 using TalreRix.SharedLocalBLL;
 
 namespace TalreRix.GuiTool
@@ -34,8 +35,10 @@ namespace TalreRix.GuiTool
             {
             }
 
-            using (var mainForm = new MainForm())
+            var agentStore = AgentListStore.Load();
+            using (var mainForm = new MainForm(agentStore))
             {
+                Application.AddMessageFilter(new MouseWheelDispatcher(mainForm));
                 Application.Run(mainForm);
             }
         }

@@ -18,7 +18,7 @@ namespace TalreRix.GuiTool.Engine
         /// Initialized from the constant below; a const is substituted at compile time, so the
         /// declaration order does not leave it null.
         /// </summary>
-        private static readonly string SettingsFileName = Path.Combine(AppInfo.GuiToolWorkFolder, PANEL_LAYOUT_FILENAME);
+        private static readonly string SettingsFileName = Path.Combine(RepositoryBLL.AppInfo.GuiToolWorkFolder, PANEL_LAYOUT_FILENAME);
         private const string PANEL_LAYOUT_FILENAME = "PanelsLayout.xml";
 
         public static void SaveDataToReg(MainForm mainForm)

@@ -32,6 +32,21 @@ namespace TalreRix.SharedLocalBLL
 			}
 		}
 
+		/// <summary>
+		/// A key of its own under the user's key; null when the registry can't be written.
+		/// </summary>
+		public RegistryKey GetRegistryKeyForUser(string subKeyName)
+		{
+			try
+			{
+				return Registry.CurrentUser.CreateSubKey(UserKeyPath + @"\" + subKeyName);
+			}
+			catch (Exception)
+			{
+				return null;
+			}
+		}
+
 		public string GetStringValue(RegistryKey key, string name, string defaultValue)
 		{
 			if (key == null) return defaultValue;

@@ -1,0 +1,124 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using TalreRix.GuiTool.Utils;
+using TalreRix.SharedLocalBLL.Utils;
+
+namespace TalreRix.GuiTool.Engine
+{
+    /// <summary>
+    /// What the main window's jobs share: the window, the agents and the tree of their servers.
+    /// </summary>
+    public class AppEnvironment
+    {
+        public readonly MainForm P;
+        public readonly AgentListStore AgentStore;
+        internal readonly MenuItemsController _MenuItemsController;
+
+        public AppEnvironment(MainForm mainForm, AgentListStore agentStore)
+        {
+            P = mainForm;
+            AgentStore = agentStore;
+            _MenuItemsController = new MenuItemsController(mainForm);
+        }
+
+        private TreeView Tree
+        {
+            get { return P.MA.instancesControl.treeInstances; }
+        }
+
+        /// <summary>
+        /// The server or database selected in the tree; with none, all servers.
+        /// </summary>
+        public InstanceAndDb GetSelectedObject()
+        {
+            TreeNode node = Tree.SelectedNode;
+            if (node != null && node.Tag is DatabaseItem && node.Parent != null && node.Parent.Tag is SqlServerItem)
+                return new InstanceAndDb(SelectedObjectType.Database, (SqlServerItem)node.Parent.Tag, (DatabaseItem)node.Tag);
+            if (node != null && node.Tag is SqlServerItem)
+                return new InstanceAndDb(SelectedObjectType.SqlServer, (SqlServerItem)node.Tag, null);
+            return new InstanceAndDb(SelectedObjectType.All, null, null);
+        }
+
+        /// <summary>
+        /// One node for each registered SQL Server, named with its agent's state.
+        /// </summary>
+        public void FillServerTree()
+        {
+            Tree.BeginUpdate();
+            Tree.Nodes.Clear();
+            foreach (var server in AgentStore.GetSqlServers())
+                Tree.Nodes.Add(new TreeNode(server.GetNodeText()) { Tag = server });
+            Tree.EndUpdate();
+        }
+
+        /// <summary>
+        /// Connects to each agent again and shows the states it answers: in the tree, the menus
+        /// and the dashboard.
+        /// </summary>
+        public void RefreshServiceState()
+        {
+            foreach (var agent in AgentStore.AllAgents)
+                agent.RefreshStatus();
+            foreach (TreeNode node in Tree.Nodes)
+            {
+                var server = node.Tag as SqlServerItem;
+                if (server != null)
+                    node.Text = server.GetNodeText();
+            }
+            P.UpdateView();
+        }
+
+        /// <summary>
+        /// Lists the server's databases under its node, off the GUI thread, and selects the one
+        /// named (if it is there).
+        /// </summary>
+        public void RetrieveDatabases(TreeNode serverNode, string selectedDb)
+        {
+            var server = serverNode.Tag as SqlServerItem;
+            if (server == null || !server.CanExecuteQueries()) return;
+            Thread thread = ThreadWorker.CreateBackgroundThread(() =>
+            {
+                DatabaseItemList databases = new DbListRetriever().GetDatabasesForInstance(P, server);
+                ThreadGuiWorker.Invoke(P, () =>
+                {
+                    serverNode.Nodes.Clear();
+                    if (!string.IsNullOrEmpty(databases.Error))
+                    {
+                        serverNode.Nodes.Add(new TreeNode(databases.Error));
+                        return;
+                    }
+                    foreach (var database in databases)
+                    {
+                        var dbNode = new TreeNode(database.Name) { Tag = database };
+                        serverNode.Nodes.Add(dbNode);
+                        if (string.Compare(database.Name, selectedDb, true) == 0)
+                            Tree.SelectedNode = dbNode;
+                    }
+                });
+            });
+            thread.Start();
+        }
+
+        /// <summary>
+        /// Starts or stops this machine's agent, then shows its new state.
+        /// </summary>
+        public void ControlLocalAgent(bool start)
+        {
+            using (var adapter = new LocalAgentAdapter())
+            {
+                var result = start ? adapter.StartService() : adapter.StopService();
+                if (!string.IsNullOrEmpty(result.ErrorMessage))
+                    MsgBox.ShowError(P, result.ErrorMessage);
+            }
+            // A started service opens its channel a moment after its process is up.
+            for (int i = 0; start && i < 20; i++)
+            {
+                if ((AgentStore.LocalAgent.RefreshStatus().MsgType & AgentConnectionMsgType.AgentNotAccessible) == 0)
+                    break;
+                Thread.Sleep(500);
+            }
+            RefreshServiceState();
+        }
+    }
+}
