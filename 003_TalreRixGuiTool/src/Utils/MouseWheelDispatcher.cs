@@ -63,7 +63,16 @@ namespace TalreRix.GuiTool.Utils
                 point.x = (short)(m.LParam.ToInt64() & 0xFFFF);
                 point.y = (short)((m.LParam.ToInt64() & 0xFFFF0000L) >> 0x10);
 
-                IntPtr window_at = WindowFromPoint(point);
+                IntPtr window_at;
+                try
+                {
+                    window_at = WindowFromPoint(point);
+                }
+                catch (DllNotFoundException)
+                {
+                    // No user32 (Mono): the wheel goes where WinForms sends it.
+                    return false;
+                }
                 // The message is retargeted to the window under the cursor, so scrolling reaches
                 // that window even when it does not have focus.
                 m.HWnd = window_at;

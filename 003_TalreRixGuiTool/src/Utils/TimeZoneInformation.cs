@@ -277,7 +277,7 @@ namespace TalreRix.GuiTool.Utils
 		public static void BeginUpdate(IntPtr handle)
 		{
 			// Each BeginUpdate must be matched by EndUpdate, or the control stays unpainted.
-			SendMessage(handle, WM_SETREDRAW, 0, 0);
+			SetRedraw(handle, 0);
 		}
 
 		/// <summary>
@@ -289,7 +289,21 @@ namespace TalreRix.GuiTool.Utils
 		{
 			// Re-enabling redraw does not repaint by itself, so callers may need to invalidate the
 			// control afterwards.
-			SendMessage(handle, WM_SETREDRAW, 1, 0);
+			SetRedraw(handle, 1);
+		}
+
+		/// <summary>
+		/// Without user32 (Mono) redrawing is not suspended; the update still happens.
+		/// </summary>
+		private static void SetRedraw(IntPtr handle, int redraw)
+		{
+			try
+			{
+				SendMessage(handle, WM_SETREDRAW, redraw, 0);
+			}
+			catch (DllNotFoundException)
+			{
+			}
 		}
 
 		/// <summary>

@@ -15,6 +15,7 @@ namespace TalreRix.Tests.Gui
 	/// mono-service, started and stopped through LocalAgentAdapter, with its own data folder and
 	/// a free port.
 	/// </summary>
+	[Collection("Gui")]
 	public class AgentConnectorTests : IDisposable
 	{
 		readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-gui-tests-" + Guid.NewGuid());
