@@ -15,6 +15,11 @@ namespace CloudBLL.BLL
         /// All needed revisions, starting with Full, up to and including the requested
         /// clientRevision.
         /// </summary>
-        AllNecessary = 2        //- все необходимые ревизии, начиная с Full, до требуемой clientRevision включительно
+        AllNecessary = 2,        //- все необходимые ревизии, начиная с Full, до требуемой clientRevision включительно
+        AllHistory = 3,
+        FoldersOnly = 4,
+        File = 5,
+        DownloadSingleFile = 6,
+        SaveFtpRevisionsToFolder = 7
     }
 }

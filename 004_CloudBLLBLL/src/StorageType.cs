@@ -7,6 +7,10 @@ namespace CloudBLL.BLL
     {
         Unknown = 0,
         StorageService = 1,
-        Azure = 2
+        Azure = 2,
+        /// <summary>
+        /// The Azure storage (West Europe), the fuller name of Azure.
+        /// </summary>
+        AzureWeu = Azure
     }
 }

@@ -123,6 +123,7 @@ namespace CloudBLL.BLL
         BillingSubscriptionNotChanged = 99,
         BillingSubscriptionNotFound = 100,
         AccountPasswordIsIncorrect = 101,
-        AccountDoesNotHavePrevState = 102
+        AccountDoesNotHavePrevState = 102,
+        WrongEncryptionPassword = 103
     }
 }

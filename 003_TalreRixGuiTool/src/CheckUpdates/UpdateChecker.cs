@@ -102,7 +102,7 @@ namespace TalreRix.GuiTool.CheckUpdates
 					if (ver == null || !ver.CanUploadRevisions)
 					{
 						res = _Checker.CheckForVersion(item.Agent, item.Version.ToString());
-						if (res.Type == ResultType.Error)
+						if (res.Type == ResultType.Fail)
 							return res;
 
 						ver = res.VersionInfo;

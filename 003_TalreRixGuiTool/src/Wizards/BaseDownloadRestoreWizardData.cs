@@ -551,7 +551,7 @@ namespace TalreRix.GuiTool.Wizards
 			var backupType = RevisionInfo.BackupType;
 			// "and all required preceding backups" is shown only for a chain download of a
 			// non-full backup.
-			var downloadChain = ((DownloadMode == RevRetrievingMode.Chain) && backupType != StorageSharedTypes.RevBackupType.Full);
+			var downloadChain = ((DownloadMode == RevRetrievingMode.AllNecessary) && backupType != StorageSharedTypes.RevBackupType.Full);
 
 			result += string.Format("{0} {1} backup{2} of the {3} database\r\n\tcreated on {4} on the {5} server\r\n",
 			                        verb, 
@@ -603,7 +603,7 @@ namespace TalreRix.GuiTool.Wizards
 			if (downloadOnly)
 			{
 				// An FTP chain download saves several files, so only the folder is shown.
-				if (RevisionInfo.SourceType == RevSourceType.FtpRev && DownloadMode == RevRetrievingMode.Chain)
+				if (RevisionInfo.SourceType == RevSourceType.FtpRev && DownloadMode == RevRetrievingMode.AllNecessary)
 				{
 					var curLocalPath = System.IO.Path.GetDirectoryName(TargetPath);
 					result += string.Format("\tsave the downloaded backups in the {0} folder", curLocalPath);
@@ -791,7 +791,7 @@ namespace TalreRix.GuiTool.Wizards
 		/// </summary>
 		public void SaveDownloadingTemplate()
 		{
-			if (DownloadMode == RevRetrievingMode.Chain)
+			if (DownloadMode == RevRetrievingMode.AllNecessary)
 			{
 				Actor.SaveDownloadRevPathTemplate(false, TargetFolderPathTemplate);
 			} else
@@ -857,16 +857,16 @@ namespace TalreRix.GuiTool.Wizards
 				{
 					if (singleRevision)
 					{
-						return RevRetrievingMode.Single;
+						return RevRetrievingMode.OnlyCurrent;
 					}
 					else
 					{
-						return RevRetrievingMode.Chain;
+						return RevRetrievingMode.AllNecessary;
 					}
 				}
 				else
 				{
-					return RevRetrievingMode.Chain;
+					return RevRetrievingMode.AllNecessary;
 				}
 			}
 

@@ -305,17 +305,17 @@ namespace TalreRix.GuiTool.Wizards.Scheduler.PageView
             }
             switch (measure)
             {
-                case CloudBLL.BLL.QuotaSizeType.DAY:
+                case CloudBLL.BLL.QuotaSizeType.Day:
                     // For example, 3 with DAY gives "3 times a day". FIVE_MIN, HALF_HOUR and
                     // THREE_HOURS ignore freq.
                     return freq == 1 ? "once a day" : string.Format("{0} times a day", freq);
-                case CloudBLL.BLL.QuotaSizeType.FIVE_MIN:
+                case CloudBLL.BLL.QuotaSizeType.FiveMinutes:
                     return "every 5 minutes";
-                case CloudBLL.BLL.QuotaSizeType.HALF_HOUR:
+                case CloudBLL.BLL.QuotaSizeType.HalfHour:
                     return "every 30 minutes";
-                case CloudBLL.BLL.QuotaSizeType.HOUR:
+                case CloudBLL.BLL.QuotaSizeType.Hour:
                     return freq == 1 ? "every hour" : string.Format("{0} times a hour", freq);
-                case CloudBLL.BLL.QuotaSizeType.THREE_HOURS:
+                case CloudBLL.BLL.QuotaSizeType.ThreeHours:
                     return "every 3 hours";
                 default:
                     // Any other measure is shown by its enum name inside triple parentheses.
