@@ -17,6 +17,10 @@ namespace TalreRix.GuiTool
         internal System.Windows.Forms.ToolStripButton toolAgentStop;
         private System.Windows.Forms.StatusStrip statusMain;
         internal System.Windows.Forms.ToolStripStatusLabel labelAgentState;
+        private System.Windows.Forms.ContextMenuStrip menuTreeServer;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerStart;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerStop;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerRefresh;
         public TalreRix.GuiTool.UserControls.MainArea MA;
 
         protected override void Dispose(bool disposing)
@@ -44,6 +48,10 @@ namespace TalreRix.GuiTool
             this.toolAgentStop = new System.Windows.Forms.ToolStripButton();
             this.statusMain = new System.Windows.Forms.StatusStrip();
             this.labelAgentState = new System.Windows.Forms.ToolStripStatusLabel();
+            this.menuTreeServer = new System.Windows.Forms.ContextMenuStrip();
+            this.menuTreeServerStart = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerStop = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.MA = new TalreRix.GuiTool.UserControls.MainArea();
             this.menuMain.SuspendLayout();
             this.toolMain.SuspendLayout();
@@ -153,6 +161,33 @@ namespace TalreRix.GuiTool
             // 
             this.labelAgentState.Name = "labelAgentState";
             this.labelAgentState.Text = "";
+            // 
+            // menuTreeServer
+            // 
+            this.menuTreeServer.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuTreeServerStart,
+            this.menuTreeServerStop,
+            this.menuTreeServerRefresh});
+            this.menuTreeServer.Name = "menuTreeServer";
+            this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
+            // 
+            // menuTreeServerStart
+            // 
+            this.menuTreeServerStart.Name = "menuTreeServerStart";
+            this.menuTreeServerStart.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Start;
+            this.menuTreeServerStart.Text = "&Start Agent";
+            // 
+            // menuTreeServerStop
+            // 
+            this.menuTreeServerStop.Name = "menuTreeServerStop";
+            this.menuTreeServerStop.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Stop;
+            this.menuTreeServerStop.Text = "S&top Agent";
+            // 
+            // menuTreeServerRefresh
+            // 
+            this.menuTreeServerRefresh.Name = "menuTreeServerRefresh";
+            this.menuTreeServerRefresh.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Refresh;
+            this.menuTreeServerRefresh.Text = "&Refresh";
             // 
             // MA
             // 

@@ -27,6 +27,7 @@ namespace TalreRix.GuiTool
             _AsyncUpdater = new DashboardAsyncUpdater(new DashboardGuiUpdater(this, _Model), _Model, bannerAccumulator, Env);
 
             MA.instancesControl.treeInstances.AfterSelect += (s, e) => UpdateView();
+            MA.instancesControl.treeInstances.NodeMouseClick += treeInstances_NodeMouseClick;
             MA.Dashboard.linkDoAction.LinkLabel.LinkClicked += linkDoAction_LinkClicked;
         }
 
@@ -62,6 +63,40 @@ namespace TalreRix.GuiTool
         {
             if (e.Link.Tag is LinkAction && (LinkAction)e.Link.Tag == LinkAction.StartService)
                 Env.ControlLocalAgent(true);
+        }
+
+        /// <summary>
+        /// A server's context menu offers what can be done with it; starting and stopping apply
+        /// to this machine's agent. The actions of later jobs come with them.
+        /// </summary>
+        private void treeInstances_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            var server = e.Node.Tag as SqlServerItem;
+            if (e.Button != MouseButtons.Right || server == null) return;
+            MA.instancesControl.treeInstances.SelectedNode = e.Node;
+            bool local = server.Agent != null && server.Agent.IsLocalServer;
+            menuTreeServerStart.Enabled = local && server.Agent.Status == AgentStatus.Stopped;
+            menuTreeServerStop.Enabled = local && server.Agent.Status == AgentStatus.Active;
+            menuTreeServer.Show(MA.instancesControl.treeInstances, e.Location);
+        }
+
+        private void menuTreeServer_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
+            switch (e.ClickedItem.Tag is DashboardTreeServerAction ? (DashboardTreeServerAction)e.ClickedItem.Tag : DashboardTreeServerAction.Unknown)
+            {
+                case DashboardTreeServerAction.Start:
+                    Env.ControlLocalAgent(true);
+                    break;
+                case DashboardTreeServerAction.Stop:
+                    Env.ControlLocalAgent(false);
+                    break;
+                case DashboardTreeServerAction.Refresh:
+                    Env.RefreshServiceState();
+                    if (node != null)
+                        Env.RetrieveDatabases(node, string.Empty);
+                    break;
+            }
         }
 
         private void menuFileExit_Click(object sender, EventArgs e)
