@@ -15,7 +15,6 @@ using AppInfo = TalreRix.RepositoryBLL.AppInfo;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.SecureChannel;
-using AppInfo = TalreRix.RepositoryBLL.AppInfo;
 using Xunit;
 
 namespace TalreRix.Tests.Agent
