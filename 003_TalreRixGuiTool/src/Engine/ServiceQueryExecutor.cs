@@ -40,7 +40,7 @@ namespace TalreRix.GuiTool.Engine
                     foreach (DictionaryEntry option in channelOptions)
                         props[option.Key] = option.Value;
                 props["name"] = "TalreRix.GuiTool.Client";
-                ChannelServices.RegisterChannel(new HttpClientChannel(props, new BinaryClientFormatterSinkProvider()), false);
+                ChannelServices.RegisterChannel(new HttpClientChannel(props, new BinaryClientFormatterSinkProvider { Next = new ResponseClosingSinkProvider() }), false);
                 _ChannelRegistered = true;
             }
         }
@@ -63,6 +63,41 @@ namespace TalreRix.GuiTool.Engine
         public ServiceQueryResult SetConfigSettings(AgentConfigSettings settings)
         {
             return _Remote.SetConfigSettings(settings);
+        }
+
+        public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)
+        {
+            return _Remote.AddSqlServerInfo(info);
+        }
+
+        public ServiceQueryResult UpdateSqlServerInfo(SqlServerInfo info)
+        {
+            return _Remote.UpdateSqlServerInfo(info);
+        }
+
+        public ServiceQueryResult DeleteSqlServerInfo(int sqlServerId)
+        {
+            return _Remote.DeleteSqlServerInfo(sqlServerId);
+        }
+
+        public ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName)
+        {
+            return _Remote.GetSchedules(sqlServerName);
+        }
+
+        public ServiceQueryResult<bool> IsServiceHasSaPermission(string sqlServerName)
+        {
+            return _Remote.IsServiceHasSaPermission(sqlServerName);
+        }
+
+        public ServiceQueryResult<string> GetAgentServiceUserName(string sqlServerName)
+        {
+            return _Remote.GetAgentServiceUserName(sqlServerName);
+        }
+
+        public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
+        {
+            return _Remote.GetDatabasesForSqlServer(sqlServerId);
         }
     }
 }

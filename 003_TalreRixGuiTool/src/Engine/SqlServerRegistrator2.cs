@@ -1,12 +1,9 @@
 using System;
 using System.Net;
 using TalreRix.SharedLocalBLL;
-using TalreRix.SharedLocalBLL.AgentProtocol;
-using TalreRix.SharedLocalBLL.Agents;
 using System.Data.SqlClient;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.GuiTool.SqlServerInteroperating;
-using Ionic.Utils.Zip;
 
 namespace TalreRix.GuiTool.Engine
 {
@@ -318,7 +315,7 @@ namespace TalreRix.GuiTool.Engine
                     return null;
                 }
             }
-            if (this.SpSetInfo.ServiceStatus == ServiceState.Stopped)
+            if (this.SpSetInfo.ServiceStatus == ServiceState.NotRunning)
             {
                 // Port 0 marks a wrapper used only to show the stopped status; no connection is
                 // made with it.
@@ -357,6 +354,7 @@ namespace TalreRix.GuiTool.Engine
                 ConnectionResult.AddSomeError(result.Error);
                 return new Exception(result.Error);
             }
+            SqlServerInfo.Id = result.Value;
             
             // The agent's list is changed only after the agent accepts the server, so a rejected
             // add leaves it unchanged.

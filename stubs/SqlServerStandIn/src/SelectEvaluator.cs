@@ -209,8 +209,12 @@ namespace SqlServerStandIn
 						case "MACHINENAME": return Environment.MachineName;
 						case "SERVERNAME": return _Instance.ServerName;
 						case "INSTANCENAME": return _Instance.ServerName.Contains("\\") ? _Instance.InstanceName : null;
+						case "INSTANCEDEFAULTBACKUPPATH": return Path.Combine(_Instance.DataFolder, "Backup") + Path.DirectorySeparatorChar;
 					}
 					return null;
+				case "IS_SRVROLEMEMBER":
+					// The one login is the instance's sa: a member of sysadmin, of no other role.
+					return string.Equals(Convert.ToString(args[0]), "sysadmin", StringComparison.OrdinalIgnoreCase) ? 1 : 0;
 				case "DB_NAME":
 					if (args.Count == 0) return _Session.Database;
 					int id = Convert.ToInt32(args[0]);
@@ -239,12 +243,12 @@ namespace SqlServerStandIn
 			switch (name.ToLowerInvariant())
 			{
 				case "databases":
-					columns = new[] { "name", "database_id", "state", "state_desc", "recovery_model", "recovery_model_desc" };
+					columns = new[] { "name", "database_id", "state", "state_desc", "recovery_model", "recovery_model_desc", "is_read_only", "is_in_standby" };
 					for (int i = 0; i < _Instance.Databases.Count; i++)
 					{
 						DatabaseEntry d = _Instance.Databases[i];
 						rows.Add(Row(columns, d.Name, i + 1, Array.IndexOf(StateNames, d.State), d.State,
-							Array.IndexOf(RecoveryNames, d.RecoveryModel), d.RecoveryModel));
+							Array.IndexOf(RecoveryNames, d.RecoveryModel), d.RecoveryModel, false, false));
 					}
 					return rows;
 				case "master_files":

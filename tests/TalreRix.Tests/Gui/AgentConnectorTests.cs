@@ -15,6 +15,7 @@ namespace TalreRix.Tests.Gui
 	/// mono-service, started and stopped through LocalAgentAdapter, with its own data folder and
 	/// a free port.
 	/// </summary>
+	[Collection("Agent")]
 	public class AgentConnectorTests : IDisposable
 	{
 		readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-gui-tests-" + Guid.NewGuid());
@@ -36,7 +37,7 @@ namespace TalreRix.Tests.Gui
 			Directory.Delete(_Folder, true);
 		}
 
-		static int FreePort()
+		internal static int FreePort()
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();

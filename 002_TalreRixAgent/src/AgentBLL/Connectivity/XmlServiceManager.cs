@@ -47,6 +47,69 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => settings.Save(AgentConfigSettings.GetDefaultFileName()), new ServiceQueryResult());
 		}
 
+		/// <summary>
+		/// The agent logs into the server as it will for its work before it keeps it.
+		/// </summary>
+		public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)
+		{
+			return Execute(r =>
+			{
+				using (var adapter = new SqlAdapter(info))
+					adapter.Open();
+				r.Value = SettingsStorage.Inst.SqlServers.Add(info);
+			}, new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult UpdateSqlServerInfo(SqlServerInfo info)
+		{
+			return Execute(r => SettingsStorage.Inst.SqlServers.Update(info), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteSqlServerInfo(int sqlServerId)
+		{
+			return Execute(r => SettingsStorage.Inst.SqlServers.Delete(sqlServerId), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The agent keeps no backup schedules yet, so a registered server has none.
+		/// </summary>
+		public ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName)
+		{
+			return Execute(r => r.Value = new ScheduleGroup[0], new ServiceQueryResult<ScheduleGroup[]>());
+		}
+
+		/// <summary>
+		/// The agent logs into the server as its service account (Windows authentication).
+		/// </summary>
+		public ServiceQueryResult<bool> IsServiceHasSaPermission(string sqlServerName)
+		{
+			return Execute(r =>
+			{
+				using (var adapter = new SqlAdapter(new SqlServerInfo { Name = sqlServerName, WinAuth = true }))
+				{
+					adapter.Open();
+					r.Value = adapter.CanBackupAndRestore();
+				}
+			}, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult<string> GetAgentServiceUserName(string sqlServerName)
+		{
+			return Execute(r => r.Value = Environment.UserDomainName + "\\" + Environment.UserName, new ServiceQueryResult<string>());
+		}
+
+		/// <summary>
+		/// The agent keeps no restore records yet, so the list of a registered server is empty.
+		/// </summary>
+		public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
+				r.Value = new DatabaseItemInfo[0];
+			}, new ServiceQueryResult<DatabaseItemInfo[]>());
+		}
+
 		private static TResult Execute<TResult>(Action<TResult> body, TResult result)
 			where TResult : ServiceQueryResult
 		{

@@ -6,12 +6,12 @@ using TalreRix.RepositoryBLL;
 namespace TalreRix.AgentBLL.DAL
 {
 	/// <summary>
-	/// The agent's main storage: its configuration items and its revisions. A new storage gets a
-	/// new agent id.
+	/// The agent's main storage: its configuration items, its revisions and the SQL Servers
+	/// registered with it. A new storage gets a new agent id.
 	/// </summary>
 	public class SettingsStorage : SqliteStorage
 	{
-		public const int CurrentVersion = 65;
+		public const int CurrentVersion = 66;
 
 		private static readonly object _Lock = new object();
 		private static SettingsStorage _Inst;
@@ -19,6 +19,8 @@ namespace TalreRix.AgentBLL.DAL
 		public readonly ConfigurationItems Configuration;
 
 		public readonly RevRegistrator RevRegistrator;
+
+		public readonly SqlServerList SqlServers;
 
 		public static SettingsStorage Inst
 		{
@@ -48,6 +50,7 @@ namespace TalreRix.AgentBLL.DAL
 		{
 			Configuration = new ConfigurationItems(this);
 			RevRegistrator = new RevRegistrator(this);
+			SqlServers = new SqlServerList(this);
 			if (WasCreated)
 				Configuration.AgentID.SetValue(Guid.NewGuid());
 		}

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using Microsoft.Win32;
+using TalreRix.SharedLocalBLL.DAL;
+
+namespace TalreRix.SharedLocalBLL
+{
+	/// <summary>
+	/// The statements the agent and the GUI send to a SQL Server: its databases, the login's
+	/// rights, the default backup folder. An adapter made on a given connection leaves that
+	/// connection open when disposed.
+	/// </summary>
+	public class SqlAdapter : IDisposable
+	{
+		private readonly SqlConnection _Connection;
+		private readonly bool _OwnsConnection;
+
+		public SqlAdapter(SqlConnection connection)
+		{
+			_Connection = connection;
+		}
+
+		public SqlAdapter(string connectionString)
+		{
+			_Connection = new SqlConnection(connectionString);
+			_OwnsConnection = true;
+		}
+
+		public SqlAdapter(SqlServerInfo info)
+			: this(info.GetConnectionString())
+		{
+		}
+
+		public void Open()
+		{
+			if (_Connection.State != ConnectionState.Open)
+				_Connection.Open();
+		}
+
+		/// <summary>
+		/// @@microsoftversion holds major &lt;&lt; 24 | minor &lt;&lt; 16 | build.
+		/// </summary>
+		public static Version GetSqlVersion(int microsoftVersion)
+		{
+			return new Version((microsoftVersion >> 24) & 0xFF, (microsoftVersion >> 16) & 0xFF, microsoftVersion & 0xFFFF);
+		}
+
+		/// <summary>
+		/// The instances that SQL Server setup recorded in this machine's registry, as names to
+		/// connect with: "host" for the default instance, "host\name" for a named one.
+		/// </summary>
+		public static List<string> GetLocalInstances()
+		{
+			var instances = new List<string>();
+			using (var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server\Instance Names\SQL"))
+			{
+				if (key == null)
+					return instances;
+				foreach (var name in key.GetValueNames())
+					instances.Add(string.Compare(name, "MSSQLSERVER", true) == 0
+						? Environment.MachineName
+						: Environment.MachineName + "\\" + name);
+			}
+			return instances;
+		}
+
+		public List<LiveDbProperties> GetDbListWithProperties()
+		{
+			var list = new List<LiveDbProperties>();
+			using (var command = new SqlCommand("SELECT name, state_desc, recovery_model_desc, is_read_only, is_in_standby FROM sys.databases", _Connection))
+			using (var reader = command.ExecuteReader())
+			{
+				while (reader.Read())
+				{
+					list.Add(new LiveDbProperties
+					{
+						Name = reader.GetString(0),
+						State = ToState(Convert.ToString(reader[1])),
+						RecoveryModel = Convert.ToString(reader[2]),
+						IsReadOnly = Convert.ToBoolean(reader[3]),
+						IsInStandBy = Convert.ToBoolean(reader[4])
+					});
+				}
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// Backing up and restoring any database takes the sysadmin role.
+		/// </summary>
+		public bool CanBackupAndRestore()
+		{
+			using (var command = new SqlCommand("SELECT IS_SRVROLEMEMBER('sysadmin')", _Connection))
+				return Convert.ToInt32(command.ExecuteScalar()) == 1;
+		}
+
+		public string GetDefaultBackupFolder()
+		{
+			using (var command = new SqlCommand("SELECT SERVERPROPERTY('InstanceDefaultBackupPath')", _Connection))
+			{
+				var value = command.ExecuteScalar();
+				return value == null || value is DBNull ? string.Empty : (string)value;
+			}
+		}
+
+		/// <summary>
+		/// Gives a Windows account a login and makes it a sysadmin.
+		/// </summary>
+		public void CreateSA_WinUser(string userName)
+		{
+			ExecuteProcedure("sp_grantlogin", "@loginame", userName);
+			GrantSA_Privs(userName);
+		}
+
+		public void GrantSA_Privs(string userName)
+		{
+			ExecuteProcedure("sp_addsrvrolemember", "@loginame", userName, "@rolename", "sysadmin");
+		}
+
+		public void Dispose()
+		{
+			if (_OwnsConnection)
+				_Connection.Dispose();
+		}
+
+		private void ExecuteProcedure(string procedure, params string[] namesAndValues)
+		{
+			using (var command = new SqlCommand(procedure, _Connection))
+			{
+				command.CommandType = CommandType.StoredProcedure;
+				for (int i = 0; i < namesAndValues.Length; i += 2)
+					command.Parameters.AddWithValue(namesAndValues[i], namesAndValues[i + 1]);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		private static DatabaseState ToState(string stateDesc)
+		{
+			switch (stateDesc)
+			{
+				case "ONLINE": return DatabaseState.Normal;
+				case "RESTORING": return DatabaseState.Restoring;
+				case "OFFLINE": return DatabaseState.Offline;
+			}
+			return DatabaseState.Other;
+		}
+	}
+}
