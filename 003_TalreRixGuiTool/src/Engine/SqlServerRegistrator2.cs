@@ -4,6 +4,7 @@ using TalreRix.SharedLocalBLL;
 using System.Data.SqlClient;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.GuiTool.SqlServerInteroperating;
+using Ionic.Zip;
 
 namespace TalreRix.GuiTool.Engine
 {

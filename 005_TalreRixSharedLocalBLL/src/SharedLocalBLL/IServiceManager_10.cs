@@ -1,4 +1,6 @@
+using System;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.DALSerializable;
 
 namespace TalreRix.SharedLocalBLL
 {
@@ -25,6 +27,39 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult SetConfigSettings(AgentConfigSettings settings);
 
 		/// <summary>
+		/// The parts of the dashboard whose data changed since the GUI session last reset them; a
+		/// session the agent has not seen yet gets all of them.
+		/// </summary>
+		ServiceQueryResult<EGuiState> GetGuiState(Guid sessionId);
+
+		ServiceQueryResult ResetGuiState(Guid sessionId, EGuiState state);
+
+		/// <summary>
+		/// The banners for the given registered SQL Servers (by id).
+		/// </summary>
+		ServiceQueryResult<BannerMessage[]> GetBannerMessages(int[] sqlServerIds);
+
+		ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId);
+
+		/// <summary>
+		/// The dashboard's data of a registered SQL Server (by name); databaseName empty means the
+		/// whole server.
+		/// </summary>
+		ServiceQueryResult<SummaryInfo> GetSummaryInfo(string sqlServerName, string databaseName);
+
+		ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName);
+
+		ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range);
+
+		ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range);
+
+		ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName);
+
+		ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed);
+
+		ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid);
+
+		/// <summary>
 		/// Registers the SQL Server with the agent; Value is the id the agent gives it.
 		/// </summary>
 		ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info);
@@ -40,13 +75,9 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult DeleteSqlServerInfo(int sqlServerId);
 
 		/// <summary>
-		/// The backup schedules of the registered server with that name; empty when it has none.
-		/// </summary>
-		ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName);
-
-		/// <summary>
-		/// Whether the agent, logging into the registered server as it does for its work, is a
-		/// sysadmin there. A refused login answers in Error ("Login failed for user ...").
+		/// Whether the agent's service account, logging into the server with Windows
+		/// authentication, is a sysadmin there. A refused login answers in Error ("Login failed
+		/// for user ...").
 		/// </summary>
 		ServiceQueryResult<bool> IsServiceHasSaPermission(string sqlServerName);
 
@@ -54,10 +85,5 @@ namespace TalreRix.SharedLocalBLL
 		/// The account the agent's service runs under.
 		/// </summary>
 		ServiceQueryResult<string> GetAgentServiceUserName(string sqlServerName);
-
-		/// <summary>
-		/// The databases of the registered server that the agent keeps records of.
-		/// </summary>
-		ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId);
 	}
 }

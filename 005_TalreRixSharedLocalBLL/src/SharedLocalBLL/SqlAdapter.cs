@@ -8,24 +8,22 @@ using TalreRix.SharedLocalBLL.DAL;
 namespace TalreRix.SharedLocalBLL
 {
 	/// <summary>
-	/// The statements the agent and the GUI send to a SQL Server: its databases, the login's
-	/// rights, the default backup folder. An adapter made on a given connection leaves that
-	/// connection open when disposed.
+	/// Queries to a SQL Server over one connection; a connection given to it stays its owner's.
 	/// </summary>
 	public class SqlAdapter : IDisposable
 	{
 		private readonly SqlConnection _Connection;
 		private readonly bool _OwnsConnection;
 
-		public SqlAdapter(SqlConnection connection)
-		{
-			_Connection = connection;
-		}
-
 		public SqlAdapter(string connectionString)
 		{
 			_Connection = new SqlConnection(connectionString);
 			_OwnsConnection = true;
+		}
+
+		public SqlAdapter(SqlConnection connection)
+		{
+			_Connection = connection;
 		}
 
 		public SqlAdapter(SqlServerInfo info)
@@ -35,12 +33,12 @@ namespace TalreRix.SharedLocalBLL
 
 		public void Open()
 		{
-			if (_Connection.State != ConnectionState.Open)
-				_Connection.Open();
+			_Connection.Open();
 		}
 
 		/// <summary>
-		/// @@microsoftversion holds major &lt;&lt; 24 | minor &lt;&lt; 16 | build.
+		/// @@microsoftversion holds the major version in its top byte, the minor in the next and
+		/// the build in the low word.
 		/// </summary>
 		public static Version GetSqlVersion(int microsoftVersion)
 		{
@@ -68,23 +66,22 @@ namespace TalreRix.SharedLocalBLL
 
 		public List<LiveDbProperties> GetDbListWithProperties()
 		{
-			var list = new List<LiveDbProperties>();
-			using (var command = new SqlCommand("SELECT name, state_desc, recovery_model_desc, is_read_only, is_in_standby FROM sys.databases", _Connection))
+			var result = new List<LiveDbProperties>();
+			using (var command = new SqlCommand("SELECT name, state, is_read_only, is_in_standby FROM sys.databases", _Connection))
 			using (var reader = command.ExecuteReader())
 			{
 				while (reader.Read())
 				{
-					list.Add(new LiveDbProperties
+					result.Add(new LiveDbProperties
 					{
 						Name = reader.GetString(0),
-						State = ToState(Convert.ToString(reader[1])),
-						RecoveryModel = Convert.ToString(reader[2]),
-						IsReadOnly = Convert.ToBoolean(reader[3]),
-						IsInStandBy = Convert.ToBoolean(reader[4])
+						State = (DatabaseState)Convert.ToInt32(reader.GetValue(1)),
+						IsReadOnly = Convert.ToBoolean(reader.GetValue(2)),
+						IsInStandBy = Convert.ToBoolean(reader.GetValue(3))
 					});
 				}
 			}
-			return list;
+			return result;
 		}
 
 		/// <summary>
@@ -134,17 +131,6 @@ namespace TalreRix.SharedLocalBLL
 					command.Parameters.AddWithValue(namesAndValues[i], namesAndValues[i + 1]);
 				command.ExecuteNonQuery();
 			}
-		}
-
-		private static DatabaseState ToState(string stateDesc)
-		{
-			switch (stateDesc)
-			{
-				case "ONLINE": return DatabaseState.Normal;
-				case "RESTORING": return DatabaseState.Restoring;
-				case "OFFLINE": return DatabaseState.Offline;
-			}
-			return DatabaseState.Other;
 		}
 	}
 }

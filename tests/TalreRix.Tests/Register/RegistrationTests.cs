@@ -18,7 +18,6 @@ namespace TalreRix.Tests.Register
 	/// registration goes on under the machine's name, which Mono may resolve to an address other
 	/// than 127.0.0.1, so the stand-in listens on every address.
 	/// </summary>
-	[Collection("Agent")]
 	public class RegistrationTests : IDisposable
 	{
 		const string Password = "Reg-Pass1";

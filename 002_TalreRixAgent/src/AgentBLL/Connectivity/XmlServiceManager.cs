@@ -1,8 +1,10 @@
 using System;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.RepositoryBLL;
+using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.DALSerializable;
 
 namespace TalreRix.AgentBLL.Connectivity
 {
@@ -26,7 +28,12 @@ namespace TalreRix.AgentBLL.Connectivity
 			var mode = ServiceManager.AccessMode;
 			return new ServiceQueryResult<HandshakeInfo>
 			{
-				Value = new HandshakeInfo { Version = RepositoryBLL.AppInfo.Version, AccessMode = mode },
+				Value = new HandshakeInfo
+				{
+					Version = RepositoryBLL.AppInfo.Version,
+					AccessMode = mode,
+					AgentId = mode == ServiceAccessMode.Normal && SettingsStorage.Inst != null ? SettingsStorage.Inst.Configuration.AgentID.GetValue() : Guid.Empty
+				},
 				Error = mode == ServiceAccessMode.Normal ? null : ServiceManager.SafeModeErrorMessage,
 				FailReason = mode == ServiceAccessMode.Normal ? ServiceFailReason.None : ServiceFailReason.ServerUnavailable
 			};
@@ -71,7 +78,8 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent keeps no backup schedules yet, so a registered server has none.
+		/// The agent keeps no backup schedules yet, so a server has none; the registration asks
+		/// before the server is registered.
 		/// </summary>
 		public ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName)
 		{
@@ -108,6 +116,75 @@ namespace TalreRix.AgentBLL.Connectivity
 				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
 				r.Value = new DatabaseItemInfo[0];
 			}, new ServiceQueryResult<DatabaseItemInfo[]>());
+		}
+
+		public ServiceQueryResult<EGuiState> GetGuiState(Guid sessionId)
+		{
+			return Execute(r => r.Value = GuiSessionStates.Get(sessionId), new ServiceQueryResult<EGuiState>());
+		}
+
+		public ServiceQueryResult ResetGuiState(Guid sessionId, EGuiState state)
+		{
+			return Execute(r => GuiSessionStates.Reset(sessionId, state), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// Banners come from the account's cloud service, which this agent has not heard from.
+		/// </summary>
+		public ServiceQueryResult<BannerMessage[]> GetBannerMessages(int[] sqlServerIds)
+		{
+			return Execute(r => r.Value = new BannerMessage[0], new ServiceQueryResult<BannerMessage[]>());
+		}
+
+		// The agent keeps no backups, errors or restores yet: a registered server has none.
+
+		public ServiceQueryResult<SummaryInfo> GetSummaryInfo(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				RequireRegistered(sqlServerName);
+				r.Value = new SummaryInfo { GeneralStatus = SummaryStatus.Success, Backups = new BackupSummary(), Events = new EventsSummary() };
+			}, new ServiceQueryResult<SummaryInfo>());
+		}
+
+		public ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range)
+		{
+			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new TransRevisionInfo[0]; }, new ServiceQueryResult<TransRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range)
+		{
+			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new ErrorItem[0]; }, new ServiceQueryResult<ErrorItem[]>());
+		}
+
+		public ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName)
+		{
+			return Execute(r =>
+			{
+				RequireRegistered(sqlServerName);
+				r.Value = new RestoreSummarySectionContent { Tasks = new ScheduledRestoreTaskWithDetails[0] };
+			}, new ServiceQueryResult<RestoreSummarySectionContent>());
+		}
+
+		public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)
+		{
+			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new RestoredRevision[0]; }, new ServiceQueryResult<RestoredRevision[]>());
+		}
+
+		public ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid)
+		{
+			return Execute(r => { throw new KnownException(string.Format("Restore task {0} does not exist.", taskId)); }, new ServiceQueryResult());
+		}
+
+		private static void RequireRegistered(string sqlServerName)
+		{
+			if (SettingsStorage.Inst.SqlServers.Find(sqlServerName) == null)
+				throw NotRegistered(sqlServerName);
+		}
+
+		private static Exception NotRegistered(string sqlServer)
+		{
+			return new KnownException(string.Format("SQL Server {0} is not registered in this agent.", sqlServer));
 		}
 
 		private static TResult Execute<TResult>(Action<TResult> body, TResult result)

@@ -3,20 +3,27 @@ using System;
 namespace TalreRix.SharedLocalBLL.DAL
 {
 	/// <summary>
-	/// A database of a registered SQL Server that the agent keeps a record of (a restore into it).
+	/// What the agent keeps about a database of a SQL Server: its backup settings, and the
+	/// scheduled restore task that restores into it.
 	/// </summary>
 	[Serializable]
 	public class DatabaseItemInfo
 	{
-		public int SqlServerId;
-
 		public string Name;
 
+		/// <summary>
+		/// Null when the database is not backed up.
+		/// </summary>
+		public DatabaseToScheduleInfo BackedUpDb;
+
+		/// <summary>
+		/// 0 when no restore task restores into the database.
+		/// </summary>
 		public int RestoringTaskId;
 
 		public string GetName()
 		{
-			return Name;
+			return BackedUpDb != null ? BackedUpDb.DatabaseName : Name;
 		}
 	}
 }

@@ -1,13 +1,14 @@
+using System;
+
 namespace TalreRix.SharedLocalBLL.DAL
 {
 	/// <summary>
-	/// A database's state on its server, from sys.databases' state_desc.
+	/// A database's state on its SQL Server (sys.databases.state).
 	/// </summary>
+	[Serializable]
 	public enum DatabaseState
 	{
-		Normal,
-		Restoring,
-		Offline,
-		Other
+		Normal = 0,
+		Restoring = 1
 	}
 }
