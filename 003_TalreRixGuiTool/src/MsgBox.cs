@@ -36,7 +36,7 @@ namespace TalreRix.GuiTool
         /// value throws NotSupportedException before a box is shown.
         /// </summary>
         public static DialogResult ShowYesNo(IWin32Window owner, 
-            string text, int defaultButtonIndex)
+            string text, int defaultButtonIndex = 0)
         {
             MessageBoxDefaultButton defaultButton = GetDefaultButton(defaultButtonIndex);
             return MessageBox.Show(owner, text, AppInfo.Name,

@@ -91,7 +91,23 @@ namespace TalreRix.GuiTool.Forms
 
                 // This call blocks until the network enumeration finishes, which is why the list
                 // is built on a background thread.
-                DataTable dt = SqlDataSourceEnumerator.Instance.GetDataSources();
+                DataTable dt;
+                try
+                {
+                    dt = SqlDataSourceEnumerator.Instance.GetDataSources();
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono has no network enumeration: the instances registered with the local
+                    // agent are listed, each name split at its backslash (FullServerName joins it).
+                    foreach (var server in Engine.AgentListStore.Load().LocalAgent.SqlServers)
+                    {
+                        string[] parts = server.SqlServerInfo.Name.Split(new[] { '\\' }, 2);
+                        list.Add(new SqlServerItem(parts[0], parts.Length > 1 ? parts[1] : string.Empty, null));
+                    }
+                    list.Sort();
+                    return list;
+                }
 
                 foreach (DataRow row in dt.Rows)
                 {

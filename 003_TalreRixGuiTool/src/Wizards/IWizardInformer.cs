@@ -1,5 +1,3 @@
-using TalreRix.GuiTool.UserMessages;
-
 namespace TalreRix.GuiTool.Wizards
 {
 	/// <summary>

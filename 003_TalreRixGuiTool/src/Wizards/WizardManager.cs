@@ -32,7 +32,7 @@ using TalreRix.SharedLocalBLL.DAL;
 
 namespace TalreRix.GuiTool.Wizards
 {
-	class WizardManager
+	partial class WizardManager
 	{
 		/// <summary>
 		/// Builds the activation wizard as a fixed 600x460 white dialog; the master email is copied
@@ -210,22 +210,6 @@ namespace TalreRix.GuiTool.Wizards
 			return window;
 		}
 
-		public static Form CreateDeleteSqlServerWizard(DeleteSqlServerWizardData data)
-		{
-			var wizardModel = new DeleteSqlServerWizardModel(data);
-			WindowHost window = new WindowHost( wizardModel );
-			window.Text = "Delete Registration";
-			window.ColorSchema = WizardColorSchema.White;
-			window.FormBorderStyle = FormBorderStyle.FixedDialog;
-			window.StartPosition = FormStartPosition.CenterParent;
-			window.ShowInTaskbar = false;
-			window.ShowIcon = false;
-			window.MaximizeBox = false;
-			window.MinimizeBox = false;
-			window.MinimumSize = new System.Drawing.Size(500, 350);
-			return window;
-		}
-
 		/// <summary>
 		/// Verify window is the only one that is non-modal, shows in the taskbar and can be
 		/// minimized, so it can stay open beside the main window.
@@ -345,22 +329,6 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.Size = new System.Drawing.Size(500, 400);
-			return window;
-		}
-
-		public static Form CreateRegisterSqlServerWizard(RegisterSqlServerWizardData data)
-		{
-			var wizardModel = new RegisterSqlServerWizardModel(data);
-			WindowHost window = new WindowHost(wizardModel);
-			window.Text = "Register SQL Server";
-			window.ColorSchema = WizardColorSchema.Normal;
-			window.FormBorderStyle = FormBorderStyle.FixedDialog;
-			window.StartPosition = FormStartPosition.CenterParent;
-			window.ShowInTaskbar = false;
-			window.ShowIcon = false;
-			window.MaximizeBox = false;
-			window.MinimizeBox = false;
-			window.Size = new System.Drawing.Size(670, 450);
 			return window;
 		}
 

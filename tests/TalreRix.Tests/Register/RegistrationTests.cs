@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.SqlServerInteroperating;
+using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.RepositoryBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.Tests.Gui;
@@ -92,7 +93,11 @@ namespace TalreRix.Tests.Register
 				Assert.False(again.WasRegistered);
 				Assert.Contains("already registered", again.ResultException.Message);
 
-				Assert.Null(executor.DeleteSqlServerInfo(id).Error);
+				// The Delete wizard's work: the agent forgets the server, and so does the console.
+				var deletion = new DeleteSqlServerWizardData(store.FindSqlServer(registrator.SqlServerInfo.Name), store);
+				deletion.Delete();
+				Assert.Equal(string.Empty, deletion.ErrorMessage);
+				Assert.Null(store.FindSqlServer(registrator.SqlServerInfo.Name));
 				Assert.Contains("No SQL Server with id", executor.GetDatabasesForSqlServer(id).Error);
 			}
 		}

@@ -1,0 +1,45 @@
+using System.Windows.Forms;
+using TalreRix.GuiTool.Wizards.DeleteSqlServer;
+using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+
+namespace TalreRix.GuiTool.Wizards
+{
+	/// <summary>
+	/// The register and delete entries of WizardManager, built while the rest of it waits for its
+	/// wizards (WizardManager.cs is in the Compile Remove list); they join it when it builds.
+	/// </summary>
+	partial class WizardManager
+	{
+		public static Form CreateDeleteSqlServerWizard(DeleteSqlServerWizardData data)
+		{
+			var wizardModel = new DeleteSqlServerWizardModel(data);
+			WindowHost window = new WindowHost( wizardModel );
+			window.Text = "Delete Registration";
+			window.ColorSchema = WizardColorSchema.White;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(500, 350);
+			return window;
+		}
+
+		public static Form CreateRegisterSqlServerWizard(RegisterSqlServerWizardData data)
+		{
+			var wizardModel = new RegisterSqlServerWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Register SQL Server";
+			window.ColorSchema = WizardColorSchema.Normal;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.Size = new System.Drawing.Size(670, 450);
+			return window;
+		}
+	}
+}
