@@ -120,5 +120,30 @@ namespace TalreRix.GuiTool.Engine
         {
             return _Remote.TryRestoreAgain(taskId, revisionGuid);
         }
+
+        public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)
+        {
+            return _Remote.AddSqlServerInfo(info);
+        }
+
+        public ServiceQueryResult UpdateSqlServerInfo(SqlServerInfo info)
+        {
+            return _Remote.UpdateSqlServerInfo(info);
+        }
+
+        public ServiceQueryResult DeleteSqlServerInfo(int sqlServerId)
+        {
+            return _Remote.DeleteSqlServerInfo(sqlServerId);
+        }
+
+        public ServiceQueryResult<bool> IsServiceHasSaPermission(string sqlServerName)
+        {
+            return _Remote.IsServiceHasSaPermission(sqlServerName);
+        }
+
+        public ServiceQueryResult<string> GetAgentServiceUserName(string sqlServerName)
+        {
+            return _Remote.GetAgentServiceUserName(sqlServerName);
+        }
     }
 }

@@ -37,7 +37,7 @@ namespace TalreRix.Tests.Gui
 			Directory.Delete(_Folder, true);
 		}
 
-		static int FreePort()
+		internal static int FreePort()
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();

@@ -54,6 +54,70 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => settings.Save(AgentConfigSettings.GetDefaultFileName()), new ServiceQueryResult());
 		}
 
+		/// <summary>
+		/// The agent logs into the server as it will for its work before it keeps it.
+		/// </summary>
+		public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)
+		{
+			return Execute(r =>
+			{
+				using (var adapter = new SqlAdapter(info))
+					adapter.Open();
+				r.Value = SettingsStorage.Inst.SqlServers.Add(info);
+			}, new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult UpdateSqlServerInfo(SqlServerInfo info)
+		{
+			return Execute(r => SettingsStorage.Inst.SqlServers.Update(info), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteSqlServerInfo(int sqlServerId)
+		{
+			return Execute(r => SettingsStorage.Inst.SqlServers.Delete(sqlServerId), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The agent keeps no backup schedules yet, so a server has none; the registration asks
+		/// before the server is registered.
+		/// </summary>
+		public ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName)
+		{
+			return Execute(r => r.Value = new ScheduleGroup[0], new ServiceQueryResult<ScheduleGroup[]>());
+		}
+
+		/// <summary>
+		/// The agent logs into the server as its service account (Windows authentication).
+		/// </summary>
+		public ServiceQueryResult<bool> IsServiceHasSaPermission(string sqlServerName)
+		{
+			return Execute(r =>
+			{
+				using (var adapter = new SqlAdapter(new SqlServerInfo { Name = sqlServerName, WinAuth = true }))
+				{
+					adapter.Open();
+					r.Value = adapter.CanBackupAndRestore();
+				}
+			}, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult<string> GetAgentServiceUserName(string sqlServerName)
+		{
+			return Execute(r => r.Value = Environment.UserDomainName + "\\" + Environment.UserName, new ServiceQueryResult<string>());
+		}
+
+		/// <summary>
+		/// The agent keeps no restore records yet, so the list of a registered server is empty.
+		/// </summary>
+		public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
+				r.Value = new DatabaseItemInfo[0];
+			}, new ServiceQueryResult<DatabaseItemInfo[]>());
+		}
+
 		public ServiceQueryResult<EGuiState> GetGuiState(Guid sessionId)
 		{
 			return Execute(r => r.Value = GuiSessionStates.Get(sessionId), new ServiceQueryResult<EGuiState>());
@@ -72,47 +136,50 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = new BannerMessage[0], new ServiceQueryResult<BannerMessage[]>());
 		}
 
-		// The agent keeps no registered SQL Servers yet (registration is a job of its own), so
-		// every server asked about is unknown to it.
-
-		public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
-		{
-			return Execute(r => { throw NotRegistered(sqlServerId.ToString()); }, new ServiceQueryResult<DatabaseItemInfo[]>());
-		}
+		// The agent keeps no backups, errors or restores yet: a registered server has none.
 
 		public ServiceQueryResult<SummaryInfo> GetSummaryInfo(string sqlServerName, string databaseName)
 		{
-			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<SummaryInfo>());
-		}
-
-		public ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName)
-		{
-			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<ScheduleGroup[]>());
+			return Execute(r =>
+			{
+				RequireRegistered(sqlServerName);
+				r.Value = new SummaryInfo { GeneralStatus = SummaryStatus.Success, Backups = new BackupSummary(), Events = new EventsSummary() };
+			}, new ServiceQueryResult<SummaryInfo>());
 		}
 
 		public ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range)
 		{
-			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<TransRevisionInfo[]>());
+			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new TransRevisionInfo[0]; }, new ServiceQueryResult<TransRevisionInfo[]>());
 		}
 
 		public ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range)
 		{
-			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<ErrorItem[]>());
+			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new ErrorItem[0]; }, new ServiceQueryResult<ErrorItem[]>());
 		}
 
 		public ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName)
 		{
-			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<RestoreSummarySectionContent>());
+			return Execute(r =>
+			{
+				RequireRegistered(sqlServerName);
+				r.Value = new RestoreSummarySectionContent { Tasks = new ScheduledRestoreTaskWithDetails[0] };
+			}, new ServiceQueryResult<RestoreSummarySectionContent>());
 		}
 
 		public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)
 		{
-			return Execute(r => { throw NotRegistered(sqlServerName); }, new ServiceQueryResult<RestoredRevision[]>());
+			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new RestoredRevision[0]; }, new ServiceQueryResult<RestoredRevision[]>());
 		}
 
 		public ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid)
 		{
 			return Execute(r => { throw new KnownException(string.Format("Restore task {0} does not exist.", taskId)); }, new ServiceQueryResult());
+		}
+
+		private static void RequireRegistered(string sqlServerName)
+		{
+			if (SettingsStorage.Inst.SqlServers.Find(sqlServerName) == null)
+				throw NotRegistered(sqlServerName);
 		}
 
 		private static Exception NotRegistered(string sqlServer)
