@@ -19,7 +19,7 @@ namespace TalreRix.AgentBLL.DAL
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(fileName));
 				using (var connection = OpenConnection(fileName))
-					SettingsStorageUpgrader.RaiseVersion(connection, upgradeScripts, 0, currentVersion, null);
+					SettingsStorageUpgrader.RaiseVersion(connection, upgradeScripts, 0, currentVersion, null, fileName);
 				WasCreated = true;
 			}
 		}

@@ -49,7 +49,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 					return result;
 				try
 				{
-					RaiseVersion(connection, _Scripts, PreviousVersion, _TargetVersion, _ErrorManager);
+					RaiseVersion(connection, _Scripts, PreviousVersion, _TargetVersion, _ErrorManager, _FileName);
 					result.WasProceeded = true;
 				}
 				catch (Exception ex)
@@ -67,7 +67,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 				return Convert.ToInt32(command.ExecuteScalar());
 		}
 
-		internal static void RaiseVersion(SqliteConnection connection, IUpgradeStorage scripts, int fromVersion, int toVersion, IErrorManager errorManager)
+		internal static void RaiseVersion(SqliteConnection connection, IUpgradeStorage scripts, int fromVersion, int toVersion, IErrorManager errorManager, string fileName)
 		{
 			for (int version = fromVersion + 1; version <= toVersion; version++)
 			{
@@ -83,7 +83,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 					transaction.Commit();
 				}
 				if (errorManager != null && !string.IsNullOrEmpty(scripts.GetScript(version)))
-					errorManager.Log("Local storage {0} raised to version {1}.", connection.DataSource, version);
+					errorManager.Log("Local storage {0} raised to version {1}.", fileName, version);
 			}
 		}
 	}
