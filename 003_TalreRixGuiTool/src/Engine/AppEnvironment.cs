@@ -111,10 +111,11 @@ namespace TalreRix.GuiTool.Engine
                 if (!string.IsNullOrEmpty(result.ErrorMessage))
                     MsgBox.ShowError(P, result.ErrorMessage);
             }
-            // A started service opens its channel a moment after its process is up.
+            // A started service opens its channel a moment after its process is up, and answers in
+            // safe mode until its start has finished.
             for (int i = 0; start && i < 20; i++)
             {
-                if ((AgentStore.LocalAgent.RefreshStatus().MsgType & AgentConnectionMsgType.AgentNotAccessible) == 0)
+                if ((AgentStore.LocalAgent.RefreshStatus().MsgType & (AgentConnectionMsgType.AgentNotAccessible | AgentConnectionMsgType.SafeMode)) == 0)
                     break;
                 Thread.Sleep(500);
             }

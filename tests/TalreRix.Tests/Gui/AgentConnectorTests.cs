@@ -13,9 +13,9 @@ namespace TalreRix.Tests.Gui
 	/// <summary>
 	/// The GUI's connection to the local agent: the agent (built beside the tests) runs under
 	/// mono-service, started and stopped through LocalAgentAdapter, with its own data folder and
-	/// a free port.
+	/// a free port. In the WinForms collection, as it shares the data-folder variable with the window test.
 	/// </summary>
-	[Collection("Gui")]
+	[Collection("WinForms")]
 	public class AgentConnectorTests : IDisposable
 	{
 		readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-gui-tests-" + Guid.NewGuid());
@@ -47,8 +47,8 @@ namespace TalreRix.Tests.Gui
 		}
 
 		/// <summary>
-		/// The service process is up before its channel listens, so the first attempts may find
-		/// nobody there.
+		/// The service process is up before its channel listens, and answers in safe mode until
+		/// its start has finished, so the first attempts may find nobody there, or safe mode.
 		/// </summary>
 		static AgentConnectionResult RefreshUntilAnswered(AgentWrapper agent)
 		{
@@ -56,7 +56,7 @@ namespace TalreRix.Tests.Gui
 			for (int i = 0; i < 60; i++)
 			{
 				result = agent.RefreshStatus();
-				if ((result.MsgType & AgentConnectionMsgType.AgentNotAccessible) == 0)
+				if ((result.MsgType & (AgentConnectionMsgType.AgentNotAccessible | AgentConnectionMsgType.SafeMode)) == 0)
 					break;
 				Thread.Sleep(500);
 			}

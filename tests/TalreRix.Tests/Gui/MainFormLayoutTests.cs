@@ -14,7 +14,7 @@ namespace TalreRix.Tests.Gui
 	/// The main window keeps its size and the server panel's width from one run to the next
 	/// (MainFormSettings, on load and on closing). Needs a display (xvfb-run).
 	/// </summary>
-	[Collection("Gui")]
+	[Collection("WinForms")]
 	public class MainFormLayoutTests : IDisposable
 	{
 		static readonly string[] WindowValues = { "mainform_maximized", "mainform_width", "mainform_height" };
