@@ -41,7 +41,7 @@ namespace TalreRix.GuiTool.Engine
                     foreach (DictionaryEntry option in channelOptions)
                         props[option.Key] = option.Value;
                 props["name"] = "TalreRix.GuiTool.Client";
-                ChannelServices.RegisterChannel(new HttpClientChannel(props, new BinaryClientFormatterSinkProvider()), false);
+                ChannelServices.RegisterChannel(new HttpClientChannel(props, new BinaryClientFormatterSinkProvider { Next = new ResponseBufferingSinkProvider() }), false);
                 _ChannelRegistered = true;
             }
         }
@@ -119,6 +119,31 @@ namespace TalreRix.GuiTool.Engine
         public ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid)
         {
             return _Remote.TryRestoreAgain(taskId, revisionGuid);
+        }
+
+        public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)
+        {
+            return _Remote.AddSqlServerInfo(info);
+        }
+
+        public ServiceQueryResult UpdateSqlServerInfo(SqlServerInfo info)
+        {
+            return _Remote.UpdateSqlServerInfo(info);
+        }
+
+        public ServiceQueryResult DeleteSqlServerInfo(int sqlServerId)
+        {
+            return _Remote.DeleteSqlServerInfo(sqlServerId);
+        }
+
+        public ServiceQueryResult<bool> IsServiceHasSaPermission(string sqlServerName)
+        {
+            return _Remote.IsServiceHasSaPermission(sqlServerName);
+        }
+
+        public ServiceQueryResult<string> GetAgentServiceUserName(string sqlServerName)
+        {
+            return _Remote.GetAgentServiceUserName(sqlServerName);
         }
     }
 }

@@ -58,5 +58,32 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed);
 
 		ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid);
+
+		/// <summary>
+		/// Registers the SQL Server with the agent; Value is the id the agent gives it.
+		/// </summary>
+		ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info);
+
+		/// <summary>
+		/// Stores the display name and login of the registered server with info.Id.
+		/// </summary>
+		ServiceQueryResult UpdateSqlServerInfo(SqlServerInfo info);
+
+		/// <summary>
+		/// Forgets the registered server with that id.
+		/// </summary>
+		ServiceQueryResult DeleteSqlServerInfo(int sqlServerId);
+
+		/// <summary>
+		/// Whether the agent's service account, logging into the server with Windows
+		/// authentication, is a sysadmin there. A refused login answers in Error ("Login failed
+		/// for user ...").
+		/// </summary>
+		ServiceQueryResult<bool> IsServiceHasSaPermission(string sqlServerName);
+
+		/// <summary>
+		/// The account the agent's service runs under.
+		/// </summary>
+		ServiceQueryResult<string> GetAgentServiceUserName(string sqlServerName);
 	}
 }

@@ -13,9 +13,9 @@ namespace TalreRix.Tests.Gui
 	/// <summary>
 	/// The GUI's connection to the local agent: the agent (built beside the tests) runs under
 	/// mono-service, started and stopped through LocalAgentAdapter, with its own data folder and
-	/// a free port. In the WinForms collection, as it shares the data-folder variable with the window test.
+	/// a free port.
 	/// </summary>
-	[Collection("WinForms")]
+	[Collection("Process environment")]
 	public class AgentConnectorTests : IDisposable
 	{
 		readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-gui-tests-" + Guid.NewGuid());
@@ -37,7 +37,7 @@ namespace TalreRix.Tests.Gui
 			Directory.Delete(_Folder, true);
 		}
 
-		static int FreePort()
+		internal static int FreePort()
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
@@ -47,8 +47,8 @@ namespace TalreRix.Tests.Gui
 		}
 
 		/// <summary>
-		/// The service process is up before its channel listens, and answers in safe mode until
-		/// its start has finished, so the first attempts may find nobody there, or safe mode.
+		/// The service process is up before its channel listens, so the first attempts may find
+		/// nobody there; and the channel answers SafeMode until the agent's startup is through.
 		/// </summary>
 		static AgentConnectionResult RefreshUntilAnswered(AgentWrapper agent)
 		{
