@@ -103,7 +103,11 @@ namespace TalreRix.GuiTool.UserControls.General
             TextRenderer.DrawText(g, _HeaderText, Font, textBounds, _HeaderForeColor, flags);
             if (_HeaderText2.Length > 0)
             {
-                int width1 = _HeaderText.Length > 0 ? TextRenderer.MeasureText(g, _HeaderText, Font, Size.Empty, flags).Width : 0;
+                // Measuring drops trailing spaces, so those of the first text are added by hand.
+                string text1 = _HeaderText.TrimEnd();
+                int spaceWidth = TextRenderer.MeasureText(g, "a a", Font, Size.Empty, flags).Width - TextRenderer.MeasureText(g, "aa", Font, Size.Empty, flags).Width;
+                int width1 = (text1.Length > 0 ? TextRenderer.MeasureText(g, text1, Font, Size.Empty, flags).Width : 0)
+                    + (_HeaderText.Length - text1.Length) * spaceWidth;
                 using (var bold = new Font(Font, FontStyle.Bold))
                 {
                     var bounds2 = new Rectangle(textBounds.X + width1, 0, Math.Max(0, textBounds.Width - width1), _HeaderHeight);
