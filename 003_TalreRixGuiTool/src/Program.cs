@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Utils;
 using TalreRix.SharedLocalBLL;
+using TalreRix.SharedLocalBLL.DAL;
 
 namespace TalreRix.GuiTool
 {
@@ -39,7 +40,11 @@ namespace TalreRix.GuiTool
             using (var mainForm = new MainForm(agentStore))
             {
                 Application.AddMessageFilter(new MouseWheelDispatcher(mainForm));
+                var updatesManager = new UpdatesManager(mainForm, agentStore, ConfigItems.DF_UMS_SERVICE_URL, Guid.Empty);
+                updatesManager.SilentCheckUpdates();
                 Application.Run(mainForm);
+                if (updatesManager.NeedInstallUpdates)
+                    updatesManager.InstallUpdates();
             }
         }
     }

@@ -2,6 +2,7 @@ using System;
 
 namespace CloudBLL.BLL
 {
+    [Serializable]
     public class NewVersionInfo
     {
         public string NewAgentVersion { get; set; }

@@ -4,6 +4,7 @@ using System.Reflection;
 
 namespace CloudBLL.BLL
 {
+    [Serializable]
     public class OperationResult
     {
         public ResultType Type { get; set; }
@@ -507,6 +508,7 @@ namespace CloudBLL.BLL
         }
     }
 
+    [Serializable]
     public class CheckUpdateResponse : OperationResult
     {
         public bool NeedRetrieveDetails { get; set; }

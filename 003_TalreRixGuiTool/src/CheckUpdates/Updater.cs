@@ -202,7 +202,7 @@ namespace TalreRix.GuiTool.CheckUpdates
                 zip = ZipFile.Read(TempZipFileName);
                 foreach (var entry in zip) {
                     EnsureEntryInsideFolder(System.IO.Path.GetTempPath(), entry.FileName);
-                    entry.ExtractWithPassword(System.IO.Path.GetTempPath(), true, task.PasswordZip);
+                    entry.ExtractWithPassword(System.IO.Path.GetTempPath(), ExtractExistingFileAction.OverwriteSilently, task.PasswordZip);
                     SetupFileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), entry.FileName);
                 }
 

@@ -145,5 +145,10 @@ namespace TalreRix.GuiTool.Engine
         {
             return _Remote.GetAgentServiceUserName(sqlServerName);
         }
+
+        public ServiceQueryResult<CloudBLL.BLL.CheckUpdateResponse> CheckUpdates()
+        {
+            return _Remote.CheckUpdates();
+        }
     }
 }

@@ -199,7 +199,8 @@ namespace TalreRix.GuiTool.Engine
             if (!NeedInstallUpdates)
                 return;
 
-            UpdateSoftware(_SetupFileName);
+            // Where no msiexec can run the setup (Mono), starting it throws: shown like any other failure here.
+            TryDo(delegate { UpdateSoftware(_SetupFileName); });
         }
 
         /// <summary>

@@ -85,5 +85,11 @@ namespace TalreRix.SharedLocalBLL
 		/// The account the agent's service runs under.
 		/// </summary>
 		ServiceQueryResult<string> GetAgentServiceUserName(string sqlServerName);
+
+		/// <summary>
+		/// The update service's answer to the agent, asking as itself (its id, version and
+		/// schedule counts).
+		/// </summary>
+		ServiceQueryResult<CloudBLL.BLL.CheckUpdateResponse> CheckUpdates();
 	}
 }

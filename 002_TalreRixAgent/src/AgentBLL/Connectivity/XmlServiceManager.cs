@@ -5,6 +5,10 @@ using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.DALSerializable;
+using TalreRix.SharedLocalBLL.Ums.UmsLight;
+using TalreRix.SharedLocalBLL.UmsLight;
+using CloudBLL.BLL;
+using UmsForAgent;
 
 namespace TalreRix.AgentBLL.Connectivity
 {
@@ -175,6 +179,26 @@ namespace TalreRix.AgentBLL.Connectivity
 		{
 			return Execute(r => { throw new KnownException(string.Format("Restore task {0} does not exist.", taskId)); }, new ServiceQueryResult());
 		}
+
+		/// <summary>
+		/// The agent asks the update service as itself; it keeps no schedules yet, so both of its
+		/// counts are 0.
+		/// </summary>
+		public ServiceQueryResult<CheckUpdateResponse> CheckUpdates()
+		{
+			return Execute(r =>
+			{
+				var agentId = SettingsStorage.Inst.Configuration.AgentID.GetValue();
+				var settings = UmsConnectionSettings.Create(ConfigItems.DF_UMS_SERVICE_URL, agentId, string.Empty, string.Empty, string.Empty);
+				r.Value = new ServiceFactory().CreateAuthServiceAdapter(settings).CheckUpdates(agentId, ProductId,
+					new CheckUpdatesAgentInfo { Version = RepositoryBLL.AppInfo.Version, SchedulesCount = 0, ActiveSchedulesCount = 0 });
+			}, new ServiceQueryResult<CheckUpdateResponse>());
+		}
+
+		/// <summary>
+		/// The product's id in update checks, as the GUI sends it.
+		/// </summary>
+		private const int ProductId = 16;
 
 		private static void RequireRegistered(string sqlServerName)
 		{

@@ -14,6 +14,14 @@ namespace TalreRix.SharedLocalBLL.DAL
 			get { return Get("DF_AER_SERVICE_URL", "https://aer.service.example/ErrorReportService.asmx"); }
 		}
 
+		/// <summary>
+		/// The user-management web service, which answers the update checks.
+		/// </summary>
+		public static string DF_UMS_SERVICE_URL
+		{
+			get { return Get("DF_UMS_SERVICE_URL", "https://login.service.example/AuthenticationService.asmx"); }
+		}
+
 		public static string DF_CUSTOMER_PORTAL_DEFAULT_URL
 		{
 			get { return Get("DF_CUSTOMER_PORTAL_DEFAULT_URL", "https://portal.service.example/Login.aspx"); }

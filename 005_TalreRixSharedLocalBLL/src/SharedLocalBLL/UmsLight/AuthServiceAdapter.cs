@@ -1,0 +1,40 @@
+using System;
+using System.Net;
+using System.Web.Services.Protocols;
+using CloudBLL.BLL;
+using TalreRix.SharedLocalBLL.Ums.UmsLight;
+using UmsForAgent;
+
+namespace TalreRix.SharedLocalBLL.UmsLight
+{
+	/// <summary>
+	/// Calls the user-management service at the settings' address. A service that cannot be
+	/// reached answers ConnectionProblem, a fault raised by the service ExceptionOnServer.
+	/// </summary>
+	public class AuthServiceAdapter
+	{
+		readonly UmsConnectionSettings _Settings;
+
+		public AuthServiceAdapter(UmsConnectionSettings settings)
+		{
+			_Settings = settings;
+		}
+
+		public CheckUpdateResponse CheckUpdates(Guid componentId, int productId, CheckUpdatesAgentInfo agentInfo)
+		{
+			try
+			{
+				using (var service = new AuthenticationService(_Settings.ServiceUrl))
+					return service.CheckUpdates(componentId, productId, agentInfo);
+			}
+			catch (SoapException)
+			{
+				return CheckUpdateResponse.GetFailed(UmsFailReason.ExceptionOnServer, 0);
+			}
+			catch (WebException)
+			{
+				return CheckUpdateResponse.GetFailed(UmsFailReason.ConnectionProblem, 0);
+			}
+		}
+	}
+}
