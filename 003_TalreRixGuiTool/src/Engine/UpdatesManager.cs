@@ -212,7 +212,8 @@ namespace TalreRix.GuiTool.Engine
               del();
             }
             catch (Exception exc) {
-              MsgBox.ShowException(_ParentForm, string.Empty, exc);
+              // After the main form has closed (InstallUpdates) the box has no owner.
+              MsgBox.ShowException(_ParentForm != null && _ParentForm.IsDisposed ? null : _ParentForm, string.Empty, exc);
             }
         }
     }
