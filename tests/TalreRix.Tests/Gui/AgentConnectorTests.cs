@@ -15,6 +15,7 @@ namespace TalreRix.Tests.Gui
 	/// mono-service, started and stopped through LocalAgentAdapter, with its own data folder and
 	/// a free port.
 	/// </summary>
+	[Collection("Process environment")]
 	public class AgentConnectorTests : IDisposable
 	{
 		readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-gui-tests-" + Guid.NewGuid());
@@ -47,7 +48,7 @@ namespace TalreRix.Tests.Gui
 
 		/// <summary>
 		/// The service process is up before its channel listens, so the first attempts may find
-		/// nobody there.
+		/// nobody there; and the channel answers SafeMode until the agent's startup is through.
 		/// </summary>
 		static AgentConnectionResult RefreshUntilAnswered(AgentWrapper agent)
 		{
@@ -55,7 +56,7 @@ namespace TalreRix.Tests.Gui
 			for (int i = 0; i < 60; i++)
 			{
 				result = agent.RefreshStatus();
-				if ((result.MsgType & AgentConnectionMsgType.AgentNotAccessible) == 0)
+				if ((result.MsgType & (AgentConnectionMsgType.AgentNotAccessible | AgentConnectionMsgType.SafeMode)) == 0)
 					break;
 				Thread.Sleep(500);
 			}
