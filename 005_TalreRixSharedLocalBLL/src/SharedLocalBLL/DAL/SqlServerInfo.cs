@@ -20,6 +20,11 @@ namespace TalreRix.SharedLocalBLL.DAL
 
 		public string Password;
 
+		/// <summary>
+		/// The logins last used with this server; null when none were kept.
+		/// </summary>
+		public ServerLoginInfo ServerLoginsInfo;
+
 		private string _DisplayName;
 
 		/// <summary>
@@ -54,6 +59,22 @@ namespace TalreRix.SharedLocalBLL.DAL
 				builder.Password = Password ?? string.Empty;
 			}
 			return builder.ConnectionString;
+		}
+
+		/// <summary>
+		/// The server's login as connection settings; a login is given only for SQL Server
+		/// authentication.
+		/// </summary>
+		public ConnectionSettings GetConnectionSettings(bool useMasterDatabase)
+		{
+			return new ConnectionSettings
+			{
+				Instance = Name,
+				Database = useMasterDatabase ? "master" : null,
+				OwnAuth = WinAuth,
+				Login = WinAuth ? null : Login,
+				Password = WinAuth ? null : Password
+			};
 		}
 	}
 }

@@ -1,0 +1,60 @@
+using System.Data.SqlClient;
+using System.Windows.Forms;
+using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool.Wizards;
+using TalreRix.RepositoryBLL.Utils;
+using TalreRix.SharedLocalBLL;
+using TalreRix.SharedLocalBLL.DAL;
+
+namespace TalreRix.GuiTool.Utils
+{
+    /// <summary>
+    /// Checks and offers around the rights that backing up and restoring take.
+    /// </summary>
+    internal static class SecurityHelper
+    {
+        /// <summary>
+        /// Says that the login is no sysadmin of the server and asks whether to go on with it;
+        /// true to go on.
+        /// </summary>
+        public static bool InformWhenUserIsNotSysadmin(Form owner, bool isLocalServer, SqlServerInfo info)
+        {
+            string text = string.Format("The login {0} is not a member of the sysadmin role on {1}, so {2} cannot back up and restore its databases with it.",
+                info.WinAuth ? "of your Windows account" : info.Login, info.Name, AppInfo.Name);
+            if (isLocalServer)
+                text += " An administrator of this computer may log in with Windows authentication instead.";
+            return MsgBox.ShowYesNo(owner, text + "\r\n\r\nDo you want to continue?") == DialogResult.Yes;
+        }
+
+        /// <summary>
+        /// Offers to make the account the agent runs under a sysadmin of the server, logging in
+        /// with the given settings to grant it; true when the role was granted.
+        /// </summary>
+        public static bool SuggestToGrantSaPermission(IInformer informer, AgentWrapper agent, ConnectionSettings settings, string message)
+        {
+            if (!informer.ShowYesNo(message + "\r\n\r\nDo you want to grant the sysadmin role to the account the agent runs under?"))
+                return false;
+            var userName = agent.QueryExecutor.GetAgentServiceUserName(settings.Instance);
+            if (!string.IsNullOrEmpty(userName.Error))
+            {
+                informer.ShowError(userName.Error);
+                return false;
+            }
+            var info = new SqlServerInfo { Name = settings.Instance, WinAuth = settings.OwnAuth, Login = settings.Login, Password = settings.Password };
+            try
+            {
+                using (var adapter = new SqlAdapter(info))
+                {
+                    adapter.Open();
+                    adapter.GrantSA_Privs(userName.Value);
+                }
+                return true;
+            }
+            catch (SqlException exc)
+            {
+                informer.ShowError(ExceptionProcessing.GetFriendlyMessage(exc).Message);
+                return false;
+            }
+        }
+    }
+}
