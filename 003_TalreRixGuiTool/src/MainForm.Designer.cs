@@ -5,6 +5,7 @@ namespace TalreRix.GuiTool
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.MenuStrip menuMain;
         private System.Windows.Forms.ToolStripMenuItem menuFile;
+        private System.Windows.Forms.ToolStripMenuItem menuFileRegister;
         private System.Windows.Forms.ToolStripMenuItem menuFileExit;
         private System.Windows.Forms.ToolStripMenuItem menuView;
         private System.Windows.Forms.ToolStripMenuItem menuRefresh;
@@ -21,6 +22,8 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerStart;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerStop;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRefresh;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerEdit;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerDelete;
         public TalreRix.GuiTool.UserControls.MainArea MA;
 
         protected override void Dispose(bool disposing)
@@ -36,6 +39,7 @@ namespace TalreRix.GuiTool
         {
             this.menuMain = new System.Windows.Forms.MenuStrip();
             this.menuFile = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileRegister = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuView = new System.Windows.Forms.ToolStripMenuItem();
             this.menuRefresh = new System.Windows.Forms.ToolStripMenuItem();
@@ -52,6 +56,8 @@ namespace TalreRix.GuiTool
             this.menuTreeServerStart = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerStop = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerRefresh = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerEdit = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerDelete = new System.Windows.Forms.ToolStripMenuItem();
             this.MA = new TalreRix.GuiTool.UserControls.MainArea();
             this.menuMain.SuspendLayout();
             this.toolMain.SuspendLayout();
@@ -72,9 +78,16 @@ namespace TalreRix.GuiTool
             // menuFile
             // 
             this.menuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuFileRegister,
             this.menuFileExit});
             this.menuFile.Name = "menuFile";
             this.menuFile.Text = "&File";
+            // 
+            // menuFileRegister
+            // 
+            this.menuFileRegister.Name = "menuFileRegister";
+            this.menuFileRegister.Text = "&Register SQL Server...";
+            this.menuFileRegister.Click += new System.EventHandler(this.menuFileRegister_Click);
             // 
             // menuFileExit
             // 
@@ -167,7 +180,9 @@ namespace TalreRix.GuiTool
             this.menuTreeServer.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuTreeServerStart,
             this.menuTreeServerStop,
-            this.menuTreeServerRefresh});
+            this.menuTreeServerRefresh,
+            this.menuTreeServerEdit,
+            this.menuTreeServerDelete});
             this.menuTreeServer.Name = "menuTreeServer";
             this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
             // 
@@ -188,6 +203,18 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRefresh.Name = "menuTreeServerRefresh";
             this.menuTreeServerRefresh.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Refresh;
             this.menuTreeServerRefresh.Text = "&Refresh";
+            // 
+            // menuTreeServerEdit
+            // 
+            this.menuTreeServerEdit.Name = "menuTreeServerEdit";
+            this.menuTreeServerEdit.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.EditRegistration;
+            this.menuTreeServerEdit.Text = "&Edit Registration...";
+            // 
+            // menuTreeServerDelete
+            // 
+            this.menuTreeServerDelete.Name = "menuTreeServerDelete";
+            this.menuTreeServerDelete.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.DeleteRegistration;
+            this.menuTreeServerDelete.Text = "&Delete Registration...";
             // 
             // MA
             // 

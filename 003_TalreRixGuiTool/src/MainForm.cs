@@ -2,7 +2,12 @@ using System;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
+using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.SqlServerInteroperating;
 using TalreRix.GuiTool.UserControls;
+using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.DeleteSqlServer;
+using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 
 namespace TalreRix.GuiTool
 {
@@ -61,8 +66,19 @@ namespace TalreRix.GuiTool
         /// </summary>
         private void linkDoAction_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            if (e.Link.Tag is LinkAction && (LinkAction)e.Link.Tag == LinkAction.StartService)
-                Env.ControlLocalAgent(true);
+            if (!(e.Link.Tag is LinkAction)) return;
+            switch ((LinkAction)e.Link.Tag)
+            {
+                case LinkAction.StartService:
+                    Env.ControlLocalAgent(true);
+                    break;
+                case LinkAction.AddInstance:
+                    RegisterSqlServer();
+                    break;
+                case LinkAction.UpdateSpSet:
+                    UpdateSpSet(Env.GetSelectedObject().Instance);
+                    break;
+            }
         }
 
         /// <summary>
@@ -77,6 +93,7 @@ namespace TalreRix.GuiTool
             bool local = server.Agent != null && server.Agent.IsLocalServer;
             menuTreeServerStart.Enabled = local && server.Agent.Status == AgentStatus.Stopped;
             menuTreeServerStop.Enabled = local && server.Agent.Status == AgentStatus.Active;
+            menuTreeServerEdit.Enabled = server.CanExecuteQueries();
             menuTreeServer.Show(MA.instancesControl.treeInstances, e.Location);
         }
 
@@ -96,7 +113,72 @@ namespace TalreRix.GuiTool
                     if (node != null)
                         Env.RetrieveDatabases(node, string.Empty);
                     break;
+                case DashboardTreeServerAction.EditRegistration:
+                    EditRegistration((SqlServerItem)node.Tag);
+                    break;
+                case DashboardTreeServerAction.DeleteRegistration:
+                    DeleteRegistration((SqlServerItem)node.Tag);
+                    break;
             }
+        }
+
+        /// <summary>
+        /// A registered server joins the tree with its databases.
+        /// </summary>
+        private void RegisterSqlServer()
+        {
+            using (var data = new RegisterSqlServerWizardData(Env.AgentStore))
+            using (var wizard = WizardManager.CreateRegisterSqlServerWizard(data))
+            {
+                wizard.ShowDialog(this);
+                if (data.RegisteredServer != null)
+                    ShowServers(data.RegisteredServer);
+            }
+        }
+
+        private void EditRegistration(SqlServerItem server)
+        {
+            using (var form = new EditRegistrationForm(server.SqlServerInfo, server.Agent))
+            {
+                if (form.ShowDialog(this) != DialogResult.OK) return;
+            }
+            Env.AgentStore.Save();
+            ShowServers(server);
+        }
+
+        private void DeleteRegistration(SqlServerItem server)
+        {
+            using (var wizard = WizardManager.CreateDeleteSqlServerWizard(new DeleteSqlServerWizardData(server, Env.AgentStore)))
+                wizard.ShowDialog(this);
+            ShowServers(null);
+        }
+
+        private void UpdateSpSet(SqlServerItem server)
+        {
+            if (server == null) return;
+            using (var form = new SpSetUpdateForm(server, SpSetVersionController.GetCurentVersion()))
+                form.ShowDialog(this);
+            Env.RefreshServiceState();
+        }
+
+        /// <summary>
+        /// Fills the tree anew and selects the server given, with its databases.
+        /// </summary>
+        private void ShowServers(SqlServerItem selected)
+        {
+            Env.FillServerTree();
+            foreach (TreeNode node in MA.instancesControl.treeInstances.Nodes)
+            {
+                if (node.Tag != selected) continue;
+                MA.instancesControl.treeInstances.SelectedNode = node;
+                Env.RetrieveDatabases(node, string.Empty);
+            }
+            UpdateView();
+        }
+
+        private void menuFileRegister_Click(object sender, EventArgs e)
+        {
+            RegisterSqlServer();
         }
 
         private void menuFileExit_Click(object sender, EventArgs e)

@@ -13,6 +13,8 @@ namespace TalreRix.GuiTool.Wizards
     /// </summary>
     internal partial class WindowHost : Form, IWizardInformer
     {
+        const int I_BUTTONS_RIGHT_OFFSET = 15;
+
         public WizardModelBase WizardModel { get; private set; }
 
         private WizardColorSchema _ColorSchema;
@@ -181,6 +183,15 @@ namespace TalreRix.GuiTool.Wizards
             buttonSpecial.Visible = special != null;
             if (special != null)
                 buttonSpecial.Text = special.Text;
+
+            // The visible buttons line up from the right edge, 6 pixels apart.
+            int right = panelNavigation.Width - I_BUTTONS_RIGHT_OFFSET;
+            foreach (var button in new[] { buttonCancel, buttonNext, buttonBack })
+            {
+                if (!button.Visible) continue;
+                button.Left = right - button.Width;
+                right = button.Left - 6;
+            }
         }
 
         public void ShowInformation(string text)
