@@ -6,6 +6,8 @@ using System.Threading;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.SqlServerInteroperating;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
+using RegisterPage = TalreRix.GuiTool.Wizards.RegisterSqlServer.WizardPage;
+using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.RepositoryBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.Tests.Gui;
@@ -103,15 +105,16 @@ namespace TalreRix.Tests.Register
 		}
 
 		[Fact]
-		public void AWrongPasswordStopsTheRegistrationBeforeTheAgent()
+		public void AWrongPasswordStopsTheRegistrationBeforeTheAgentAndTheWizardFails()
 		{
-			using (var registrator = new SqlServerRegistrator2(new AgentListStore(Path.Combine(_Folder, AgentListStore.FILE_NAME))))
+			using (var data = new RegisterSqlServerWizardData(new AgentListStore(Path.Combine(_Folder, AgentListStore.FILE_NAME))))
 			{
-				registrator.ConnectAndValidateAndRegister(StandInLogin("wrong"), false, false);
+				data.Registrator.ConnectAndValidateAndRegister(StandInLogin("wrong"), true, false);
 
-				Assert.False(registrator.Successful);
-				Assert.Equal(18456, ((SqlException)registrator.ResultException).Number);
-				Assert.Null(registrator.AgentWrapper);
+				Assert.Equal(18456, ((SqlException)data.Registrator.ResultException).Number);
+				Assert.Null(data.Registrator.AgentWrapper);
+				Assert.Equal(RegisterPage.Fail, data.GetNextPage());
+				Assert.StartsWith("Login failed for user 'sa'.", data.GetErrorText());
 			}
 		}
 
