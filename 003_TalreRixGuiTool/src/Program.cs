@@ -2,8 +2,11 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool.Engine.Downloading;
+using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Utils;
 using TalreRix.SharedLocalBLL;
+using TalreRix.SharedLocalBLL.Downloading;
 
 namespace TalreRix.GuiTool
 {
@@ -36,11 +39,26 @@ namespace TalreRix.GuiTool
             }
 
             var agentStore = AgentListStore.Load();
+            // The download/restore queue that needs no agent: read from the work folder, saved on exit.
+            var taskQueueWorker = new TaskQueueWorkerGui();
             using (var mainForm = new MainForm(agentStore))
             {
+                mainForm.Env.TaskQueue = CreateTaskQueue(taskQueueWorker);
                 Application.AddMessageFilter(new MouseWheelDispatcher(mainForm));
                 Application.Run(mainForm);
             }
+            taskQueueWorker.SaveAllStatesToFile();
+        }
+
+        /// <summary>
+        /// The queue starts running; the user-management credentials come with the job that asks for them.
+        /// </summary>
+        internal static ConsoleDownloadAdapter CreateTaskQueue(TaskQueueWorkerGui worker)
+        {
+            var env = new TaskManagerEnvGui(string.Empty, string.Empty);
+            var manager = new TaskQueueManager(worker, env);
+            manager.Start();
+            return new ConsoleDownloadAdapter(worker, env, manager);
         }
     }
 }

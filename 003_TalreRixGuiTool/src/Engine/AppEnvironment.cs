@@ -1,6 +1,8 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
+using TalreRix.GuiTool.Engine.Downloading;
+using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Utils;
 using TalreRix.SharedLocalBLL.Utils;
 
@@ -20,6 +22,22 @@ namespace TalreRix.GuiTool.Engine
             P = mainForm;
             AgentStore = agentStore;
             _MenuItemsController = new MenuItemsController(mainForm);
+        }
+
+        /// <summary>
+        /// The download/restore queue that runs in this process, for when no agent is active
+        /// (Program.Main's).
+        /// </summary>
+        internal ConsoleDownloadAdapter TaskQueue { get; set; }
+
+        internal TaskManagerEnvGui QueueManagerEnv
+        {
+            get { return TaskQueue == null ? null : (TaskManagerEnvGui)TaskQueue.Env; }
+        }
+
+        internal IDownloadAgentAdapter CreateTaskQueueAdapter()
+        {
+            return TaskQueue;
         }
 
         private TreeView Tree

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using TalreRix.GuiTool.Engine.ServerConnection;
 using TalreRix.GuiTool.Utils;
 using TalreRix.RepositoryBLL.ErrorListeners;
 using TalreRix.RepositoryBLL.Interfaces;

@@ -1,0 +1,12 @@
+namespace TalreRix.SharedLocalBLL.Downloading
+{
+	/// <summary>
+	/// How far a download has come, in bytes.
+	/// </summary>
+	public class DownloadProgressState
+	{
+		public long CurrentPos { get; set; }
+
+		public long Total { get; set; }
+	}
+}

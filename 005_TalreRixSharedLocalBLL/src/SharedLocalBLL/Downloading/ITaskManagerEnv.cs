@@ -1,0 +1,16 @@
+using TalreRix.RepositoryBLL.Interfaces;
+
+namespace TalreRix.SharedLocalBLL.Downloading
+{
+	/// <summary>
+	/// What the program that runs the queue gives its tasks: error logging and the notifications.
+	/// </summary>
+	public interface ITaskManagerEnv
+	{
+		IErrorManager CreateErrorManager(string fileName);
+
+		TaskExecutionResult ExecuteSendEmailTask(EmailNotifyTask task, IErrorManager errorManager);
+
+		TaskExecutionResult ExecuteMsgBoxTask(ShowMsgBoxTask task, IErrorManager errorManager);
+	}
+}

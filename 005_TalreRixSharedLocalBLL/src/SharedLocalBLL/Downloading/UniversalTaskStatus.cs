@@ -1,0 +1,20 @@
+using System;
+
+namespace TalreRix.SharedLocalBLL.Downloading
+{
+	/// <summary>
+	/// Where a queued task stands. A task's run ends Completed (its result says Success),
+	/// Failed or Interrupted.
+	/// </summary>
+	[Serializable]
+	public enum UniversalTaskStatus
+	{
+		New,
+		Current,
+		OnPause,
+		Completed,
+		Failed,
+		Interrupted,
+		Success = Completed
+	}
+}

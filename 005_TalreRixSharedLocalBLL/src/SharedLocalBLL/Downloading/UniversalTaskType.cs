@@ -1,0 +1,13 @@
+using System;
+
+namespace TalreRix.SharedLocalBLL.Downloading
+{
+	[Serializable]
+	public enum UniversalTaskType
+	{
+		DownloadBackup,
+		RestoreBackup,
+		EmailNotify,
+		ShowMsgBox
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+
+namespace TalreRix.SharedLocalBLL.Ums.UmsLight
+{
+	/// <summary>
+	/// Where the user-management service is and whom it is called for.
+	/// </summary>
+	public class UmsConnectionSettings
+	{
+		public string ServiceUrl { get; private set; }
+
+		public Guid ComponentId { get; private set; }
+
+		public string Login { get; private set; }
+
+		public string Password { get; private set; }
+
+		public string EncryptionPassword { get; private set; }
+
+		public static UmsConnectionSettings Create(string serviceUrl, Guid componentId, string login, string password, string encryptionPassword)
+		{
+			return new UmsConnectionSettings
+			{
+				ServiceUrl = serviceUrl,
+				ComponentId = componentId,
+				Login = login,
+				Password = password,
+				EncryptionPassword = encryptionPassword
+			};
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace TalreRix.SharedLocalBLL.Verification
+{
+	/// <summary>
+	/// Checks a downloaded backup file. Its members come with the verification job.
+	/// </summary>
+	public interface IVerificationExecutor
+	{
+	}
+}
