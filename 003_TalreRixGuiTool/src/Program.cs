@@ -6,7 +6,6 @@ using TalreRix.GuiTool.Engine.Downloading;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Utils;
 using TalreRix.SharedLocalBLL;
-using TalreRix.SharedLocalBLL.Downloading;
 
 namespace TalreRix.GuiTool
 {
@@ -56,7 +55,7 @@ namespace TalreRix.GuiTool
         internal static ConsoleDownloadAdapter CreateTaskQueue(TaskQueueWorkerGui worker)
         {
             var env = new TaskManagerEnvGui(string.Empty, string.Empty);
-            var manager = new TaskQueueManager(worker, env);
+            var manager = new SharedLocalBLL.Downloading.TaskQueueManager(worker, env);
             manager.Start();
             return new ConsoleDownloadAdapter(worker, env, manager);
         }

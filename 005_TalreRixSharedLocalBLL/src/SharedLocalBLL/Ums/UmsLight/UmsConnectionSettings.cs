@@ -3,18 +3,14 @@ using System;
 namespace TalreRix.SharedLocalBLL.Ums.UmsLight
 {
 	/// <summary>
-	/// Where the user-management service is and whom it is called for.
+	/// Where and as whom a client calls the user-management service.
 	/// </summary>
 	public class UmsConnectionSettings
 	{
 		public string ServiceUrl { get; private set; }
-
 		public Guid ComponentId { get; private set; }
-
 		public string Login { get; private set; }
-
 		public string Password { get; private set; }
-
 		public string EncryptionPassword { get; private set; }
 
 		public static UmsConnectionSettings Create(string serviceUrl, Guid componentId, string login, string password, string encryptionPassword)
