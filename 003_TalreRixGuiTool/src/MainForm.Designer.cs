@@ -12,6 +12,7 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuAgent;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStart;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStop;
+        internal System.Windows.Forms.ToolStripMenuItem menuAgentOptions;
         private System.Windows.Forms.ToolStrip toolMain;
         private System.Windows.Forms.ToolStripButton toolRefresh;
         internal System.Windows.Forms.ToolStripButton toolAgentStart;
@@ -46,6 +47,7 @@ namespace TalreRix.GuiTool
             this.menuAgent = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentStart = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentStop = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgentOptions = new System.Windows.Forms.ToolStripMenuItem();
             this.toolMain = new System.Windows.Forms.ToolStrip();
             this.toolRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolAgentStart = new System.Windows.Forms.ToolStripButton();
@@ -113,7 +115,8 @@ namespace TalreRix.GuiTool
             // 
             this.menuAgent.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuAgentStart,
-            this.menuAgentStop});
+            this.menuAgentStop,
+            this.menuAgentOptions});
             this.menuAgent.Name = "menuAgent";
             this.menuAgent.Text = "&Agent";
             // 
@@ -128,6 +131,12 @@ namespace TalreRix.GuiTool
             this.menuAgentStop.Name = "menuAgentStop";
             this.menuAgentStop.Text = "S&top Agent";
             this.menuAgentStop.Click += new System.EventHandler(this.menuAgentStop_Click);
+            // 
+            // menuAgentOptions
+            // 
+            this.menuAgentOptions.Name = "menuAgentOptions";
+            this.menuAgentOptions.Text = "&Options...";
+            this.menuAgentOptions.Click += new System.EventHandler(this.menuAgentOptions_Click);
             // 
             // toolMain
             // 

@@ -4,6 +4,7 @@ using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.SqlServerInteroperating;
+using TalreRix.GuiTool.TabbedDialogs.Options;
 using TalreRix.GuiTool.UserControls;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
@@ -199,6 +200,13 @@ namespace TalreRix.GuiTool
         private void menuAgentStop_Click(object sender, EventArgs e)
         {
             Env.ControlLocalAgent(false);
+        }
+
+        private void menuAgentOptions_Click(object sender, EventArgs e)
+        {
+            var server = Env.GetSelectedObject().Instance;
+            if (server != null)
+                Env.ShowOptions(server, AgentOptionTab.Authentication);
         }
     }
 }

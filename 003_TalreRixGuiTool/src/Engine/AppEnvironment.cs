@@ -3,6 +3,7 @@ using System.Threading;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine.Downloading;
 using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.TabbedDialogs.Options;
 using TalreRix.GuiTool.Utils;
 using TalreRix.SharedLocalBLL.Utils;
 
@@ -38,6 +39,42 @@ namespace TalreRix.GuiTool.Engine
         internal IDownloadAgentAdapter CreateTaskQueueAdapter()
         {
             return TaskQueue;
+        }
+
+        /// <summary>
+        /// True where the GUI has no agent to ask and the Options dialog offers only the storage
+        /// speed test; nothing starts the GUI that way yet.
+        /// </summary>
+        internal bool OnlySpeedTestAvailable { get; set; }
+
+        /// <summary>
+        /// The Options dialog of the server's agent, opened on the tab given: the options as
+        /// saved, or null when it was cancelled. A change that the agent takes only at its start
+        /// offers to restart this machine's agent.
+        /// </summary>
+        internal OptionsFormData ShowOptions(SqlServerItem server, AgentOptionTab startPage)
+        {
+            using (var form = new OptionsForm(this, server, startPage, null))
+            {
+                if (form.ShowDialog(P) != DialogResult.OK)
+                    return null;
+                if (form.RequiredRestartAgent && server.Agent.IsLocalServer &&
+                    MsgBox.ShowYesNo(P, "The agent must be restarted to apply the new settings. Do you want to restart it now?") == DialogResult.Yes)
+                {
+                    ControlLocalAgent(false);
+                    ControlLocalAgent(true);
+                }
+                return form.Options;
+            }
+        }
+
+        /// <summary>
+        /// Opens the Customer Portal for the agent of the selection (else this machine's).
+        /// </summary>
+        internal void LoginToCustomerPortal(LoginToCustomerPortal_Action action)
+        {
+            var server = GetSelectedObject().Instance;
+            LinkOpener.LoginToCustomerPortal(P, server != null ? server.Agent : AgentStore.LocalAgent, action);
         }
 
         private TreeView Tree

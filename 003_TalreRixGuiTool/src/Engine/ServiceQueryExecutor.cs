@@ -150,5 +150,55 @@ namespace TalreRix.GuiTool.Engine
         {
             return _Remote.CheckUpdates();
         }
+
+        public ServiceQueryResult<bool> ValidateUmsConnection(string login, string password)
+        {
+            return _Remote.ValidateUmsConnection(login, password);
+        }
+
+        public ServiceQueryResult<TransNotificationSettings> GetNotificationSettings()
+        {
+            return _Remote.GetNotificationSettings();
+        }
+
+        public ServiceQueryResult ApplyNotificationSettings(TransNotificationSettings settings)
+        {
+            return _Remote.ApplyNotificationSettings(settings);
+        }
+
+        public ServiceQueryResult SendTestMessage(TransEmailSettings settings, string emails)
+        {
+            return _Remote.SendTestMessage(settings, emails);
+        }
+
+        public ServiceQueryResult<long> GetTimeZoneOffset()
+        {
+            return _Remote.GetTimeZoneOffset();
+        }
+
+        public ServiceQueryResult<FileBakupSettingsContent> GetFilesBackupTask()
+        {
+            return _Remote.GetFilesBackupTask();
+        }
+
+        public ServiceQueryResult CancelFilesUploading()
+        {
+            return _Remote.CancelFilesUploading();
+        }
+
+        public ServiceQueryResult<CloudStorageInfo[]> GetStorageList()
+        {
+            return _Remote.GetStorageList();
+        }
+
+        public ServiceQueryResult SetCurrentStorage(CloudStorageInfo storage)
+        {
+            return _Remote.SetCurrentStorage(storage);
+        }
+
+        public ServiceQueryResult<StorageSpeedTestResult> RunStorageSpeedTest(CloudStorageInfo storage)
+        {
+            return _Remote.RunStorageSpeedTest(storage);
+        }
     }
 }

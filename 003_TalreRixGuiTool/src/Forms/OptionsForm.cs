@@ -8,7 +8,6 @@ using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.TabbedDialogs.Options;
 using TalreRix.GuiTool.TabbedDialogs.Options.Models;
 using TalreRix.GuiTool.UserControls;
-using TalreRix.GuiTool.UserControls.Agent;
 using TalreRix.GuiTool.UserControls.General;
 using TalreRix.GuiTool.Utils;
 using TalreRix.SharedLocalBLL.Utils;
@@ -184,8 +183,9 @@ namespace TalreRix.GuiTool.Forms
 
     private void tabs_SelectedIndexChanged(object sender, EventArgs e)
     {
-      // SelectedIndex is -1 while no tab is selected, which would have no key in the map.
-      if (tabs.SelectedIndex < 0) return;
+      // SelectedIndex is -1 while no tab is selected, which would have no key in the map. Under
+      // Mono adding the first page selects it before GetSettings puts it into the map.
+      if (tabs.SelectedIndex < 0 || !_indexPageToEnum.ContainsKey(tabs.SelectedIndex)) return;
 
       AgentOptionTab ctrlType = _indexPageToEnum[tabs.SelectedIndex];
       BaseOptionsTabModel tabModel = _Model.Pages[ctrlType];

@@ -15,7 +15,7 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult<HandshakeInfo> Handshake();
 
 		/// <summary>
-		/// Value is null when the option has never been set.
+		/// Value is null when the option has never been set and the agent has no default for it.
 		/// </summary>
 		ServiceQueryResult<string> GetOption(int configurationItemId);
 
@@ -91,5 +91,39 @@ namespace TalreRix.SharedLocalBLL
 		/// schedule counts).
 		/// </summary>
 		ServiceQueryResult<CloudBLL.BLL.CheckUpdateResponse> CheckUpdates();
+		/// <summary>
+		/// Checks the account's login and password with the user-management service.
+		/// </summary>
+		ServiceQueryResult<bool> ValidateUmsConnection(string login, string password);
+
+		/// <summary>
+		/// The agent's e-mail notifications; Value is null while none are set.
+		/// </summary>
+		ServiceQueryResult<TransNotificationSettings> GetNotificationSettings();
+
+		ServiceQueryResult ApplyNotificationSettings(TransNotificationSettings settings);
+
+		/// <summary>
+		/// Sends a test message with these e-mail settings to the ';'-separated addresses.
+		/// </summary>
+		ServiceQueryResult SendTestMessage(TransEmailSettings settings, string emails);
+
+		/// <summary>
+		/// The agent's UTC offset now, in ticks.
+		/// </summary>
+		ServiceQueryResult<long> GetTimeZoneOffset();
+
+		ServiceQueryResult<FileBakupSettingsContent> GetFilesBackupTask();
+
+		ServiceQueryResult CancelFilesUploading();
+
+		/// <summary>
+		/// The account's storage regions, the current one selected.
+		/// </summary>
+		ServiceQueryResult<CloudStorageInfo[]> GetStorageList();
+
+		ServiceQueryResult SetCurrentStorage(CloudStorageInfo storage);
+
+		ServiceQueryResult<StorageSpeedTestResult> RunStorageSpeedTest(CloudStorageInfo storage);
 	}
 }

@@ -25,5 +25,26 @@ namespace UmsForAgent
 		{
 			return (CheckUpdateResponse)Invoke("CheckUpdates", new object[] { componentId, productId, agentInfo })[0];
 		}
+
+		[SoapDocumentMethod(ServiceNamespace + "ValidateUser", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public bool ValidateUser(Guid componentId, string login, string password)
+		{
+			return (bool)Invoke("ValidateUser", new object[] { componentId, login, password })[0];
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "GetAvailableStorages", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public UMS.SharedTypes.StorageInfo[] GetAvailableStorages(Guid componentId)
+		{
+			return (UMS.SharedTypes.StorageInfo[])Invoke("GetAvailableStorages", new object[] { componentId })[0];
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "SetCurrentStorage", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public void SetCurrentStorage(Guid componentId, int storageId)
+		{
+			Invoke("SetCurrentStorage", new object[] { componentId, storageId });
+		}
 	}
 }

@@ -1,10 +1,16 @@
 using System;
+using System.Net;
+using System.Net.Mail;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.RepositoryBLL.Interfaces;
+using TalreRix.SharedLocalBLL.Azure.SpeedTest;
 using TalreRix.SharedLocalBLL.DALSerializable;
+using TalreRix.SharedLocalBLL.Notifications;
+using TalreRix.SharedLocalBLL.Utils;
 using TalreRix.SharedLocalBLL.Ums.UmsLight;
 using TalreRix.SharedLocalBLL.UmsLight;
 using CloudBLL.BLL;
@@ -193,6 +199,124 @@ namespace TalreRix.AgentBLL.Connectivity
 				r.Value = new ServiceFactory().CreateAuthServiceAdapter(settings).CheckUpdates(agentId, ProductId,
 					new CheckUpdatesAgentInfo { Version = RepositoryBLL.AppInfo.Version, SchedulesCount = 0, ActiveSchedulesCount = 0 });
 			}, new ServiceQueryResult<CheckUpdateResponse>());
+		}
+
+		/// <summary>
+		/// The account's sign-in is checked by the user-management service, asked as this agent.
+		/// </summary>
+		public ServiceQueryResult<bool> ValidateUmsConnection(string login, string password)
+		{
+			return Execute(r =>
+			{
+				using (var service = CreateAuthService())
+					r.Value = service.ValidateUser(SettingsStorage.Inst.Configuration.AgentID.GetValue(), login, password);
+			}, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult<TransNotificationSettings> GetNotificationSettings()
+		{
+			return Execute(r =>
+			{
+				string xml = SettingsStorage.Inst.Configuration.NotificationSettings.GetValue();
+				if (!string.IsNullOrEmpty(xml))
+					r.Value = XmlText.FromXml<TransNotificationSettings>(xml);
+			}, new ServiceQueryResult<TransNotificationSettings>());
+		}
+
+		public ServiceQueryResult ApplyNotificationSettings(TransNotificationSettings settings)
+		{
+			return Execute(r => SettingsStorage.Inst.Configuration.NotificationSettings.SetValue(XmlText.ToXml(settings)), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// Through an SMTP server only: the vendor's notification service is not reached from here.
+		/// </summary>
+		public ServiceQueryResult SendTestMessage(TransEmailSettings settings, string emails)
+		{
+			return Execute(r =>
+			{
+				if (settings.DeliveryMode != (int)NotificationDeliveryMode.SmtpServer || string.IsNullOrEmpty(settings.SmtpSettings))
+					throw new KnownException("The SQL Cloud Backup notification service cannot be reached.");
+				var smtp = SmtpServerSettings.LoadFromXml(settings.SmtpSettings);
+				using (var message = new MailMessage())
+				using (var client = new SmtpClient(smtp.Host, smtp.Port > 0 ? smtp.Port : 25))
+				{
+					message.From = new MailAddress(smtp.FromEmail, smtp.DisplayName);
+					foreach (string email in emails.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+						message.To.Add(email.Trim());
+					message.Subject = "SQL Cloud Backup test message";
+					message.Body = string.Format("This is a test message from the SQL Cloud Backup agent on {0}.", Environment.MachineName);
+					client.EnableSsl = smtp.UseSsl;
+					if (smtp.AuthenticationRequired)
+						client.Credentials = new NetworkCredential(smtp.Login, smtp.Password);
+					client.Send(message);
+				}
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<long> GetTimeZoneOffset()
+		{
+			return Execute(r => r.Value = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).Ticks, new ServiceQueryResult<long>());
+		}
+
+		/// <summary>
+		/// The agent has no file backup job: Value stays null.
+		/// </summary>
+		public ServiceQueryResult<FileBakupSettingsContent> GetFilesBackupTask()
+		{
+			return Execute(r => { }, new ServiceQueryResult<FileBakupSettingsContent>());
+		}
+
+		/// <summary>
+		/// Without a file backup job no files are being uploaded.
+		/// </summary>
+		public ServiceQueryResult CancelFilesUploading()
+		{
+			return Execute(r => { }, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<CloudStorageInfo[]> GetStorageList()
+		{
+			return Execute(r => r.Value = Array.ConvertAll(GetAvailableStorages(),
+				x => new CloudStorageInfo(x.Id, x.Name, x.IsSelected, x.UploadSpeed, x.DownloadSpeed)), new ServiceQueryResult<CloudStorageInfo[]>());
+		}
+
+		public ServiceQueryResult SetCurrentStorage(CloudStorageInfo storage)
+		{
+			return Execute(r =>
+			{
+				using (var service = CreateAuthService())
+					service.SetCurrentStorage(SettingsStorage.Inst.Configuration.AgentID.GetValue(), storage.Id);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// Writes a test blob of 5 MB into the region's container and reads it back.
+		/// </summary>
+		public ServiceQueryResult<StorageSpeedTestResult> RunStorageSpeedTest(CloudStorageInfo storage)
+		{
+			return Execute(r =>
+			{
+				var info = Array.Find(GetAvailableStorages(), x => x.Id == storage.Id);
+				if (info == null)
+					throw new KnownException(string.Format("Storage region {0} is not available.", storage.Name));
+				var tester = new StorageSpeedTester(5242880L, new RepositoryBLL.Interfaces.ErrorManager(new IErrorListener[0]));
+				tester.Run(info.ServiceContainerUrl, info.TestBlobName);
+				if (!string.IsNullOrEmpty(tester.ErrorMessage))
+					throw new KnownException(tester.ErrorMessage);
+				r.Value = new StorageSpeedTestResult { UploadSpeed = tester.UploadSpeed, DownloadSpeed = tester.DownloadSpeed };
+			}, new ServiceQueryResult<StorageSpeedTestResult>());
+		}
+
+		private static UMS.SharedTypes.StorageInfo[] GetAvailableStorages()
+		{
+			using (var service = CreateAuthService())
+				return service.GetAvailableStorages(SettingsStorage.Inst.Configuration.AgentID.GetValue()) ?? new UMS.SharedTypes.StorageInfo[0];
+		}
+
+		private static AuthenticationService CreateAuthService()
+		{
+			return new AuthenticationService(ConfigItems.DF_UMS_SERVICE_URL);
 		}
 
 		/// <summary>

@@ -14,6 +14,19 @@ namespace TalreRix.SharedLocalBLL.Features
 
 		private readonly HashSet<QuotaCanDo> _Allowed;
 
+		/// <summary>
+		/// The account's state; no call fills it yet, so it stays that of an unknown account.
+		/// </summary>
+		public readonly AccountStateInfo Info = new AccountStateInfo();
+
+		/// <summary>
+		/// The vendor's notification service sends only for a registered account.
+		/// </summary>
+		public bool CanUseNotifications
+		{
+			get { return Info.IsRegistered; }
+		}
+
 		public FeaturesManager(Guid agentId, IEnumerable<QuotaCanDo> allowed)
 		{
 			AgentId = agentId;

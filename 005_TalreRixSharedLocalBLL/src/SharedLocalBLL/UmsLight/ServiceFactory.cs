@@ -1,4 +1,5 @@
 using TalreRix.SharedLocalBLL.Ums.UmsLight;
+using TalreRix.SharedLocalBLL.Ums.UmsLight.MSWrappers;
 
 namespace TalreRix.SharedLocalBLL.UmsLight
 {
@@ -10,6 +11,11 @@ namespace TalreRix.SharedLocalBLL.UmsLight
 		public AuthServiceAdapter CreateAuthServiceAdapter(UmsConnectionSettings settings)
 		{
 			return new AuthServiceAdapter(settings);
+		}
+
+		public PublicServiceWrapper CreatePublicService(RepositoryBLL.Interfaces.ErrorManager errorManager, int productId, string url)
+		{
+			return new PublicServiceWrapper(errorManager, productId, url);
 		}
 	}
 }

@@ -34,15 +34,15 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
         protected override string LoadSettingsBody()
         {
             SdfSession sdf = new SdfSession(Model.GetQueryExecutor());
-            _Data.ValidateIntegrity = sdf.GetOption<bool>(SdfOption.ValidateIntegrity);
-            _Data.ValidationCpuUsage = sdf.GetOption<int>(SdfOption.ValidationCpuUsage);
+            _Data.ValidateIntegrity = (bool)sdf.GetOption<bool>(SdfOption.ValidateIntegrity);
+            _Data.ValidationCpuUsage = (int)sdf.GetOption<int>(SdfOption.ValidationCpuUsage);
 
             // AllowSendErrorReports is read from and written to the DoNotSendErrorReports option
             // with no inversion in either direction, so a load followed by a save keeps the stored
             // value.
-            _Data.AllowSendErrorReports = sdf.GetOption<bool>(SdfOption.DoNotSendErrorReports);
-            _Data.DisableAD = sdf.GetOption<bool>(SdfOption.DisableAD);
-            _Data.StoreHistoryLengthInMonths = sdf.GetOption<int>(SdfOption.StoreHistoryLengthInMonths);
+            _Data.AllowSendErrorReports = (bool)sdf.GetOption<bool>(SdfOption.DoNotSendErrorReports);
+            _Data.DisableAD = (bool)sdf.GetOption<bool>(SdfOption.DisableAD);
+            _Data.StoreHistoryLengthInMonths = (int)sdf.GetOption<int>(SdfOption.StoreHistoryLengthInMonths);
 
             if (sdf.WasErrors)
             {

@@ -1,10 +1,7 @@
 using System;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
-using TalreRix.GuiTool.TabbedDialogs.Options.Message;
-using TalreRix.GuiTool.TabbedDialogs.Options.View;
 using TalreRix.GuiTool.Utils;
-using TalreRix.RepositoryBLL.Interfaces.DAL;
 
 namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
 {

@@ -10,7 +10,6 @@ using TalreRix.SharedLocalBLL.UmsLight;
 using TalreRix.SharedLocalBLL.Ums.UmsLight;
 using TalreRix.SharedLocalBLL.Ums.UmsLight.MSWrappers;
 using CloudBLL.BLL;
-using CloudBLL.BLL.Interfaces;
 
 namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
 {
@@ -121,7 +120,7 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
       // is fetched from the public service, which gets an empty Guid.
       if (!Model.Env.OnlySpeedTestAvailable)
       {
-        SharedLocalBLL.IServiceManager queryExecutor = this.Model.GetQueryExecutor();
+        SharedLocalBLL.IServiceManager_10 queryExecutor = this.Model.GetQueryExecutor();
         ServiceQueryResult<CloudStorageInfo[]> result = queryExecutor.GetStorageList();
 
         if (!string.IsNullOrEmpty(result.Error))

@@ -54,9 +54,9 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
 
     protected override string LoadSettingsBody()
     {
-      SharedLocalBLL.IServiceManager queryExecutor = Model.GetQueryExecutor();
+      SharedLocalBLL.IServiceManager_10 queryExecutor = Model.GetQueryExecutor();
       SdfSession session = new SdfSession(queryExecutor);
-      _Data.EnableFileBackup = session.GetOption<bool>(AgentOption.FileBackupEnabled);
+      _Data.EnableFileBackup = (bool)session.GetOption<bool>(AgentOption.FileBackupEnabled);
       ServiceQueryResult<FileBakupSettingsContent> settingsResult = queryExecutor.GetFilesBackupTask();
       // A task counts as present only when both the settings and their Task are non-null. A query
       // error here leaves it false.
@@ -76,7 +76,7 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
     {
       if (!_Data.IsEquals(prevData.FileBackupTab))
       {
-        SharedLocalBLL.IServiceManager queryExecutor = Model.GetQueryExecutor();
+        SharedLocalBLL.IServiceManager_10 queryExecutor = Model.GetQueryExecutor();
         SdfSession session = new SdfSession(queryExecutor);
         // The flag is stored as the text "1" or "0".
         session.SetOption(AgentOption.FileBackupEnabled, _Data.EnableFileBackup ? "1" : "0");

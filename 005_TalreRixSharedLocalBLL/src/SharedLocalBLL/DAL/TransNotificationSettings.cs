@@ -1,0 +1,52 @@
+using System;
+
+namespace TalreRix.SharedLocalBLL.DAL
+{
+	/// <summary>
+	/// The agent's e-mail notifications: the weekly summary (on the schedule of
+	/// SummaryReportsScheduleXml, a ScheduleTime) and the error notifications.
+	/// </summary>
+	[Serializable]
+	public class TransNotificationSettings
+	{
+		public enum StatusValue
+		{
+			Inactive = 0,
+			Active = 1
+		}
+
+		public int Status;
+
+		public TransEmailSettings EmailSettings;
+
+		public bool SendSummaryReports;
+
+		public bool SummaryReportsUseDefaultEmails;
+
+		public string SummaryReportsSpecifiedEmailList;
+
+		public string SummaryReportsScheduleXml;
+
+		public bool SendErrorReports;
+
+		public bool ErrorReportsIncludeWarnings;
+
+		public bool ErrorReportsUseDefaultEmails;
+
+		public string ErrorReportsSpecifiedEmailList;
+
+		public bool IsEqualsTo(TransNotificationSettings other)
+		{
+			return other != null && Status == other.Status &&
+				(EmailSettings == null ? other.EmailSettings == null : EmailSettings.IsEqualsTo(other.EmailSettings)) &&
+				SendSummaryReports == other.SendSummaryReports &&
+				SummaryReportsUseDefaultEmails == other.SummaryReportsUseDefaultEmails &&
+				SummaryReportsSpecifiedEmailList == other.SummaryReportsSpecifiedEmailList &&
+				SummaryReportsScheduleXml == other.SummaryReportsScheduleXml &&
+				SendErrorReports == other.SendErrorReports &&
+				ErrorReportsIncludeWarnings == other.ErrorReportsIncludeWarnings &&
+				ErrorReportsUseDefaultEmails == other.ErrorReportsUseDefaultEmails &&
+				ErrorReportsSpecifiedEmailList == other.ErrorReportsSpecifiedEmailList;
+		}
+	}
+}
