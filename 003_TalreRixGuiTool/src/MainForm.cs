@@ -2,7 +2,14 @@ using System;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
+using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.SqlServerInteroperating;
 using TalreRix.GuiTool.UserControls;
+using TalreRix.GuiTool.UserControls.General;
+using TalreRix.GuiTool.Utils;
+using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.SharedLocalBLL.Utils;
 
 namespace TalreRix.GuiTool
 {
@@ -16,6 +23,7 @@ namespace TalreRix.GuiTool
 
         private readonly DashboardModel _Model;
         private readonly DashboardAsyncUpdater _AsyncUpdater;
+        private readonly BannerAccumulator _BannerAccumulator;
 
         public MainForm(AgentListStore agentStore)
         {
@@ -23,12 +31,73 @@ namespace TalreRix.GuiTool
 
             Env = new AppEnvironment(this, agentStore);
             _Model = new DashboardModel(agentStore);
-            var bannerAccumulator = new BannerAccumulator(agentStore, new RegBannerInfoSaver());
-            _AsyncUpdater = new DashboardAsyncUpdater(new DashboardGuiUpdater(this, _Model), _Model, bannerAccumulator, Env);
+            _BannerAccumulator = new BannerAccumulator(agentStore, new RegBannerInfoSaver());
+            _AsyncUpdater = new DashboardAsyncUpdater(new DashboardGuiUpdater(this, _Model), _Model, _BannerAccumulator, Env);
 
             MA.instancesControl.treeInstances.AfterSelect += (s, e) => UpdateView();
             MA.instancesControl.treeInstances.NodeMouseClick += treeInstances_NodeMouseClick;
             MA.Dashboard.linkDoAction.LinkLabel.LinkClicked += linkDoAction_LinkClicked;
+            MA.Dashboard.BannerAction += Dashboard_BannerAction;
+            MA.Dashboard.sectionBackupHistory.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveBackupHistory);
+            MA.Dashboard.sectionLastErrors.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveErrors);
+            MA.Dashboard.sectionRestoreHistory.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveRestoreHistory);
+            MA.Dashboard.sectionLastErrors.DismissWasClicked += sectionLastErrors_DismissWasClicked;
+        }
+
+        /// <summary>
+        /// A section's query runs for the server or database the dashboard shows.
+        /// </summary>
+        private void WithSelection(Action<InstanceAndDb> retrieve)
+        {
+            var selected = _Model.SelectedObj;
+            if (selected != null && selected.Type != SelectedObjectType.All && selected.AgentHasData)
+                retrieve(selected);
+        }
+
+        /// <summary>
+        /// The agent stops listing the error; the list and the summary are fetched again.
+        /// </summary>
+        private void sectionLastErrors_DismissWasClicked(object sender, EventArgs e)
+        {
+            var error = MA.Dashboard.sectionLastErrors.GetCurrentItem();
+            var selected = _Model.SelectedObj;
+            var executor = selected.GetExecutor();
+            if (error == null || executor == null) return;
+            ThreadWorker.CreateBackgroundThread(() =>
+            {
+                var result = executor.DismissError(selected.Instance.SqlServerInfo.Name, error);
+                ThreadGuiWorker.Invoke(this, () =>
+                {
+                    if (!string.IsNullOrEmpty(result.Error))
+                        MsgBox.ShowError(this, result.Error);
+                    WithSelection(_AsyncUpdater.RetrieveErrors);
+                    WithSelection(_AsyncUpdater.RetrieveSummary);
+                });
+            }).Start();
+        }
+
+        /// <summary>
+        /// Dismiss is remembered by the banner accumulator (in the user's registry), Details
+        /// opens the banner's address. Login, UpgradeToAzure and CheckUpdates open what their
+        /// jobs bring.
+        /// </summary>
+        private void Dashboard_BannerAction(object sender, BannerEventArgs e)
+        {
+            var banner = ((BannerControl)sender).GetBanner();
+            switch (e.Action)
+            {
+                case BannerAction.Dismiss:
+                    var diskSpaceBanner = banner as DiskSpaceOverdraftDashboardBanner;
+                    if (diskSpaceBanner != null)
+                        _BannerAccumulator.DismissDiskSpaceBanner(diskSpaceBanner);
+                    else
+                        _BannerAccumulator.DismissBanner(banner.Id);
+                    MA.Dashboard.ViewBanners(_BannerAccumulator.GetAllBanners());
+                    break;
+                case BannerAction.Url:
+                    LinkOpener.Open(e.Url);
+                    break;
+            }
         }
 
         /// <summary>
@@ -57,12 +126,32 @@ namespace TalreRix.GuiTool
         }
 
         /// <summary>
-        /// The informer's links; the actions of later jobs come with them.
+        /// The informer's links; activation, the account's status, updates and the site come
+        /// with their jobs.
         /// </summary>
         private void linkDoAction_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            if (e.Link.Tag is LinkAction && (LinkAction)e.Link.Tag == LinkAction.StartService)
-                Env.ControlLocalAgent(true);
+            if (!(e.Link.Tag is LinkAction)) return;
+            switch ((LinkAction)e.Link.Tag)
+            {
+                case LinkAction.StartService:
+                    Env.ControlLocalAgent(true);
+                    break;
+                case LinkAction.AddInstance:
+                    using (var data = new RegisterSqlServerWizardData(Env.AgentStore))
+                    using (var wizard = WizardManager.CreateRegisterSqlServerWizard(data))
+                        wizard.ShowDialog(this);
+                    Env.FillServerTree();
+                    UpdateView();
+                    break;
+                case LinkAction.UpdateSpSet:
+                    var selected = _Model.SelectedObj;
+                    if (selected.Instance == null) break;
+                    using (var form = new SpSetUpdateForm(selected.Instance, SpSetVersionController.GetCurentVersion()))
+                        form.ShowDialog(this);
+                    Env.RefreshServiceState();
+                    break;
+            }
         }
 
         /// <summary>

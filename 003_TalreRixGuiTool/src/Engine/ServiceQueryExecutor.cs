@@ -106,6 +106,11 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetErrors(sqlServerName, databaseName, range);
         }
 
+        public ServiceQueryResult DismissError(string sqlServerName, ErrorItem error)
+        {
+            return _Remote.DismissError(sqlServerName, error);
+        }
+
         public ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName)
         {
             return _Remote.GetScheduledRestoreTasks(sqlServerName);

@@ -70,8 +70,12 @@ namespace TalreRix.GuiTool.Utils
                 }
                 catch (DllNotFoundException)
                 {
-                    // No user32 (Mono): the wheel goes where WinForms sends it.
-                    return false;
+                    // No user32 (Mono): the revisions grid is found by its place on the screen;
+                    // elsewhere the wheel goes where WinForms sends it.
+                    var grid = P.MA.Dashboard.sectionBackupHistory.gridRevisions;
+                    if (!grid.Visible || !grid.RectangleToScreen(grid.ClientRectangle).Contains(point.x, point.y))
+                        return false;
+                    window_at = grid.Handle;
                 }
                 // The message is retargeted to the window under the cursor, so scrolling reaches
                 // that window even when it does not have focus.

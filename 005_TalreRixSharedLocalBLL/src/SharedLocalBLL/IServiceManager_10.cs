@@ -53,6 +53,11 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range);
 
+		/// <summary>
+		/// The error's kind (severity, area, message) is no longer listed for the server.
+		/// </summary>
+		ServiceQueryResult DismissError(string sqlServerName, ErrorItem error);
+
 		ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName);
 
 		ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed);

@@ -21,11 +21,11 @@ namespace TalreRix.Tests.Register
 	/// </summary>
 	public class RegistrationTests : IDisposable
 	{
-		const string Password = "Reg-Pass1";
+		internal const string Password = "Reg-Pass1";
 
-		readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-register-tests-" + Guid.NewGuid());
+		internal readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-register-tests-" + Guid.NewGuid());
 		readonly int _SqlPort = AgentConnectorTests.FreePort();
-		readonly LocalAgentAdapter _Agent = new LocalAgentAdapter();
+		internal readonly LocalAgentAdapter _Agent = new LocalAgentAdapter();
 		readonly Process _StandIn;
 
 		public RegistrationTests()
@@ -50,7 +50,7 @@ namespace TalreRix.Tests.Register
 			Directory.Delete(_Folder, true);
 		}
 
-		SqlServerInfo StandInLogin(string password)
+		internal SqlServerInfo StandInLogin(string password)
 		{
 			return new SqlServerInfo { Name = "127.0.0.1," + _SqlPort, Login = "sa", Password = password };
 		}
@@ -58,7 +58,7 @@ namespace TalreRix.Tests.Register
 		/// <summary>
 		/// The agent's process is up before its channel listens.
 		/// </summary>
-		private static void WaitUntilAnswered(AgentWrapper agent)
+		internal static void WaitUntilAnswered(AgentWrapper agent)
 		{
 			for (int i = 0; i < 60 && !agent.RefreshStatus().CanConnect; i++)
 				Thread.Sleep(500);

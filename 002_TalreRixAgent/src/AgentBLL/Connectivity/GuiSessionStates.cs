@@ -26,6 +26,16 @@ namespace TalreRix.AgentBLL.Connectivity
 			}
 		}
 
+		/// <summary>
+		/// Every session has the parts to fetch again.
+		/// </summary>
+		public static void Raise(EGuiState state)
+		{
+			lock (_States)
+				foreach (var sessionId in new List<Guid>(_States.Keys))
+					_States[sessionId] |= state;
+		}
+
 		public static void Reset(Guid sessionId, EGuiState state)
 		{
 			lock (_States)

@@ -128,35 +128,49 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => GuiSessionStates.Reset(sessionId, state), new ServiceQueryResult());
 		}
 
-		/// <summary>
-		/// Banners come from the account's cloud service, which this agent has not heard from.
-		/// </summary>
 		public ServiceQueryResult<BannerMessage[]> GetBannerMessages(int[] sqlServerIds)
 		{
-			return Execute(r => r.Value = new BannerMessage[0], new ServiceQueryResult<BannerMessage[]>());
+			return Execute(r => r.Value = new BannerMessageBuilder(SettingsStorage.Inst.Configuration).Build(DateTime.UtcNow), new ServiceQueryResult<BannerMessage[]>());
 		}
 
-		// The agent keeps no backups, errors or restores yet: a registered server has none.
-
+		/// <summary>
+		/// The status is the worst of the server's (or database's) backups and errors.
+		/// </summary>
 		public ServiceQueryResult<SummaryInfo> GetSummaryInfo(string sqlServerName, string databaseName)
 		{
 			return Execute(r =>
 			{
-				RequireRegistered(sqlServerName);
-				r.Value = new SummaryInfo { GeneralStatus = SummaryStatus.Success, Backups = new BackupSummary(), Events = new EventsSummary() };
+				int id = RequireRegistered(sqlServerName);
+				var storage = SettingsStorage.Inst;
+				var summary = new SummaryInfo { Backups = storage.RevRegistrator.GetSummary(id, databaseName), Events = storage.Errors.GetSummary(id, databaseName) };
+				summary.GeneralStatus = summary.Events.Errors > 0 ? SummaryStatus.Error
+					: summary.Events.Warnings > 0 || summary.Backups.Failed > 0 ? SummaryStatus.Warning : SummaryStatus.Success;
+				r.Value = summary;
 			}, new ServiceQueryResult<SummaryInfo>());
 		}
 
 		public ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range)
 		{
-			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new TransRevisionInfo[0]; }, new ServiceQueryResult<TransRevisionInfo[]>());
+			return Execute(r => r.Value = SettingsStorage.Inst.RevRegistrator.GetHistory(RequireRegistered(sqlServerName), databaseName, range), new ServiceQueryResult<TransRevisionInfo[]>());
 		}
 
 		public ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range)
 		{
-			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new ErrorItem[0]; }, new ServiceQueryResult<ErrorItem[]>());
+			return Execute(r => r.Value = SettingsStorage.Inst.Errors.Get(RequireRegistered(sqlServerName), databaseName, range), new ServiceQueryResult<ErrorItem[]>());
 		}
 
+		public ServiceQueryResult DismissError(string sqlServerName, ErrorItem error)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Errors.Dismiss(RequireRegistered(sqlServerName), error);
+				GuiSessionStates.Raise(EGuiState.Errors);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The agent keeps no scheduled restore tasks yet, so a registered server has none.
+		/// </summary>
 		public ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName)
 		{
 			return Execute(r =>
@@ -168,18 +182,27 @@ namespace TalreRix.AgentBLL.Connectivity
 
 		public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)
 		{
-			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new RestoredRevision[0]; }, new ServiceQueryResult<RestoredRevision[]>());
+			return Execute(r => r.Value = SettingsStorage.Inst.Restores.Get(RequireRegistered(sqlServerName), databaseName, range, backupTypes, onlyFailed), new ServiceQueryResult<RestoredRevision[]>());
 		}
 
 		public ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid)
 		{
-			return Execute(r => { throw new KnownException(string.Format("Restore task {0} does not exist.", taskId)); }, new ServiceQueryResult());
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Restores.TryAgain(taskId, revisionGuid);
+				GuiSessionStates.Raise(EGuiState.RestoreHistory);
+			}, new ServiceQueryResult());
 		}
 
-		private static void RequireRegistered(string sqlServerName)
+		/// <summary>
+		/// The registered server's id.
+		/// </summary>
+		private static int RequireRegistered(string sqlServerName)
 		{
-			if (SettingsStorage.Inst.SqlServers.Find(sqlServerName) == null)
+			var server = SettingsStorage.Inst.SqlServers.Find(sqlServerName);
+			if (server == null)
 				throw NotRegistered(sqlServerName);
+			return server.Id;
 		}
 
 		private static Exception NotRegistered(string sqlServer)

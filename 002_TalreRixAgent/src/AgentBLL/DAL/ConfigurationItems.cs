@@ -5,7 +5,9 @@ namespace TalreRix.AgentBLL.DAL
 {
 	/// <summary>
 	/// The options of the main storage, kept as text by id in its Configuration table. Ids 1 and
-	/// 2 are the agent's own; clients may read and write any id.
+	/// 2 are the agent's own, ids from 101 the account's state as activation and the account's
+	/// updates give it and the newest version the update check found; clients may read and write
+	/// any id.
 	/// </summary>
 	public class ConfigurationItems
 	{
@@ -15,11 +17,57 @@ namespace TalreRix.AgentBLL.DAL
 
 		public readonly ConfigItem<bool> SendReportsFromAgent;
 
+		/// <summary>
+		/// 0 until the agent is activated: an agent never activated has no plan.
+		/// </summary>
+		public readonly ConfigItem<int> AccountId;
+
+		public readonly ConfigItem<bool> PlanIsTrial;
+
+		/// <summary>
+		/// DateTime.MinValue when the plan has no end.
+		/// </summary>
+		public readonly ConfigItem<DateTime> PlanPeriodEndUtc;
+
+		public readonly ConfigItem<DateTime> PlanGracePeriodEndUtc;
+
+		/// <summary>
+		/// Bytes the account's cloud storage holds, and its quota (0: none).
+		/// </summary>
+		public readonly ConfigItem<long> UsedDiskSpace;
+
+		public readonly ConfigItem<long> DiskSpaceQuota;
+
+		/// <summary>
+		/// Percentages of the quota: from ThresholdNonStrict the use is told, from Threshold
+		/// warned of.
+		/// </summary>
+		public readonly ConfigItem<int> DiskSpaceThreshold;
+
+		public readonly ConfigItem<int> DiskSpaceThresholdNonStrict;
+
+		/// <summary>
+		/// Empty until the update check finds a version.
+		/// </summary>
+		public readonly ConfigItem<string> NewAgentVersion;
+
+		public readonly ConfigItem<string> NewAgentVersionUrl;
+
 		public ConfigurationItems(SqliteStorage storage)
 		{
 			_Storage = storage;
 			AgentID = new ConfigItem<Guid>(this, 1, Guid.Empty);
 			SendReportsFromAgent = new ConfigItem<bool>(this, 2, true);
+			AccountId = new ConfigItem<int>(this, 101, 0);
+			PlanIsTrial = new ConfigItem<bool>(this, 102, false);
+			PlanPeriodEndUtc = new ConfigItem<DateTime>(this, 103, DateTime.MinValue);
+			PlanGracePeriodEndUtc = new ConfigItem<DateTime>(this, 104, DateTime.MinValue);
+			UsedDiskSpace = new ConfigItem<long>(this, 105, 0);
+			DiskSpaceQuota = new ConfigItem<long>(this, 106, 0);
+			DiskSpaceThreshold = new ConfigItem<int>(this, 107, 90);
+			DiskSpaceThresholdNonStrict = new ConfigItem<int>(this, 108, 80);
+			NewAgentVersion = new ConfigItem<string>(this, 109, string.Empty);
+			NewAgentVersionUrl = new ConfigItem<string>(this, 110, string.Empty);
 		}
 
 		/// <summary>

@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
 using Mono.Data.Sqlite;
+using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.DALSerializable;
+using TalreRix.StorageSharedTypes;
 
 namespace TalreRix.AgentBLL.DAL
 {
@@ -9,6 +14,7 @@ namespace TalreRix.AgentBLL.DAL
 	{
 		public const string StatusIncomplete = "Incomplete";
 		public const string StatusBackupFailed = "BackupFailed";
+		public const string StatusSuccess = "Success";
 
 		private readonly SqliteStorage _Storage;
 
@@ -28,6 +34,78 @@ namespace TalreRix.AgentBLL.DAL
 				command.Parameters.AddWithValue("@failed", StatusBackupFailed);
 				command.Parameters.AddWithValue("@incomplete", StatusIncomplete);
 				command.ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>
+		/// The server's revisions (of one database unless databaseName is empty) started within
+		/// the range, newest first.
+		/// </summary>
+		public TransRevisionInfo[] GetHistory(int sqlServerId, string databaseName, HistoryRange range)
+		{
+			var list = new List<TransRevisionInfo>();
+			using (var connection = _Storage.OpenConnection())
+			using (var command = SqliteStorage.CreateHistoryCommand(connection,
+				"SELECT Guid, DatabaseName, FileName, BackupType, StorageType, StartCreateUtc, Status, ValidationStatus, BackupSize, RevisionSize FROM Revisions",
+				"DatabaseName", "StartCreateUtc", sqlServerId, databaseName, range))
+			{
+				command.CommandText += " ORDER BY StartCreateUtc DESC";
+				using (var reader = command.ExecuteReader())
+					while (reader.Read())
+					list.Add(new TransRevisionInfo
+					{
+						Guid = new Guid(reader.GetString(0)),
+						Database = reader.GetString(1),
+						FileName = reader.IsDBNull(2) ? null : reader.GetString(2),
+						BackupType = (RevBackupType)reader.GetInt32(3),
+						StorageType = (RevStorageType)reader.GetInt32(4),
+						StartCreateUtc = new DateTime(reader.GetInt64(5), DateTimeKind.Utc),
+						BackupStatus = ToBackupStatus(reader.GetString(6)),
+						ValidationStatus = (ValidationStatus)reader.GetInt32(7),
+						BackupSize = reader.GetInt64(8),
+						RevisionSize = reader.GetInt64(9),
+						UploadLocations = new Rev2UploadLocation[0]
+					});
+			}
+			return list.ToArray();
+		}
+
+		/// <summary>
+		/// All the server's (or database's) revisions: how many, how many failed, when the last
+		/// one succeeded.
+		/// </summary>
+		public BackupSummary GetSummary(int sqlServerId, string databaseName)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = SqliteStorage.CreateHistoryCommand(connection,
+				"SELECT COUNT(*), IFNULL(SUM(Status = @failed), 0), MAX(CASE WHEN Status = @success THEN StartCreateUtc END) FROM Revisions",
+				"DatabaseName", null, sqlServerId, databaseName, null))
+			{
+				command.Parameters.AddWithValue("@failed", StatusBackupFailed);
+				command.Parameters.AddWithValue("@success", StatusSuccess);
+				using (var reader = command.ExecuteReader())
+				{
+					reader.Read();
+					return new BackupSummary
+					{
+						Total = Convert.ToInt32(reader.GetValue(0)),
+						Failed = Convert.ToInt32(reader.GetValue(1)),
+						LastSuccessUtc = reader.IsDBNull(2) ? (DateTime?)null : new DateTime(Convert.ToInt64(reader.GetValue(2)), DateTimeKind.Utc)
+					};
+				}
+			}
+		}
+
+		private static BackupStatus ToBackupStatus(string status)
+		{
+			switch (status)
+			{
+				case StatusSuccess:
+					return BackupStatus.Success;
+				case StatusBackupFailed:
+					return BackupStatus.Failed;
+				default:
+					return BackupStatus.InProgress;
 			}
 		}
 	}

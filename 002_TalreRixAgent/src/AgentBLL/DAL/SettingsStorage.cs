@@ -6,8 +6,8 @@ using TalreRix.RepositoryBLL;
 namespace TalreRix.AgentBLL.DAL
 {
 	/// <summary>
-	/// The agent's main storage: its configuration items, its revisions and the SQL Servers
-	/// registered with it. A new storage gets a new agent id.
+	/// The agent's main storage: its configuration items, its revisions, errors and restored
+	/// revisions, and the SQL Servers registered with it. A new storage gets a new agent id.
 	/// </summary>
 	public class SettingsStorage : SqliteStorage
 	{
@@ -21,6 +21,10 @@ namespace TalreRix.AgentBLL.DAL
 		public readonly RevRegistrator RevRegistrator;
 
 		public readonly SqlServerList SqlServers;
+
+		public readonly ErrorList Errors;
+
+		public readonly RestoreHistory Restores;
 
 		public static SettingsStorage Inst
 		{
@@ -51,6 +55,8 @@ namespace TalreRix.AgentBLL.DAL
 			Configuration = new ConfigurationItems(this);
 			RevRegistrator = new RevRegistrator(this);
 			SqlServers = new SqlServerList(this);
+			Errors = new ErrorList(this);
+			Restores = new RestoreHistory(this);
 			if (WasCreated)
 				Configuration.AgentID.SetValue(Guid.NewGuid());
 		}

@@ -1,6 +1,8 @@
 using System.IO;
+using System.Text;
 using Mono.Data.Sqlite;
 using TalreRix.AgentBLL.DalServiceObjects;
+using TalreRix.SharedLocalBLL.DAL;
 
 namespace TalreRix.AgentBLL.DAL
 {
@@ -39,6 +41,31 @@ namespace TalreRix.AgentBLL.DAL
 			var connection = new SqliteConnection("Data Source=" + fileName + ";Version=3");
 			connection.Open();
 			return connection;
+		}
+
+		/// <summary>
+		/// select with the dashboard's filter: the server's rows, of one database unless
+		/// databaseName is empty, and, where dateColumn and range are given, within the range;
+		/// the caller appends its grouping and order.
+		/// </summary>
+		public static SqliteCommand CreateHistoryCommand(SqliteConnection connection, string select, string databaseColumn, string dateColumn, int sqlServerId, string databaseName, HistoryRange range)
+		{
+			var text = new StringBuilder(select).Append(" WHERE SqlServerId = @server");
+			var command = new SqliteCommand(connection);
+			command.Parameters.AddWithValue("@server", sqlServerId);
+			if (!string.IsNullOrEmpty(databaseName))
+			{
+				text.Append(" AND ").Append(databaseColumn).Append(" = @db COLLATE NOCASE");
+				command.Parameters.AddWithValue("@db", databaseName);
+			}
+			if (dateColumn != null && range != null)
+			{
+				text.AppendFormat(" AND {0} >= @from AND {0} <= @to", dateColumn);
+				command.Parameters.AddWithValue("@from", range.FromUtc.Ticks);
+				command.Parameters.AddWithValue("@to", range.ToUtc.Ticks);
+			}
+			command.CommandText = text.ToString();
+			return command;
 		}
 	}
 }

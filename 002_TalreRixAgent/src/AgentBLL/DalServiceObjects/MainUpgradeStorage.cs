@@ -2,7 +2,8 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 {
 	/// <summary>
 	/// The main storage's scripts: version 1 holds the configuration items and the revisions,
-	/// version 65 adds the registered SQL Servers.
+	/// version 64 what the dashboard reads (the revisions' backups, the errors, the restored
+	/// revisions), version 65 adds the registered SQL Servers. Dates are UTC ticks.
 	/// </summary>
 	public class MainUpgradeStorage : IUpgradeStorage
 	{
@@ -13,6 +14,23 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 				case 1:
 					return "CREATE TABLE Configuration (Id INTEGER PRIMARY KEY, Value TEXT);" +
 						"CREATE TABLE Revisions (Id INTEGER PRIMARY KEY AUTOINCREMENT, Status TEXT NOT NULL);";
+				case 64:
+					return "ALTER TABLE Revisions ADD COLUMN Guid TEXT;" +
+						"ALTER TABLE Revisions ADD COLUMN SqlServerId INTEGER;" +
+						"ALTER TABLE Revisions ADD COLUMN DatabaseName TEXT;" +
+						"ALTER TABLE Revisions ADD COLUMN FileName TEXT;" +
+						"ALTER TABLE Revisions ADD COLUMN BackupType INTEGER NOT NULL DEFAULT 0;" +
+						"ALTER TABLE Revisions ADD COLUMN StorageType INTEGER NOT NULL DEFAULT 0;" +
+						"ALTER TABLE Revisions ADD COLUMN StartCreateUtc INTEGER NOT NULL DEFAULT 0;" +
+						"ALTER TABLE Revisions ADD COLUMN ValidationStatus INTEGER NOT NULL DEFAULT 0;" +
+						"ALTER TABLE Revisions ADD COLUMN BackupSize INTEGER NOT NULL DEFAULT 0;" +
+						"ALTER TABLE Revisions ADD COLUMN RevisionSize INTEGER NOT NULL DEFAULT 0;" +
+						"CREATE TABLE Errors (Id INTEGER PRIMARY KEY AUTOINCREMENT, SqlServerId INTEGER NOT NULL, DatabaseName TEXT, " +
+						"Severity INTEGER NOT NULL, Area TEXT, Message TEXT, DateUtc INTEGER NOT NULL, Dismissed INTEGER NOT NULL DEFAULT 0);" +
+						"CREATE TABLE RestoredRevisions (Id INTEGER PRIMARY KEY AUTOINCREMENT, TaskId INTEGER NOT NULL, SqlServerId INTEGER NOT NULL, " +
+						"Guid TEXT NOT NULL, FileName TEXT, TargetDbName TEXT, BackupType INTEGER NOT NULL, StorageType INTEGER NOT NULL, " +
+						"BackupStartedUtc INTEGER NOT NULL, RestoreStartedUtc INTEGER, RevisionSize INTEGER NOT NULL DEFAULT 0, " +
+						"SizeToDownload INTEGER NOT NULL DEFAULT 0, RestoreStatus INTEGER NOT NULL, DownloadStatus INTEGER NOT NULL DEFAULT 0);";
 				case 65:
 					return "CREATE TABLE SqlServers (Id INTEGER PRIMARY KEY AUTOINCREMENT, Name TEXT NOT NULL, DisplayName TEXT, " +
 						"WinAuth INTEGER NOT NULL, Login TEXT, Password TEXT);";

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using Mono.Data.Sqlite;
+using TalreRix.RepositoryBLL.Utils;
+using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.StorageSharedTypes;
+
+namespace TalreRix.AgentBLL.DAL
+{
+	/// <summary>
+	/// The revisions the agent's scheduled restore tasks restored or tried to, kept in the main
+	/// storage's RestoredRevisions table.
+	/// </summary>
+	public class RestoreHistory
+	{
+		private readonly SqliteStorage _Storage;
+
+		public RestoreHistory(SqliteStorage storage)
+		{
+			_Storage = storage;
+		}
+
+		/// <summary>
+		/// The restores into the server (into one database unless databaseName is empty) of
+		/// revisions backed up within the range, of the given backup types, newest first.
+		/// </summary>
+		public RestoredRevision[] Get(int sqlServerId, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)
+		{
+			var list = new List<RestoredRevision>();
+			using (var connection = _Storage.OpenConnection())
+			using (var command = SqliteStorage.CreateHistoryCommand(connection,
+				"SELECT TaskId, Guid, FileName, TargetDbName, BackupType, StorageType, BackupStartedUtc, RestoreStartedUtc, RevisionSize, SizeToDownload, RestoreStatus, DownloadStatus FROM RestoredRevisions",
+				"TargetDbName", "BackupStartedUtc", sqlServerId, databaseName, range))
+			{
+				if (onlyFailed)
+				{
+					command.CommandText += " AND RestoreStatus = @failed";
+					command.Parameters.AddWithValue("@failed", (int)RestoredRevisionStatus.Failed);
+				}
+				command.CommandText += " ORDER BY BackupStartedUtc DESC";
+				using (var reader = command.ExecuteReader())
+					while (reader.Read())
+					{
+						var backupType = (RevBackupType)reader.GetInt32(4);
+						if ((ToFlag(backupType) & backupTypes) == 0)
+							continue;
+						list.Add(new RestoredRevision
+						{
+							TaskId = reader.GetInt32(0),
+							Guid = new Guid(reader.GetString(1)),
+							Filename = reader.IsDBNull(2) ? null : reader.GetString(2),
+							TargetDbName = reader.IsDBNull(3) ? null : reader.GetString(3),
+							BackupType = backupType,
+							StorageType = (RevStorageType)reader.GetInt32(5),
+							BackupStartedUtc = new DateTime(reader.GetInt64(6), DateTimeKind.Utc),
+							RestoreStartedUtc = reader.IsDBNull(7) ? (DateTime?)null : new DateTime(reader.GetInt64(7), DateTimeKind.Utc),
+							RevisionSize = reader.GetInt64(8),
+							SizeToDownload = reader.GetInt64(9),
+							RestoreStatus = (RestoredRevisionStatus)reader.GetInt32(10),
+							DownloadStatus = (RestoredRevisionDownloadStatus)reader.GetInt32(11)
+						});
+					}
+			}
+			return list.ToArray();
+		}
+
+		/// <summary>
+		/// A failed restore of the revision by the task is put back to be restored; the task's
+		/// worker takes it up again.
+		/// </summary>
+		public void TryAgain(int taskId, Guid revisionGuid)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("UPDATE RestoredRevisions SET RestoreStatus = @restoring, RestoreStartedUtc = NULL " +
+				"WHERE TaskId = @task AND Guid = @guid AND RestoreStatus = @failed", connection))
+			{
+				command.Parameters.AddWithValue("@restoring", (int)RestoredRevisionStatus.Restoring);
+				command.Parameters.AddWithValue("@task", taskId);
+				command.Parameters.AddWithValue("@guid", revisionGuid.ToString());
+				command.Parameters.AddWithValue("@failed", (int)RestoredRevisionStatus.Failed);
+				if (command.ExecuteNonQuery() == 0)
+					throw new KnownException(string.Format("Restore task {0} has no failed restore of revision {1}.", taskId, revisionGuid));
+			}
+		}
+
+		private static RevBackupTypeFlags ToFlag(RevBackupType type)
+		{
+			switch (type)
+			{
+				case RevBackupType.Full:
+					return RevBackupTypeFlags.Full;
+				case RevBackupType.Differential:
+					return RevBackupTypeFlags.Differential;
+				case RevBackupType.TransactionLog:
+					return RevBackupTypeFlags.TransactionLog;
+				default:
+					return RevBackupTypeFlags.None;
+			}
+		}
+	}
+}
