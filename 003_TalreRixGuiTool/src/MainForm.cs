@@ -8,6 +8,7 @@ using TalreRix.GuiTool.UserControls;
 using TalreRix.GuiTool.UserControls.General;
 using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.SharedLocalBLL.Utils;
 
@@ -138,18 +139,10 @@ namespace TalreRix.GuiTool
                     Env.ControlLocalAgent(true);
                     break;
                 case LinkAction.AddInstance:
-                    using (var data = new RegisterSqlServerWizardData(Env.AgentStore))
-                    using (var wizard = WizardManager.CreateRegisterSqlServerWizard(data))
-                        wizard.ShowDialog(this);
-                    Env.FillServerTree();
-                    UpdateView();
+                    RegisterSqlServer();
                     break;
                 case LinkAction.UpdateSpSet:
-                    var selected = _Model.SelectedObj;
-                    if (selected.Instance == null) break;
-                    using (var form = new SpSetUpdateForm(selected.Instance, SpSetVersionController.GetCurentVersion()))
-                        form.ShowDialog(this);
-                    Env.RefreshServiceState();
+                    UpdateSpSet(Env.GetSelectedObject().Instance);
                     break;
             }
         }
@@ -166,6 +159,7 @@ namespace TalreRix.GuiTool
             bool local = server.Agent != null && server.Agent.IsLocalServer;
             menuTreeServerStart.Enabled = local && server.Agent.Status == AgentStatus.Stopped;
             menuTreeServerStop.Enabled = local && server.Agent.Status == AgentStatus.Active;
+            menuTreeServerEdit.Enabled = server.CanExecuteQueries();
             menuTreeServer.Show(MA.instancesControl.treeInstances, e.Location);
         }
 
@@ -185,7 +179,72 @@ namespace TalreRix.GuiTool
                     if (node != null)
                         Env.RetrieveDatabases(node, string.Empty);
                     break;
+                case DashboardTreeServerAction.EditRegistration:
+                    EditRegistration((SqlServerItem)node.Tag);
+                    break;
+                case DashboardTreeServerAction.DeleteRegistration:
+                    DeleteRegistration((SqlServerItem)node.Tag);
+                    break;
             }
+        }
+
+        /// <summary>
+        /// A registered server joins the tree with its databases.
+        /// </summary>
+        private void RegisterSqlServer()
+        {
+            using (var data = new RegisterSqlServerWizardData(Env.AgentStore))
+            using (var wizard = WizardManager.CreateRegisterSqlServerWizard(data))
+            {
+                wizard.ShowDialog(this);
+                if (data.RegisteredServer != null)
+                    ShowServers(data.RegisteredServer);
+            }
+        }
+
+        private void EditRegistration(SqlServerItem server)
+        {
+            using (var form = new EditRegistrationForm(server.SqlServerInfo, server.Agent))
+            {
+                if (form.ShowDialog(this) != DialogResult.OK) return;
+            }
+            Env.AgentStore.Save();
+            ShowServers(server);
+        }
+
+        private void DeleteRegistration(SqlServerItem server)
+        {
+            using (var wizard = WizardManager.CreateDeleteSqlServerWizard(new DeleteSqlServerWizardData(server, Env.AgentStore)))
+                wizard.ShowDialog(this);
+            ShowServers(null);
+        }
+
+        private void UpdateSpSet(SqlServerItem server)
+        {
+            if (server == null) return;
+            using (var form = new SpSetUpdateForm(server, SpSetVersionController.GetCurentVersion()))
+                form.ShowDialog(this);
+            Env.RefreshServiceState();
+        }
+
+        /// <summary>
+        /// Fills the tree anew and selects the server given, with its databases.
+        /// </summary>
+        private void ShowServers(SqlServerItem selected)
+        {
+            Env.FillServerTree();
+            foreach (TreeNode node in MA.instancesControl.treeInstances.Nodes)
+            {
+                if (node.Tag != selected) continue;
+                MA.instancesControl.treeInstances.SelectedNode = node;
+                Env.RetrieveDatabases(node, string.Empty);
+            }
+            UpdateView();
+        }
+
+        private void menuFileRegister_Click(object sender, EventArgs e)
+        {
+            RegisterSqlServer();
         }
 
         private void menuFileExit_Click(object sender, EventArgs e)
