@@ -68,10 +68,11 @@ namespace TalreRix.GuiTool.Utils
                 {
                     window_at = WindowFromPoint(point);
                 }
-                catch (DllNotFoundException)
+                catch (TypeLoadException)
                 {
-                    // No user32 (Mono): the revisions grid is found by its place on the screen;
-                    // elsewhere the wheel goes where WinForms sends it.
+                    // No user32 (Mono: DllNotFoundException or EntryPointNotFoundException): the
+                    // revisions grid is found by its place on the screen; elsewhere the wheel goes
+                    // where WinForms sends it.
                     var grid = P.MA.Dashboard.sectionBackupHistory.gridRevisions;
                     if (!grid.Visible || !grid.RectangleToScreen(grid.ClientRectangle).Contains(point.x, point.y))
                         return false;
