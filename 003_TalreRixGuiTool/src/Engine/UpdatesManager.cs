@@ -199,7 +199,8 @@ namespace TalreRix.GuiTool.Engine
             if (!NeedInstallUpdates)
                 return;
 
-            UpdateSoftware(_SetupFileName);
+            // Where no msiexec can run the setup (Mono), starting it throws: shown like any other failure here.
+            TryDo(delegate { UpdateSoftware(_SetupFileName); });
         }
 
         /// <summary>
@@ -211,7 +212,8 @@ namespace TalreRix.GuiTool.Engine
               del();
             }
             catch (Exception exc) {
-              MsgBox.ShowException(_ParentForm, string.Empty, exc);
+              // After the main form has closed (InstallUpdates) the box has no owner.
+              MsgBox.ShowException(_ParentForm != null && _ParentForm.IsDisposed ? null : _ParentForm, string.Empty, exc);
             }
         }
     }

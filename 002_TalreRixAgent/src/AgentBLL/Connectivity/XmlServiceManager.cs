@@ -5,6 +5,10 @@ using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.DALSerializable;
+using TalreRix.SharedLocalBLL.Ums.UmsLight;
+using TalreRix.SharedLocalBLL.UmsLight;
+using CloudBLL.BLL;
+using UmsForAgent;
 
 namespace TalreRix.AgentBLL.Connectivity
 {
@@ -193,6 +197,33 @@ namespace TalreRix.AgentBLL.Connectivity
 				GuiSessionStates.Raise(EGuiState.RestoreHistory);
 			}, new ServiceQueryResult());
 		}
+
+		/// <summary>
+		/// The agent asks the update service as itself; it keeps no schedules yet, so both of its
+		/// counts are 0. The version found is kept for the dashboard's update banner.
+		/// </summary>
+		public ServiceQueryResult<CheckUpdateResponse> CheckUpdates()
+		{
+			return Execute(r =>
+			{
+				var configuration = SettingsStorage.Inst.Configuration;
+				var agentId = configuration.AgentID.GetValue();
+				var settings = UmsConnectionSettings.Create(ConfigItems.DF_UMS_SERVICE_URL, agentId, string.Empty, string.Empty, string.Empty);
+				r.Value = new ServiceFactory().CreateAuthServiceAdapter(settings).CheckUpdates(agentId, ProductId,
+					new CheckUpdatesAgentInfo { Version = RepositoryBLL.AppInfo.Version, SchedulesCount = 0, ActiveSchedulesCount = 0 });
+				if (r.Value != null && r.Value.Type == ResultType.Success && r.Value.VersionInfo != null)
+				{
+					configuration.NewAgentVersion.SetValue(r.Value.VersionInfo.NewAgentVersion ?? string.Empty);
+					configuration.NewAgentVersionUrl.SetValue(r.Value.VersionInfo.NewAgentVersionURL ?? string.Empty);
+					GuiSessionStates.Raise(EGuiState.Banners);
+				}
+			}, new ServiceQueryResult<CheckUpdateResponse>());
+		}
+
+		/// <summary>
+		/// The product's id in update checks, as the GUI sends it.
+		/// </summary>
+		private const int ProductId = 16;
 
 		/// <summary>
 		/// The registered server's id.
