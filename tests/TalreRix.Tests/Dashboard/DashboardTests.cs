@@ -108,8 +108,9 @@ namespace TalreRix.Tests.Dashboard
 
 		/// <summary>
 		/// A never activated agent has no plan: no banner of it. The account's cloud storage at
-		/// 85% (between the thresholds) is told; dismissed, it stays hidden in the next GUI, and
-		/// comes back once the use grows past the dismissed value.
+		/// 85% (between the thresholds) and a newer version found are told; dismissed, they stay
+		/// hidden in the next GUI, and the storage banner comes back once the use grows past the
+		/// dismissed value.
 		/// </summary>
 		[Fact]
 		public void ADismissedBannerStaysDismissedAfterARestart()
@@ -130,6 +131,12 @@ namespace TalreRix.Tests.Dashboard
 				Assert.Equal(85, banner.Percents);
 				Assert.Contains(banner.Buttons, x => x.Action == BannerAction.Dismiss);
 				accumulator.DismissDiskSpaceBanner(banner);
+
+				executor.SetOption(109, "99.0.0.0");
+				accumulator.UpdateBannerForAgent(agent.Features.AgentId, executor.GetBannerMessages(new int[0]).Value);
+				var update = Assert.Single(accumulator.GetAllBanners());
+				Assert.Equal(BannerId.RecommendedToInstallUpdate, update.Id);
+				accumulator.DismissBanner(update.Id);
 
 				var afterRestart = new BannerAccumulator(_Store, new RegBannerInfoSaver("BannersTest"));
 				afterRestart.UpdateBannerForAgent(agent.Features.AgentId, executor.GetBannerMessages(new int[0]).Value);

@@ -209,7 +209,7 @@ namespace TalreRix.GuiTool.Engine.Dashboard
             {
                 result.Add(uniqueBanners[BannerId.TrialPeriodExpired]);
             }
-            if (uniqueBanners.ContainsKey(BannerId.RecommendedToInstallUpdate))
+            if (uniqueBanners.ContainsKey(BannerId.RecommendedToInstallUpdate) && _InfoSaver.GetValue(BannerId.RecommendedToInstallUpdate) <= 0)
             {
                 result.Add(uniqueBanners[BannerId.RecommendedToInstallUpdate]);
             }
