@@ -138,35 +138,49 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => GuiSessionStates.Reset(sessionId, state), new ServiceQueryResult());
 		}
 
-		/// <summary>
-		/// Banners come from the account's cloud service, which this agent has not heard from.
-		/// </summary>
 		public ServiceQueryResult<BannerMessage[]> GetBannerMessages(int[] sqlServerIds)
 		{
-			return Execute(r => r.Value = new BannerMessage[0], new ServiceQueryResult<BannerMessage[]>());
+			return Execute(r => r.Value = new BannerMessageBuilder(SettingsStorage.Inst.Configuration).Build(DateTime.UtcNow), new ServiceQueryResult<BannerMessage[]>());
 		}
 
-		// The agent keeps no backups, errors or restores yet: a registered server has none.
-
+		/// <summary>
+		/// The status is the worst of the server's (or database's) backups and errors.
+		/// </summary>
 		public ServiceQueryResult<SummaryInfo> GetSummaryInfo(string sqlServerName, string databaseName)
 		{
 			return Execute(r =>
 			{
-				RequireRegistered(sqlServerName);
-				r.Value = new SummaryInfo { GeneralStatus = SummaryStatus.Success, Backups = new BackupSummary(), Events = new EventsSummary() };
+				int id = RequireRegistered(sqlServerName);
+				var storage = SettingsStorage.Inst;
+				var summary = new SummaryInfo { Backups = storage.RevRegistrator.GetSummary(id, databaseName), Events = storage.Errors.GetSummary(id, databaseName) };
+				summary.GeneralStatus = summary.Events.Errors > 0 ? SummaryStatus.Error
+					: summary.Events.Warnings > 0 || summary.Backups.Failed > 0 ? SummaryStatus.Warning : SummaryStatus.Success;
+				r.Value = summary;
 			}, new ServiceQueryResult<SummaryInfo>());
 		}
 
 		public ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range)
 		{
-			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new TransRevisionInfo[0]; }, new ServiceQueryResult<TransRevisionInfo[]>());
+			return Execute(r => r.Value = SettingsStorage.Inst.RevRegistrator.GetHistory(RequireRegistered(sqlServerName), databaseName, range), new ServiceQueryResult<TransRevisionInfo[]>());
 		}
 
 		public ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range)
 		{
-			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new ErrorItem[0]; }, new ServiceQueryResult<ErrorItem[]>());
+			return Execute(r => r.Value = SettingsStorage.Inst.Errors.Get(RequireRegistered(sqlServerName), databaseName, range), new ServiceQueryResult<ErrorItem[]>());
 		}
 
+		public ServiceQueryResult DismissError(string sqlServerName, ErrorItem error)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Errors.Dismiss(RequireRegistered(sqlServerName), error);
+				GuiSessionStates.Raise(EGuiState.Errors);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The agent keeps no scheduled restore tasks yet, so a registered server has none.
+		/// </summary>
 		public ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName)
 		{
 			return Execute(r =>
@@ -178,26 +192,37 @@ namespace TalreRix.AgentBLL.Connectivity
 
 		public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)
 		{
-			return Execute(r => { RequireRegistered(sqlServerName); r.Value = new RestoredRevision[0]; }, new ServiceQueryResult<RestoredRevision[]>());
+			return Execute(r => r.Value = SettingsStorage.Inst.Restores.Get(RequireRegistered(sqlServerName), databaseName, range, backupTypes, onlyFailed), new ServiceQueryResult<RestoredRevision[]>());
 		}
 
 		public ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid)
 		{
-			return Execute(r => { throw new KnownException(string.Format("Restore task {0} does not exist.", taskId)); }, new ServiceQueryResult());
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Restores.TryAgain(taskId, revisionGuid);
+				GuiSessionStates.Raise(EGuiState.RestoreHistory);
+			}, new ServiceQueryResult());
 		}
 
 		/// <summary>
 		/// The agent asks the update service as itself; it keeps no schedules yet, so both of its
-		/// counts are 0.
+		/// counts are 0. The version found is kept for the dashboard's update banner.
 		/// </summary>
 		public ServiceQueryResult<CheckUpdateResponse> CheckUpdates()
 		{
 			return Execute(r =>
 			{
-				var agentId = SettingsStorage.Inst.Configuration.AgentID.GetValue();
+				var configuration = SettingsStorage.Inst.Configuration;
+				var agentId = configuration.AgentID.GetValue();
 				var settings = UmsConnectionSettings.Create(ConfigItems.DF_UMS_SERVICE_URL, agentId, string.Empty, string.Empty, string.Empty);
 				r.Value = new ServiceFactory().CreateAuthServiceAdapter(settings).CheckUpdates(agentId, ProductId,
 					new CheckUpdatesAgentInfo { Version = RepositoryBLL.AppInfo.Version, SchedulesCount = 0, ActiveSchedulesCount = 0 });
+				if (r.Value != null && r.Value.Type == ResultType.Success && r.Value.VersionInfo != null)
+				{
+					configuration.NewAgentVersion.SetValue(r.Value.VersionInfo.NewAgentVersion ?? string.Empty);
+					configuration.NewAgentVersionUrl.SetValue(r.Value.VersionInfo.NewAgentVersionURL ?? string.Empty);
+					GuiSessionStates.Raise(EGuiState.Banners);
+				}
 			}, new ServiceQueryResult<CheckUpdateResponse>());
 		}
 
@@ -324,10 +349,15 @@ namespace TalreRix.AgentBLL.Connectivity
 		/// </summary>
 		private const int ProductId = 16;
 
-		private static void RequireRegistered(string sqlServerName)
+		/// <summary>
+		/// The registered server's id.
+		/// </summary>
+		private static int RequireRegistered(string sqlServerName)
 		{
-			if (SettingsStorage.Inst.SqlServers.Find(sqlServerName) == null)
+			var server = SettingsStorage.Inst.SqlServers.Find(sqlServerName);
+			if (server == null)
 				throw NotRegistered(sqlServerName);
+			return server.Id;
 		}
 
 		private static Exception NotRegistered(string sqlServer)

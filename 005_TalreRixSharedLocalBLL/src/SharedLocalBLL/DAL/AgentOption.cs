@@ -2,24 +2,24 @@ namespace TalreRix.SharedLocalBLL.DAL
 {
 	/// <summary>
 	/// Ids of the agent's options that the GUI reads and writes (GetOption/SetOption) as text;
-	/// ids 1 and 2 are the agent's own.
+	/// ids 1 to 3 and 101 on are the agent's own.
 	/// </summary>
 	public static class AgentOption
 	{
-		public const int Login = 101;
+		public const int Login = 201;
 
-		public const int Pass = 102;
+		public const int Pass = 202;
 
-		public const int ValidateIntegrity = 103;
+		public const int ValidateIntegrity = 203;
 
-		public const int ValidationCpuUsage = 104;
+		public const int ValidationCpuUsage = 204;
 
-		public const int DoNotSendErrorReports = 105;
+		public const int DoNotSendErrorReports = 205;
 
-		public const int DisableAD = 106;
+		public const int DisableAD = 206;
 
-		public const int StoreHistoryLengthInMonths = 107;
+		public const int StoreHistoryLengthInMonths = 207;
 
-		public const int FileBackupEnabled = 108;
+		public const int FileBackupEnabled = 208;
 	}
 }
