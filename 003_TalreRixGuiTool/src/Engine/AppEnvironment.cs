@@ -5,6 +5,7 @@ using TalreRix.GuiTool.Engine.Downloading;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.TabbedDialogs.Options;
 using TalreRix.GuiTool.Utils;
+using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Utils;
 
 namespace TalreRix.GuiTool.Engine
@@ -166,8 +167,11 @@ namespace TalreRix.GuiTool.Engine
                 if (!string.IsNullOrEmpty(result.ErrorMessage))
                     MsgBox.ShowError(P, result.ErrorMessage);
             }
-            // A started service opens its channel a moment after its process is up, and answers in
+            // A started service opens its channel at the port of its connection settings (which the
+            // Options dialog may have changed) a moment after its process is up, and answers in
             // safe mode until its start has finished.
+            if (start)
+                AgentStore.LocalAgent.Port = AgentConfigSettings.Load(AgentConfigSettings.GetDefaultFileName()).Port;
             for (int i = 0; start && i < 20; i++)
             {
                 if ((AgentStore.LocalAgent.RefreshStatus().MsgType & (AgentConnectionMsgType.AgentNotAccessible | AgentConnectionMsgType.SafeMode)) == 0)
