@@ -107,7 +107,7 @@ namespace TalreRix.Tests.Dashboard
 		}
 
 		/// <summary>
-		/// A never activated agent has no plan: no banner of it. The account's cloud storage at
+		/// A client can't set the account's state. A never activated agent has no plan: no banner of it. The account's cloud storage at
 		/// 85% (between the thresholds) and a newer version found are told; dismissed, they stay
 		/// hidden in the next GUI, and the storage banner comes back once the use grows past the
 		/// dismissed value.
@@ -117,11 +117,12 @@ namespace TalreRix.Tests.Dashboard
 		{
 			var agent = _Store.LocalAgent;
 			var executor = agent.QueryExecutor;
-			Assert.Null(executor.SetOption(105, "85").Error);
-			Assert.Null(executor.SetOption(106, "100").Error);
+			Assert.NotNull(executor.SetOption(101, "7").Error);
+			SetAccountState(105, "85");
+			SetAccountState(106, "100");
 			Assert.Empty(executor.GetBannerMessages(new int[0]).Value);
 
-			Assert.Null(executor.SetOption(101, "7").Error);
+			SetAccountState(101, "7");
 			var saver = new RegBannerInfoSaver("BannersTest");
 			try
 			{
@@ -142,13 +143,27 @@ namespace TalreRix.Tests.Dashboard
 				afterRestart.UpdateBannerForAgent(agent.Features.AgentId, executor.GetBannerMessages(new int[0]).Value);
 				Assert.Empty(afterRestart.GetAllBanners());
 
-				executor.SetOption(105, "88");
+				SetAccountState(105, "88");
 				afterRestart.UpdateBannerForAgent(agent.Features.AgentId, executor.GetBannerMessages(new int[0]).Value);
 				Assert.Equal(88, ((DiskSpaceOverdraftDashboardBanner)Assert.Single(afterRestart.GetAllBanners())).Percents);
 			}
 			finally
 			{
 				saver.Clear();
+			}
+		}
+
+		/// <summary>
+		/// The account's state as activation and the account's updates write it (no client may).
+		/// </summary>
+		static void SetAccountState(int id, string value)
+		{
+			using (var connection = SqliteStorage.OpenConnection(SettingsStorage.GetDefaultFileName()))
+			using (var command = new SqliteCommand("INSERT OR REPLACE INTO Configuration (Id, Value) VALUES (@id, @value)", connection))
+			{
+				command.Parameters.AddWithValue("@id", id);
+				command.Parameters.AddWithValue("@value", value);
+				command.ExecuteNonQuery();
 			}
 		}
 

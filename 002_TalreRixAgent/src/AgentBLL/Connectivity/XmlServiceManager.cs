@@ -54,9 +54,18 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = SettingsStorage.Inst.Configuration.GetOption(configurationItemId), new ServiceQueryResult<string>());
 		}
 
+		/// <summary>
+		/// The account's state (activation, plan, storage quota) is the agent's alone: no client sets it.
+		/// </summary>
 		public ServiceQueryResult SetOption(int configurationItemId, string value)
 		{
-			return Execute(r => SettingsStorage.Inst.Configuration.SetOption(configurationItemId, value), new ServiceQueryResult());
+			return Execute(r =>
+			{
+				if (ConfigurationItems.IsAccountState(configurationItemId))
+					r.Error = "The account's state is not set by a client.";
+				else
+					SettingsStorage.Inst.Configuration.SetOption(configurationItemId, value);
+			}, new ServiceQueryResult());
 		}
 
 		public ServiceQueryResult SetConfigSettings(AgentConfigSettings settings)

@@ -9,7 +9,8 @@ namespace TalreRix.AgentBLL.DAL
 	/// The options of the main storage, kept as text by id in its Configuration table. Ids 1 to
 	/// 3 are the agent's own, ids from 101 the account's state as activation and the account's
 	/// updates give it and the newest version the update check found, ids from 201 the GUI's
-	/// (AgentOption), read as their defaults until they are set; clients may read and write any id.
+	/// (AgentOption), read as their defaults until they are set; clients may read any id and write
+	/// any but the account's state.
 	/// </summary>
 	public class ConfigurationItems
 	{
@@ -88,6 +89,14 @@ namespace TalreRix.AgentBLL.DAL
 			DiskSpaceThresholdNonStrict = new ConfigItem<int>(this, 108, 80);
 			NewAgentVersion = new ConfigItem<string>(this, 109, string.Empty);
 			NewAgentVersionUrl = new ConfigItem<string>(this, 110, string.Empty);
+		}
+
+		/// <summary>
+		/// Ids 101 to 108: the account's id, plan and cloud storage use.
+		/// </summary>
+		public static bool IsAccountState(int id)
+		{
+			return id >= 101 && id <= 108;
 		}
 
 		/// <summary>
