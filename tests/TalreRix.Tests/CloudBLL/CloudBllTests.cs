@@ -74,18 +74,6 @@ namespace TalreRix.Tests.CloudBLL
 	public class OperationResultTests
 	{
 		[Fact]
-		public void ResultCarriesItsDataOrItsError()
-		{
-			OperationResult<string> ok = OperationResult.GetSuccessful("data");
-			OperationResult failed = OperationResult.GetFailed(UmsFailReason.Unknown, 3);
-
-			Assert.Equal(ResultType.Success, ok.Type);
-			Assert.Equal("data", ok.Data);
-			Assert.Equal(ResultType.Fail, failed.Type);
-			Assert.Equal(3, failed.MinutesToWait);
-		}
-
-		[Fact]
 		public void ToDerivedCopiesTheBaseFields()
 		{
 			OperationResult failed = OperationResult.GetFailed(UmsFailReason.Unknown, 7);

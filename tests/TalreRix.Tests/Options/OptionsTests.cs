@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.TabbedDialogs.Options;
@@ -32,8 +31,7 @@ namespace TalreRix.Tests.Options
 			new AgentConfigSettings { Port = AgentConnectorTests.FreePort() }.Save(AgentConfigSettings.GetDefaultFileName());
 			Assert.Null(_Adapter.StartService().ErrorMessage);
 			var agent = new AgentListStore(Path.Combine(_Folder, AgentListStore.FILE_NAME)).LocalAgent;
-			for (int i = 0; i < 60 && !agent.RefreshStatus().CanConnect; i++)
-				Thread.Sleep(500);
+			Register.RegistrationTests.WaitUntilAnswered(agent);
 			_Server = new SqlServerItem { Agent = agent, SqlServerInfo = new SqlServerInfo { Name = "options-test" } };
 		}
 
