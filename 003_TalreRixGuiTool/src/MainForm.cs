@@ -159,7 +159,7 @@ namespace TalreRix.GuiTool
             MA.instancesControl.treeInstances.SelectedNode = e.Node;
             bool local = server.Agent != null && server.Agent.IsLocalServer;
             menuTreeServerStart.Enabled = local && server.Agent.Status == AgentStatus.Stopped;
-            menuTreeServerStop.Enabled = local && server.Agent.Status == AgentStatus.Active;
+            menuTreeServerStop.Enabled = local && (server.Agent.Status == AgentStatus.Active || server.Agent.Status == AgentStatus.NotActivated);
             menuTreeServerEdit.Enabled = server.CanExecuteQueries();
             menuTreeServer.Show(MA.instancesControl.treeInstances, e.Location);
         }

@@ -58,7 +58,11 @@ namespace TalreRix.GuiTool.Engine
             }
 
             result.AddMessage(CompareVersions(handshake.Value.Version, RepositoryBLL.AppInfo.Version));
-            agent.Status = result.CanConnect ? AgentStatus.Active : AgentStatus.Failed;
+            // An agent never activated (no account) answers but is not active.
+            if (!result.CanConnect)
+                agent.Status = AgentStatus.Failed;
+            else
+                agent.Status = handshake.Value.AccountId == 0 ? AgentStatus.NotActivated : AgentStatus.Active;
             return result;
         }
 

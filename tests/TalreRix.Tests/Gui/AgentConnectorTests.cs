@@ -64,7 +64,7 @@ namespace TalreRix.Tests.Gui
 		}
 
 		[Fact]
-		public void TheStartedAgentAnswersItsHandshakeAndTheStoppedOneIsShownStopped()
+		public void TheStartedAgentAnswersItsHandshakeAsNotActivatedAndTheStoppedOneIsShownStopped()
 		{
 			var agent = new AgentListStore(Path.Combine(_Folder, AgentListStore.FILE_NAME)).LocalAgent;
 			Assert.Equal(_Port, agent.Port);
@@ -74,7 +74,8 @@ namespace TalreRix.Tests.Gui
 			var result = RefreshUntilAnswered(agent);
 
 			Assert.True(result.CanConnect, result.MsgType + " " + agent.ErrorText);
-			Assert.Equal(AgentStatus.Active, agent.Status);
+			// Never activated, the agent answers but is not active.
+			Assert.Equal(AgentStatus.NotActivated, agent.Status);
 			Assert.Equal(AppInfo.Version, agent.Versions.Version);
 			Assert.True(agent.CanExecuteQueries());
 

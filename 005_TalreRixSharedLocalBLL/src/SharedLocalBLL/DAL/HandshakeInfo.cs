@@ -17,5 +17,10 @@ namespace TalreRix.SharedLocalBLL.DAL
 		/// The agent's own id; empty while it runs in safe mode.
 		/// </summary>
 		public Guid AgentId;
+
+		/// <summary>
+		/// The account the agent is activated under; 0 until it is activated (and in safe mode).
+		/// </summary>
+		public int AccountId;
 	}
 }
