@@ -78,11 +78,6 @@ namespace TalreRix.AgentBLL.DAL
 			return list.Count == 0 ? null : list[0];
 		}
 
-		public List<SqlServerInfo> GetAll()
-		{
-			return Read("ORDER BY Id", null, null);
-		}
-
 		private List<SqlServerInfo> Read(string condition, string parameter, object value)
 		{
 			var list = new List<SqlServerInfo>();
