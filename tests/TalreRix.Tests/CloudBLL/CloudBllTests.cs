@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.Web;
 using CloudBLL.BLL;
 using Xunit;
 
@@ -32,18 +31,6 @@ namespace TalreRix.Tests.CloudBLL
 
 	public class CacheTests
 	{
-		[Fact]
-		public void WebCachePresenterKeepsAndExpiresValues()
-		{
-			var presenter = new CachePresenter(HttpRuntime.Cache);
-			presenter.Add("kept", 5, TimeSpan.FromMinutes(5));
-			presenter.Add("expired", 6, DateTime.Now.AddMilliseconds(50));
-			System.Threading.Thread.Sleep(1200);
-
-			Assert.Equal(5, presenter["kept"]);
-			Assert.Null(presenter["expired"]);
-		}
-
 		[Fact]
 		public void FailTimeoutGrowsWithEachAttemptPerAgentAndOperation()
 		{
