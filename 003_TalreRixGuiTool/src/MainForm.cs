@@ -4,13 +4,17 @@ using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.SqlServerInteroperating;
+using TalreRix.GuiTool.TabbedDialogs;
 using TalreRix.GuiTool.TabbedDialogs.Options;
+using TalreRix.GuiTool.TabbedDialogs.RevDetails;
 using TalreRix.GuiTool.UserControls;
 using TalreRix.GuiTool.UserControls.General;
 using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.SharedLocalBLL;
+using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Utils;
 
 namespace TalreRix.GuiTool
@@ -44,6 +48,7 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionLastErrors.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveErrors);
             MA.Dashboard.sectionRestoreHistory.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveRestoreHistory);
             MA.Dashboard.sectionLastErrors.DismissWasClicked += sectionLastErrors_DismissWasClicked;
+            MA.Dashboard.sectionRestoreHistory.DetailsRequested += sectionRestoreHistory_DetailsRequested;
         }
 
         /// <summary>
@@ -76,6 +81,18 @@ namespace TalreRix.GuiTool
                     WithSelection(_AsyncUpdater.RetrieveSummary);
                 });
             }).Start();
+        }
+
+        /// <summary>
+        /// The restored revision's details: its backup and the restore task's log.
+        /// </summary>
+        private void sectionRestoreHistory_DetailsRequested(object sender, Args<RestoredRevision> e)
+        {
+            var executor = _Model.SelectedObj == null ? null : _Model.SelectedObj.GetExecutor();
+            if (executor == null) return;
+            var data = new RevRestoringLogData(executor, e.Value.TaskId, e.Value.Filename, e.Value.Guid);
+            using (var dialog = new TabbedDialogHost(new RevRestoringDetailsModel(data)))
+                dialog.ShowDialog(this);
         }
 
         /// <summary>

@@ -126,6 +126,26 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.TryRestoreAgain(taskId, revisionGuid);
         }
 
+        public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)
+        {
+            return _Remote.GetRestoringLogs(targetDatabaseId, revisionId);
+        }
+
+        public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs2(Guid revisionId, int[] taskIds)
+        {
+            return _Remote.GetRestoringLogs2(revisionId, taskIds);
+        }
+
+        public ServiceQueryResult<RevViewDetailsInfo> GetInfoForViewDetails(string filename, Guid revisionId)
+        {
+            return _Remote.GetInfoForViewDetails(filename, revisionId);
+        }
+
+        public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
+        {
+            return _Remote.GetUploadLocations();
+        }
+
         public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)
         {
             return _Remote.AddSqlServerInfo(info);

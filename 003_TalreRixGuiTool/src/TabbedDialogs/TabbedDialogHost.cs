@@ -164,6 +164,9 @@ namespace TalreRix.GuiTool.TabbedDialogs
         {
             WizardModel.InitPages();
 
+            // Mono selects (and raises Selected for) the first tab as it is added, which would
+            // start the first page's load before the page to open on is selected.
+            tabs.Selected -= tabs_Selected;
             tabs.TabPages.Clear();
             
             foreach (var pi in WizardModel.Pages)
@@ -181,7 +184,11 @@ namespace TalreRix.GuiTool.TabbedDialogs
                 tabs.TabPages.Add(oTab);
             }
 
-            tabs.SelectedIndex = WizardModel.GetFirstPageIndex();
+            tabs.Selected += tabs_Selected;
+            if (tabs.SelectedIndex == WizardModel.GetFirstPageIndex())
+                tabs_Selected(tabs, new TabControlEventArgs(tabs.SelectedTab, tabs.SelectedIndex, TabControlAction.Selected));
+            else
+                tabs.SelectedIndex = WizardModel.GetFirstPageIndex();
 
             UpdateUI();
         }

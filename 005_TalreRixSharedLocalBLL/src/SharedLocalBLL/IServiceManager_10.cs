@@ -65,6 +65,22 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid);
 
 		/// <summary>
+		/// The restore logs of the revision restored into a target database; a scheduled restore
+		/// task has one target database, so the task's id (RestoredRevision.TaskId) stands for it.
+		/// The task ids answered are the ones GetRestoringLogs2 polls.
+		/// </summary>
+		ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId);
+
+		ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs2(Guid revisionId, int[] taskIds);
+
+		/// <summary>
+		/// The revision backed up into the file, for the revision details dialog.
+		/// </summary>
+		ServiceQueryResult<RevViewDetailsInfo> GetInfoForViewDetails(string filename, Guid revisionId);
+
+		ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations();
+
+		/// <summary>
 		/// Registers the SQL Server with the agent; Value is the id the agent gives it.
 		/// </summary>
 		ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info);

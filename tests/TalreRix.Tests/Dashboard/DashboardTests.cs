@@ -2,10 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
+using TalreRix.GuiTool.TabbedDialogs;
+using TalreRix.GuiTool.TabbedDialogs.RevDetails;
 using TalreRix.GuiTool.UserControls.MA.Dashboard;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.DALSerializable;
@@ -150,6 +154,60 @@ namespace TalreRix.Tests.Dashboard
 			finally
 			{
 				saver.Clear();
+			}
+		}
+
+		/// <summary>
+		/// A restored revision's details dialog, opened from the restore history as MainForm does:
+		/// the log tab polls while the restore runs, the summary tab shows the backup.
+		/// </summary>
+		[Fact]
+		public void TheDetailsDialogShowsARestoredRevisionsLogAndBackup()
+		{
+			var guid = Guid.NewGuid();
+			var started = DateTime.UtcNow.AddHours(-1);
+			Write("INSERT INTO Revisions (Status, Guid, SqlServerId, DatabaseName, FileName, StartCreateUtc, BackupSize) " +
+				"SELECT 'Success', @guid, Id, 'master', 'master_full.bak', @date, 4096 FROM SqlServers", guid, started);
+			Write("INSERT INTO RestoredRevisions (TaskId, SqlServerId, Guid, FileName, TargetDbName, BackupType, StorageType, BackupStartedUtc, RestoreStatus, RestoreLog) " +
+				"SELECT 7, Id, @guid, 'master_full.bak', 'master', 1, 0, @date, 0, 'Downloading' FROM SqlServers", guid, started);
+			var executor = _Store.LocalAgent.QueryExecutor;
+			var revision = Assert.Single(executor.GetRestoreHistory(_Server.SqlServerInfo.Name, "master",
+				new HistoryRange(started.AddDays(-1), DateTime.UtcNow), RevBackupTypeFlags.Full, false).Value);
+
+			var model = new RevRestoringDetailsModel(new RevRestoringLogData(executor, revision.TaskId, revision.Filename, revision.Guid));
+			using (var dialog = new TabbedDialogHost(model))
+			{
+				dialog.Show();
+				Func<int, string> text = page => model.Pages[page].Content.Controls[0].Text;
+				WaitFor(() => text(1) == "Downloading");
+				Write("UPDATE RestoredRevisions SET RestoreStatus = 1, RestoreLog = 'Downloading\nRestored' WHERE Guid = @guid", guid, started);
+				WaitFor(() => text(1).EndsWith("Restored"));
+
+				model.MoveToPage(dialog, 0);
+				WaitFor(() => text(0).Contains("Backup size: 4096"));
+				Assert.Contains("File: master_full.bak", text(0));
+			}
+		}
+
+		static void WaitFor(Func<bool> condition)
+		{
+			var until = DateTime.Now.AddSeconds(20);
+			while (!condition() && DateTime.Now < until)
+			{
+				Application.DoEvents();
+				Thread.Sleep(50);
+			}
+			Assert.True(condition());
+		}
+
+		static void Write(string sql, Guid guid, DateTime date)
+		{
+			using (var connection = SqliteStorage.OpenConnection(SettingsStorage.GetDefaultFileName()))
+			using (var command = new SqliteCommand(sql, connection))
+			{
+				command.Parameters.AddWithValue("@guid", guid.ToString());
+				command.Parameters.AddWithValue("@date", date.Ticks);
+				command.ExecuteNonQuery();
 			}
 		}
 

@@ -214,6 +214,27 @@ namespace TalreRix.AgentBLL.Connectivity
 			}, new ServiceQueryResult());
 		}
 
+		public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)
+		{
+			return Execute(r => r.Value = SettingsStorage.Inst.Restores.GetLogs(revisionId, new[] { targetDatabaseId }), new ServiceQueryResult<RestoringLogInfo[]>());
+		}
+
+		public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs2(Guid revisionId, int[] taskIds)
+		{
+			return Execute(r => r.Value = SettingsStorage.Inst.Restores.GetLogs(revisionId, taskIds), new ServiceQueryResult<RestoringLogInfo[]>());
+		}
+
+		public ServiceQueryResult<RevViewDetailsInfo> GetInfoForViewDetails(string filename, Guid revisionId)
+		{
+			return Execute(r => r.Value = new RevViewDetailsInfo { FileName = filename, Revision = SettingsStorage.Inst.RevRegistrator.Get(revisionId) },
+				new ServiceQueryResult<RevViewDetailsInfo>());
+		}
+
+		public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
+		{
+			return Execute(r => r.Value = SettingsStorage.Inst.UploadLocations.GetAll(), new ServiceQueryResult<UploadLocationInfo[]>());
+		}
+
 		/// <summary>
 		/// The agent asks the update service as itself; it keeps no schedules yet, so both of its
 		/// counts are 0. The version found is kept for the dashboard's update banner.

@@ -83,6 +83,30 @@ namespace TalreRix.AgentBLL.DAL
 			}
 		}
 
+		/// <summary>
+		/// The restore logs of the revision written by the given restore tasks; a log is complete
+		/// once its restore no longer runs.
+		/// </summary>
+		public RestoringLogInfo[] GetLogs(Guid revisionGuid, int[] taskIds)
+		{
+			var list = new List<RestoringLogInfo>();
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("SELECT TaskId, RestoreLog, RestoreStatus FROM RestoredRevisions WHERE Guid = @guid ORDER BY Id", connection))
+			{
+				command.Parameters.AddWithValue("@guid", revisionGuid.ToString());
+				using (var reader = command.ExecuteReader())
+					while (reader.Read())
+						if (Array.IndexOf(taskIds, reader.GetInt32(0)) >= 0)
+							list.Add(new RestoringLogInfo
+							{
+								TaskId = reader.GetInt32(0),
+								Log = reader.IsDBNull(1) ? null : reader.GetString(1),
+								Completed = reader.GetInt32(2) != (int)RestoredRevisionStatus.Restoring
+							});
+			}
+			return list.ToArray();
+		}
+
 		private static RevBackupTypeFlags ToFlag(RevBackupType type)
 		{
 			switch (type)

@@ -46,28 +46,48 @@ namespace TalreRix.AgentBLL.DAL
 			var list = new List<TransRevisionInfo>();
 			using (var connection = _Storage.OpenConnection())
 			using (var command = SqliteStorage.CreateHistoryCommand(connection,
-				"SELECT Guid, DatabaseName, FileName, BackupType, StorageType, StartCreateUtc, Status, ValidationStatus, BackupSize, RevisionSize FROM Revisions",
-				"DatabaseName", "StartCreateUtc", sqlServerId, databaseName, range))
+				RevisionColumns, "DatabaseName", "StartCreateUtc", sqlServerId, databaseName, range))
 			{
 				command.CommandText += " ORDER BY StartCreateUtc DESC";
 				using (var reader = command.ExecuteReader())
 					while (reader.Read())
-					list.Add(new TransRevisionInfo
-					{
-						Guid = new Guid(reader.GetString(0)),
-						Database = reader.GetString(1),
-						FileName = reader.IsDBNull(2) ? null : reader.GetString(2),
-						BackupType = (RevBackupType)reader.GetInt32(3),
-						StorageType = (RevStorageType)reader.GetInt32(4),
-						StartCreateUtc = new DateTime(reader.GetInt64(5), DateTimeKind.Utc),
-						BackupStatus = ToBackupStatus(reader.GetString(6)),
-						ValidationStatus = (ValidationStatus)reader.GetInt32(7),
-						BackupSize = reader.GetInt64(8),
-						RevisionSize = reader.GetInt64(9),
-						UploadLocations = new Rev2UploadLocation[0]
-					});
+						list.Add(ReadRevision(reader));
 			}
 			return list.ToArray();
+		}
+
+		/// <summary>
+		/// The revision with the Guid, or null when the storage holds none.
+		/// </summary>
+		public TransRevisionInfo Get(Guid revisionGuid)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand(RevisionColumns + " WHERE Guid = @guid", connection))
+			{
+				command.Parameters.AddWithValue("@guid", revisionGuid.ToString());
+				using (var reader = command.ExecuteReader())
+					return reader.Read() ? ReadRevision(reader) : null;
+			}
+		}
+
+		private const string RevisionColumns = "SELECT Guid, DatabaseName, FileName, BackupType, StorageType, StartCreateUtc, Status, ValidationStatus, BackupSize, RevisionSize FROM Revisions";
+
+		private static TransRevisionInfo ReadRevision(SqliteDataReader reader)
+		{
+			return new TransRevisionInfo
+			{
+				Guid = new Guid(reader.GetString(0)),
+				Database = reader.GetString(1),
+				FileName = reader.IsDBNull(2) ? null : reader.GetString(2),
+				BackupType = (RevBackupType)reader.GetInt32(3),
+				StorageType = (RevStorageType)reader.GetInt32(4),
+				StartCreateUtc = new DateTime(reader.GetInt64(5), DateTimeKind.Utc),
+				BackupStatus = ToBackupStatus(reader.GetString(6)),
+				ValidationStatus = (ValidationStatus)reader.GetInt32(7),
+				BackupSize = reader.GetInt64(8),
+				RevisionSize = reader.GetInt64(9),
+				UploadLocations = new Rev2UploadLocation[0]
+			};
 		}
 
 		/// <summary>

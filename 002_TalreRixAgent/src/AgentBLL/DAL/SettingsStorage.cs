@@ -26,6 +26,8 @@ namespace TalreRix.AgentBLL.DAL
 
 		public readonly RestoreHistory Restores;
 
+		public readonly UploadLocationList UploadLocations;
+
 		public static SettingsStorage Inst
 		{
 			get
@@ -57,6 +59,7 @@ namespace TalreRix.AgentBLL.DAL
 			SqlServers = new SqlServerList(this);
 			Errors = new ErrorList(this);
 			Restores = new RestoreHistory(this);
+			UploadLocations = new UploadLocationList(this);
 			if (WasCreated)
 				Configuration.AgentID.SetValue(Guid.NewGuid());
 		}

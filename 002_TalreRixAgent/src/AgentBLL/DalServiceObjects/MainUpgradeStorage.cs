@@ -3,7 +3,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 	/// <summary>
 	/// The main storage's scripts: version 1 holds the configuration items and the revisions,
 	/// version 64 what the dashboard reads (the revisions' backups, the errors, the restored
-	/// revisions), version 65 adds the registered SQL Servers. Dates are UTC ticks.
+	/// revisions with their restore logs) and the upload locations, version 65 adds the registered SQL Servers. Dates are UTC ticks.
 	/// </summary>
 	public class MainUpgradeStorage : IUpgradeStorage
 	{
@@ -30,7 +30,8 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 						"CREATE TABLE RestoredRevisions (Id INTEGER PRIMARY KEY AUTOINCREMENT, TaskId INTEGER NOT NULL, SqlServerId INTEGER NOT NULL, " +
 						"Guid TEXT NOT NULL, FileName TEXT, TargetDbName TEXT, BackupType INTEGER NOT NULL, StorageType INTEGER NOT NULL, " +
 						"BackupStartedUtc INTEGER NOT NULL, RestoreStartedUtc INTEGER, RevisionSize INTEGER NOT NULL DEFAULT 0, " +
-						"SizeToDownload INTEGER NOT NULL DEFAULT 0, RestoreStatus INTEGER NOT NULL, DownloadStatus INTEGER NOT NULL DEFAULT 0);";
+						"SizeToDownload INTEGER NOT NULL DEFAULT 0, RestoreStatus INTEGER NOT NULL, DownloadStatus INTEGER NOT NULL DEFAULT 0, RestoreLog TEXT);" +
+						"CREATE TABLE UploadLocations (Id INTEGER PRIMARY KEY AUTOINCREMENT, Type INTEGER NOT NULL, XmlParameters TEXT);";
 				case 65:
 					return "CREATE TABLE SqlServers (Id INTEGER PRIMARY KEY AUTOINCREMENT, Name TEXT NOT NULL, DisplayName TEXT, " +
 						"WinAuth INTEGER NOT NULL, Login TEXT, Password TEXT);";

@@ -1,5 +1,4 @@
 using System;
-using UMS.SharedTypes.Enums;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.TabbedDialogs.RevDetails.Views;
 using TalreRix.SharedLocalBLL.DAL;
