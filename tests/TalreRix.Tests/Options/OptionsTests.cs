@@ -80,6 +80,27 @@ namespace TalreRix.Tests.Options
 		}
 
 		/// <summary>
+		/// The Advanced tab's "Send error reports" is the agent's DoNotSendErrorReports turned round:
+		/// "don't send" turns the option on, and "send" turns it off again.
+		/// </summary>
+		[Fact]
+		public void SendErrorReportsIsSavedAsTheInverseOfDoNotSendErrorReports()
+		{
+			OptionsFormModel model;
+			foreach (bool send in new[] { false, true })
+			{
+				using (var form = new Form())
+				{
+					Load(AgentOptionTab.Advanced, m => new AdvancedOptionsModel(m, m.Data.AdvancedTab, new AdvancedTab()), form, out model);
+					Assert.NotEqual(send, model.Data.AdvancedTab.AllowSendErrorReports);
+					model.Data.AdvancedTab.AllowSendErrorReports = send;
+					Assert.Equal(string.Empty, model.SaveSettings());
+				}
+				Assert.Equal(send ? "0" : "1", _Server.Agent.QueryExecutor.GetOption(AgentOption.DoNotSendErrorReports).Value);
+			}
+		}
+
+		/// <summary>
 		/// New credentials are checked with the vendor's user-management service before the agent
 		/// keeps them; while it can't confirm them they are refused and the agent keeps none.
 		/// </summary>

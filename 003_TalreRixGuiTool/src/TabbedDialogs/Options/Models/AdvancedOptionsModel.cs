@@ -37,10 +37,7 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
             _Data.ValidateIntegrity = (bool)sdf.GetOption<bool>(SdfOption.ValidateIntegrity);
             _Data.ValidationCpuUsage = (int)sdf.GetOption<int>(SdfOption.ValidationCpuUsage);
 
-            // AllowSendErrorReports is read from and written to the DoNotSendErrorReports option
-            // with no inversion in either direction, so a load followed by a save keeps the stored
-            // value.
-            _Data.AllowSendErrorReports = (bool)sdf.GetOption<bool>(SdfOption.DoNotSendErrorReports);
+            _Data.AllowSendErrorReports = !(bool)sdf.GetOption<bool>(SdfOption.DoNotSendErrorReports);
             _Data.DisableAD = (bool)sdf.GetOption<bool>(SdfOption.DisableAD);
             _Data.StoreHistoryLengthInMonths = (int)sdf.GetOption<int>(SdfOption.StoreHistoryLengthInMonths);
 
@@ -63,7 +60,7 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
                 sdf.SetOption(SdfOption.ValidateIntegrity, _Data.ValidateIntegrity ? "1" : "0");
                 sdf.SetOption(SdfOption.ValidationCpuUsage, _Data.ValidationCpuUsage.ToString());
 
-                sdf.SetOption(SdfOption.DoNotSendErrorReports, _Data.AllowSendErrorReports ? "1" : "0");
+                sdf.SetOption(SdfOption.DoNotSendErrorReports, _Data.AllowSendErrorReports ? "0" : "1");
                 sdf.SetOption(SdfOption.DisableAD, _Data.DisableAD ? "1" : "0");
                 sdf.SetOption(SdfOption.StoreHistoryLengthInMonths, _Data.StoreHistoryLengthInMonths.ToString());
             }
