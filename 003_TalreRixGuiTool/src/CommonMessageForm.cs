@@ -91,6 +91,10 @@ namespace TalreRix.GuiTool
                 panelButtons.Controls.Add(help);
             }
 
+            // Mono's auto-sizing leaves the docked check box and buttons out of the form's size.
+            AutoSize = false;
+            ClientSize = new Size(Math.Max(Math.Max(labelText.Right, panelButtons.PreferredSize.Width), _CheckboxActivated ? checkBox.PreferredSize.Width : 0) + Padding.Right,
+                Math.Max(labelText.Bottom, pictureIcon.Bottom) + 12 + (_CheckboxActivated ? checkBox.Height : 0) + panelButtons.Height);
             return ShowDialog(owner);
         }
 

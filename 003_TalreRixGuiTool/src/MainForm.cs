@@ -184,6 +184,7 @@ namespace TalreRix.GuiTool
         private void menuTreeServer_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
+            menuTreeServer.Close();
             switch (e.ClickedItem.Tag is DashboardTreeServerAction ? (DashboardTreeServerAction)e.ClickedItem.Tag : DashboardTreeServerAction.Unknown)
             {
                 case DashboardTreeServerAction.Start:

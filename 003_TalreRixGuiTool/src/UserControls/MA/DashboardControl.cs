@@ -211,6 +211,8 @@ namespace TalreRix.GuiTool.UserControls.MA
 				panelParent.HeaderText = "SQL Server: ";
 				panelParent.HeaderText2 = instance.SqlServerInfo.DisplayName;
 			}
+			else
+				panelParent.HeaderText = panelParent.HeaderText2 = string.Empty;
 
 			switch (header.HowToDisplay)
 			{
