@@ -249,7 +249,7 @@ namespace TalreRix.Agent
 						// Set Backup Failed for INCOMPLETE revisions, which are incomplete due to errors in the Backup Worker
 						_ServiceCore.Settings.RevRegistrator.MarkIncompleteRevisionAsBackupFailed();
 
-						needSendErrorReports = _ServiceCore.Settings.Configuration.SendReportsFromAgent.GetValue();
+						needSendErrorReports = !_ServiceCore.Settings.Configuration.DoNotSendErrorReports.GetValue();
 					}
 					catch (Exception ex)
 					{

@@ -18,7 +18,7 @@ namespace TalreRix.AgentBLL.DAL
 
 		public readonly ConfigItem<Guid> AgentID;
 
-		public readonly ConfigItem<bool> SendReportsFromAgent;
+		public readonly ConfigItem<bool> DoNotSendErrorReports;
 
 		/// <summary>
 		/// 0 until the agent is activated: an agent never activated has no plan.
@@ -77,7 +77,7 @@ namespace TalreRix.AgentBLL.DAL
 		{
 			_Storage = storage;
 			AgentID = new ConfigItem<Guid>(this, 1, Guid.Empty);
-			SendReportsFromAgent = new ConfigItem<bool>(this, 2, true);
+			DoNotSendErrorReports = new ConfigItem<bool>(this, AgentOption.DoNotSendErrorReports, false);
 			NotificationSettings = new ConfigItem<string>(this, 3, string.Empty);
 			AccountId = new ConfigItem<int>(this, 101, 0);
 			PlanIsTrial = new ConfigItem<bool>(this, 102, false);
