@@ -13,6 +13,10 @@ namespace TalreRix.GuiTool
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStart;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStop;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentOptions;
+        // account: the Help menu
+        private System.Windows.Forms.ToolStripMenuItem menuHelp;
+        private System.Windows.Forms.ToolStripMenuItem menuHelpCheckUpdates;
+        private System.Windows.Forms.ToolStripMenuItem menuHelpAbout;
         private System.Windows.Forms.ToolStrip toolMain;
         private System.Windows.Forms.ToolStripButton toolRefresh;
         internal System.Windows.Forms.ToolStripButton toolAgentStart;
@@ -48,6 +52,9 @@ namespace TalreRix.GuiTool
             this.menuAgentStart = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentStop = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentOptions = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuHelp = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuHelpCheckUpdates = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuHelpAbout = new System.Windows.Forms.ToolStripMenuItem();
             this.toolMain = new System.Windows.Forms.ToolStrip();
             this.toolRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolAgentStart = new System.Windows.Forms.ToolStripButton();
@@ -71,7 +78,8 @@ namespace TalreRix.GuiTool
             this.menuMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuFile,
             this.menuView,
-            this.menuAgent});
+            this.menuAgent,
+            this.menuHelp});
             this.menuMain.Location = new System.Drawing.Point(0, 0);
             this.menuMain.Name = "menuMain";
             this.menuMain.Size = new System.Drawing.Size(984, 24);
@@ -137,6 +145,26 @@ namespace TalreRix.GuiTool
             this.menuAgentOptions.Name = "menuAgentOptions";
             this.menuAgentOptions.Text = "&Options...";
             this.menuAgentOptions.Click += new System.EventHandler(this.menuAgentOptions_Click);
+            // 
+            // menuHelp
+            // 
+            this.menuHelp.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuHelpCheckUpdates,
+            this.menuHelpAbout});
+            this.menuHelp.Name = "menuHelp";
+            this.menuHelp.Text = "&Help";
+            // 
+            // menuHelpCheckUpdates
+            // 
+            this.menuHelpCheckUpdates.Name = "menuHelpCheckUpdates";
+            this.menuHelpCheckUpdates.Text = "Check for &Updates...";
+            this.menuHelpCheckUpdates.Click += new System.EventHandler(this.menuHelpCheckUpdates_Click);
+            // 
+            // menuHelpAbout
+            // 
+            this.menuHelpAbout.Name = "menuHelpAbout";
+            this.menuHelpAbout.Text = "&About...";
+            this.menuHelpAbout.Click += new System.EventHandler(this.menuHelpAbout_Click);
             // 
             // toolMain
             // 

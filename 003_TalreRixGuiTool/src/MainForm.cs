@@ -116,6 +116,12 @@ namespace TalreRix.GuiTool
                 case BannerAction.Url:
                     LinkOpener.Open(e.Url);
                     break;
+                case BannerAction.CheckUpdates:
+                    Env.Updates.ShowCheckUpdatesForm();
+                    break;
+                case BannerAction.Login:
+                    Env.LoginToCustomerPortal(BannerAccumulator.GetActionForBanner(banner.Id));
+                    break;
             }
         }
 
@@ -161,6 +167,12 @@ namespace TalreRix.GuiTool
                     break;
                 case LinkAction.UpdateSpSet:
                     UpdateSpSet(Env.GetSelectedObject().Instance);
+                    break;
+                case LinkAction.CheckUpdates:
+                    Env.Updates.ShowCheckUpdatesForm();
+                    break;
+                case LinkAction.UpdateAccountStatus:
+                    Env.UpdateAccountStatus(true, true);
                     break;
             }
         }
@@ -283,6 +295,20 @@ namespace TalreRix.GuiTool
         private void menuAgentStop_Click(object sender, EventArgs e)
         {
             Env.ControlLocalAgent(false);
+        }
+
+        private void menuHelpCheckUpdates_Click(object sender, EventArgs e)
+        {
+            Env.Updates.ShowCheckUpdatesForm();
+        }
+
+        /// <summary>
+        /// The account of the selected server's agent (else this machine's).
+        /// </summary>
+        private void menuHelpAbout_Click(object sender, EventArgs e)
+        {
+            using (var form = new AboutForm(Env.GetSelectedAgent()))
+                form.ShowDialog(this);
         }
 
         private void menuAgentOptions_Click(object sender, EventArgs e)

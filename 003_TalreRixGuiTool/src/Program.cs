@@ -46,6 +46,7 @@ namespace TalreRix.GuiTool
                 mainForm.Env.TaskQueue = CreateTaskQueue(taskQueueWorker);
                 Application.AddMessageFilter(new MouseWheelDispatcher(mainForm));
                 var updatesManager = new UpdatesManager(mainForm, agentStore, ConfigItems.DF_UMS_SERVICE_URL, Guid.Empty);
+                mainForm.Env.Updates = updatesManager;
                 updatesManager.SilentCheckUpdates();
                 Application.Run(mainForm);
                 if (updatesManager.NeedInstallUpdates)

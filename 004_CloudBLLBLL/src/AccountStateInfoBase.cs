@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace CloudBLL.BLL
 {
+    [Serializable]
     public class AccountStateInfoBase
     {
         public int PlanId { get; set; }

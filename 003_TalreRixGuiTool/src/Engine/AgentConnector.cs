@@ -45,8 +45,8 @@ namespace TalreRix.GuiTool.Engine
             var handshake = executor.Handshake();
             agent.QueryExecutor = executor;
             agent.Versions = handshake.Value;
-            // No plan is known to the agent yet, so nothing a plan gates is allowed.
-            agent.Features = new FeaturesManager(handshake.Value != null ? handshake.Value.AgentId : Guid.Empty, null);
+            // The plan the agent's account state gives; without one nothing a plan gates is allowed.
+            agent.Features = handshake.Value != null ? new FeaturesManager(handshake.Value.AgentId, handshake.Value.Account) : new FeaturesManager(Guid.Empty, null);
 
             if (handshake.Value == null || handshake.Value.AccessMode != ServiceAccessMode.Normal)
             {

@@ -37,6 +37,11 @@ namespace TalreRix.GuiTool.Engine
             get { return TaskQueue == null ? null : (TaskManagerEnvGui)TaskQueue.Env; }
         }
 
+        /// <summary>
+        /// The update checks (Program.Main's): Help > Check for Updates and the update banner.
+        /// </summary>
+        internal UpdatesManager Updates { get; set; }
+
         internal IDownloadAgentAdapter CreateTaskQueueAdapter()
         {
             return TaskQueue;
@@ -74,8 +79,25 @@ namespace TalreRix.GuiTool.Engine
         /// </summary>
         internal void LoginToCustomerPortal(LoginToCustomerPortal_Action action)
         {
+            LinkOpener.LoginToCustomerPortal(P, GetSelectedAgent(), action);
+        }
+
+        /// <summary>
+        /// The agent of the selected server, else this machine's.
+        /// </summary>
+        internal AgentWrapper GetSelectedAgent()
+        {
             var server = GetSelectedObject().Instance;
-            LinkOpener.LoginToCustomerPortal(P, server != null ? server.Agent : AgentStore.LocalAgent, action);
+            return server != null ? server.Agent : AgentStore.LocalAgent;
+        }
+
+        /// <summary>
+        /// Asks the agents again for their state and their account's; the tree and the dashboard
+        /// show it.
+        /// </summary>
+        public void UpdateAccountStatus(bool refreshView, bool wait)
+        {
+            RefreshServiceState();
         }
 
         private TreeView Tree

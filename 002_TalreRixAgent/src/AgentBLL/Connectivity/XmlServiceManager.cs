@@ -43,7 +43,8 @@ namespace TalreRix.AgentBLL.Connectivity
 					Version = RepositoryBLL.AppInfo.Version,
 					AccessMode = mode,
 					AgentId = mode == ServiceAccessMode.Normal && SettingsStorage.Inst != null ? SettingsStorage.Inst.Configuration.AgentID.GetValue() : Guid.Empty,
-					AccountId = mode == ServiceAccessMode.Normal && SettingsStorage.Inst != null ? SettingsStorage.Inst.Configuration.AccountId.GetValue() : 0
+					AccountId = mode == ServiceAccessMode.Normal && SettingsStorage.Inst != null ? SettingsStorage.Inst.Configuration.AccountId.GetValue() : 0,
+					Account = mode == ServiceAccessMode.Normal && SettingsStorage.Inst != null ? SettingsStorage.Inst.Configuration.GetAccountState(DateTime.UtcNow) : null
 				},
 				Error = mode == ServiceAccessMode.Normal ? null : ServiceManager.SafeModeErrorMessage,
 				FailReason = mode == ServiceAccessMode.Normal ? ServiceFailReason.None : ServiceFailReason.ServerUnavailable

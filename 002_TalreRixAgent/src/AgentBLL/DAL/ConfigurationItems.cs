@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Features;
 
 namespace TalreRix.AgentBLL.DAL
 {
@@ -97,6 +98,16 @@ namespace TalreRix.AgentBLL.DAL
 		public static bool IsAccountState(int id)
 		{
 			return id >= 101 && id <= 108;
+		}
+
+		/// <summary>
+		/// The account's state (ids 101 to 108) as the GUI reads it; a login (201) makes the
+		/// account a registered one.
+		/// </summary>
+		public AccountStateInfo GetAccountState(DateTime nowUtc)
+		{
+			return AccountStateInfo.Create(AccountId.GetValue(), PlanIsTrial.GetValue(), PlanPeriodEndUtc.GetValue(), PlanGracePeriodEndUtc.GetValue(),
+				UsedDiskSpace.GetValue(), DiskSpaceQuota.GetValue(), GetOption(AgentOption.Login), nowUtc);
 		}
 
 		/// <summary>

@@ -22,5 +22,11 @@ namespace TalreRix.SharedLocalBLL.DAL
 		/// The account the agent is activated under; 0 until it is activated (and in safe mode).
 		/// </summary>
 		public int AccountId;
+
+		/// <summary>
+		/// The account's state (its plan and cloud storage); that of an unknown account until the
+		/// agent is activated, null in safe mode.
+		/// </summary>
+		public Features.AccountStateInfo Account;
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using CloudBLL.BLL;
 
 namespace TalreRix.SharedLocalBLL.Features
 {
@@ -15,7 +17,7 @@ namespace TalreRix.SharedLocalBLL.Features
 		private readonly HashSet<QuotaCanDo> _Allowed;
 
 		/// <summary>
-		/// The account's state; no call fills it yet, so it stays that of an unknown account.
+		/// The account's state, as the agent's handshake gives it.
 		/// </summary>
 		public readonly AccountStateInfo Info = new AccountStateInfo();
 
@@ -27,15 +29,45 @@ namespace TalreRix.SharedLocalBLL.Features
 			get { return Info.IsRegistered; }
 		}
 
-		public FeaturesManager(Guid agentId, IEnumerable<QuotaCanDo> allowed)
+		/// <summary>
+		/// A plan in force allows what it gates; what goes to the cloud storage needs a storage
+		/// quota too.
+		/// </summary>
+		public FeaturesManager(Guid agentId, AccountStateInfo info)
 		{
 			AgentId = agentId;
-			_Allowed = new HashSet<QuotaCanDo>(allowed ?? new QuotaCanDo[0]);
+			_Allowed = new HashSet<QuotaCanDo>();
+			if (info == null)
+				return;
+			Info = info;
+			if (!info.PlanIsInForce)
+				return;
+			bool hasStorage = GetQuotaValue(QuotaLimit.CloudStorage) > 0;
+			foreach (QuotaCanDo what in Enum.GetValues(typeof(QuotaCanDo)))
+				if (hasStorage || !NeedsCloudStorage(what))
+					_Allowed.Add(what);
+		}
+
+		private static bool NeedsCloudStorage(QuotaCanDo what)
+		{
+			return what == QuotaCanDo.UploadBackup || what == QuotaCanDo.UploadDifferentialBackup
+				|| what == QuotaCanDo.UploadTransactionLogBackup || what == QuotaCanDo.FileBackupFolder;
 		}
 
 		public bool CanDo(QuotaCanDo what)
 		{
 			return _Allowed.Contains(what);
+		}
+
+		/// <summary>
+		/// The current plan's limit; 0 without a plan.
+		/// </summary>
+		public long GetQuotaValue(QuotaLimit limit)
+		{
+			if (Info.CurrentPlan == null)
+				return 0;
+			var quota = Info.CurrentPlan.Quotas.FirstOrDefault(x => x.QuotaCode == QuotaCode.DiskUsage);
+			return quota == null ? 0 : quota.QuotaSize;
 		}
 	}
 }
