@@ -13,7 +13,10 @@ namespace TalreRix.GuiTool
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStart;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStop;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentOptions;
-        // account: the Help menu
+        // account: activation, the Help menu
+        internal System.Windows.Forms.ToolStripMenuItem menuAgentActivate;
+        internal System.Windows.Forms.ToolStripMenuItem menuAgentDeactivate;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerReactivate;
         private System.Windows.Forms.ToolStripMenuItem menuHelp;
         private System.Windows.Forms.ToolStripMenuItem menuHelpCheckUpdates;
         private System.Windows.Forms.ToolStripMenuItem menuHelpAbout;
@@ -52,6 +55,9 @@ namespace TalreRix.GuiTool
             this.menuAgentStart = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentStop = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentOptions = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgentActivate = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgentDeactivate = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerReactivate = new System.Windows.Forms.ToolStripMenuItem();
             this.menuHelp = new System.Windows.Forms.ToolStripMenuItem();
             this.menuHelpCheckUpdates = new System.Windows.Forms.ToolStripMenuItem();
             this.menuHelpAbout = new System.Windows.Forms.ToolStripMenuItem();
@@ -124,7 +130,9 @@ namespace TalreRix.GuiTool
             this.menuAgent.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuAgentStart,
             this.menuAgentStop,
-            this.menuAgentOptions});
+            this.menuAgentOptions,
+            this.menuAgentActivate,
+            this.menuAgentDeactivate});
             this.menuAgent.Name = "menuAgent";
             this.menuAgent.Text = "&Agent";
             // 
@@ -145,6 +153,18 @@ namespace TalreRix.GuiTool
             this.menuAgentOptions.Name = "menuAgentOptions";
             this.menuAgentOptions.Text = "&Options...";
             this.menuAgentOptions.Click += new System.EventHandler(this.menuAgentOptions_Click);
+            // 
+            // menuAgentActivate
+            // 
+            this.menuAgentActivate.Name = "menuAgentActivate";
+            this.menuAgentActivate.Text = "&Activate SQL Cloud Backup...";
+            this.menuAgentActivate.Click += new System.EventHandler(this.menuAgentActivate_Click);
+            // 
+            // menuAgentDeactivate
+            // 
+            this.menuAgentDeactivate.Name = "menuAgentDeactivate";
+            this.menuAgentDeactivate.Text = "&Deactivate agent...";
+            this.menuAgentDeactivate.Click += new System.EventHandler(this.menuAgentDeactivate_Click);
             // 
             // menuHelp
             // 
@@ -219,7 +239,8 @@ namespace TalreRix.GuiTool
             this.menuTreeServerStop,
             this.menuTreeServerRefresh,
             this.menuTreeServerEdit,
-            this.menuTreeServerDelete});
+            this.menuTreeServerDelete,
+            this.menuTreeServerReactivate});
             this.menuTreeServer.Name = "menuTreeServer";
             this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
             // 
@@ -252,6 +273,12 @@ namespace TalreRix.GuiTool
             this.menuTreeServerDelete.Name = "menuTreeServerDelete";
             this.menuTreeServerDelete.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.DeleteRegistration;
             this.menuTreeServerDelete.Text = "&Delete Registration...";
+            // 
+            // menuTreeServerReactivate
+            // 
+            this.menuTreeServerReactivate.Name = "menuTreeServerReactivate";
+            this.menuTreeServerReactivate.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Reactivate;
+            this.menuTreeServerReactivate.Text = "Re&activate...";
             // 
             // MA
             // 

@@ -11,6 +11,7 @@ using TalreRix.GuiTool.UserControls;
 using TalreRix.GuiTool.UserControls.General;
 using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.SharedLocalBLL;
@@ -168,6 +169,9 @@ namespace TalreRix.GuiTool
                 case LinkAction.UpdateSpSet:
                     UpdateSpSet(Env.GetSelectedObject().Instance);
                     break;
+                case LinkAction.Activate:
+                    Activate(Env.GetSelectedAgent());
+                    break;
                 case LinkAction.CheckUpdates:
                     Env.Updates.ShowCheckUpdatesForm();
                     break;
@@ -190,6 +194,7 @@ namespace TalreRix.GuiTool
             menuTreeServerStart.Enabled = local && server.Agent.Status == AgentStatus.Stopped;
             menuTreeServerStop.Enabled = local && (server.Agent.Status == AgentStatus.Active || server.Agent.Status == AgentStatus.NotActivated);
             menuTreeServerEdit.Enabled = server.CanExecuteQueries();
+            menuTreeServerReactivate.Enabled = server.CanExecuteQueries();
             menuTreeServer.Show(MA.instancesControl.treeInstances, e.Location);
         }
 
@@ -214,6 +219,9 @@ namespace TalreRix.GuiTool
                     break;
                 case DashboardTreeServerAction.DeleteRegistration:
                     DeleteRegistration((SqlServerItem)node.Tag);
+                    break;
+                case DashboardTreeServerAction.Reactivate:
+                    Activate(((SqlServerItem)node.Tag).Agent);
                     break;
             }
         }
@@ -295,6 +303,34 @@ namespace TalreRix.GuiTool
         private void menuAgentStop_Click(object sender, EventArgs e)
         {
             Env.ControlLocalAgent(false);
+        }
+
+        /// <summary>
+        /// The agent asks the vendor's service; the tree then shows the state it answers.
+        /// </summary>
+        private void Activate(AgentWrapper agent)
+        {
+            if (agent == null || !agent.CanExecuteQueries()) return;
+            using (var wizard = WizardManager.CreateActivateWizard(new ActivateWizardData(), agent))
+                wizard.ShowDialog(this);
+            Env.UpdateAccountStatus(true, true);
+        }
+
+        private void menuAgentActivate_Click(object sender, EventArgs e)
+        {
+            Activate(Env.GetSelectedAgent());
+        }
+
+        /// <summary>
+        /// The agent of the selection leaves its account; the tree then shows it not activated.
+        /// </summary>
+        private void menuAgentDeactivate_Click(object sender, EventArgs e)
+        {
+            var agent = Env.GetSelectedAgent();
+            if (agent == null || !agent.CanExecuteQueries()) return;
+            using (var wizard = WizardManager.CreateDeactivateWizard(Env, agent))
+                wizard.ShowDialog(this);
+            Env.UpdateAccountStatus(true, true);
         }
 
         private void menuHelpCheckUpdates_Click(object sender, EventArgs e)

@@ -1,5 +1,6 @@
 namespace CloudBLL.BLL
 {
+    [System.Serializable]
     public class UserInfoForRegistration
     {
         public string CompanyName { get; set; }

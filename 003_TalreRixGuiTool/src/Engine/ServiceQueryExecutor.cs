@@ -225,5 +225,27 @@ namespace TalreRix.GuiTool.Engine
         {
             return _Remote.RunStorageSpeedTest(storage);
         }
-    }
+    
+        // account: activation, deactivation and the plan's upgrade
+
+        public ServiceQueryResult ActivateAgent(string login, string password)
+        {
+            return _Remote.ActivateAgent(login, password);
+        }
+
+        public ServiceQueryResult RegisterAccount(CloudBLL.BLL.UserInfoForRegistration info)
+        {
+            return _Remote.RegisterAccount(info);
+        }
+
+        public ServiceQueryResult DeactivateAgent(DeactivationMethod method)
+        {
+            return _Remote.DeactivateAgent(method);
+        }
+
+        public ServiceQueryResult UpgradeToAzurePlan(int storageId)
+        {
+            return _Remote.UpgradeToAzurePlan(storageId);
+        }
+}
 }

@@ -1,4 +1,7 @@
 using System.Windows.Forms;
+using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool.Wizards.Activation;
+using TalreRix.GuiTool.Wizards.Deactivation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 
@@ -41,5 +44,53 @@ namespace TalreRix.GuiTool.Wizards
 			window.Size = new System.Drawing.Size(670, 450);
 			return window;
 		}
-	}
+
+		/// <summary>
+		/// Builds the activation wizard as a fixed 600x460 white dialog; the master email is copied
+		/// from the agent list store into the data before the model is created, so the model sees
+		/// it from the start.
+		/// </summary>
+		public static Form CreateActivateWizard(ActivateWizardData data, AgentWrapper agent)
+		{
+			// Overwrites any email the caller put in the data, so the stored master email always
+			// wins.
+			data.MasterEmail = AgentListStore.MasterEmail;
+
+			// The model talks to the agent only through its query executor, never through the
+			// wrapper itself.
+			var wizardModel = new ActivateWizardModel(data, agent.QueryExecutor);
+			var window = new WindowHost(wizardModel);
+			window.Text = "Activate " + SharedLocalBLL.AppInfo.Name;
+			window.ColorSchema = WizardColorSchema.White;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.Size = new System.Drawing.Size(600, 460);
+			return window;
+		}
+
+		/// <summary>
+		/// Deactivation wraps the environment and agent in its own data object, so callers pass no
+		/// prepared data.
+		/// </summary>
+		public static Form CreateDeactivateWizard(AppEnvironment env, AgentWrapper agent)
+		{
+			var wizardData = new DeactivateWizardData(env, agent);
+			var wizardModel = new DeactivateWizardModel(wizardData);
+			var window = new WindowHost(wizardModel);
+			window.Text = "Deactivate agent";
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.ColorSchema = WizardColorSchema.White;
+			window.Size = new System.Drawing.Size(600, 450);
+			return window;
+		}
+}
 }

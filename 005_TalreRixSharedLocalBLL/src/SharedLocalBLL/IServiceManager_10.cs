@@ -146,5 +146,29 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult SetCurrentStorage(CloudStorageInfo storage);
 
 		ServiceQueryResult<StorageSpeedTestResult> RunStorageSpeedTest(CloudStorageInfo storage);
-	}
+	
+		// account: activation, deactivation and the plan's upgrade, through the user-management
+		// service; the account's state is stored only from its answer.
+
+		/// <summary>
+		/// Activates the agent under the account of the login (an empty login: an account of its
+		/// own, not registered).
+		/// </summary>
+		ServiceQueryResult ActivateAgent(string login, string password);
+
+		/// <summary>
+		/// Registers the account and activates the agent under it.
+		/// </summary>
+		ServiceQueryResult RegisterAccount(CloudBLL.BLL.UserInfoForRegistration info);
+
+		/// <summary>
+		/// The service forgets the agent (or the whole account), and the agent its account's state.
+		/// </summary>
+		ServiceQueryResult DeactivateAgent(DeactivationMethod method);
+
+		/// <summary>
+		/// Moves the account's plan to the new storage servers, in the storage region given.
+		/// </summary>
+		ServiceQueryResult UpgradeToAzurePlan(int storageId);
+}
 }

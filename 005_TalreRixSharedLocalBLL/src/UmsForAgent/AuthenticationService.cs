@@ -46,5 +46,35 @@ namespace UmsForAgent
 		{
 			Invoke("SetCurrentStorage", new object[] { componentId, storageId });
 		}
+
+		// account: activation, registration, deactivation and the upgrade to the new storage servers
+
+		[SoapDocumentMethod(ServiceNamespace + "ActivateAgent", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public UserInfoForAgent2 ActivateAgent(Guid componentId, string login, string password)
+		{
+			return (UserInfoForAgent2)Invoke("ActivateAgent", new object[] { componentId, login, password })[0];
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "RegisterAccount", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public UserInfoForAgent2 RegisterAccount(Guid componentId, UserInfoForRegistration info)
+		{
+			return (UserInfoForAgent2)Invoke("RegisterAccount", new object[] { componentId, info })[0];
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "DeactivateAgent", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public void DeactivateAgent(Guid componentId, TalreRix.SharedLocalBLL.DAL.DeactivationMethod method)
+		{
+			Invoke("DeactivateAgent", new object[] { componentId, method });
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "UpgradeToAzurePlan", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public void UpgradeToAzurePlan(Guid componentId, int storageId)
+		{
+			Invoke("UpgradeToAzurePlan", new object[] { componentId, storageId });
+		}
 	}
 }

@@ -1,10 +1,16 @@
 using System;
+using System.Diagnostics;
+using TalreRix.AgentBLL;
+using TalreRix.AgentBLL.DAL;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.Activation;
+using TalreRix.GuiTool.Wizards.Activation.Views;
 using TalreRix.RepositoryBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Features;
@@ -24,6 +30,21 @@ namespace TalreRix.Tests.Account
 		readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-account-tests-" + Guid.NewGuid());
 		readonly LocalAgentAdapter _Adapter = new LocalAgentAdapter();
 		readonly AgentListStore _Store;
+		Process _StandIn;
+
+		/// <summary>
+		/// The agent's account work in this process, asking the cloud stand-in (started on a free
+		/// port) in the agent's storage.
+		/// </summary>
+		AccountActivator StartStandIn()
+		{
+			int port = AgentConnectorTests.FreePort();
+			_StandIn = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --data \"{2}\"",
+				Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CloudStandIn.exe"), port, Path.Combine(_Folder, "cloud")))
+			{ UseShellExecute = false, RedirectStandardOutput = true });
+			_StandIn.StandardOutput.ReadLine();
+			return new AccountActivator(SettingsStorage.Open().Configuration, string.Format("http://127.0.0.1:{0}/AuthenticationService.asmx", port));
+		}
 
 		public AccountTests()
 		{
@@ -38,6 +59,11 @@ namespace TalreRix.Tests.Account
 
 		public void Dispose()
 		{
+			if (_StandIn != null)
+			{
+				_StandIn.Kill();
+				_StandIn.Dispose();
+			}
 			_Adapter.StopService();
 			Environment.SetEnvironmentVariable(AppInfo.DataFolderVariable, null);
 			Directory.Delete(_Folder, true);
@@ -81,5 +107,94 @@ namespace TalreRix.Tests.Account
 			Assert.False(agent.Features.CanDo(QuotaCanDo.ManageScheduledbackups));
 			Assert.Equal("Trial", agent.Features.Info.PreviousPlan.PlanName);
 		}
-	}
+	
+		/// <summary>
+		/// The activation wizard's pages as its window runs them: a malformed e-mail is caught on
+		/// its page; the service's refusal (signing in, or registering) ends on Fail, and the agent
+		/// keeps no account.
+		/// </summary>
+		[Fact]
+		public void ARefusedActivationEndsOnFailAndStoresNothing()
+		{
+			var agent = _Store.LocalAgent;
+			var informer = new RecordingInformer();
+			var data = new ActivateWizardData();
+			var wizard = new ActivateWizardModel(data, agent.QueryExecutor);
+			wizard.Start();
+			wizard.CurrentPage.Load(informer);
+			wizard.MovePageNext(informer);
+			var login = (LoginView)wizard.CurrentPage.Content;
+			login.textEmail.Text = "someone@";
+			login.textPassword.Text = "secret";
+			wizard.MovePageNext(informer);
+			Assert.Equal("Please enter a valid e-mail address.", informer.Shown);
+			Assert.Same(login, wizard.CurrentPage.Content);
+
+			login.textEmail.Text = "someone@example.com";
+			wizard.MovePageNext(informer);
+			Assert.Equal((int)WizardPage.FailPage, wizard.CurrentPage.Key);
+			Assert.False(string.IsNullOrEmpty(data.ErrorMessage));
+
+			wizard.MovePagePrev();
+			var choice = (ChoiceView)wizard.CurrentPage.Content;
+			choice.radioFirst.Checked = false;
+			choice.radioSecond.Checked = true;
+			wizard.MovePageNext(informer);
+			wizard.CurrentPage.Load(informer);
+			wizard.MovePageNext(informer);
+			var register = (RegisterAccountView)wizard.CurrentPage.Content;
+			register.textFirstName.Text = "Ann";
+			register.textLastName.Text = "Lee";
+			register.textEmail.Text = "ann@example.com";
+			register.textPassword.Text = register.textConfirm.Text = "Kx7#pLm2!qW9";
+			wizard.MovePageNext(informer);
+			Assert.Equal((int)WizardPage.FailPage, wizard.CurrentPage.Key);
+
+			agent.RefreshStatus();
+			Assert.Equal(AgentStatus.NotActivated, agent.Status);
+			Assert.Equal(string.Empty, agent.QueryExecutor.GetOption(AgentOption.Login).Value);
+		}
+
+		/// <summary>
+		/// The service refuses activation with its message and nothing is stored; deactivation
+		/// clears the account's state (the login too), and the agent is no longer activated.
+		/// </summary>
+		[Fact]
+		public void DeactivationClearsTheAccountStateThatARefusedActivationLeaves()
+		{
+			var agent = _Store.LocalAgent;
+			SetAccountState(101, "7");
+			SetAccountState(106, "1000");
+			agent.QueryExecutor.SetOption(AgentOption.Login, "someone@example.com");
+			var activator = StartStandIn();
+
+			var refusal = Assert.ThrowsAny<Exception>(() => activator.Activate("other@example.com", "secret"));
+			Assert.Contains("activates no agent", refusal.Message);
+			Assert.Equal("someone@example.com", agent.QueryExecutor.GetOption(AgentOption.Login).Value);
+
+			activator.Deactivate(DeactivationMethod.DeactivateAgent);
+			agent.RefreshStatus();
+			Assert.Equal(AgentStatus.NotActivated, agent.Status);
+			Assert.Null(agent.Features.Info.CurrentPlan);
+			Assert.Equal(string.Empty, agent.QueryExecutor.GetOption(AgentOption.Login).Value);
+			Assert.Equal("0", agent.QueryExecutor.GetOption(106).Value ?? "0");
+		}
+
+		class RecordingInformer : IWizardInformer
+		{
+			public string Shown;
+			public void ShowInformation(string text) { Shown = text; }
+			public void ShowWarning(string text) { Shown = text; }
+			public void ShowError(string text) { Shown = text; }
+			public bool ShowYesNo(string text) { Shown = text; return true; }
+			public void ShowException(Exception ex) { Shown = ex.Message; }
+			public void ShowErrorOrException(Exception ex) { Shown = ex.Message; }
+			public void ShowExclamation(string text) { Shown = text; }
+			public void ShowProgress(string text) { }
+			public void ShowProgress() { }
+			public void HideInformer() { }
+			public void UpdateNavigations() { }
+			public void Show(GuiTool.MessageBoxContent message) { }
+		}
+}
 }

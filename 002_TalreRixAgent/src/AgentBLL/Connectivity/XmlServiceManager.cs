@@ -365,6 +365,33 @@ namespace TalreRix.AgentBLL.Connectivity
 			}, new ServiceQueryResult<StorageSpeedTestResult>());
 		}
 
+		// account: activation, deactivation and the plan's upgrade (AccountActivator)
+
+		public ServiceQueryResult ActivateAgent(string login, string password)
+		{
+			return Execute(r => Account().Activate(login, password), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult RegisterAccount(UserInfoForRegistration info)
+		{
+			return Execute(r => Account().Register(info), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeactivateAgent(DeactivationMethod method)
+		{
+			return Execute(r => Account().Deactivate(method), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult UpgradeToAzurePlan(int storageId)
+		{
+			return Execute(r => Account().UpgradeToAzurePlan(storageId), new ServiceQueryResult());
+		}
+
+		private static AccountActivator Account()
+		{
+			return new AccountActivator(SettingsStorage.Inst.Configuration, ConfigItems.DF_UMS_SERVICE_URL);
+		}
+
 		private static UMS.SharedTypes.StorageInfo[] GetAvailableStorages()
 		{
 			using (var service = CreateAuthService())

@@ -137,5 +137,18 @@ namespace TalreRix.AgentBLL.DAL
 				command.ExecuteNonQuery();
 			}
 		}
-	}
+	
+		/// <summary>
+		/// The option reads as its default again (deactivation clears the account's state).
+		/// </summary>
+		public void ClearOption(int id)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("DELETE FROM Configuration WHERE Id = @id", connection))
+			{
+				command.Parameters.AddWithValue("@id", id);
+				command.ExecuteNonQuery();
+			}
+		}
+}
 }

@@ -3,7 +3,7 @@ namespace TalreRix.GuiTool.Wizards.Activation
     /// <summary>
     /// Pages of the activation wizard; flow is chosen by the pages, not by this order.
     /// </summary>
-    enum WizardPage
+    internal enum WizardPage
     {
         LoadSettings,
         HasAccountOrNot,

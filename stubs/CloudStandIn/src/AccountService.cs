@@ -1,0 +1,81 @@
+// Part of CloudStandIn, the loopback stand-in for the vendor's cloud (see Program.cs): the
+// user-management service's account operations, spoken as SOAP 1.1 the way the client proxy
+// (005, UmsForAgent.AuthenticationService) sends them. Activation and registration are the
+// licence: they are always refused. Deactivation is answered done; the upgrade to the new storage
+// servers is billing and answers unpaid; the storage regions are those listed in
+// <data>/storages.txt (a line a region: id, tab, name).
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace CloudStandIn
+{
+	internal class AccountService
+	{
+		static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
+		static readonly XNamespace Tns = "http://tempuri.org/";
+		static readonly string[] Operations = { "ActivateAgent", "RegisterAccount", "DeactivateAgent", "GetAvailableStorages", "UpgradeToAzurePlan" };
+
+		readonly string _StoragesFile;
+
+		public AccountService(string dataFolder)
+		{
+			_StoragesFile = Path.Combine(dataFolder, "storages.txt");
+		}
+
+		public static bool Handles(string soapAction)
+		{
+			return Operations.Contains(Operation(soapAction));
+		}
+
+		static string Operation(string soapAction)
+		{
+			string action = soapAction.Trim('"');
+			return action.StartsWith(Tns.NamespaceName) ? action.Substring(Tns.NamespaceName.Length) : action;
+		}
+
+		/// <summary>
+		/// A refused operation is a SOAP fault carrying the service's message.
+		/// </summary>
+		public string Answer(string soapAction, string body, out bool fault)
+		{
+			string operation = Operation(soapAction);
+			XElement request = XDocument.Parse(body).Root.Element(Soap + "Body").Element(Tns + operation);
+			Console.WriteLine("{0}: component {1}", operation, (string)request.Element(Tns + "componentId"));
+			fault = operation != "DeactivateAgent" && operation != "GetAvailableStorages";
+			switch (operation)
+			{
+				case "ActivateAgent":
+				case "RegisterAccount":
+					return Fault("The stand-in of the user-management service activates no agent and registers no account.");
+				case "UpgradeToAzurePlan":
+					return Fault("The account has not paid for this plan: the payment was not received.");
+				case "DeactivateAgent":
+					return Envelope(new XElement(Tns + "DeactivateAgentResponse"));
+				default:
+					return Envelope(new XElement(Tns + "GetAvailableStoragesResponse", new XElement(Tns + "GetAvailableStoragesResult", Storages())));
+			}
+		}
+
+		XElement[] Storages()
+		{
+			if (!File.Exists(_StoragesFile))
+				return new XElement[0];
+			return File.ReadAllLines(_StoragesFile).Select(x => x.Split('\t')).Where(x => x.Length >= 2)
+				.Select(x => new XElement(Tns + "StorageInfo", new XElement(Tns + "Id", x[0].Trim()), new XElement(Tns + "Name", x[1].Trim()),
+					new XElement(Tns + "UploadSpeed", 0), new XElement(Tns + "DownloadSpeed", 0), new XElement(Tns + "IsSelected", false)))
+				.ToArray();
+		}
+
+		static string Envelope(XElement response)
+		{
+			return new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Soap), new XElement(Soap + "Body", response)).ToString();
+		}
+
+		static string Fault(string message)
+		{
+			return Envelope(new XElement(Soap + "Fault", new XElement("faultcode", "soap:Server"), new XElement("faultstring", message)));
+		}
+	}
+}
