@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
 using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.Forms.NagScreen;
 using TalreRix.GuiTool.SqlServerInteroperating;
 using TalreRix.GuiTool.TabbedDialogs;
 using TalreRix.GuiTool.TabbedDialogs.Options;
@@ -16,6 +18,7 @@ using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Features;
 using TalreRix.SharedLocalBLL.Utils;
 
 namespace TalreRix.GuiTool
@@ -141,6 +144,40 @@ namespace TalreRix.GuiTool
             MainFormSettings.LoadDataFromReg(this);
             Env.FillServerTree();
             Env.RefreshServiceState();
+        }
+
+        /// <summary>
+        /// Once the window is up, the nag screen of the first activated agent's account, if its
+        /// state calls for one.
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            var agent = Env.AgentStore.AllAgents.FirstOrDefault(x => x.Status == AgentStatus.Active && x.Features != null);
+            var mode = agent == null ? NagScreenMode.Unknown : GetNagScreenMode(agent.Features.Info);
+            if (mode == NagScreenMode.Unknown) return;
+            using (var form = new NagScreenForm(new NagScreenViewModel(agent, mode)))
+                form.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// A trial in force, or one that is over and whose nag screen was not shown yet (the
+        /// user's registry keeps the last one shown); a subscription over, or ending within 30
+        /// days (as the agent's banner tells it). Unknown: no nag screen.
+        /// </summary>
+        internal static NagScreenMode GetNagScreenMode(AccountStateInfo info)
+        {
+            if (info.CurrentPlan == null)
+                return NagScreenMode.Unknown;
+            if (info.PreviousPlan != null && info.PreviousPlan.IsTrial)
+                return NagScreenViewModel.LoadLastTrialFromReg() == info.PreviousPlan.PlanId ? NagScreenMode.Unknown : NagScreenMode.TrialIsOver;
+            if (info.CurrentPlan.IsTrial)
+                return NagScreenMode.TrialIsActive;
+            if (info.CurrentPlan.PeriodEndDate == null)
+                return NagScreenMode.Unknown;
+            if (info.TrialOrSubscriptionRemainingDaysCount == 0)
+                return NagScreenMode.SubscriptionIsOver;
+            return info.TrialOrSubscriptionRemainingDaysCount <= 30 ? NagScreenMode.SubscriptionWillBeOverSoon : NagScreenMode.Unknown;
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)

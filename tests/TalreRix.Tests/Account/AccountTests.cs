@@ -7,7 +7,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool;
 using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.Forms.NagScreen;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.Activation.Views;
@@ -108,6 +110,42 @@ namespace TalreRix.Tests.Account
 			Assert.Equal("Trial", agent.Features.Info.PreviousPlan.PlanName);
 		}
 	
+		/// <summary>
+		/// The nag screen follows the account's state: a trial in force tells its days left; a
+		/// trial that is over is told once (the user's registry keeps it shown).
+		/// </summary>
+		[Fact]
+		public void TheNagScreenTellsTheTrialAndAnEndedTrialOnlyOnce()
+		{
+			var agent = _Store.LocalAgent;
+			SetAccountState(101, "7");
+			SetAccountState(102, "1");
+			SetAccountState(103, Date(DateTime.UtcNow.AddDays(3)));
+			agent.RefreshStatus();
+			Assert.Equal(NagScreenMode.TrialIsActive, MainForm.GetNagScreenMode(agent.Features.Info));
+			using (var nag = new NagScreenForm(new NagScreenViewModel(agent, NagScreenMode.TrialIsActive)))
+			{
+				nag.Show();
+				Assert.Contains("Trial plan is over soon: only 3 days are left", nag.Controls.Find("rtbNagText", true).Single().Text);
+				Assert.Equal("Purchase", nag.Controls.Find("buttonAction", true).Single().Text);
+			}
+
+			SetAccountState(103, Date(DateTime.UtcNow.AddDays(-1)));
+			agent.RefreshStatus();
+			Assert.Equal(NagScreenMode.TrialIsOver, MainForm.GetNagScreenMode(agent.Features.Info));
+			var over = new NagScreenViewModel(agent, NagScreenMode.TrialIsOver);
+			Assert.Contains("your plan is now Free", over.GetNagText());
+			over.SaveDataToReg();
+			try
+			{
+				Assert.Equal(NagScreenMode.Unknown, MainForm.GetNagScreenMode(agent.Features.Info));
+			}
+			finally
+			{
+				new NagScreenViewModel(agent, NagScreenMode.TrialIsActive).SaveDataToReg();
+			}
+		}
+
 		/// <summary>
 		/// The activation wizard's pages as its window runs them: a malformed e-mail is caught on
 		/// its page; the service's refusal (signing in, or registering) ends on Fail, and the agent
