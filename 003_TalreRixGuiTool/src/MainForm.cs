@@ -16,6 +16,7 @@ using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.UpgradeToAzure;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Features;
@@ -125,6 +126,9 @@ namespace TalreRix.GuiTool
                     break;
                 case BannerAction.Login:
                     Env.LoginToCustomerPortal(BannerAccumulator.GetActionForBanner(banner.Id));
+                    break;
+                case BannerAction.UpgradeToAzure:
+                    UpgradeToAzure();
                     break;
             }
         }
@@ -366,6 +370,19 @@ namespace TalreRix.GuiTool
             var agent = Env.GetSelectedAgent();
             if (agent == null || !agent.CanExecuteQueries()) return;
             using (var wizard = WizardManager.CreateDeactivateWizard(Env, agent))
+                wizard.ShowDialog(this);
+            Env.UpdateAccountStatus(true, true);
+        }
+
+        /// <summary>
+        /// The plan of the selected server's agent (else of the first active agent's server)
+        /// moves to the new storage servers; billing answers.
+        /// </summary>
+        private void UpgradeToAzure()
+        {
+            var server = Env.GetSelectedObject().Instance ?? Env.AgentStore.GetSqlServers().FirstOrDefault(x => x.Agent.Status == AgentStatus.Active);
+            if (server == null || !server.CanExecuteQueries()) return;
+            using (var wizard = WizardManager.CreateUpgradeToAzure(new UpgrageToAzureData(Env, server)))
                 wizard.ShowDialog(this);
             Env.UpdateAccountStatus(true, true);
         }

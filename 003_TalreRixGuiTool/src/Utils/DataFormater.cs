@@ -33,6 +33,21 @@ namespace TalreRix.GuiTool.Utils
         }
 
         /// <summary>
+        /// The size in its unit, rounded to a whole number: 26843545600 gives "25 GB".
+        /// </summary>
+        public static string GetFormatSizeWithRound(long size)
+        {
+            double value = size;
+            int unit = 0;
+            while (Math.Abs(value) >= 1024 && unit < SizeUnits.Length - 1)
+            {
+                value /= 1024;
+                unit++;
+            }
+            return string.Format("{0:0} {1}", value, SizeUnits[unit]);
+        }
+
+        /// <summary>
         /// How much of the original size the stored file takes, in percent; 0 for an empty backup.
         /// </summary>
         public static double GetRatio(long storedSize, long originalSize)

@@ -4,6 +4,7 @@ using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.Deactivation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.UpgradeToAzure;
 
 namespace TalreRix.GuiTool.Wizards
 {
@@ -90,6 +91,22 @@ namespace TalreRix.GuiTool.Wizards
 			window.MinimizeBox = false;
 			window.ColorSchema = WizardColorSchema.White;
 			window.Size = new System.Drawing.Size(600, 450);
+			return window;
+		}
+
+		public static Form CreateUpgradeToAzure(UpgrageToAzureData data)
+		{
+			var wizardModel = new UpgradeToAzureModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Upgrade your subscription";
+			window.ColorSchema = WizardColorSchema.White;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(500, 370);
 			return window;
 		}
 }

@@ -218,6 +218,24 @@ namespace TalreRix.Tests.Account
 			Assert.Equal("0", agent.QueryExecutor.GetOption(106).Value ?? "0");
 		}
 
+		/// <summary>
+		/// The upgrade to the new storage servers is billing, which answers unpaid: the ended
+		/// trial's account keeps its plan, which still needs the upgrade.
+		/// </summary>
+		[Fact]
+		public void TheUpgradeIsAnsweredUnpaidAndThePlanStays()
+		{
+			var agent = _Store.LocalAgent;
+			SetAccountState(101, "7");
+			SetAccountState(102, "1");
+			SetAccountState(103, Date(DateTime.UtcNow.AddDays(-1)));
+			var activator = StartStandIn();
+
+			Assert.Contains("has not paid", Assert.ThrowsAny<Exception>(() => activator.UpgradeToAzurePlan(1)).Message);
+			agent.RefreshStatus();
+			Assert.True(SharedLocalBLL.Utils.ToAzureUpgrading.NeedUpgrade(agent.Features.Info.CurrentPlan.PlanId));
+		}
+
 		class RecordingInformer : IWizardInformer
 		{
 			public string Shown;
