@@ -85,7 +85,7 @@ namespace TalreRix.GuiTool.Wizards
 
         /// <summary>
         /// A page may be moved to from a worker thread; the window follows on its own thread.
-        /// The previous page's content is hidden, the new one put into the body and loaded, a
+        /// The previous page's content is hidden, the new one put into the body, shown and loaded, a
         /// long load on a worker thread behind the progress splash.
         /// </summary>
         void WizardModel_PageChanged(WizardPageChangedEventArgs e)
@@ -103,6 +103,9 @@ namespace TalreRix.GuiTool.Wizards
                     page.Content.BackColor = BackColor;
                     panelBody.Controls.Add(page.Content);
                 }
+                // Pages start hidden and are hidden again when left; not every page shows itself
+                // in its Load (the upgrade wizard's do not).
+                page.Content.Visible = true;
                 wizardHeader.SetText(page.Title, page.Description);
                 UpdateUI();
 

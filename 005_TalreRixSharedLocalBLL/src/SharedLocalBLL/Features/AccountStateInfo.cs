@@ -94,7 +94,7 @@ namespace TalreRix.SharedLocalBLL.Features
 			else
 			{
 				info.PreviousPlan = Plan(TrialPlanId, "Trial", true, end, diskSpaceQuota);
-				info.CurrentPlan = Plan(FreePlanId, "Free", false, null, 0);
+				info.CurrentPlan = Plan(FreePlanId, "Free", false, null, diskSpaceQuota);
 			}
 			info.NextPlan = subscription;
 			return info;
