@@ -347,14 +347,22 @@ namespace TalreRix.GuiTool
         }
 
         /// <summary>
-        /// The agent asks the vendor's service; the tree then shows the state it answers.
+        /// The agent asks the vendor's service; the tree then shows the state it answers. The
+        /// account signed in to becomes this console's master data (deactivating the account
+        /// clears it).
         /// </summary>
         private void Activate(AgentWrapper agent)
         {
             if (agent == null || !agent.CanExecuteQueries()) return;
-            using (var wizard = WizardManager.CreateActivateWizard(new ActivateWizardData(), agent))
+            var data = new ActivateWizardData();
+            using (var wizard = WizardManager.CreateActivateWizard(data, agent))
                 wizard.ShowDialog(this);
             Env.UpdateAccountStatus(true, true);
+            if (data.ErrorMessage != null || string.IsNullOrEmpty(data.Email) || agent.Versions == null || agent.Versions.AccountId == 0) return;
+            using (var key = RegistryWorker.Instance.GetRegistryKeyForUser())
+                RegistryWorker.Instance.SetValue(key, "AccountId", agent.Versions.AccountId);
+            AgentListStore.SetMasterData(agent.Versions.AccountId, data.Email);
+            Env.AgentStore.Save();
         }
 
         private void menuAgentActivate_Click(object sender, EventArgs e)

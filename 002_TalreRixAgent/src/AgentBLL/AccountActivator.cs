@@ -10,7 +10,7 @@ namespace TalreRix.AgentBLL
 {
 	/// <summary>
 	/// The agent's account as the user-management service gives it: activation (with an account,
-	/// a new one, or none), deactivation and the plan's upgrade. The account's state
+	/// a new one, or none), the password's restoring, deactivation and the plan's upgrade. The account's state
 	/// (configuration items 101-108, the login 201 and 202) is stored only from the service's
 	/// answer, and cleared once the service has deactivated the agent.
 	/// </summary>
@@ -51,6 +51,12 @@ namespace TalreRix.AgentBLL
 		{
 			using (var service = CreateService())
 				Store(service.RegisterAccount(AgentId, info), info.Email, info.Password);
+		}
+
+		public void RestorePassword(string email)
+		{
+			using (var service = CreateService())
+				service.RestorePassword(AgentId, email);
 		}
 
 		public void Deactivate(DeactivationMethod method)

@@ -238,6 +238,11 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.RegisterAccount(info);
         }
 
+        public ServiceQueryResult RestorePassword(string email)
+        {
+            return _Remote.RestorePassword(email);
+        }
+
         public ServiceQueryResult DeactivateAgent(DeactivationMethod method)
         {
             return _Remote.DeactivateAgent(method);

@@ -20,13 +20,8 @@ namespace TalreRix.GuiTool.Utils
         /// </summary>
         public static string GetFormatSize(long size)
         {
-            double value = size;
-            int unit = 0;
-            while (Math.Abs(value) >= 1024 && unit < SizeUnits.Length - 1)
-            {
-                value /= 1024;
-                unit++;
-            }
+            int unit;
+            double value = InUnit(size, out unit);
             return unit == 0
                 ? string.Format("{0} {1}", size, SizeUnits[0])
                 : string.Format("{0:0.##} {1}", value, SizeUnits[unit]);
@@ -37,14 +32,24 @@ namespace TalreRix.GuiTool.Utils
         /// </summary>
         public static string GetFormatSizeWithRound(long size)
         {
+            int unit;
+            double value = InUnit(size, out unit);
+            return string.Format("{0:0} {1}", value, SizeUnits[unit]);
+        }
+
+        /// <summary>
+        /// The size in the largest unit (of SizeUnits) it reaches.
+        /// </summary>
+        private static double InUnit(long size, out int unit)
+        {
             double value = size;
-            int unit = 0;
+            unit = 0;
             while (Math.Abs(value) >= 1024 && unit < SizeUnits.Length - 1)
             {
                 value /= 1024;
                 unit++;
             }
-            return string.Format("{0:0} {1}", value, SizeUnits[unit]);
+            return value;
         }
 
         /// <summary>

@@ -162,6 +162,11 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult RegisterAccount(CloudBLL.BLL.UserInfoForRegistration info);
 
 		/// <summary>
+		/// The service sends the account's password instructions to its e-mail.
+		/// </summary>
+		ServiceQueryResult RestorePassword(string email);
+
+		/// <summary>
 		/// The service forgets the agent (or the whole account), and the agent its account's state.
 		/// </summary>
 		ServiceQueryResult DeactivateAgent(DeactivationMethod method);

@@ -47,7 +47,7 @@ namespace UmsForAgent
 			Invoke("SetCurrentStorage", new object[] { componentId, storageId });
 		}
 
-		// account: activation, registration, deactivation and the upgrade to the new storage servers
+		// account: activation, registration, the password's restoring, deactivation and the upgrade to the new storage servers
 
 		[SoapDocumentMethod(ServiceNamespace + "ActivateAgent", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
 			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
@@ -61,6 +61,13 @@ namespace UmsForAgent
 		public UserInfoForAgent2 RegisterAccount(Guid componentId, UserInfoForRegistration info)
 		{
 			return (UserInfoForAgent2)Invoke("RegisterAccount", new object[] { componentId, info })[0];
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "RestorePassword", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public void RestorePassword(Guid componentId, string email)
+		{
+			Invoke("RestorePassword", new object[] { componentId, email });
 		}
 
 		[SoapDocumentMethod(ServiceNamespace + "DeactivateAgent", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,

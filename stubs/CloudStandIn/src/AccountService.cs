@@ -1,9 +1,10 @@
 // Part of CloudStandIn, the loopback stand-in for the vendor's cloud (see Program.cs): the
 // user-management service's account operations, spoken as SOAP 1.1 the way the client proxy
 // (005, UmsForAgent.AuthenticationService) sends them. Activation and registration are the
-// licence: they are always refused. Deactivation is answered done; the upgrade to the new storage
-// servers is billing and answers unpaid; the storage regions are those listed in
-// <data>/storages.txt (a line a region: id, tab, name).
+// licence: they are always refused; it holds no accounts, so it restores no password.
+// Deactivation is answered done; the upgrade to the new storage servers is billing and answers
+// unpaid; the storage regions are those listed in <data>/storages.txt (a line a region: id, tab,
+// name).
 using System;
 using System.IO;
 using System.Linq;
@@ -15,7 +16,7 @@ namespace CloudStandIn
 	{
 		static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
 		static readonly XNamespace Tns = "http://tempuri.org/";
-		static readonly string[] Operations = { "ActivateAgent", "RegisterAccount", "DeactivateAgent", "GetAvailableStorages", "UpgradeToAzurePlan" };
+		static readonly string[] Operations = { "ActivateAgent", "RegisterAccount", "RestorePassword", "DeactivateAgent", "GetAvailableStorages", "UpgradeToAzurePlan" };
 
 		readonly string _StoragesFile;
 
@@ -49,6 +50,8 @@ namespace CloudStandIn
 				case "ActivateAgent":
 				case "RegisterAccount":
 					return Fault("The stand-in of the user-management service activates no agent and registers no account.");
+				case "RestorePassword":
+					return Fault(string.Format("No account is registered with the e-mail {0}.", (string)request.Element(Tns + "email")));
 				case "UpgradeToAzurePlan":
 					return Fault("The account has not paid for this plan: the payment was not received.");
 				case "DeactivateAgent":

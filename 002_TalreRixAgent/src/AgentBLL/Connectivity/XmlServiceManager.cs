@@ -377,6 +377,11 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => Account().Register(info), new ServiceQueryResult());
 		}
 
+		public ServiceQueryResult RestorePassword(string email)
+		{
+			return Execute(r => Account().RestorePassword(email), new ServiceQueryResult());
+		}
+
 		public ServiceQueryResult DeactivateAgent(DeactivationMethod method)
 		{
 			return Execute(r => Account().Deactivate(method), new ServiceQueryResult());

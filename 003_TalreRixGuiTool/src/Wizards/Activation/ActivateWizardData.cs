@@ -20,6 +20,11 @@ namespace TalreRix.GuiTool.Wizards.Activation
         public bool RegisterAccount = true;
 
         /// <summary>
+        /// The account's e-mail as given (signing in, registering, restoring the password).
+        /// </summary>
+        public string Email;
+
+        /// <summary>
         /// Null once the agent is activated.
         /// </summary>
         public string ErrorMessage;

@@ -6,9 +6,9 @@ using TalreRix.SharedLocalBLL;
 namespace TalreRix.GuiTool.Wizards.Activation
 {
     /// <summary>
-    /// Has an account or not; with one, sign in and activate; without, register one or just
-    /// activate; the agent asks the service, and the wizard ends on Success or on Fail with the
-    /// service's message.
+    /// Has an account or not; with one, sign in and activate (or have the password restored);
+    /// without, register one or just activate; the agent asks the service, and the wizard ends on
+    /// Success or on Fail with the service's message.
     /// </summary>
     internal class ActivateWizardModel : WizardModelBase
     {
@@ -29,6 +29,12 @@ namespace TalreRix.GuiTool.Wizards.Activation
             Pages.Add(page.Key, page);
 
             page = new ActivateAccountModel(_Data, _Executor, new LoginView());
+            Pages.Add(page.Key, page);
+
+            page = new RestorePasswordModel(_Data, _Executor, new LoginView());
+            Pages.Add(page.Key, page);
+
+            page = new RestorePasswordInstructionModel(_Data, new SimpleTextPage());
             Pages.Add(page.Key, page);
 
             page = new RegisterOrJustActivateModel(_Data, new ChoiceView());

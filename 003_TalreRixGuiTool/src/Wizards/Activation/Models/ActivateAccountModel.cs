@@ -16,6 +16,11 @@ namespace TalreRix.GuiTool.Wizards.Activation.Models
             : base(data, executor, content)
         {
             _Content = content;
+            _Content.linkRestorePassword.LinkClicked += (s, e) =>
+            {
+                Data.Email = _Content.textEmail.Text.Trim();
+                WizardModel.MoveToPage((int)WizardPage.RestorePassword);
+            };
         }
 
         public override string Title { get { return "Sign in and activate"; } }
@@ -29,7 +34,7 @@ namespace TalreRix.GuiTool.Wizards.Activation.Models
         public override void Load(IWizardInformer informer)
         {
             if (string.IsNullOrEmpty(_Content.textEmail.Text))
-                _Content.textEmail.Text = Data.MasterEmail;
+                _Content.textEmail.Text = Data.Email ?? Data.MasterEmail;
             base.Load(informer);
         }
 
@@ -51,7 +56,8 @@ namespace TalreRix.GuiTool.Wizards.Activation.Models
 
         protected override ServiceQueryResult Activate()
         {
-            return Executor.ActivateAgent(_Content.textEmail.Text.Trim(), _Content.textPassword.Text);
+            Data.Email = _Content.textEmail.Text.Trim();
+            return Executor.ActivateAgent(Data.Email, _Content.textPassword.Text);
         }
     }
 }

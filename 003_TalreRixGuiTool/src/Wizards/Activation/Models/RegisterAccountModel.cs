@@ -64,12 +64,13 @@ namespace TalreRix.GuiTool.Wizards.Activation.Models
 
         protected override ServiceQueryResult Activate()
         {
+            Data.Email = _Content.textEmail.Text.Trim();
             return Executor.RegisterAccount(new UserInfoForRegistration
             {
                 FirstName = _Content.textFirstName.Text.Trim(),
                 LastName = _Content.textLastName.Text.Trim(),
                 CompanyName = _Content.textCompany.Text.Trim(),
-                Email = _Content.textEmail.Text.Trim(),
+                Email = Data.Email,
                 Password = _Content.textPassword.Text,
                 TimeZoneId = TimeZoneInfo.Local.Id,
                 CountryId = ((CountryItem)_Content.comboCountry.SelectedItem).Id

@@ -17,6 +17,7 @@ namespace TalreRix.GuiTool.Wizards.Activation.Views
 			this.textEmail = new System.Windows.Forms.TextBox();
 			this.labelPassword = new System.Windows.Forms.Label();
 			this.textPassword = new System.Windows.Forms.TextBox();
+			this.linkRestorePassword = new System.Windows.Forms.LinkLabel();
 			this.SuspendLayout();
 			// 
 			// labelEmail
@@ -50,12 +51,22 @@ namespace TalreRix.GuiTool.Wizards.Activation.Views
 			this.textPassword.TabIndex = 3;
 			this.textPassword.UseSystemPasswordChar = true;
 			// 
+			// linkRestorePassword
+			// 
+			this.linkRestorePassword.Location = new System.Drawing.Point(110, 60);
+			this.linkRestorePassword.Name = "linkRestorePassword";
+			this.linkRestorePassword.Size = new System.Drawing.Size(250, 20);
+			this.linkRestorePassword.TabIndex = 4;
+			this.linkRestorePassword.TabStop = true;
+			this.linkRestorePassword.Text = "Forgot your password?";
+			// 
 			// LoginView
 			// 
 			this.Controls.Add(this.labelEmail);
 			this.Controls.Add(this.textEmail);
 			this.Controls.Add(this.labelPassword);
 			this.Controls.Add(this.textPassword);
+			this.Controls.Add(this.linkRestorePassword);
 			this.Name = "LoginView";
 			this.Size = new System.Drawing.Size(450, 250);
 			this.ResumeLayout(false);
@@ -66,5 +77,6 @@ namespace TalreRix.GuiTool.Wizards.Activation.Views
 		internal System.Windows.Forms.TextBox textEmail;
 		internal System.Windows.Forms.Label labelPassword;
 		internal System.Windows.Forms.TextBox textPassword;
+		internal System.Windows.Forms.LinkLabel linkRestorePassword;
 	}
 }
