@@ -160,6 +160,7 @@ namespace TalreRix.Tests.Account
 			var wizard = new ActivateWizardModel(data, agent.QueryExecutor);
 			wizard.Start();
 			wizard.CurrentPage.Load(informer);
+			wizard.CurrentPage.Load(informer);
 			wizard.MovePageNext(informer);
 			var login = (LoginView)wizard.CurrentPage.Content;
 			login.textEmail.Text = "someone@";

@@ -6,9 +6,9 @@ using TalreRix.SharedLocalBLL;
 namespace TalreRix.GuiTool.Wizards.Activation
 {
     /// <summary>
-    /// Has an account or not; with one, sign in and activate (or have the password restored);
-    /// without, register one or just activate; the agent asks the service, and the wizard ends on
-    /// Success or on Fail with the service's message.
+    /// The agent's account login read; has an account or not; with one, sign in and activate (or
+    /// have the password restored); without, register one or just activate; the agent asks the
+    /// service, and the wizard ends on Success or on Fail with the service's message.
     /// </summary>
     internal class ActivateWizardModel : WizardModelBase
     {
@@ -25,7 +25,10 @@ namespace TalreRix.GuiTool.Wizards.Activation
         {
             Pages.Clear();
 
-            WizardPageBaseModel page = new HasAccountOrNotModel(_Data, new ChoiceView());
+            WizardPageBaseModel page = new LoadSettingsModel(_Data, _Executor, new SimpleTextPage());
+            Pages.Add(page.Key, page);
+
+            page = new HasAccountOrNotModel(_Data, new ChoiceView());
             Pages.Add(page.Key, page);
 
             page = new ActivateAccountModel(_Data, _Executor, new LoginView());
