@@ -92,12 +92,20 @@ namespace TalreRix.GuiTool.Engine
         }
 
         /// <summary>
-        /// Asks the agents again for their state and their account's; the tree and the dashboard
-        /// show it.
+        /// Asks the agents again for their state and their account's: every agent, else the
+        /// selected server's; updateView shows it in the tree and the dashboard.
         /// </summary>
-        public void UpdateAccountStatus(bool refreshView, bool wait)
+        public void UpdateAccountStatus(bool allAgents, bool updateView)
         {
-            RefreshServiceState();
+            if (allAgents && updateView)
+            {
+                RefreshServiceState();
+                return;
+            }
+            foreach (var agent in allAgents ? AgentStore.AllAgents : new[] { GetSelectedAgent() })
+                agent.RefreshStatus();
+            if (updateView)
+                P.UpdateView();
         }
 
         private TreeView Tree

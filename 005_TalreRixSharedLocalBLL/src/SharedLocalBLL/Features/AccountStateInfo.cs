@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using CloudBLL.BLL;
 
 namespace TalreRix.SharedLocalBLL.Features

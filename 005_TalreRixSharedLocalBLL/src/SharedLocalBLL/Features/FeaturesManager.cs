@@ -60,7 +60,8 @@ namespace TalreRix.SharedLocalBLL.Features
 		}
 
 		/// <summary>
-		/// The current plan's limit; 0 without a plan.
+		/// The current plan's limit; 0 without a plan. The account's state keeps one limit, the
+		/// cloud storage (the plan's DiskUsage quota).
 		/// </summary>
 		public long GetQuotaValue(QuotaLimit limit)
 		{
