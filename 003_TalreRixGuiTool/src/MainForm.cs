@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
 using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.Forms.NagScreen;
 using TalreRix.GuiTool.SqlServerInteroperating;
 using TalreRix.GuiTool.TabbedDialogs;
 using TalreRix.GuiTool.TabbedDialogs.Options;
@@ -11,10 +13,13 @@ using TalreRix.GuiTool.UserControls;
 using TalreRix.GuiTool.UserControls.General;
 using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.UpgradeToAzure;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Features;
 using TalreRix.SharedLocalBLL.Utils;
 
 namespace TalreRix.GuiTool
@@ -116,6 +121,15 @@ namespace TalreRix.GuiTool
                 case BannerAction.Url:
                     LinkOpener.Open(e.Url);
                     break;
+                case BannerAction.CheckUpdates:
+                    Env.Updates.ShowCheckUpdatesForm();
+                    break;
+                case BannerAction.Login:
+                    Env.LoginToCustomerPortal(BannerAccumulator.GetActionForBanner(banner.Id));
+                    break;
+                case BannerAction.UpgradeToAzure:
+                    UpgradeToAzure();
+                    break;
             }
         }
 
@@ -134,6 +148,40 @@ namespace TalreRix.GuiTool
             MainFormSettings.LoadDataFromReg(this);
             Env.FillServerTree();
             Env.RefreshServiceState();
+        }
+
+        /// <summary>
+        /// Once the window is up, the nag screen of the first activated agent's account, if its
+        /// state calls for one.
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            var agent = Env.AgentStore.AllAgents.FirstOrDefault(x => x.Status == AgentStatus.Active && x.Features != null);
+            var mode = agent == null ? NagScreenMode.Unknown : GetNagScreenMode(agent.Features.Info);
+            if (mode == NagScreenMode.Unknown) return;
+            using (var form = new NagScreenForm(new NagScreenViewModel(agent, mode)))
+                form.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// A trial in force, or one that is over and whose nag screen was not shown yet (the
+        /// user's registry keeps the last one shown); a subscription over, or ending within 30
+        /// days (as the agent's banner tells it). Unknown: no nag screen.
+        /// </summary>
+        internal static NagScreenMode GetNagScreenMode(AccountStateInfo info)
+        {
+            if (info.CurrentPlan == null)
+                return NagScreenMode.Unknown;
+            if (info.PreviousPlan != null && info.PreviousPlan.IsTrial)
+                return NagScreenViewModel.LoadLastTrialFromReg() == info.PreviousPlan.PlanId ? NagScreenMode.Unknown : NagScreenMode.TrialIsOver;
+            if (info.CurrentPlan.IsTrial)
+                return NagScreenMode.TrialIsActive;
+            if (info.CurrentPlan.PeriodEndDate == null)
+                return NagScreenMode.Unknown;
+            if (info.TrialOrSubscriptionRemainingDaysCount == 0)
+                return NagScreenMode.SubscriptionIsOver;
+            return info.TrialOrSubscriptionRemainingDaysCount <= 30 ? NagScreenMode.SubscriptionWillBeOverSoon : NagScreenMode.Unknown;
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
@@ -162,6 +210,15 @@ namespace TalreRix.GuiTool
                 case LinkAction.UpdateSpSet:
                     UpdateSpSet(Env.GetSelectedObject().Instance);
                     break;
+                case LinkAction.Activate:
+                    Activate(Env.GetSelectedAgent());
+                    break;
+                case LinkAction.CheckUpdates:
+                    Env.Updates.ShowCheckUpdatesForm();
+                    break;
+                case LinkAction.UpdateAccountStatus:
+                    Env.UpdateAccountStatus(true, true);
+                    break;
             }
         }
 
@@ -178,6 +235,7 @@ namespace TalreRix.GuiTool
             menuTreeServerStart.Enabled = local && server.Agent.Status == AgentStatus.Stopped;
             menuTreeServerStop.Enabled = local && (server.Agent.Status == AgentStatus.Active || server.Agent.Status == AgentStatus.NotActivated);
             menuTreeServerEdit.Enabled = server.CanExecuteQueries();
+            menuTreeServerReactivate.Enabled = server.CanExecuteQueries();
             menuTreeServer.Show(MA.instancesControl.treeInstances, e.Location);
         }
 
@@ -203,6 +261,9 @@ namespace TalreRix.GuiTool
                     break;
                 case DashboardTreeServerAction.DeleteRegistration:
                     DeleteRegistration((SqlServerItem)node.Tag);
+                    break;
+                case DashboardTreeServerAction.Reactivate:
+                    Activate(((SqlServerItem)node.Tag).Agent);
                     break;
             }
         }
@@ -284,6 +345,69 @@ namespace TalreRix.GuiTool
         private void menuAgentStop_Click(object sender, EventArgs e)
         {
             Env.ControlLocalAgent(false);
+        }
+
+        /// <summary>
+        /// The agent asks the vendor's service; the tree then shows the state it answers. The
+        /// account signed in to becomes this console's master data (deactivating the account
+        /// clears it).
+        /// </summary>
+        private void Activate(AgentWrapper agent)
+        {
+            if (agent == null || !agent.CanExecuteQueries()) return;
+            var data = new ActivateWizardData();
+            using (var wizard = WizardManager.CreateActivateWizard(data, agent))
+                wizard.ShowDialog(this);
+            Env.UpdateAccountStatus(true, true);
+            if (data.ErrorMessage != null || string.IsNullOrEmpty(data.Email) || agent.Versions == null || agent.Versions.AccountId == 0) return;
+            using (var key = RegistryWorker.Instance.GetRegistryKeyForUser())
+                RegistryWorker.Instance.SetValue(key, "AccountId", agent.Versions.AccountId);
+            AgentListStore.SetMasterData(agent.Versions.AccountId, data.Email);
+            Env.AgentStore.Save();
+        }
+
+        private void menuAgentActivate_Click(object sender, EventArgs e)
+        {
+            Activate(Env.GetSelectedAgent());
+        }
+
+        /// <summary>
+        /// The agent of the selection leaves its account; the tree then shows it not activated.
+        /// </summary>
+        private void menuAgentDeactivate_Click(object sender, EventArgs e)
+        {
+            var agent = Env.GetSelectedAgent();
+            if (agent == null || !agent.CanExecuteQueries()) return;
+            using (var wizard = WizardManager.CreateDeactivateWizard(Env, agent))
+                wizard.ShowDialog(this);
+            Env.UpdateAccountStatus(true, true);
+        }
+
+        /// <summary>
+        /// The plan of the selected server's agent (else of the first active agent's server)
+        /// moves to the new storage servers; billing answers.
+        /// </summary>
+        private void UpgradeToAzure()
+        {
+            var server = Env.GetSelectedObject().Instance ?? Env.AgentStore.GetSqlServers().FirstOrDefault(x => x.Agent.Status == AgentStatus.Active);
+            if (server == null || !server.CanExecuteQueries()) return;
+            using (var wizard = WizardManager.CreateUpgradeToAzure(new UpgrageToAzureData(Env, server)))
+                wizard.ShowDialog(this);
+            Env.UpdateAccountStatus(true, true);
+        }
+
+        private void menuHelpCheckUpdates_Click(object sender, EventArgs e)
+        {
+            Env.Updates.ShowCheckUpdatesForm();
+        }
+
+        /// <summary>
+        /// The account of the selected server's agent (else this machine's).
+        /// </summary>
+        private void menuHelpAbout_Click(object sender, EventArgs e)
+        {
+            using (var form = new AboutForm(Env.GetSelectedAgent()))
+                form.ShowDialog(this);
         }
 
         private void menuAgentOptions_Click(object sender, EventArgs e)

@@ -37,6 +37,11 @@ namespace TalreRix.GuiTool.Engine
             get { return TaskQueue == null ? null : (TaskManagerEnvGui)TaskQueue.Env; }
         }
 
+        /// <summary>
+        /// The update checks (Program.Main's): Help > Check for Updates and the update banner.
+        /// </summary>
+        internal UpdatesManager Updates { get; set; }
+
         internal IDownloadAgentAdapter CreateTaskQueueAdapter()
         {
             return TaskQueue;
@@ -74,8 +79,33 @@ namespace TalreRix.GuiTool.Engine
         /// </summary>
         internal void LoginToCustomerPortal(LoginToCustomerPortal_Action action)
         {
+            LinkOpener.LoginToCustomerPortal(P, GetSelectedAgent(), action);
+        }
+
+        /// <summary>
+        /// The agent of the selected server, else this machine's.
+        /// </summary>
+        internal AgentWrapper GetSelectedAgent()
+        {
             var server = GetSelectedObject().Instance;
-            LinkOpener.LoginToCustomerPortal(P, server != null ? server.Agent : AgentStore.LocalAgent, action);
+            return server != null ? server.Agent : AgentStore.LocalAgent;
+        }
+
+        /// <summary>
+        /// Asks the agents again for their state and their account's: every agent, else the
+        /// selected server's; updateView shows it in the tree and the dashboard.
+        /// </summary>
+        public void UpdateAccountStatus(bool allAgents, bool updateView)
+        {
+            if (allAgents && updateView)
+            {
+                RefreshServiceState();
+                return;
+            }
+            foreach (var agent in allAgents ? AgentStore.AllAgents : new[] { GetSelectedAgent() })
+                agent.RefreshStatus();
+            if (updateView)
+                P.UpdateView();
         }
 
         private TreeView Tree

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Features;
 
 namespace TalreRix.AgentBLL.DAL
 {
@@ -100,6 +101,16 @@ namespace TalreRix.AgentBLL.DAL
 		}
 
 		/// <summary>
+		/// The account's state (ids 101 to 108) as the GUI reads it; a login (201) makes the
+		/// account a registered one.
+		/// </summary>
+		public AccountStateInfo GetAccountState(DateTime nowUtc)
+		{
+			return AccountStateInfo.Create(AccountId.GetValue(), PlanIsTrial.GetValue(), PlanPeriodEndUtc.GetValue(), PlanGracePeriodEndUtc.GetValue(),
+				UsedDiskSpace.GetValue(), DiskSpaceQuota.GetValue(), GetOption(AgentOption.Login), nowUtc);
+		}
+
+		/// <summary>
 		/// Null when the option has never been set and has no default.
 		/// </summary>
 		public string GetOption(int id)
@@ -126,5 +137,18 @@ namespace TalreRix.AgentBLL.DAL
 				command.ExecuteNonQuery();
 			}
 		}
-	}
+	
+		/// <summary>
+		/// The option reads as its default again (deactivation clears the account's state).
+		/// </summary>
+		public void ClearOption(int id)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("DELETE FROM Configuration WHERE Id = @id", connection))
+			{
+				command.Parameters.AddWithValue("@id", id);
+				command.ExecuteNonQuery();
+			}
+		}
+}
 }
