@@ -96,6 +96,48 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetSchedules(sqlServerName);
         }
 
+        // Schedule backups (issue 13)
+
+        public ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords)
+        {
+            return _Remote.GetScheduleById(scheduleGroupId, withPasswords);
+        }
+
+        public ServiceQueryResult<int> SaveSchedule(ScheduleGroup group)
+        {
+            return _Remote.SaveSchedule(group);
+        }
+
+        public ServiceQueryResult EnableSchedule(int scheduleGroupId, bool enabled)
+        {
+            return _Remote.EnableSchedule(scheduleGroupId, enabled);
+        }
+
+        public ServiceQueryResult DeleteSchedule(int scheduleGroupId)
+        {
+            return _Remote.DeleteSchedule(scheduleGroupId);
+        }
+
+        public ServiceQueryResult<TransDriveInfo[]> GetDrives()
+        {
+            return _Remote.GetDrives();
+        }
+
+        public ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType mask, string filter, bool showHidden)
+        {
+            return _Remote.GetFolderContent(path, mask, filter, showHidden);
+        }
+
+        public ServiceQueryResult<string> GetServiceUserName()
+        {
+            return _Remote.GetServiceUserName();
+        }
+
+        public ServiceQueryResult<bool> IsPathExists(string path, bool isFile)
+        {
+            return _Remote.IsPathExists(path, isFile);
+        }
+
         public ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range)
         {
             return _Remote.GetRevisionHistory(sqlServerName, databaseName, range);

@@ -49,6 +49,41 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName);
 
+		// Schedule backups (issue 13)
+
+		/// <summary>
+		/// The group with that id; withPasswords false leaves its passwords and passphrase empty.
+		/// </summary>
+		ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords);
+
+		/// <summary>
+		/// Keeps a new group (Id 0) or replaces the one with its Id; Value is the group's id.
+		/// Each enabled schedule's next run is worked out anew.
+		/// </summary>
+		ServiceQueryResult<int> SaveSchedule(ScheduleGroup group);
+
+		ServiceQueryResult EnableSchedule(int scheduleGroupId, bool enabled);
+
+		ServiceQueryResult DeleteSchedule(int scheduleGroupId);
+
+		/// <summary>
+		/// The drives of the agent's computer.
+		/// </summary>
+		ServiceQueryResult<TransDriveInfo[]> GetDrives();
+
+		/// <summary>
+		/// The folders and (where the mask asks) files of a folder of the agent's computer whose
+		/// names match the filter (empty: all); hidden ones only with showHidden.
+		/// </summary>
+		ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType mask, string filter, bool showHidden);
+
+		/// <summary>
+		/// The account the agent's service runs under, which opens the paths it is given.
+		/// </summary>
+		ServiceQueryResult<string> GetServiceUserName();
+
+		ServiceQueryResult<bool> IsPathExists(string path, bool isFile);
+
 		ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range);
 
 		ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range);

@@ -1,7 +1,9 @@
 using System;
-using System.Net;
-using System.Net.Mail;
+using System.Collections.Generic;
+using System.IO;
 using TalreRix.AgentBLL.DAL;
+using TalreRix.AgentBLL.Scheduling;
+using TalreRix.AgentBLL.Services.Notifications.Email;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
@@ -98,12 +100,105 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent keeps no backup schedules yet, so a server has none; the registration asks
-		/// before the server is registered.
+		/// The registration asks before the server is registered: an unknown server has none.
 		/// </summary>
 		public ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName)
 		{
-			return Execute(r => r.Value = new ScheduleGroup[0], new ServiceQueryResult<ScheduleGroup[]>());
+			return Execute(r =>
+			{
+				var server = SettingsStorage.Inst.SqlServers.Find(sqlServerName);
+				var groups = server == null ? new List<ScheduleGroup>() : SettingsStorage.Inst.Schedules.GetForSqlServer(server.Id);
+				groups.ForEach(HidePasswords);
+				r.Value = groups.ToArray();
+			}, new ServiceQueryResult<ScheduleGroup[]>());
+		}
+
+		// Schedule backups (issue 13)
+
+		public ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords)
+		{
+			return Execute(r =>
+			{
+				r.Value = SettingsStorage.Inst.Schedules.Get(scheduleGroupId);
+				if (!withPasswords)
+					HidePasswords(r.Value);
+			}, new ServiceQueryResult<ScheduleGroup>());
+		}
+
+		public ServiceQueryResult<int> SaveSchedule(ScheduleGroup group)
+		{
+			return Execute(r =>
+			{
+				ScheduleTimeRule.SetNextRuns(group, DateTime.UtcNow);
+				r.Value = SettingsStorage.Inst.Schedules.Save(RequireRegistered(group.SqlServerName), group);
+				GuiSessionStates.Raise(EGuiState.ScheduledTasks | EGuiState.Tree);
+			}, new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult EnableSchedule(int scheduleGroupId, bool enabled)
+		{
+			return Execute(r =>
+			{
+				var group = SettingsStorage.Inst.Schedules.Get(scheduleGroupId);
+				group.Enabled = enabled;
+				ScheduleTimeRule.SetNextRuns(group, DateTime.UtcNow);
+				SettingsStorage.Inst.Schedules.Save(RequireRegistered(group.SqlServerName), group);
+				GuiSessionStates.Raise(EGuiState.ScheduledTasks);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteSchedule(int scheduleGroupId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Schedules.Delete(scheduleGroupId);
+				GuiSessionStates.Raise(EGuiState.ScheduledTasks | EGuiState.Tree);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// Drives that are not ready are left out.
+		/// </summary>
+		public ServiceQueryResult<TransDriveInfo[]> GetDrives()
+		{
+			return Execute(r => r.Value = Array.ConvertAll(Array.FindAll(DriveInfo.GetDrives(), d => d.IsReady),
+				d => new TransDriveInfo { Name = d.Name, Type = d.DriveType }), new ServiceQueryResult<TransDriveInfo[]>());
+		}
+
+		public ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType mask, string filter, bool showHidden)
+		{
+			return Execute(r =>
+			{
+				var folder = new DirectoryInfo(AgentPath.Normalize(path));
+				var items = new List<TransFileSystemItem>();
+				string pattern = string.IsNullOrEmpty(filter) ? "*" : filter;
+				if ((mask & TransFileSystemItemType.Folder) != 0)
+					foreach (var dir in folder.GetDirectories(pattern))
+						if (showHidden || (dir.Attributes & FileAttributes.Hidden) == 0)
+							items.Add(new TransFileSystemItem { Name = dir.Name, Type = TransFileSystemItemType.Folder });
+				if ((mask & TransFileSystemItemType.File) != 0)
+					foreach (var file in folder.GetFiles(pattern))
+						if (showHidden || (file.Attributes & FileAttributes.Hidden) == 0)
+							items.Add(new TransFileSystemItem { Name = file.Name, Type = TransFileSystemItemType.File });
+				r.Value = new TransFolderContent { Items = items.ToArray() };
+			}, new ServiceQueryResult<TransFolderContent>());
+		}
+
+		public ServiceQueryResult<string> GetServiceUserName()
+		{
+			return GetAgentServiceUserName(null);
+		}
+
+		public ServiceQueryResult<bool> IsPathExists(string path, bool isFile)
+		{
+			return Execute(r => r.Value = isFile ? File.Exists(AgentPath.Normalize(path)) : Directory.Exists(AgentPath.Normalize(path)),
+				new ServiceQueryResult<bool>());
+		}
+
+		private static void HidePasswords(ScheduleGroup group)
+		{
+			foreach (var schedule in group.Schedules)
+				schedule.BackupPwd = schedule.Passphrase = string.Empty;
 		}
 
 		/// <summary>
@@ -289,25 +384,8 @@ namespace TalreRix.AgentBLL.Connectivity
 		/// </summary>
 		public ServiceQueryResult SendTestMessage(TransEmailSettings settings, string emails)
 		{
-			return Execute(r =>
-			{
-				if (settings.DeliveryMode != (int)NotificationDeliveryMode.SmtpServer || string.IsNullOrEmpty(settings.SmtpSettings))
-					throw new KnownException("The SQL Cloud Backup notification service cannot be reached.");
-				var smtp = SmtpServerSettings.LoadFromXml(settings.SmtpSettings);
-				using (var message = new MailMessage())
-				using (var client = new SmtpClient(smtp.Host, smtp.Port > 0 ? smtp.Port : 25))
-				{
-					message.From = new MailAddress(smtp.FromEmail, smtp.DisplayName);
-					foreach (string email in emails.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-						message.To.Add(email.Trim());
-					message.Subject = "SQL Cloud Backup test message";
-					message.Body = string.Format("This is a test message from the SQL Cloud Backup agent on {0}.", Environment.MachineName);
-					client.EnableSsl = smtp.UseSsl;
-					if (smtp.AuthenticationRequired)
-						client.Credentials = new NetworkCredential(smtp.Login, smtp.Password);
-					client.Send(message);
-				}
-			}, new ServiceQueryResult());
+			return Execute(r => new SmtpClient(settings).Send(SmtpClient.SplitEmails(emails), "SQL Cloud Backup test message",
+				string.Format("This is a test message from the SQL Cloud Backup agent on {0}.", Environment.MachineName)), new ServiceQueryResult());
 		}
 
 		public ServiceQueryResult<long> GetTimeZoneOffset()

@@ -7,11 +7,11 @@ namespace TalreRix.AgentBLL.DAL
 {
 	/// <summary>
 	/// The agent's main storage: its configuration items, its revisions, errors and restored
-	/// revisions, and the SQL Servers registered with it. A new storage gets a new agent id.
+	/// revisions, the SQL Servers registered with it and their backup schedules. A new storage gets a new agent id.
 	/// </summary>
 	public class SettingsStorage : SqliteStorage
 	{
-		public const int CurrentVersion = 65;
+		public const int CurrentVersion = 70;
 
 		private static readonly object _Lock = new object();
 		private static SettingsStorage _Inst;
@@ -27,6 +27,8 @@ namespace TalreRix.AgentBLL.DAL
 		public readonly RestoreHistory Restores;
 
 		public readonly UploadLocationList UploadLocations;
+
+		public readonly ScheduleList Schedules;
 
 		public static SettingsStorage Inst
 		{
@@ -60,6 +62,7 @@ namespace TalreRix.AgentBLL.DAL
 			Errors = new ErrorList(this);
 			Restores = new RestoreHistory(this);
 			UploadLocations = new UploadLocationList(this);
+			Schedules = new ScheduleList(this);
 			if (WasCreated)
 				Configuration.AgentID.SetValue(Guid.NewGuid());
 		}

@@ -3,7 +3,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 	/// <summary>
 	/// The main storage's scripts: version 1 holds the configuration items and the revisions,
 	/// version 64 what the dashboard reads (the revisions' backups, the errors, the restored
-	/// revisions with their restore logs) and the upload locations, version 65 adds the registered SQL Servers. Dates are UTC ticks.
+	/// revisions with their restore logs) and the upload locations, version 65 adds the registered SQL Servers, version 70 the backup schedule groups (issue 13). Dates are UTC ticks.
 	/// </summary>
 	public class MainUpgradeStorage : IUpgradeStorage
 	{
@@ -35,6 +35,8 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 				case 65:
 					return "CREATE TABLE SqlServers (Id INTEGER PRIMARY KEY AUTOINCREMENT, Name TEXT NOT NULL, DisplayName TEXT, " +
 						"WinAuth INTEGER NOT NULL, Login TEXT, Password TEXT);";
+				case 70:
+					return "CREATE TABLE ScheduleGroups (Id INTEGER PRIMARY KEY AUTOINCREMENT, SqlServerId INTEGER NOT NULL, Xml TEXT NOT NULL);";
 			}
 			return null;
 		}

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using TalreRix.AgentBLL.Services.Notifications.Email;
 
 namespace TalreRix.SharedLocalBLL.DAL
 {
@@ -34,6 +36,26 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public bool ErrorReportsUseDefaultEmails;
 
 		public string ErrorReportsSpecifiedEmailList;
+
+		public List<string> GetSummaryReportRecipientList()
+		{
+			return GetRecipients(SummaryReportsUseDefaultEmails, SummaryReportsSpecifiedEmailList);
+		}
+
+		public List<string> GetErrorReportRecipientList()
+		{
+			return GetRecipients(ErrorReportsUseDefaultEmails, ErrorReportsSpecifiedEmailList);
+		}
+
+		/// <summary>
+		/// The given addresses, after the default ones where asked.
+		/// </summary>
+		private List<string> GetRecipients(bool useDefault, string specified)
+		{
+			var list = useDefault && EmailSettings != null ? SmtpClient.SplitEmails(EmailSettings.DefaultEmailList) : new List<string>();
+			list.AddRange(SmtpClient.SplitEmails(specified));
+			return list;
+		}
 
 		public bool IsEqualsTo(TransNotificationSettings other)
 		{

@@ -15,6 +15,11 @@ namespace TalreRix.SharedLocalBLL.Features
 		private readonly HashSet<QuotaCanDo> _Allowed;
 
 		/// <summary>
+		/// The plan's limits by QuotaLimit: value and measure; a limit not known is 0 (none).
+		/// </summary>
+		private readonly Dictionary<QuotaLimit, KeyValuePair<long, CloudBLL.BLL.QuotaSizeType>> _Limits = new Dictionary<QuotaLimit, KeyValuePair<long, CloudBLL.BLL.QuotaSizeType>>();
+
+		/// <summary>
 		/// The account's state; no call fills it yet, so it stays that of an unknown account.
 		/// </summary>
 		public readonly AccountStateInfo Info = new AccountStateInfo();
@@ -36,6 +41,18 @@ namespace TalreRix.SharedLocalBLL.Features
 		public bool CanDo(QuotaCanDo what)
 		{
 			return _Allowed.Contains(what);
+		}
+
+		public long GetQuotaValue(QuotaLimit limit)
+		{
+			KeyValuePair<long, CloudBLL.BLL.QuotaSizeType> value;
+			return _Limits.TryGetValue(limit, out value) ? value.Key : 0;
+		}
+
+		public CloudBLL.BLL.QuotaSizeType GetQuotaMeasure(QuotaLimit limit)
+		{
+			KeyValuePair<long, CloudBLL.BLL.QuotaSizeType> value;
+			return _Limits.TryGetValue(limit, out value) ? value.Value : CloudBLL.BLL.QuotaSizeType.Unknown;
 		}
 	}
 }

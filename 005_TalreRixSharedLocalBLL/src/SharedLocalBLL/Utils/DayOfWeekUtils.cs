@@ -22,6 +22,27 @@ namespace TalreRix.SharedLocalBLL.Utils
 			return days.ToArray();
 		}
 
+		public static byte IncludeDay(byte mask, DayOfWeek day)
+		{
+			return (byte)(mask | DayOfWeekToByte(day));
+		}
+
+		public static byte ExcludeDay(byte mask, DayOfWeek day)
+		{
+			return (byte)(mask & ~DayOfWeekToByte(day));
+		}
+
+		/// <summary>
+		/// "day" for every day (all seven or none), else the days, ", "-separated.
+		/// </summary>
+		public static string GetDaysPeriodText(byte mask)
+		{
+			var days = DaysOfWeekFromByte(mask);
+			if (days.Length == 0 || days.Length == 7)
+				return "day";
+			return string.Join(", ", Array.ConvertAll(days, x => x.ToString()));
+		}
+
 		/// <summary>
 		/// The weekdays from Monday to Sunday.
 		/// </summary>

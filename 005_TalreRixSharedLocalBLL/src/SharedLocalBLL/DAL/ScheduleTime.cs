@@ -1,7 +1,8 @@
 using System;
 using System.Xml.Serialization;
+using TalreRix.SharedLocalBLL.Utils;
 
-namespace TalreRix.SharedLocalBLL.Utils
+namespace TalreRix.SharedLocalBLL.DAL
 {
 	/// <summary>
 	/// A time of day on the weekdays of a DayOfWeekUtils mask, kept as XML.
