@@ -138,6 +138,11 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.IsPathExists(path, isFile);
         }
 
+        public ServiceQueryResult CreateFolder(string path)
+        {
+            return _Remote.CreateFolder(path);
+        }
+
         public ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range)
         {
             return _Remote.GetRevisionHistory(sqlServerName, databaseName, range);

@@ -859,9 +859,9 @@ namespace TalreRix.GuiTool.Forms
 				foreach (TransDriveInfo diskDrive in agentResponse.Value)
 				{
 					TreeNode node = new TreeNode(diskDrive.Name);
-					// A drive name such as "C:\" is reduced to "C:". Names shorter than two
-					// characters make Substring throw.
-					string drivePath = diskDrive.Name.Substring(0, 2).ToUpper();
+					// A drive name such as "C:\" is reduced to "C:"; a root such as "/" (the agent under
+					// Mono) stays whole.
+					string drivePath = diskDrive.Name.Substring(0, Math.Min(2, diskDrive.Name.Length)).ToUpper();
 					node.Tag = drivePath;
 					node.Nodes.Add("In progress...");
 
@@ -957,7 +957,7 @@ namespace TalreRix.GuiTool.Forms
 						// The root node's text is the drive name, and its first two characters
 						// give "C:". File nodes are skipped, so selecting C: > Data > a.bak yields
 						// "C:\Data\".
-						ret = node.Text.Substring(0, 2) + @"\" + ret;
+						ret = node.Text.Substring(0, Math.Min(2, node.Text.Length)) + @"\" + ret;
 					}
 					else
 					{

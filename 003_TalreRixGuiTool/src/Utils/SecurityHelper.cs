@@ -14,6 +14,17 @@ namespace TalreRix.GuiTool.Utils
     internal static class SecurityHelper
     {
         /// <summary>
+        /// Empty when the agent, running as the account given, can create the folder (or has it);
+        /// else why not.
+        /// </summary>
+        public static string ValidateWritePermissionsForAccount(string accountName, IServiceManager_10 serviceManager, string folder)
+        {
+            var result = serviceManager.CreateFolder(folder);
+            return string.IsNullOrEmpty(result.Error) ? string.Empty
+                : string.Format("The account {0} can't write into '{1}': {2}", accountName, folder, result.Error);
+        }
+
+        /// <summary>
         /// Says that the login is no sysadmin of the server and asks whether to go on with it;
         /// true to go on.
         /// </summary>

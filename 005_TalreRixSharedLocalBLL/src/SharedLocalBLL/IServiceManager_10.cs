@@ -84,6 +84,11 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<bool> IsPathExists(string path, bool isFile);
 
+		/// <summary>
+		/// Creates the folder (and those above it) on the agent's computer.
+		/// </summary>
+		ServiceQueryResult CreateFolder(string path);
+
 		ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range);
 
 		ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range);

@@ -195,6 +195,11 @@ namespace TalreRix.AgentBLL.Connectivity
 				new ServiceQueryResult<bool>());
 		}
 
+		public ServiceQueryResult CreateFolder(string path)
+		{
+			return Execute(r => Directory.CreateDirectory(AgentPath.Normalize(path)), new ServiceQueryResult());
+		}
+
 		private static void HidePasswords(ScheduleGroup group)
 		{
 			foreach (var schedule in group.Schedules)

@@ -300,7 +300,7 @@ namespace TalreRix.GuiTool.Forms.RemoteFileSystem
 					TreeNode node = new TreeNode(driveInfo.Name);
 					// The Tag is the drive letter and colon in upper case, e.g. "c:\" gives "C:".
 					// It matches what GetPaths yields first.
-					string nodeDrive = driveInfo.Name.Substring(0, 2).ToUpper();
+					string nodeDrive = driveInfo.Name.Substring(0, Math.Min(2, driveInfo.Name.Length)).ToUpper();
 					node.Tag = nodeDrive;
 					node.Nodes.Add("In progress...");
 

@@ -7,7 +7,6 @@ using TalreRix.RepositoryBLL.Utils;
 using TalreRix.GuiTool.Properties;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL;
-using TalreRix.SharedLocalBLL.Resource;
 
 namespace TalreRix.GuiTool.Forms.RemoteFileSystem
 {

@@ -15,5 +15,13 @@ namespace TalreRix.RepositoryBLL.Utils
 				File.Delete(fileName);
 			}
 		}
+
+		/// <summary>
+		/// A folder of a Windows path and a name below it, joined by one backslash.
+		/// </summary>
+		public static string CombinePath(string folder, string name)
+		{
+			return string.IsNullOrEmpty(folder) ? name : folder.TrimEnd('\\') + "\\" + name;
+		}
 	}
 }
