@@ -146,6 +146,18 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetUploadLocations();
         }
 
+        // Backup now (issue 11).
+
+        public ServiceQueryResult RunBackup(RunBackupSettings settings)
+        {
+            return _Remote.RunBackup(settings);
+        }
+
+        public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)
+        {
+            return _Remote.GetRevFileInfo(fileName, revisionId);
+        }
+
         public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)
         {
             return _Remote.AddSqlServerInfo(info);

@@ -80,6 +80,20 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations();
 
+		// Backup now (issue 11).
+
+		/// <summary>
+		/// Runs the backup and answers when its revision is written and registered (or failed:
+		/// Error holds the reason, which the agent records in its errors too).
+		/// </summary>
+		ServiceQueryResult RunBackup(RunBackupSettings settings);
+
+		/// <summary>
+		/// The backup file's header and revisions on the agent's machine; an empty file name means
+		/// the file of the registered revision.
+		/// </summary>
+		ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId);
+
 		/// <summary>
 		/// Registers the SQL Server with the agent; Value is the id the agent gives it.
 		/// </summary>

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Microsoft.Win32;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.StorageSharedTypes;
 
 namespace TalreRix.SharedLocalBLL
 {
@@ -99,6 +100,28 @@ namespace TalreRix.SharedLocalBLL
 			{
 				var value = command.ExecuteScalar();
 				return value == null || value is DBNull ? string.Empty : (string)value;
+			}
+		}
+
+		/// <summary>
+		/// BACKUP DATABASE (LOG for a transaction log backup) into the file, which it replaces;
+		/// WITH DIFFERENTIAL for a differential backup, COPY_ONLY as asked.
+		/// </summary>
+		public void Backup(string database, string fileName, RevBackupType backupType, bool copyOnly)
+		{
+			var options = new List<string> { "INIT" };
+			if (backupType == RevBackupType.Differential)
+				options.Add("DIFFERENTIAL");
+			if (copyOnly)
+				options.Add("COPY_ONLY");
+			string text = string.Format("BACKUP {0} @database TO DISK = @file WITH {1}",
+				backupType == RevBackupType.TransactionLog ? "LOG" : "DATABASE", string.Join(", ", options));
+			using (var command = new SqlCommand(text, _Connection))
+			{
+				command.CommandTimeout = 0;
+				command.Parameters.AddWithValue("@database", database);
+				command.Parameters.AddWithValue("@file", fileName);
+				command.ExecuteNonQuery();
 			}
 		}
 

@@ -1,7 +1,7 @@
 // Part of SqlServerStandIn, the loopback stand-in for SQL Server (see Program.cs): runs what a client
 // sends, batch by batch (split at GO lines), each checked whole first, as SQL Server does; under SET
 // PARSEONLY ON the check is all that happens. The statements it runs are the ones callers send: SET,
-// SELECT, EXEC of a stored procedure, CREATE/ALTER/DROP PROCEDURE, CREATE DATABASE, BACKUP DATABASE
+// SELECT, EXEC of a stored procedure, CREATE/ALTER/DROP PROCEDURE, CREATE DATABASE, BACKUP DATABASE/LOG
 // and RESTORE DATABASE; any other is refused with an error saying so.
 using System;
 using System.Collections.Generic;
@@ -226,7 +226,7 @@ namespace SqlServerStandIn
 			return new StatementResult();
 		}
 
-		/// <summary>BACKUP DATABASE name TO DISK = path [WITH ...]: writes a backup file of the database's files.</summary>
+		/// <summary>BACKUP DATABASE|LOG name TO DISK = path [WITH ...]: writes a backup file of the database's files (LOG refused in the SIMPLE recovery model).</summary>
 		private StatementResult Backup(List<SqlToken> s, Dictionary<string, object> parameters)
 		{
 			string name, path;
@@ -236,6 +236,8 @@ namespace SqlServerStandIn
 				throw new SqlError(911, 16, 1, s[0].Line, string.Format("Database '{0}' does not exist. Make sure that the name is entered correctly.", name));
 			if (database.State != "ONLINE")
 				throw new SqlError(927, 14, 2, s[0].Line, string.Format("Database '{0}' cannot be opened. It is in the middle of a restore.", name));
+			if (s[1].Is("LOG") && database.RecoveryModel == "SIMPLE")
+				throw new SqlError(4208, 16, 1, s[0].Line, "The statement BACKUP LOG is not allowed while the recovery model is SIMPLE. Use BACKUP DATABASE or change the recovery model using ALTER DATABASE.");
 			var backup = new BackupFile
 			{
 				DatabaseName = database.Name,
@@ -285,7 +287,7 @@ namespace SqlServerStandIn
 		/// <summary>The database and the disk path of BACKUP DATABASE x TO DISK = ... or RESTORE DATABASE x FROM DISK = ...</summary>
 		private void ReadDatabaseAndDisk(List<SqlToken> s, string direction, Dictionary<string, object> parameters, out string name, out string path)
 		{
-			if (s.Count < 7 || !s[1].Is("DATABASE") || !s[3].Is(direction) || !s[4].Is("DISK") || !s[5].IsSymbol("="))
+			if (s.Count < 7 || !(s[1].Is("DATABASE") || direction == "TO" && s[1].Is("LOG")) || !s[3].Is(direction) || !s[4].Is("DISK") || !s[5].IsSymbol("="))
 				throw NotRun(s);
 			var evaluator = new SelectEvaluator(_Instance, _Session, _Spid, parameters);
 			name = Convert.ToString(evaluator.Value(s[2]));

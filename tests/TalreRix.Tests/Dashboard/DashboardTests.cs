@@ -24,9 +24,9 @@ namespace TalreRix.Tests.Dashboard
 	/// </summary>
 	public class DashboardTests : IDisposable
 	{
-		readonly RegistrationTests _Setup = new RegistrationTests();
-		readonly AgentListStore _Store;
-		readonly SqlServerItem _Server;
+		internal readonly RegistrationTests _Setup = new RegistrationTests();
+		internal readonly AgentListStore _Store;
+		internal readonly SqlServerItem _Server;
 
 		public DashboardTests()
 		{

@@ -230,6 +230,26 @@ namespace TalreRix.AgentBLL.Connectivity
 				new ServiceQueryResult<RevViewDetailsInfo>());
 		}
 
+		// Backup now (issue 11).
+
+		public ServiceQueryResult RunBackup(RunBackupSettings settings)
+		{
+			return Execute(r => new BackupWorker(SettingsStorage.Inst).Run(settings), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)
+		{
+			return Execute(r =>
+			{
+				if (string.IsNullOrEmpty(fileName) && revisionId != Guid.Empty)
+				{
+					var revision = SettingsStorage.Inst.RevRegistrator.Get(revisionId);
+					fileName = revision != null ? revision.FileName : fileName;
+				}
+				r.Value = new VerifyAfterDownloadRevInfo { RevInfo = StorageFile.ReadInfo(fileName) };
+			}, new ServiceQueryResult<VerifyAfterDownloadRevInfo>());
+		}
+
 		public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
 		{
 			return Execute(r => r.Value = SettingsStorage.Inst.UploadLocations.GetAll(), new ServiceQueryResult<UploadLocationInfo[]>());

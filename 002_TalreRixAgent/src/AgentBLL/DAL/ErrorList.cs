@@ -20,6 +20,22 @@ namespace TalreRix.AgentBLL.DAL
 			_Storage = storage;
 		}
 
+		public void Add(int sqlServerId, string databaseName, EventsType severity, string area, string message)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("INSERT INTO Errors (SqlServerId, DatabaseName, Severity, Area, Message, DateUtc) " +
+				"VALUES (@server, @db, @severity, @area, @message, @date)", connection))
+			{
+				command.Parameters.AddWithValue("@server", sqlServerId);
+				command.Parameters.AddWithValue("@db", databaseName);
+				command.Parameters.AddWithValue("@severity", (int)severity);
+				command.Parameters.AddWithValue("@area", area);
+				command.Parameters.AddWithValue("@message", message);
+				command.Parameters.AddWithValue("@date", DateTime.UtcNow.Ticks);
+				command.ExecuteNonQuery();
+			}
+		}
+
 		public ErrorItem[] Get(int sqlServerId, string databaseName, HistoryRange range)
 		{
 			var list = new List<ErrorItem>();

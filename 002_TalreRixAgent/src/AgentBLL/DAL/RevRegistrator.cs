@@ -38,6 +38,70 @@ namespace TalreRix.AgentBLL.DAL
 		}
 
 		/// <summary>
+		/// A backup that starts: its revision stays Incomplete until SetResult.
+		/// </summary>
+		public void Add(int sqlServerId, TransRevisionInfo revision)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("INSERT INTO Revisions (Status, Guid, SqlServerId, DatabaseName, FileName, BackupType, StorageType, StartCreateUtc) " +
+				"VALUES (@status, @guid, @server, @db, @file, @type, @storage, @start)", connection))
+			{
+				command.Parameters.AddWithValue("@status", StatusIncomplete);
+				command.Parameters.AddWithValue("@guid", revision.Guid.ToString());
+				command.Parameters.AddWithValue("@server", sqlServerId);
+				command.Parameters.AddWithValue("@db", revision.Database);
+				command.Parameters.AddWithValue("@file", revision.FileName);
+				command.Parameters.AddWithValue("@type", (int)revision.BackupType);
+				command.Parameters.AddWithValue("@storage", (int)revision.StorageType);
+				command.Parameters.AddWithValue("@start", revision.StartCreateUtc.Ticks);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		public void SetResult(Guid revisionGuid, string status, long backupSize, long revisionSize)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("UPDATE Revisions SET Status = @status, BackupSize = @backup, RevisionSize = @revision WHERE Guid = @guid", connection))
+			{
+				command.Parameters.AddWithValue("@status", status);
+				command.Parameters.AddWithValue("@backup", backupSize);
+				command.Parameters.AddWithValue("@revision", revisionSize);
+				command.Parameters.AddWithValue("@guid", revisionGuid.ToString());
+				command.ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>
+		/// The revision waits for its upload to each location.
+		/// </summary>
+		public void QueueUploads(Guid revisionGuid, int[] locationIds)
+		{
+			using (var connection = _Storage.OpenConnection())
+				foreach (int locationId in locationIds)
+					using (var command = new SqliteCommand("INSERT INTO Rev2UploadLocations (RevisionGuid, LocationId, UploadStatus) VALUES (@guid, @location, @status)", connection))
+					{
+						command.Parameters.AddWithValue("@guid", revisionGuid.ToString());
+						command.Parameters.AddWithValue("@location", locationId);
+						command.Parameters.AddWithValue("@status", (int)UploadStatus.Queued);
+						command.ExecuteNonQuery();
+					}
+		}
+
+		public Rev2UploadLocation[] GetUploads(Guid revisionGuid)
+		{
+			var list = new List<Rev2UploadLocation>();
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("SELECT LocationId, UploadStatus FROM Rev2UploadLocations WHERE RevisionGuid = @guid ORDER BY Id", connection))
+			{
+				command.Parameters.AddWithValue("@guid", revisionGuid.ToString());
+				using (var reader = command.ExecuteReader())
+					while (reader.Read())
+						list.Add(new Rev2UploadLocation { LocationId = reader.GetInt32(0), UploadStatus = (UploadStatus)reader.GetInt32(1) });
+			}
+			return list.ToArray();
+		}
+
+		/// <summary>
 		/// The server's revisions (of one database unless databaseName is empty) started within
 		/// the range, newest first.
 		/// </summary>
@@ -57,7 +121,7 @@ namespace TalreRix.AgentBLL.DAL
 		}
 
 		/// <summary>
-		/// The revision with the Guid, or null when the storage holds none.
+		/// The revision with the Guid and its upload locations, or null when the storage holds none.
 		/// </summary>
 		public TransRevisionInfo Get(Guid revisionGuid)
 		{
@@ -66,7 +130,13 @@ namespace TalreRix.AgentBLL.DAL
 			{
 				command.Parameters.AddWithValue("@guid", revisionGuid.ToString());
 				using (var reader = command.ExecuteReader())
-					return reader.Read() ? ReadRevision(reader) : null;
+				{
+					if (!reader.Read())
+						return null;
+					var revision = ReadRevision(reader);
+					revision.UploadLocations = GetUploads(revisionGuid);
+					return revision;
+				}
 			}
 		}
 

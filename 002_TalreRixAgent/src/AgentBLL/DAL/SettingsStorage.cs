@@ -11,7 +11,7 @@ namespace TalreRix.AgentBLL.DAL
 	/// </summary>
 	public class SettingsStorage : SqliteStorage
 	{
-		public const int CurrentVersion = 65;
+		public const int CurrentVersion = 66;
 
 		private static readonly object _Lock = new object();
 		private static SettingsStorage _Inst;

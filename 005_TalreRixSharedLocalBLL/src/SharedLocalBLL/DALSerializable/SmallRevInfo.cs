@@ -1,0 +1,24 @@
+using System;
+using TalreRix.StorageSharedTypes;
+
+namespace TalreRix.SharedLocalBLL.DALSerializable
+{
+	/// <summary>
+	/// One revision of a backup file: IdInFile is its place in the file (0 the first written).
+	/// BackupSize is the SQL Server backup's size before compression and encryption.
+	/// </summary>
+	[Serializable]
+	public class SmallRevInfo
+	{
+		public Guid RevisionGuid;
+		public int IdInFile;
+		/// <summary>
+		/// Set only for a file that holds a single revision.
+		/// </summary>
+		public string FileName;
+		public DateTime DateCreatedUtc;
+		public RevBackupType BackupType;
+		public RevStorageType StorageType;
+		public long BackupSize;
+	}
+}
