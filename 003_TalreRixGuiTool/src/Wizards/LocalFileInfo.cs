@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using TalreRix.GuiTool.Engine.Downloading;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.DALSerializable;
-using TalreRix.RepositoryBLL.Interfaces.DAL;
 
 namespace TalreRix.GuiTool.Wizards
 {

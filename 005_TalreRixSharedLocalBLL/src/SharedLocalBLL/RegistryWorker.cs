@@ -20,6 +20,24 @@ namespace TalreRix.SharedLocalBLL
 		/// <summary>
 		/// The caller disposes the key; null when the registry can't be written.
 		/// </summary>
+		/// <summary>
+		/// The GUI's internal settings (the user's InternalVariables key), read anew each time.
+		/// </summary>
+		public InternalVariablesData InternalVariables
+		{
+			get
+			{
+				using (var key = GetRegistryKeyForUser("InternalVariables"))
+					return new InternalVariablesData { ShowPasswords = GetBoolValue(key, "ShowPasswords", false), LoggingEnabled = GetBoolValue(key, "LoggingEnabled", false) };
+			}
+		}
+
+		public class InternalVariablesData
+		{
+			public bool ShowPasswords;
+			public bool LoggingEnabled;
+		}
+
 		public RegistryKey GetRegistryKeyForUser()
 		{
 			try

@@ -27,6 +27,14 @@ namespace TalreRix.SharedLocalBLL
 			_Connection = connection;
 		}
 
+		/// <summary>
+		/// An empty login is Windows authentication.
+		/// </summary>
+		public SqlAdapter(string instance, string database, string login, string password)
+			: this(new ConnectionSettings { Instance = instance, OwnAuth = string.IsNullOrEmpty(login), Login = login, Password = password }.GetSqlConnectionString(database))
+		{
+		}
+
 		public SqlAdapter(SqlServerInfo info)
 			: this(info.GetConnectionString())
 		{

@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using EvteRio.Windows.iGridLib;
+using TalreRix.SharedTypes.Storage;
 
 namespace TalreRix.GuiTool.UserControls.BackupWizard
 {
@@ -228,10 +229,10 @@ namespace TalreRix.GuiTool.UserControls.BackupWizard
 		/// <summary>
 		/// Always yields both parts, e.g. only Encrypted set gives "encrypted, not compressed".
 		/// </summary>
-		private string GetOptionsText(ChainNode chainNode)
+		private string GetOptionsText(StorageChainNodes chainNode)
 		{
 			string text = string.Empty;
-			if ((chainNode & ChainNode.Encrypted) != 0)
+			if ((chainNode & StorageChainNodes.Encryption) != 0)
 			{
 				text += "encrypted";
 			}
@@ -242,7 +243,7 @@ namespace TalreRix.GuiTool.UserControls.BackupWizard
 
 			text += ", ";
 
-			if ((chainNode & ChainNode.Compressed) != 0)
+			if ((chainNode & StorageChainNodes.Compression) != 0)
 			{
 				text += "compressed";
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 
 namespace TalreRix.SharedLocalBLL.DAL
 {
@@ -18,5 +19,19 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public string Login;
 
 		public string Password;
+
+		/// <summary>
+		/// Windows authentication with OwnAuth, else the login and password.
+		/// </summary>
+		public string GetSqlConnectionString(string database)
+		{
+			var builder = new SqlConnectionStringBuilder { DataSource = Instance, InitialCatalog = database, IntegratedSecurity = OwnAuth, Encrypt = false };
+			if (!OwnAuth)
+			{
+				builder.UserID = Login ?? string.Empty;
+				builder.Password = Password ?? string.Empty;
+			}
+			return builder.ConnectionString;
+		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace TalreRix.SharedLocalBLL.DAL
 {
@@ -12,6 +11,25 @@ namespace TalreRix.SharedLocalBLL.DAL
 	{
 		public bool OwnAuth;
 
-		public List<ServerLogin> LastLogins;
+		public LoginInfo[] LastLogins;
+
+		/// <summary>
+		/// The logins this console keeps for the server in the user's registry (Servers\name:
+		/// OwnAuth, Login); null when it keeps none.
+		/// </summary>
+		public static ServerLoginInfo GetFromRegistry(string sqlServerName)
+		{
+			var worker = RegistryWorker.Instance;
+			using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegistryWorker.UserKeyPath + @"\Servers\" + sqlServerName))
+			{
+				if (key == null)
+					return null;
+				return new ServerLoginInfo
+				{
+					OwnAuth = worker.GetBoolValue(key, "OwnAuth", true),
+					LastLogins = new[] { new LoginInfo { Login = worker.GetStringValue(key, "Login", string.Empty) } }
+				};
+			}
+		}
 	}
 }

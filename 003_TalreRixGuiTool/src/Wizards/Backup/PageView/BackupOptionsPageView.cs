@@ -11,6 +11,7 @@ namespace TalreRix.GuiTool.Wizards.Backup.PageView
     using TalreRix.StorageSharedTypes;
     using TalreRix.SharedLocalBLL.DAL;
     using TalreRix.SharedLocalBLL.DALSerializable;
+    using TalreRix.SharedTypes.Storage;
 
     /// <summary>
     /// Wizard page for the destination file, compression, encryption, backup type and copy-only
@@ -536,8 +537,8 @@ namespace TalreRix.GuiTool.Wizards.Backup.PageView
 
             if (fileExists)
             {
-                this.checkEncrypt.Checked = this._Data.RevFileStorageInfo != null && ((this._Data.RevFileStorageInfo.ChainNodes & RevChainNodeFlag.Crypt) != 0);
-                this.checkCompress.Checked = this._Data.RevFileStorageInfo != null && ((this._Data.RevFileStorageInfo.ChainNodes & RevChainNodeFlag.Compress) != 0);
+                this.checkEncrypt.Checked = this._Data.RevFileStorageInfo != null && ((this._Data.RevFileStorageInfo.ChainNodes & StorageChainNodes.Encryption) != 0);
+                this.checkCompress.Checked = this._Data.RevFileStorageInfo != null && ((this._Data.RevFileStorageInfo.ChainNodes & StorageChainNodes.Compression) != 0);
             }
         }
 

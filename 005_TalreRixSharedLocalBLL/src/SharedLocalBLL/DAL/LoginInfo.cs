@@ -6,11 +6,16 @@ namespace TalreRix.SharedLocalBLL.DAL
 	/// A SQL login used with a server; a list shows its name.
 	/// </summary>
 	[Serializable]
-	public class ServerLogin
+	public class LoginInfo
 	{
 		public string Login;
 
 		public string Password;
+
+		/// <summary>
+		/// The password is kept with the login.
+		/// </summary>
+		public bool SavePassword;
 
 		public override string ToString()
 		{
