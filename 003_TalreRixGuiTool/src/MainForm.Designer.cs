@@ -25,6 +25,12 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRefresh;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerEdit;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerDelete;
+        // Schedule backups (issue 13)
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerSchedule;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerRunSchedule;
+        private System.Windows.Forms.ContextMenuStrip menuTreeDb;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbSchedule;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbRunSchedule;
         public TalreRix.GuiTool.UserControls.MainArea MA;
 
         protected override void Dispose(bool disposing)
@@ -60,6 +66,11 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerEdit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerDelete = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerSchedule = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerRunSchedule = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDb = new System.Windows.Forms.ContextMenuStrip();
+            this.menuTreeDbSchedule = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbRunSchedule = new System.Windows.Forms.ToolStripMenuItem();
             this.MA = new TalreRix.GuiTool.UserControls.MainArea();
             this.menuMain.SuspendLayout();
             this.toolMain.SuspendLayout();
@@ -191,7 +202,9 @@ namespace TalreRix.GuiTool
             this.menuTreeServerStop,
             this.menuTreeServerRefresh,
             this.menuTreeServerEdit,
-            this.menuTreeServerDelete});
+            this.menuTreeServerDelete,
+            this.menuTreeServerSchedule,
+            this.menuTreeServerRunSchedule});
             this.menuTreeServer.Name = "menuTreeServer";
             this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
             // 
@@ -224,6 +237,38 @@ namespace TalreRix.GuiTool
             this.menuTreeServerDelete.Name = "menuTreeServerDelete";
             this.menuTreeServerDelete.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.DeleteRegistration;
             this.menuTreeServerDelete.Text = "&Delete Registration...";
+            // 
+            // menuTreeServerSchedule
+            // 
+            this.menuTreeServerSchedule.Name = "menuTreeServerSchedule";
+            this.menuTreeServerSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.AddSchedule;
+            this.menuTreeServerSchedule.Text = "S&chedule Backup...";
+            // 
+            // menuTreeServerRunSchedule
+            // 
+            this.menuTreeServerRunSchedule.Name = "menuTreeServerRunSchedule";
+            this.menuTreeServerRunSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.RunScheduledBackup;
+            this.menuTreeServerRunSchedule.Text = "Ru&n Scheduled Backup...";
+            // 
+            // menuTreeDb
+            // 
+            this.menuTreeDb.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuTreeDbSchedule,
+            this.menuTreeDbRunSchedule});
+            this.menuTreeDb.Name = "menuTreeDb";
+            this.menuTreeDb.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeDb_ItemClicked);
+            // 
+            // menuTreeDbSchedule
+            // 
+            this.menuTreeDbSchedule.Name = "menuTreeDbSchedule";
+            this.menuTreeDbSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.AddEditSchedule;
+            this.menuTreeDbSchedule.Text = "S&chedule Backup...";
+            // 
+            // menuTreeDbRunSchedule
+            // 
+            this.menuTreeDbRunSchedule.Name = "menuTreeDbRunSchedule";
+            this.menuTreeDbRunSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.RunScheduledBackup;
+            this.menuTreeDbRunSchedule.Text = "Ru&n Scheduled Backup...";
             // 
             // MA
             // 

@@ -13,6 +13,9 @@ using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.RunScheduledBackup;
+using TalreRix.GuiTool.Wizards.Scheduler;
+using TalreRix.GuiTool.UserControls.MA.Dashboard;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Utils;
@@ -49,6 +52,7 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionRestoreHistory.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveRestoreHistory);
             MA.Dashboard.sectionLastErrors.DismissWasClicked += sectionLastErrors_DismissWasClicked;
             MA.Dashboard.sectionRestoreHistory.DetailsRequested += sectionRestoreHistory_DetailsRequested;
+            MA.Dashboard.scheduleSection.ActionRequested += scheduleSection_ActionRequested;
         }
 
         /// <summary>
@@ -172,8 +176,12 @@ namespace TalreRix.GuiTool
         private void treeInstances_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             var server = e.Node.Tag as SqlServerItem;
+            if (e.Button == MouseButtons.Right && e.Node.Tag is DatabaseItem && e.Node.Parent != null)
+                ShowDatabaseMenu(e.Node, e.Location);
             if (e.Button != MouseButtons.Right || server == null) return;
             MA.instancesControl.treeInstances.SelectedNode = e.Node;
+            menuTreeServerSchedule.Enabled = server.Agent != null && server.Agent.Status == AgentStatus.Active;
+            menuTreeServerRunSchedule.Enabled = menuTreeServerSchedule.Enabled && server.ScheduledBackupTasks != null && server.ScheduledBackupTasks.Length > 0;
             bool local = server.Agent != null && server.Agent.IsLocalServer;
             menuTreeServerStart.Enabled = local && server.Agent.Status == AgentStatus.Stopped;
             menuTreeServerStop.Enabled = local && (server.Agent.Status == AgentStatus.Active || server.Agent.Status == AgentStatus.NotActivated);
@@ -203,7 +211,107 @@ namespace TalreRix.GuiTool
                 case DashboardTreeServerAction.DeleteRegistration:
                     DeleteRegistration((SqlServerItem)node.Tag);
                     break;
+                case DashboardTreeServerAction.AddSchedule:
+                    ScheduleBackup((SqlServerItem)node.Tag, 0, null);
+                    break;
+                case DashboardTreeServerAction.RunScheduledBackup:
+                    var server = (SqlServerItem)node.Tag;
+                    var group = MA.Dashboard.scheduleSection.GetCurrentGroup() ?? server.ScheduledBackupTasks[0];
+                    RunScheduledBackup(server, group.Id, -1);
+                    break;
             }
+        }
+
+        // Schedule backups (issue 13)
+
+        /// <summary>
+        /// A database's menu: a schedule is made for it, or its schedule edited or run; the agent
+        /// must be activated.
+        /// </summary>
+        private void ShowDatabaseMenu(TreeNode node, System.Drawing.Point location)
+        {
+            var server = (SqlServerItem)node.Parent.Tag;
+            var database = (DatabaseItem)node.Tag;
+            MA.instancesControl.treeInstances.SelectedNode = node;
+            menuTreeDbSchedule.Enabled = server.Agent != null && server.Agent.Status == AgentStatus.Active;
+            menuTreeDbRunSchedule.Enabled = menuTreeDbSchedule.Enabled && database.HasSchedule;
+            menuTreeDb.Show(MA.instancesControl.treeInstances, location);
+        }
+
+        private void menuTreeDb_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
+            var server = (SqlServerItem)node.Parent.Tag;
+            var database = (DatabaseItem)node.Tag;
+            switch (e.ClickedItem.Tag is DashboardTreeDbAction ? (DashboardTreeDbAction)e.ClickedItem.Tag : DashboardTreeDbAction.Unknown)
+            {
+                case DashboardTreeDbAction.AddEditSchedule:
+                    ScheduleBackup(server, database.ScheduleGroupId, database.Name);
+                    break;
+                case DashboardTreeDbAction.RunScheduledBackup:
+                    RunScheduledBackup(server, database.ScheduleGroupId, database.BackupDatabaseId);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The Schedule Backup wizard for a new schedule (groupId 0) or the agent's; afterwards
+        /// the notification options or a full backup of its databases, where the last page asked.
+        /// </summary>
+        private void ScheduleBackup(SqlServerItem server, int groupId, string database)
+        {
+            var data = new ScheduleWizardData(server, groupId, database);
+            using (var wizard = WizardManager.CreateScheduleWizard(data))
+                if (wizard.ShowDialog(this) != DialogResult.OK)
+                    return;
+            if (data.RunFullBackupNow)
+            {
+                var group = data.QueryExecutor.GetScheduleById(data.ScheduleGroupId, false);
+                var result = string.IsNullOrEmpty(group.Error) ? data.QueryExecutor.RunScheduledBackup(new RunBackupNowData(server, group.Value).CreateSettings()) : group;
+                if (!string.IsNullOrEmpty(result.Error))
+                    MsgBox.ShowError(this, result.Error);
+            }
+            if (data.ModifyNotificationSettings)
+                Env.ShowOptions(server, AgentOptionTab.Notifications);
+            ShowServers(server);
+        }
+
+        private void RunScheduledBackup(SqlServerItem server, int groupId, int databaseId)
+        {
+            using (var wizard = WizardManager.CreateRunScheduleBackupWizard(new RunBackupNowData(server, groupId, databaseId)))
+                wizard.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The scheduled-backups section's actions on its selected schedule.
+        /// </summary>
+        private void scheduleSection_ActionRequested(object sender, Args<ScheduleGroup> e)
+        {
+            var server = _Model.SelectedObj == null ? null : _Model.SelectedObj.Instance;
+            if (server == null || server.Agent == null || server.Agent.Status != AgentStatus.Active) return;
+            var executor = server.Agent.QueryExecutor;
+            ServiceQueryResult result = null;
+            switch (MA.Dashboard.scheduleSection.RequestedAction)
+            {
+                case ScheduleSection.ScheduleAction.Edit:
+                    ScheduleBackup(server, e.Value.Id, null);
+                    return;
+                case ScheduleSection.ScheduleAction.Run:
+                    RunScheduledBackup(server, e.Value.Id, -1);
+                    return;
+                case ScheduleSection.ScheduleAction.Enable:
+                case ScheduleSection.ScheduleAction.Disable:
+                    result = executor.EnableSchedule(e.Value.Id, MA.Dashboard.scheduleSection.RequestedAction == ScheduleSection.ScheduleAction.Enable);
+                    break;
+                case ScheduleSection.ScheduleAction.Delete:
+                    if (MsgBox.ShowYesNo(this, "Do you want to delete the backup schedule of " + string.Join(", ", System.Linq.Enumerable.Select(e.Value.Databases, x => x.DatabaseName)) + "?") != DialogResult.Yes)
+                        return;
+                    result = executor.DeleteSchedule(e.Value.Id);
+                    break;
+            }
+            if (!string.IsNullOrEmpty(result.Error))
+                MsgBox.ShowError(this, result.Error);
+            ShowServers(server);
         }
 
         /// <summary>

@@ -35,6 +35,13 @@ namespace TalreRix.AgentBLL
 
 		public TransRevisionInfo Run(RunBackupSettings settings)
 		{
+			return Run(settings, null);
+		}
+
+		/// <param name="login">The login to back up with in place of the registration's (a
+		/// schedule's credentials); null for the registration's.</param>
+		public TransRevisionInfo Run(RunBackupSettings settings, SqlServerInfo login)
+		{
 			SqlServerInfo server = _Storage.SqlServers.Find(settings.SqlServerName);
 			if (server == null)
 				throw new KnownException(string.Format("SQL Server {0} is not registered in this agent.", settings.SqlServerName));
@@ -58,7 +65,7 @@ namespace TalreRix.AgentBLL
 			try
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(bakFile));
-				using (var adapter = new SqlAdapter(server))
+				using (var adapter = new SqlAdapter(login ?? server))
 				{
 					adapter.Open();
 					adapter.Backup(settings.DatabaseName, bakFile, settings.BackupType, settings.CopyOnly);

@@ -36,6 +36,7 @@ namespace TalreRix.AgentBLL
 			SettingsStorageFU.Open();
 			SettingsStorageSR.Open();
 			Instance = this;
+			_Workers.Add(new Scheduling.BackupScheduler(Settings).CreateThread(errorManager));
 		}
 
 		public void StartAllThreads()

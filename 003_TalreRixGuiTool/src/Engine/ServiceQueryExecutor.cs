@@ -118,6 +118,11 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.DeleteSchedule(scheduleGroupId);
         }
 
+        public ServiceQueryResult RunScheduledBackup(RunScheduledBackupSettings settings)
+        {
+            return _Remote.RunScheduledBackup(settings);
+        }
+
         public ServiceQueryResult<TransDriveInfo[]> GetDrives()
         {
             return _Remote.GetDrives();

@@ -25,6 +25,43 @@ namespace TalreRix.GuiTool.Utils
         }
 
         /// <summary>
+        /// Whether the login a backup runs with can back up on the server: with Windows
+        /// authentication the agent's service account (when checkAgent), offered the sysadmin role
+        /// through the registration's login where it lacks it; else the SQL Server login itself.
+        /// </summary>
+        public static bool CanPerformOperation(IInformer informer, AgentWrapper agent, ConnectionSettings registration, ConnectionSettings backupLogin, bool checkAgent)
+        {
+            if (backupLogin.OwnAuth)
+            {
+                if (!checkAgent)
+                    return true;
+                var result = agent.QueryExecutor.IsServiceHasSaPermission(backupLogin.Instance);
+                if (!string.IsNullOrEmpty(result.Error))
+                {
+                    informer.ShowError(result.Error);
+                    return false;
+                }
+                return result.Value || SuggestToGrantSaPermission(informer, agent, registration,
+                    string.Format("The account the agent runs under is not a member of the sysadmin role on {0}.", backupLogin.Instance));
+            }
+            try
+            {
+                using (var adapter = new SqlAdapter(backupLogin.GetSqlConnectionString(backupLogin.Database)))
+                {
+                    adapter.Open();
+                    if (adapter.CanBackupAndRestore())
+                        return true;
+                }
+                informer.ShowError(string.Format("The login {0} is not a member of the sysadmin role on {1}.", backupLogin.Login, backupLogin.Instance));
+            }
+            catch (SqlException exc)
+            {
+                informer.ShowError(ExceptionProcessing.GetFriendlyMessage(exc).Message);
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Says that the login is no sysadmin of the server and asks whether to go on with it;
         /// true to go on.
         /// </summary>

@@ -1,6 +1,8 @@
 using System.Windows.Forms;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.RunScheduledBackup;
+using TalreRix.GuiTool.Wizards.Scheduler;
 
 namespace TalreRix.GuiTool.Wizards
 {
@@ -39,6 +41,40 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.Size = new System.Drawing.Size(670, 450);
+			return window;
+		}
+
+		// Schedule backups (issue 13)
+
+		public static Form CreateScheduleWizard(ScheduleWizardData data)
+		{
+
+			var wizardModel = new ScheduleWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Schedule Backup";
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 600);
+			return window;
+		}
+
+		public static Form CreateRunScheduleBackupWizard(RunBackupNowData data)
+		{
+			var wizardModel = new RunScheduledBackupModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Run Scheduled Backup";
+			window.ColorSchema = WizardColorSchema.Normal;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.Size = new System.Drawing.Size(500, 400);
 			return window;
 		}
 	}

@@ -67,6 +67,11 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult DeleteSchedule(int scheduleGroupId);
 
 		/// <summary>
+		/// Starts the backup of the settings' databases with the schedule's settings at once.
+		/// </summary>
+		ServiceQueryResult RunScheduledBackup(RunScheduledBackupSettings settings);
+
+		/// <summary>
 		/// The drives of the agent's computer.
 		/// </summary>
 		ServiceQueryResult<TransDriveInfo[]> GetDrives();

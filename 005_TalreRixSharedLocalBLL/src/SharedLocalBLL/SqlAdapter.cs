@@ -147,6 +147,17 @@ namespace TalreRix.SharedLocalBLL
 			ExecuteProcedure("sp_addsrvrolemember", "@loginame", userName, "@rolename", "sysadmin");
 		}
 
+		/// <summary>
+		/// Runs a script batch by batch (split at its GO lines); the first failing batch throws.
+		/// </summary>
+		public void ExecuteScript(string script)
+		{
+			foreach (string batch in System.Text.RegularExpressions.Regex.Split(script, @"^\s*GO\s*$", System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+				if (batch.Trim().Length > 0)
+					using (var command = new SqlCommand(batch, _Connection) { CommandTimeout = 0 })
+						command.ExecuteNonQuery();
+		}
+
 		public void Dispose()
 		{
 			if (_OwnsConnection)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.Scheduling;
 using TalreRix.AgentBLL.Services.Notifications.Email;
@@ -157,6 +158,30 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
+		/// The backups run on a thread of their own: the call answers once they started. The
+		/// schedule is the stored group's, as the GUI showed it.
+		/// </summary>
+		public ServiceQueryResult RunScheduledBackup(RunScheduledBackupSettings settings)
+		{
+			return Execute(r =>
+			{
+				var group = SettingsStorage.Inst.Schedules.Get(settings.Databases[0].ScheduleGroupId);
+				var schedule = group.Schedules.First(x => x.BackupType == settings.Schedule.BackupType);
+				ThreadWorker.CreateBackgroundThread(() =>
+				{
+					try
+					{
+						new BackupScheduler(SettingsStorage.Inst).Run(group, schedule, settings.Databases, settings.ExecPreBackupScript, settings.StartNewBackupset);
+					}
+					catch (Exception ex)
+					{
+						ServiceCore.Instance.CoreErrorManager.AddError(ex);
+					}
+				}).Start();
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
 		/// Drives that are not ready are left out.
 		/// </summary>
 		public ServiceQueryResult<TransDriveInfo[]> GetDrives()
@@ -227,14 +252,15 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent keeps no restore records yet, so the list of a registered server is empty.
+		/// The databases the server's schedules back up; the agent keeps no restore records yet.
 		/// </summary>
 		public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
 		{
 			return Execute(r =>
 			{
 				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
-				r.Value = new DatabaseItemInfo[0];
+				r.Value = SettingsStorage.Inst.Schedules.GetForSqlServer(sqlServerId).SelectMany(x => x.Databases)
+					.Select(x => new DatabaseItemInfo { Name = x.DatabaseName, BackedUpDb = x }).ToArray();
 			}, new ServiceQueryResult<DatabaseItemInfo[]>());
 		}
 
@@ -356,8 +382,8 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent asks the update service as itself; it keeps no schedules yet, so both of its
-		/// counts are 0. The version found is kept for the dashboard's update banner.
+		/// The agent asks the update service as itself, with its schedule counts. The version found
+		/// is kept for the dashboard's update banner.
 		/// </summary>
 		public ServiceQueryResult<CheckUpdateResponse> CheckUpdates()
 		{
@@ -365,9 +391,10 @@ namespace TalreRix.AgentBLL.Connectivity
 			{
 				var configuration = SettingsStorage.Inst.Configuration;
 				var agentId = configuration.AgentID.GetValue();
+				var schedules = SettingsStorage.Inst.Schedules.GetAll();
 				var settings = UmsConnectionSettings.Create(ConfigItems.DF_UMS_SERVICE_URL, agentId, string.Empty, string.Empty, string.Empty);
 				r.Value = new ServiceFactory().CreateAuthServiceAdapter(settings).CheckUpdates(agentId, ProductId,
-					new CheckUpdatesAgentInfo { Version = RepositoryBLL.AppInfo.Version, SchedulesCount = 0, ActiveSchedulesCount = 0 });
+					new CheckUpdatesAgentInfo { Version = RepositoryBLL.AppInfo.Version, SchedulesCount = schedules.Count, ActiveSchedulesCount = schedules.Count(x => x.Enabled) });
 				if (r.Value != null && r.Value.Type == ResultType.Success && r.Value.VersionInfo != null)
 				{
 					configuration.NewAgentVersion.SetValue(r.Value.VersionInfo.NewAgentVersion ?? string.Empty);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TalreRix.GuiTool.Engine;
 using TalreRix.SharedLocalBLL;
+using TalreRix.SharedLocalBLL.BackupDB;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.StorageSharedTypes;
 
@@ -36,9 +37,10 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 		#region Destination
 		public string BackupRootFolder = string.Empty;
 		public bool CreateSubFolder;
-		public string Template = string.Empty;
+		public string Template = StorageFileNameGenerator.StandardTemplateWithType;
 		public bool AllBackupsToSingleFile;
 		public bool Deduplicate;
+		public TypeCreateNewStorageFile StorageRecreationPeriod;
 		public bool NeedAutoDeleteStorageFile;
 		public int StoredBackupsetCount = 2;
 		public bool Compress = true;
@@ -121,6 +123,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 			Template = full.Template;
 			AllBackupsToSingleFile = full.AllBackupsToSingleFile;
 			Deduplicate = full.Deduplicate;
+			StorageRecreationPeriod = (TypeCreateNewStorageFile)full.StorageRecreationPeriod;
 			NeedAutoDeleteStorageFile = full.NeedAutoDeleteStorageFile;
 			StoredBackupsetCount = full.StoredBackupsetCount;
 			Compress = full.Compress;
@@ -151,6 +154,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 				Template = Template,
 				AllBackupsToSingleFile = AllBackupsToSingleFile,
 				Deduplicate = Deduplicate,
+				StorageRecreationPeriod = (int)StorageRecreationPeriod,
 				NeedAutoDeleteStorageFile = NeedAutoDeleteStorageFile,
 				StoredBackupsetCount = StoredBackupsetCount,
 				Compress = Compress,

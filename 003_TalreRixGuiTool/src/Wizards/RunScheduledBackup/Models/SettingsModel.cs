@@ -46,7 +46,7 @@ namespace TalreRix.GuiTool.Wizards.RunScheduledBackup.Models
 
 		public override bool Validate(IWizardInformer informer)
 		{
-			if (_Data.SelectedBackupType == StorageSharedTypes.RevBackupType.Undefined)
+			if (_Data.SelectedBackupType == StorageSharedTypes.RevBackupType.None)
 			{
 				informer.ShowInformation("Please select backup type.");
 				return false;

@@ -315,7 +315,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler.PageView
         /// </summary>
         private void UpdatePreview()
         {
-            var backupType   = StorageFileNameGenerator.BackupTypeToShortString(RevBackupType.FullDatabase, RevStorageType.Fs);
+            var backupType   = StorageFileNameGenerator.BackupTypeToShortString(RevBackupType.Full, RevStorageType.Fs);
             // The preview uses fixed instance and database names, a full file-system backup and
             // the current time, so only the template changes the result.
             this.textPreview.Text = StorageFileNameGenerator.GetFileNameWithTemplate("instance", "YourDatabaseName", backupType, this.textTemplate.Text.Trim(), DateTime.Now, true);
