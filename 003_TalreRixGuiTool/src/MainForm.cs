@@ -330,12 +330,16 @@ namespace TalreRix.GuiTool
 
         private void EditRegistration(SqlServerItem server)
         {
+            bool runScheduleWizard;
             using (var form = new EditRegistrationForm(server.SqlServerInfo, server.Agent))
             {
                 if (form.ShowDialog(this) != DialogResult.OK) return;
+                runScheduleWizard = form.NeedRunScheduleWizard;
             }
             Env.AgentStore.Save();
             ShowServers(server);
+            if (runScheduleWizard)
+                ScheduleBackup(server, 0, null);
         }
 
         private void DeleteRegistration(SqlServerItem server)

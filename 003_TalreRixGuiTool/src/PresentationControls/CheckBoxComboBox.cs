@@ -70,7 +70,7 @@ namespace PresentationControls
 		{
 			e.DrawBackground();
 			string text = e.Index < 0 || (e.State & DrawItemState.ComboBoxEdit) != 0 ? GetSummary() : Items[e.Index].ToString();
-			TextRenderer.DrawText(e.Graphics, text, Font, e.Bounds, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+			TextRenderer.DrawText(e.Graphics, text, Font, e.Bounds, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis);
 		}
 	}
 }

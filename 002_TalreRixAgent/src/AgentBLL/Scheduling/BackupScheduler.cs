@@ -92,6 +92,7 @@ namespace TalreRix.AgentBLL.Scheduling
 				throw new KnownException(string.Format("SQL Server {0} is not registered in this agent.", group.SqlServerName));
 			var login = new SqlServerInfo { Name = server.Name, WinAuth = schedule.WinAuth, Login = schedule.BackupLogin, Password = schedule.BackupPwd };
 			var failures = new List<string>();
+			bool scriptFailed = false;
 			if (execScript && !string.IsNullOrEmpty(schedule.PreBackupScript))
 			{
 				try
@@ -107,6 +108,7 @@ namespace TalreRix.AgentBLL.Scheduling
 					_Storage.Errors.Add(server.Id, string.Empty, EventsType.Warning, ScriptErrorArea, ex.Message);
 					GuiSessionStates.Raise(EGuiState.Errors);
 					failures.Add("The SQL script: " + ex.Message);
+					scriptFailed = true;
 				}
 			}
 			var startLocal = DateTime.Now;
@@ -122,7 +124,7 @@ namespace TalreRix.AgentBLL.Scheduling
 				}
 			}
 			if (failures.Count > 0)
-				SendErrorNotification(group, schedule, failures);
+				SendErrorNotification(group, schedule, failures, failures.Count == 1 && scriptFailed);
 			return failures;
 		}
 
@@ -208,10 +210,13 @@ namespace TalreRix.AgentBLL.Scheduling
 			return settings != null && settings.Status == (int)TransNotificationSettings.StatusValue.Active ? settings : null;
 		}
 
-		private void SendErrorNotification(ScheduleGroup group, ScheduleInfo schedule, List<string> failures)
+		/// <summary>
+		/// A failed script alone is a warning, told only where the settings include warnings.
+		/// </summary>
+		private void SendErrorNotification(ScheduleGroup group, ScheduleInfo schedule, List<string> failures, bool onlyWarning)
 		{
 			var settings = GetNotificationSettings();
-			if (settings == null || !settings.SendErrorReports)
+			if (settings == null || !settings.SendErrorReports || (onlyWarning && !settings.ErrorReportsIncludeWarnings))
 				return;
 			var body = new StringBuilder().AppendFormat("The scheduled {0} backup of {1} on {2} failed:", schedule.BackupType, DescribeDatabases(group), group.SqlServerName).AppendLine();
 			failures.ForEach(x => body.AppendLine(x));

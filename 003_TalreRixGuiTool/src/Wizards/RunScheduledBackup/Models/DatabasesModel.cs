@@ -96,10 +96,12 @@ namespace TalreRix.GuiTool.Wizards.RunScheduledBackup.Models
 				}
 			}
 
-			// Load runs as a long load, so the view update is marshalled to the GUI thread.
+			// Load runs as a long load, so the view update and showing it are marshalled to the GUI
+			// thread.
 			ThreadGuiWorker.Invoke(ParentForm, () =>
 			{
 				_Content.UpdateView();
+				base.Load(informer);
 			});
 		}
 

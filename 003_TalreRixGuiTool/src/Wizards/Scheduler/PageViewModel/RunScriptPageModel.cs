@@ -86,7 +86,8 @@ namespace TalreRix.GuiTool.Wizards.Scheduler.PageViewModel
         }
 
         /// <summary>
-        /// Returns the server's parse error message, or an empty string when the script parses.
+        /// Returns the server's parse error message with its line, or an empty string when the
+        /// script parses.
         /// </summary>
         private string ParseScript(string script)
         {
@@ -110,7 +111,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler.PageViewModel
                 }
                 catch (SqlException ex)
                 {
-                    result = ex.Message;
+                    result = string.Format("Line {0}: {1}", ex.LineNumber, ex.Message);
                 }
                 catch (OleDbException oex)
                 {
