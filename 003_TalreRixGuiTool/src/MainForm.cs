@@ -191,6 +191,8 @@ namespace TalreRix.GuiTool
 
         private void menuTreeServer_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
+            // Under Mono a menu whose item opens a dialog stays on the screen until it is closed.
+            menuTreeServer.Close();
             TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
             switch (e.ClickedItem.Tag is DashboardTreeServerAction ? (DashboardTreeServerAction)e.ClickedItem.Tag : DashboardTreeServerAction.Unknown)
             {
@@ -240,6 +242,7 @@ namespace TalreRix.GuiTool
 
         private void menuTreeDb_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
+            menuTreeDb.Close();
             TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
             var server = (SqlServerItem)node.Parent.Tag;
             var database = (DatabaseItem)node.Tag;

@@ -38,7 +38,11 @@ namespace TalreRix.GuiTool.UserControls.MA.Dashboard
                 menu.Items[(int)ScheduleAction.Enable].Visible = !group.Enabled;
                 menu.Items[(int)ScheduleAction.Disable].Visible = group.Enabled;
             };
-            menu.ItemClicked += (s, e) => RequestAction((ScheduleAction)e.ClickedItem.Tag);
+            menu.ItemClicked += (s, e) =>
+            {
+                menu.Close();
+                RequestAction((ScheduleAction)e.ClickedItem.Tag);
+            };
             listTasks.ContextMenuStrip = menu;
             listTasks.DoubleClick += (s, e) => RequestAction(ScheduleAction.Edit);
         }
