@@ -25,6 +25,9 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRefresh;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerEdit;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerDelete;
+        private System.Windows.Forms.ContextMenuStrip menuTreeDb;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbDeleteFromHistory;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
         public TalreRix.GuiTool.UserControls.MainArea MA;
 
         protected override void Dispose(bool disposing)
@@ -60,6 +63,9 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerEdit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerDelete = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDb = new System.Windows.Forms.ContextMenuStrip();
+            this.menuTreeDbDeleteFromHistory = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbMakeActive = new System.Windows.Forms.ToolStripMenuItem();
             this.MA = new TalreRix.GuiTool.UserControls.MainArea();
             this.menuMain.SuspendLayout();
             this.toolMain.SuspendLayout();
@@ -224,6 +230,26 @@ namespace TalreRix.GuiTool
             this.menuTreeServerDelete.Name = "menuTreeServerDelete";
             this.menuTreeServerDelete.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.DeleteRegistration;
             this.menuTreeServerDelete.Text = "&Delete Registration...";
+            // 
+            // menuTreeDb
+            // 
+            this.menuTreeDb.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuTreeDbDeleteFromHistory,
+            this.menuTreeDbMakeActive});
+            this.menuTreeDb.Name = "menuTreeDb";
+            this.menuTreeDb.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeDb_ItemClicked);
+            // 
+            // menuTreeDbDeleteFromHistory
+            // 
+            this.menuTreeDbDeleteFromHistory.Name = "menuTreeDbDeleteFromHistory";
+            this.menuTreeDbDeleteFromHistory.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.DeleteFromHistory;
+            this.menuTreeDbDeleteFromHistory.Text = "&Delete from History";
+            // 
+            // menuTreeDbMakeActive
+            // 
+            this.menuTreeDbMakeActive.Name = "menuTreeDbMakeActive";
+            this.menuTreeDbMakeActive.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.MakeActive;
+            this.menuTreeDbMakeActive.Text = "&Make Active";
             // 
             // MA
             // 

@@ -49,6 +49,7 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionRestoreHistory.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveRestoreHistory);
             MA.Dashboard.sectionLastErrors.DismissWasClicked += sectionLastErrors_DismissWasClicked;
             MA.Dashboard.sectionRestoreHistory.DetailsRequested += sectionRestoreHistory_DetailsRequested;
+            MA.Dashboard.sectionBackupHistory.buttonDetails.Click += sectionBackupHistory_DetailsClick;
         }
 
         /// <summary>
@@ -93,6 +94,22 @@ namespace TalreRix.GuiTool
             var data = new RevRestoringLogData(executor, e.Value.TaskId, e.Value.Filename, e.Value.Guid);
             using (var dialog = new TabbedDialogHost(new RevRestoringDetailsModel(data)))
                 dialog.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The backed-up revision's details: its summary and its backup file's revisions.
+        /// </summary>
+        private void sectionBackupHistory_DetailsClick(object sender, EventArgs e)
+        {
+            var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;
+            var executor = _Model.SelectedObj == null ? null : _Model.SelectedObj.GetExecutor();
+            if (revision == null || executor == null) return;
+            var data = new RevRestoringLogData(executor, 0, revision.FileName, revision.Guid);
+            using (var dialog = new TabbedDialogHost(new RevBackupDetailsModel(data)))
+            {
+                dialog.Text = "Backup Details";
+                dialog.ShowDialog(this);
+            }
         }
 
         /// <summary>
@@ -171,6 +188,11 @@ namespace TalreRix.GuiTool
         /// </summary>
         private void treeInstances_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
+            if (e.Button == MouseButtons.Right && e.Node.Tag is DatabaseItem)
+            {
+                ShowDatabaseMenu(e.Node, e.Location);
+                return;
+            }
             var server = e.Node.Tag as SqlServerItem;
             if (e.Button != MouseButtons.Right || server == null) return;
             MA.instancesControl.treeInstances.SelectedNode = e.Node;
@@ -204,6 +226,46 @@ namespace TalreRix.GuiTool
                     DeleteRegistration((SqlServerItem)node.Tag);
                     break;
             }
+        }
+
+        /// <summary>
+        /// A database the agent has history of and the server no longer lists can be forgotten or
+        /// created anew.
+        /// </summary>
+        private void ShowDatabaseMenu(TreeNode node, System.Drawing.Point location)
+        {
+            var database = (DatabaseItem)node.Tag;
+            var server = node.Parent.Tag as SqlServerItem;
+            MA.instancesControl.treeInstances.SelectedNode = node;
+            bool canQuery = server != null && server.CanExecuteQueries();
+            menuTreeDbDeleteFromHistory.Enabled = menuTreeDbMakeActive.Enabled = canQuery && database.IsNotExists;
+            menuTreeDb.Show(MA.instancesControl.treeInstances, location);
+        }
+
+        private void menuTreeDb_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
+            var database = node == null ? null : node.Tag as DatabaseItem;
+            if (database == null) return;
+            var server = (SqlServerItem)node.Parent.Tag;
+            var executor = server.Agent.QueryExecutor;
+            ServiceQueryResult result;
+            switch (e.ClickedItem.Tag is DashboardTreeDbAction ? (DashboardTreeDbAction)e.ClickedItem.Tag : DashboardTreeDbAction.Unknown)
+            {
+                case DashboardTreeDbAction.DeleteFromHistory:
+                    menuTreeDb.Hide();
+                    if (MsgBox.ShowYesNo(this, string.Format("Delete the backup history of database {0}?", database.Name)) != DialogResult.Yes) return;
+                    result = executor.DeleteFromHistory(server.SqlServerInfo.Name, database.Name);
+                    break;
+                case DashboardTreeDbAction.MakeActive:
+                    result = executor.MakeActive(server.SqlServerInfo.Name, database.Name);
+                    break;
+                default:
+                    return;
+            }
+            if (!string.IsNullOrEmpty(result.Error))
+                MsgBox.ShowError(this, result.Error);
+            Env.RetrieveDatabases(node.Parent, database.Name);
         }
 
         /// <summary>

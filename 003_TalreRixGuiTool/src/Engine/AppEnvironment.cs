@@ -146,7 +146,7 @@ namespace TalreRix.GuiTool.Engine
                     }
                     foreach (var database in databases)
                     {
-                        var dbNode = new TreeNode(database.Name) { Tag = database };
+                        var dbNode = new TreeNode(database.GetNodeText()) { Tag = database };
                         serverNode.Nodes.Add(dbNode);
                         if (string.Compare(database.Name, selectedDb, true) == 0)
                             Tree.SelectedNode = dbNode;

@@ -153,6 +153,16 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.RunBackup(settings);
         }
 
+        public ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName)
+        {
+            return _Remote.DeleteFromHistory(sqlServerName, databaseName);
+        }
+
+        public ServiceQueryResult MakeActive(string sqlServerName, string databaseName)
+        {
+            return _Remote.MakeActive(sqlServerName, databaseName);
+        }
+
         public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)
         {
             return _Remote.GetRevFileInfo(fileName, revisionId);

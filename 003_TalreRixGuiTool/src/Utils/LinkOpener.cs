@@ -36,6 +36,10 @@ namespace TalreRix.GuiTool.Utils
         public static void SelectFileInExplorer(IWin32Window parentForm, string filename) {
             try {
                 if (File.Exists(filename)) {
+                    // Mono has no explorer: the folder opens in the desktop's file manager.
+                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                        Process.Start("xdg-open", string.Format("\"{0}\"", Path.GetDirectoryName(filename)));
+                    else
                     Process.Start("explorer.exe", string.Format("/select,\"{0}\"", filename));
                     return;
                 }

@@ -89,6 +89,16 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult RunBackup(RunBackupSettings settings);
 
 		/// <summary>
+		/// Forgets the revisions and errors of the server's database.
+		/// </summary>
+		ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName);
+
+		/// <summary>
+		/// Creates the database the agent has history of and the server no longer lists.
+		/// </summary>
+		ServiceQueryResult MakeActive(string sqlServerName, string databaseName);
+
+		/// <summary>
 		/// The backup file's header and revisions on the agent's machine; an empty file name means
 		/// the file of the registered revision.
 		/// </summary>

@@ -134,6 +134,15 @@ namespace TalreRix.SharedLocalBLL
 		}
 
 		/// <summary>
+		/// CREATE DATABASE of the name, as a bracketed identifier.
+		/// </summary>
+		public void CreateDatabase(string database)
+		{
+			using (var command = new SqlCommand("CREATE DATABASE [" + database.Replace("]", "]]") + "]", _Connection))
+				command.ExecuteNonQuery();
+		}
+
+		/// <summary>
 		/// Gives a Windows account a login and makes it a sysadmin.
 		/// </summary>
 		public void CreateSA_WinUser(string userName)

@@ -97,5 +97,27 @@ namespace TalreRix.Tests.Backup
 			Assert.Equal("The plan of this agent's account does not allow differential backups.", Executor.RunBackup(differential).Error);
 			Assert.Empty(Executor.GetRevisionHistory(_Server.SqlServerInfo.Name, "model", Today()).Value);
 		}
+
+		/// <summary>
+		/// A failed backup of a database the server doesn't list leaves it in the agent's history:
+		/// the tree lists it as not existing, Make Active creates it, Delete from History forgets
+		/// its revisions and errors.
+		/// </summary>
+		[Fact]
+		public void ADatabaseTheServerNoLongerListsIsMadeActiveOrDeletedFromHistory()
+		{
+			string name = _Server.SqlServerInfo.Name;
+			Assert.Contains("'Gone' does not exist", Executor.RunBackup(Settings("Gone", Path.Combine(_Setup._Folder, "gone.talrerix"))).Error);
+			Func<DatabaseItem> gone = () => new DbListRetriever().GetDatabasesForInstance(null, _Server).Single(x => x.Name == "Gone");
+			Assert.True(gone().IsNotExists);
+
+			Assert.Null(Executor.MakeActive(name, "Gone").Error);
+			Assert.False(gone().IsNotExists);
+
+			Assert.Null(Executor.DeleteFromHistory(name, "Gone").Error);
+			Assert.Empty(Executor.GetRevisionHistory(name, "Gone", Today()).Value);
+			Assert.Empty(Executor.GetErrors(name, "Gone", Today()).Value);
+			Assert.Null(gone().RestoredDb);
+		}
 	}
 }

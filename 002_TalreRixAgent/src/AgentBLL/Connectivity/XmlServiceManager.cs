@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Mail;
 using TalreRix.AgentBLL.DAL;
@@ -127,14 +128,14 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent keeps no restore records yet, so the list of a registered server is empty.
+		/// The databases the agent has backed up (the restore records are not kept yet).
 		/// </summary>
 		public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
 		{
 			return Execute(r =>
 			{
 				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
-				r.Value = new DatabaseItemInfo[0];
+				r.Value = SettingsStorage.Inst.RevRegistrator.GetDatabases(sqlServerId).Select(x => new DatabaseItemInfo { Name = x }).ToArray();
 			}, new ServiceQueryResult<DatabaseItemInfo[]>());
 		}
 
@@ -235,6 +236,32 @@ namespace TalreRix.AgentBLL.Connectivity
 		public ServiceQueryResult RunBackup(RunBackupSettings settings)
 		{
 			return Execute(r => new BackupWorker(SettingsStorage.Inst).Run(settings), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.RevRegistrator.DeleteDatabase(RequireRegistered(sqlServerName), databaseName);
+				GuiSessionStates.Raise(EGuiState.Tree | EGuiState.History | EGuiState.Errors);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The server lists the database again: it is created anew, empty, for its backups to be
+		/// restored into.
+		/// </summary>
+		public ServiceQueryResult MakeActive(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				using (var adapter = new SqlAdapter(SettingsStorage.Inst.SqlServers.Get(RequireRegistered(sqlServerName))))
+				{
+					adapter.Open();
+					adapter.CreateDatabase(databaseName);
+				}
+				GuiSessionStates.Raise(EGuiState.Tree);
+			}, new ServiceQueryResult());
 		}
 
 		public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)

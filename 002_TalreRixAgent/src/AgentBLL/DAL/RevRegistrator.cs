@@ -140,6 +140,40 @@ namespace TalreRix.AgentBLL.DAL
 			}
 		}
 
+		/// <summary>
+		/// The databases of the server that the revisions name.
+		/// </summary>
+		public string[] GetDatabases(int sqlServerId)
+		{
+			var list = new List<string>();
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("SELECT DISTINCT DatabaseName FROM Revisions WHERE SqlServerId = @server AND DatabaseName IS NOT NULL", connection))
+			{
+				command.Parameters.AddWithValue("@server", sqlServerId);
+				using (var reader = command.ExecuteReader())
+					while (reader.Read())
+						list.Add(reader.GetString(0));
+			}
+			return list.ToArray();
+		}
+
+		/// <summary>
+		/// Forgets the database's revisions, with their uploads, and its errors.
+		/// </summary>
+		public void DeleteDatabase(int sqlServerId, string databaseName)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("DELETE FROM Rev2UploadLocations WHERE RevisionGuid IN " +
+				"(SELECT Guid FROM Revisions WHERE SqlServerId = @server AND DatabaseName = @db COLLATE NOCASE);" +
+				"DELETE FROM Revisions WHERE SqlServerId = @server AND DatabaseName = @db COLLATE NOCASE;" +
+				"DELETE FROM Errors WHERE SqlServerId = @server AND DatabaseName = @db COLLATE NOCASE", connection))
+			{
+				command.Parameters.AddWithValue("@server", sqlServerId);
+				command.Parameters.AddWithValue("@db", databaseName);
+				command.ExecuteNonQuery();
+			}
+		}
+
 		private const string RevisionColumns = "SELECT Guid, DatabaseName, FileName, BackupType, StorageType, StartCreateUtc, Status, ValidationStatus, BackupSize, RevisionSize FROM Revisions";
 
 		private static TransRevisionInfo ReadRevision(SqliteDataReader reader)
