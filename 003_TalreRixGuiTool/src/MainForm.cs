@@ -49,6 +49,27 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionRestoreHistory.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveRestoreHistory);
             MA.Dashboard.sectionLastErrors.DismissWasClicked += sectionLastErrors_DismissWasClicked;
             MA.Dashboard.sectionRestoreHistory.DetailsRequested += sectionRestoreHistory_DetailsRequested;
+            MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
+        }
+
+        /// <summary>
+        /// upload: the agent gives up the revision's uploads not done yet; the history is fetched again.
+        /// </summary>
+        private void sectionBackupHistory_SkipUploadRequested(object sender, Args<LocalRevisionInfo> e)
+        {
+            var executor = _Model.SelectedObj == null ? null : _Model.SelectedObj.GetExecutor();
+            if (executor == null || MsgBox.ShowYesNo(this, "Are you sure you want to skip the upload of this backup?", 1) != DialogResult.Yes)
+                return;
+            ThreadWorker.CreateBackgroundThread(() =>
+            {
+                var result = executor.SkipRevisionUpload(e.Value.Guid);
+                ThreadGuiWorker.Invoke(this, () =>
+                {
+                    if (!string.IsNullOrEmpty(result.Error))
+                        MsgBox.ShowError(this, result.Error);
+                    WithSelection(_AsyncUpdater.RetrieveBackupHistory);
+                });
+            }).Start();
         }
 
         /// <summary>

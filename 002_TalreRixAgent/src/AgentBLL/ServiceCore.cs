@@ -3,6 +3,7 @@ using System.Threading;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
 using TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore;
+using TalreRix.AgentBLL.Uploading;
 using TalreRix.RepositoryBLL.Interfaces;
 
 namespace TalreRix.AgentBLL
@@ -35,6 +36,8 @@ namespace TalreRix.AgentBLL
 			Settings = SettingsStorage.Open();
 			SettingsStorageFU.Open();
 			SettingsStorageSR.Open();
+			// upload: the revisions queued for upload go to their locations
+			_Workers.Add(UploadWorker.CreateThread());
 			Instance = this;
 		}
 

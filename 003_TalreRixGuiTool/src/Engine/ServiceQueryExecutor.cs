@@ -146,6 +146,33 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetUploadLocations();
         }
 
+        // upload: the upload locations, and the revisions' uploads
+
+        public ServiceQueryResult SaveUploadLocation(UploadLocationInfo info)
+        {
+            return _Remote.SaveUploadLocation(info);
+        }
+
+        public ServiceQueryResult RemoveUploadLocation(int locationId)
+        {
+            return _Remote.RemoveUploadLocation(locationId);
+        }
+
+        public ServiceQueryResult TestUploadLocation(UploadLocationInfo info)
+        {
+            return _Remote.TestUploadLocation(info);
+        }
+
+        public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
+        {
+            return _Remote.TestDbUploadPossibility(sqlServerName, databaseName, passphraseHash, compress);
+        }
+
+        public ServiceQueryResult SkipRevisionUpload(Guid revisionId)
+        {
+            return _Remote.SkipRevisionUpload(revisionId);
+        }
+
         public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)
         {
             return _Remote.AddSqlServerInfo(info);

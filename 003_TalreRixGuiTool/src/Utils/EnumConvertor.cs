@@ -38,6 +38,7 @@ namespace TalreRix.GuiTool.Utils
                 case UploadStatus.Success: return "Uploaded";
                 case UploadStatus.InProgress: return "Uploading";
                 case UploadStatus.Paused: return "Paused";
+                case UploadStatus.Skipped: return "Skipped";
                 default: return "Waiting";
             }
         }
@@ -49,7 +50,8 @@ namespace TalreRix.GuiTool.Utils
                 case UploadStatus.Failed: return 0;
                 case UploadStatus.Paused: return 1;
                 case UploadStatus.InProgress: return 2;
-                case UploadStatus.Success: return 4;
+                case UploadStatus.Skipped: return 4;
+                case UploadStatus.Success: return 5;
                 default: return 3;
             }
         }

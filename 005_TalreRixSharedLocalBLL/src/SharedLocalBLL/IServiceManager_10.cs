@@ -80,6 +80,34 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations();
 
+		// upload: the upload locations, and the revisions' uploads
+
+		/// <summary>
+		/// Adds the location (Id 0) or changes it.
+		/// </summary>
+		ServiceQueryResult SaveUploadLocation(UploadLocationInfo info);
+
+		/// <summary>
+		/// Forgets the location; the uploads to it not done yet are skipped.
+		/// </summary>
+		ServiceQueryResult RemoveUploadLocation(int locationId);
+
+		/// <summary>
+		/// The agent reaches the location as its uploads will; Error holds the location's refusal.
+		/// </summary>
+		ServiceQueryResult TestUploadLocation(UploadLocationInfo info);
+
+		/// <summary>
+		/// Whether the database's backups can go to the web storage with this passphrase (its
+		/// Base64 hash) and compression: those already there must have been made with the same.
+		/// </summary>
+		ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress);
+
+		/// <summary>
+		/// The revision's uploads not done yet (queued, failed, ...) are skipped.
+		/// </summary>
+		ServiceQueryResult SkipRevisionUpload(Guid revisionId);
+
 		/// <summary>
 		/// Registers the SQL Server with the agent; Value is the id the agent gives it.
 		/// </summary>

@@ -5,7 +5,8 @@
 //    offering the newest version published in <data>/updates;
 //  - the published setup archives themselves (GET /updates/<version>.zip);
 //  - the error-report service (POST /ErrorReportService.asmx): each report, form or XML, is kept
-//    as a file in <data>/reports.
+//    as a file in <data>/reports;
+//  - the cloud storage of revisions (/storage/..., RevisionStorage).
 // Anything else is answered 404.
 using System;
 using System.IO;
@@ -35,6 +36,7 @@ namespace CloudStandIn
 			var updates = new UpdateService(versions, options.MinUploadVersion);
 			string reports = Path.Combine(options.DataFolder, "reports");
 			Directory.CreateDirectory(reports);
+			var storage = new RevisionStorage(options.DataFolder);
 
 			var listener = new HttpListener();
 			string baseUrl = string.Format("http://{0}:{1}/", options.Host, options.Port);
@@ -46,17 +48,22 @@ namespace CloudStandIn
 			while (true)
 			{
 				HttpListenerContext context = listener.GetContext();
-				new Thread(() => Serve(context, baseUrl, versions, updates, reports)) { IsBackground = true }.Start();
+				new Thread(() => Serve(context, baseUrl, versions, updates, reports, storage)) { IsBackground = true }.Start();
 			}
 		}
 
-		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, string reports)
+		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, string reports, RevisionStorage storage)
 		{
 			HttpListenerRequest request = context.Request;
 			HttpListenerResponse response = context.Response;
 			try
 			{
 				string path = request.Url.AbsolutePath;
+				if (RevisionStorage.Answers(request))
+				{
+					storage.Serve(request, response);
+					return;
+				}
 				string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
 				if (request.HttpMethod == "POST" && path.Equals("/AuthenticationService.asmx", StringComparison.OrdinalIgnoreCase))
 				{

@@ -148,7 +148,7 @@ namespace TalreRix.Tests.Agent
 		}
 
 		[Fact]
-		public void AMainStorageAtAnOlderVersionIsUpgradedTo65AndItsIncompleteRevisionsFail()
+		public void AMainStorageAtAnOlderVersionIsUpgradedToTheCurrentOneAndItsIncompleteRevisionsFail()
 		{
 			var file = SettingsStorage.GetDefaultFileName();
 			Execute(file, "CREATE TABLE Configuration (Id INTEGER PRIMARY KEY, Value TEXT);" +
@@ -158,8 +158,8 @@ namespace TalreRix.Tests.Agent
 			Start();
 
 			Assert.Equal(ServiceAccessMode.Normal, ServiceManager.AccessMode);
-			Assert.Equal(65L, Query(file, "PRAGMA user_version"));
-			Assert.Contains("successfully updated from version 60 to version 65", AgentLog);
+			Assert.Equal((long)SettingsStorage.CurrentVersion, Query(file, "PRAGMA user_version"));
+			Assert.Contains("successfully updated from version 60 to version " + SettingsStorage.CurrentVersion, AgentLog);
 			Assert.Equal("BackupFailed", Query(file, "SELECT Status FROM Revisions"));
 		}
 
@@ -173,7 +173,7 @@ namespace TalreRix.Tests.Agent
 
 			Assert.Equal(ServiceAccessMode.SafeNoConnections, ServiceManager.AccessMode);
 			Assert.Equal("An error occurred while upgrading the configuration database AgentSettings.sqlite", ServiceManager.SafeModeErrorMessage);
-			Assert.Contains("An error occurred when updating local settings storage from version 0 to version 65.", AgentLog);
+			Assert.Contains("An error occurred when updating local settings storage from version 0 to version " + SettingsStorage.CurrentVersion + ".", AgentLog);
 			Assert.Equal(0L, Query(file, "PRAGMA user_version"));
 		}
 

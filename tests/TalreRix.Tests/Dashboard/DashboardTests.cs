@@ -189,7 +189,7 @@ namespace TalreRix.Tests.Dashboard
 			}
 		}
 
-		static void WaitFor(Func<bool> condition)
+		internal static void WaitFor(Func<bool> condition)
 		{
 			var until = DateTime.Now.AddSeconds(20);
 			while (!condition() && DateTime.Now < until)
@@ -200,7 +200,7 @@ namespace TalreRix.Tests.Dashboard
 			Assert.True(condition());
 		}
 
-		static void Write(string sql, Guid guid, DateTime date)
+		internal static void Write(string sql, Guid guid, DateTime date)
 		{
 			using (var connection = SqliteStorage.OpenConnection(SettingsStorage.GetDefaultFileName()))
 			using (var command = new SqliteCommand(sql, connection))

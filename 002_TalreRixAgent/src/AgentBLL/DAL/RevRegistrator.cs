@@ -53,6 +53,8 @@ namespace TalreRix.AgentBLL.DAL
 					while (reader.Read())
 						list.Add(ReadRevision(reader));
 			}
+			foreach (var revision in list)
+				revision.UploadLocations = new UploadQueue(_Storage).GetForRevision(revision.Guid);
 			return list.ToArray();
 		}
 
@@ -66,7 +68,13 @@ namespace TalreRix.AgentBLL.DAL
 			{
 				command.Parameters.AddWithValue("@guid", revisionGuid.ToString());
 				using (var reader = command.ExecuteReader())
-					return reader.Read() ? ReadRevision(reader) : null;
+				{
+					if (!reader.Read())
+						return null;
+					var revision = ReadRevision(reader);
+					revision.UploadLocations = new UploadQueue(_Storage).GetForRevision(revisionGuid);
+					return revision;
+				}
 			}
 		}
 
@@ -85,8 +93,7 @@ namespace TalreRix.AgentBLL.DAL
 				BackupStatus = ToBackupStatus(reader.GetString(6)),
 				ValidationStatus = (ValidationStatus)reader.GetInt32(7),
 				BackupSize = reader.GetInt64(8),
-				RevisionSize = reader.GetInt64(9),
-				UploadLocations = new Rev2UploadLocation[0]
+				RevisionSize = reader.GetInt64(9)
 			};
 		}
 

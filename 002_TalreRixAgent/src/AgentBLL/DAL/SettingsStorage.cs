@@ -11,7 +11,7 @@ namespace TalreRix.AgentBLL.DAL
 	/// </summary>
 	public class SettingsStorage : SqliteStorage
 	{
-		public const int CurrentVersion = 65;
+		public const int CurrentVersion = 67;
 
 		private static readonly object _Lock = new object();
 		private static SettingsStorage _Inst;
@@ -27,6 +27,8 @@ namespace TalreRix.AgentBLL.DAL
 		public readonly RestoreHistory Restores;
 
 		public readonly UploadLocationList UploadLocations;
+
+		public readonly UploadQueue Uploads;
 
 		public static SettingsStorage Inst
 		{
@@ -60,6 +62,7 @@ namespace TalreRix.AgentBLL.DAL
 			Errors = new ErrorList(this);
 			Restores = new RestoreHistory(this);
 			UploadLocations = new UploadLocationList(this);
+			Uploads = new UploadQueue(this);
 			if (WasCreated)
 				Configuration.AgentID.SetValue(Guid.NewGuid());
 		}

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using Mono.Data.Sqlite;
 using TalreRix.SharedLocalBLL.DAL;
 
 namespace TalreRix.AgentBLL.DAL
@@ -32,6 +34,41 @@ namespace TalreRix.AgentBLL.DAL
 						});
 			}
 			return list.ToArray();
+		}
+
+		/// <summary>
+		/// Null when no location has the id.
+		/// </summary>
+		public UploadLocationInfo Get(int id)
+		{
+			return Array.Find(GetAll(), x => x.Id == id);
+		}
+
+		/// <summary>
+		/// A location with Id 0 is added; Value is its id.
+		/// </summary>
+		public int Save(UploadLocationInfo info)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand(info.Id == 0
+				? "INSERT INTO UploadLocations (Type, XmlParameters) VALUES (@type, @xml); SELECT last_insert_rowid();"
+				: "UPDATE UploadLocations SET Type = @type, XmlParameters = @xml WHERE Id = @id; SELECT @id;", connection))
+			{
+				command.Parameters.AddWithValue("@id", info.Id);
+				command.Parameters.AddWithValue("@type", (int)info.Type);
+				command.Parameters.AddWithValue("@xml", info.XmlParameters);
+				return Convert.ToInt32(command.ExecuteScalar());
+			}
+		}
+
+		public void Remove(int id)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("DELETE FROM UploadLocations WHERE Id = @id", connection))
+			{
+				command.Parameters.AddWithValue("@id", id);
+				command.ExecuteNonQuery();
+			}
 		}
 	}
 }

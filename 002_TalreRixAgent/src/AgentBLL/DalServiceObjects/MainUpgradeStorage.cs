@@ -3,7 +3,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 	/// <summary>
 	/// The main storage's scripts: version 1 holds the configuration items and the revisions,
 	/// version 64 what the dashboard reads (the revisions' backups, the errors, the restored
-	/// revisions with their restore logs) and the upload locations, version 65 adds the registered SQL Servers. Dates are UTC ticks.
+	/// revisions with their restore logs) and the upload locations, version 65 adds the registered SQL Servers, 66 and 67 the revisions' uploads. Dates are UTC ticks.
 	/// </summary>
 	public class MainUpgradeStorage : IUpgradeStorage
 	{
@@ -35,6 +35,15 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 				case 65:
 					return "CREATE TABLE SqlServers (Id INTEGER PRIMARY KEY AUTOINCREMENT, Name TEXT NOT NULL, DisplayName TEXT, " +
 						"WinAuth INTEGER NOT NULL, Login TEXT, Password TEXT);";
+				case 66:
+					return "CREATE TABLE Rev2UploadLocations (Id INTEGER PRIMARY KEY AUTOINCREMENT, RevisionGuid TEXT NOT NULL, " +
+						"LocationId INTEGER NOT NULL, UploadStatus INTEGER NOT NULL);";
+				case 67:
+					// upload: why an upload failed, the expiration period chosen for the copy, when it was uploaded
+					return "ALTER TABLE Rev2UploadLocations ADD COLUMN Message TEXT;" +
+						"ALTER TABLE Rev2UploadLocations ADD COLUMN ExpireInDays INTEGER NOT NULL DEFAULT 1;" +
+						"ALTER TABLE Rev2UploadLocations ADD COLUMN ExpireLength INTEGER NOT NULL DEFAULT 0;" +
+						"ALTER TABLE Rev2UploadLocations ADD COLUMN UploadedUtc INTEGER;";
 			}
 			return null;
 		}

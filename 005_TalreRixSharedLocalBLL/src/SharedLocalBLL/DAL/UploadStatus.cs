@@ -14,6 +14,10 @@ namespace TalreRix.SharedLocalBLL.DAL
 		InProgress = 3,
 		Paused = 4,
 		Success = 5,
-		Failed = 6
+		Failed = 6,
+		/// <summary>
+		/// The user gave the upload up (skipped or canceled it); the agent no longer tries it.
+		/// </summary>
+		Skipped = 7
 	}
 }

@@ -553,6 +553,20 @@ namespace TalreRix.GuiTool.UserControls.MA.Dashboard
 
 
             buttonOpenFolder.Click += linkOpenFolder_Click;           
+
+            // upload: Skip Upload, and the Download button while an upload is queued, give the
+            // revision's uploads up
+            menuItemSkip.Click += (s, e) => RaiseSkipUpload();
+            buttonDownload.Click += (s, e) => RaiseSkipUpload();
+        }
+
+        public event EventHandler<Args<LocalRevisionInfo>> SkipUploadRequested;
+
+        private void RaiseSkipUpload()
+        {
+            LocalRevisionInfo revision = gridRevisions.CurRow == null ? null : gridRevisions.CurRow.Tag as LocalRevisionInfo;
+            if (revision != null && SkipUploadRequested != null)
+                SkipUploadRequested(this, new Args<LocalRevisionInfo>(revision));
         }
 
         private void linkOpenFolder_Click(object sender, EventArgs e)

@@ -1,0 +1,50 @@
+using System.IO;
+using TalreRix.AgentBLL.DAL;
+using TalreRix.RepositoryBLL.Utils;
+using TalreRix.SharedLocalBLL.DAL;
+
+namespace TalreRix.AgentBLL.Uploading
+{
+	/// <summary>
+	/// Puts revision files on an upload location and removes them from it. Location id 0 is the
+	/// account's cloud storage, which the UploadLocations table does not list.
+	/// </summary>
+	public abstract class RevisionUploader
+	{
+		public const int CloudLocationId = 0;
+
+		public static RevisionUploader Create(SettingsStorage storage, int locationId)
+		{
+			if (locationId == CloudLocationId)
+				return new CloudUploader(storage.Configuration);
+			UploadLocationInfo location = storage.UploadLocations.Get(locationId);
+			if (location == null)
+				throw new KnownException(string.Format("Upload location {0} does not exist.", locationId));
+			return Create(location);
+		}
+
+		public static RevisionUploader Create(UploadLocationInfo location)
+		{
+			if (location.Type != UploadStorageType.Ftp)
+				throw new KnownException(string.Format("Uploads to a location of type {0} are not supported.", location.Type));
+			return new FtpUploader(FtpUploadStorage.FromXml(location.XmlParameters));
+		}
+
+		/// <summary>
+		/// Throws, with the location's message, when the location cannot take files.
+		/// </summary>
+		public abstract void Test();
+
+		public abstract void Upload(QueuedUpload upload);
+
+		public abstract void Delete(QueuedUpload upload);
+
+		/// <summary>
+		/// The name of the revision's file on the location.
+		/// </summary>
+		protected static string RemoteName(QueuedUpload upload)
+		{
+			return Path.GetFileName(upload.FileName);
+		}
+	}
+}
