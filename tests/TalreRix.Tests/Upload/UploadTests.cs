@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.Threading;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.Uploading;
-using TalreRix.GuiTool.Engine;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.StorageSharedTypes;
@@ -25,8 +24,8 @@ namespace TalreRix.Tests.Upload
 	{
 		const string FtpLogin = "uploader", FtpPassword = "Ftp-Pass1";
 
-		readonly RegistrationTests _Setup = new RegistrationTests();
-		readonly SqlServerItem _Server;
+		readonly DashboardTests _Registered = new DashboardTests();
+		readonly RegistrationTests _Setup;
 		readonly IServiceManager_10 _Executor;
 		readonly int _FtpPort = AgentConnectorTests.FreePort();
 		readonly string _FtpFolder;
@@ -34,19 +33,12 @@ namespace TalreRix.Tests.Upload
 
 		public UploadTests()
 		{
+			_Setup = _Registered._Setup;
+			_Executor = _Registered._Store.LocalAgent.QueryExecutor;
 			_FtpFolder = Path.Combine(_Setup._Folder, "ftp");
 			Directory.CreateDirectory(_FtpFolder);
 			_Ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m pyftpdlib -i 127.0.0.1 -p {0} -u {1} -P {2} -w -d \"{3}\"",
 				_FtpPort, FtpLogin, FtpPassword, _FtpFolder)) { UseShellExecute = false, RedirectStandardError = true });
-			Assert.Null(_Setup._Agent.StartService().ErrorMessage);
-			var store = new AgentListStore(Path.Combine(_Setup._Folder, AgentListStore.FILE_NAME));
-			RegistrationTests.WaitUntilAnswered(store.LocalAgent);
-			_Executor = store.LocalAgent.QueryExecutor;
-			using (var registrator = new SqlServerRegistrator2(store))
-			{
-				registrator.ConnectAndValidateAndRegister(_Setup.StandInLogin(RegistrationTests.Password), false, false);
-				_Server = store.FindSqlServer(registrator.SqlServerInfo.Name);
-			}
 			DashboardTests.WaitFor(() => { try { new TcpClient("127.0.0.1", _FtpPort).Close(); return true; } catch (SocketException) { return false; } });
 		}
 
@@ -54,7 +46,7 @@ namespace TalreRix.Tests.Upload
 		{
 			_Ftp.Kill();
 			_Ftp.Dispose();
-			_Setup.Dispose();
+			_Registered.Dispose();
 		}
 
 		FtpUploadStorage Location(string password)
@@ -87,16 +79,14 @@ namespace TalreRix.Tests.Upload
 		public void AQueuedRevisionGoesToItsFtpLocationAndTheUploadThatFailedIsSkipped()
 		{
 			int good = Save(Location(FtpPassword)), refused = Save(Location("wrong"));
-			string file = Path.Combine(_Setup._Folder, "master_full.bak");
-			File.WriteAllText(file, "the backup");
-			var guid = Guid.NewGuid();
-			DashboardTests.Write("INSERT INTO Revisions (Status, Guid, SqlServerId, DatabaseName, FileName, BackupType, StartCreateUtc) " +
-				"SELECT 'Success', @guid, Id, 'master', '" + file + "', 1, @date FROM SqlServers", guid, DateTime.UtcNow);
-			DashboardTests.Write(string.Format("INSERT INTO Rev2UploadLocations (RevisionGuid, LocationId, UploadStatus) VALUES (@guid, {0}, 1), (@guid, {1}, 1)", good, refused), guid, DateTime.UtcNow);
+			string file = Path.Combine(_Setup._Folder, "master.talrerix");
+			Assert.Null(_Executor.RunBackup(new RunBackupSettings { SqlServerName = _Registered._Server.SqlServerInfo.Name, DatabaseName = "master",
+				FileName = file, BackupType = RevBackupType.Full, UploadLocationIds = new[] { good, refused } }).Error);
+			var guid = _Executor.GetRevisionHistory(_Registered._Server.SqlServerInfo.Name, "master", new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow)).Value.Single().Guid;
 
 			Func<UploadStatus[]> states = () => _Executor.GetInfoForViewDetails(file, guid).Value.Revision.UploadLocations.Select(x => x.UploadStatus).ToArray();
 			DashboardTests.WaitFor(() => states().SequenceEqual(new[] { UploadStatus.Success, UploadStatus.Failed }));
-			Assert.Equal("the backup", File.ReadAllText(Path.Combine(_FtpFolder, "backups", "master_full.bak")));
+			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(_FtpFolder, "backups", "master_" + guid.ToString("N") + ".talrerix")));
 
 			Assert.Null(_Executor.SkipRevisionUpload(guid).Error);
 			Assert.Equal(new[] { UploadStatus.Success, UploadStatus.Skipped }, states());

@@ -40,11 +40,12 @@ namespace TalreRix.AgentBLL.Uploading
 		public abstract void Delete(QueuedUpload upload);
 
 		/// <summary>
-		/// The name of the revision's file on the location.
+		/// The name of the revision's copy on the location: later backups may be added to the
+		/// same file, so each copy is named after its revision too (name_revision.ext).
 		/// </summary>
 		protected static string RemoteName(QueuedUpload upload)
 		{
-			return Path.GetFileName(upload.FileName);
+			return Path.GetFileNameWithoutExtension(upload.FileName) + "_" + upload.RevisionGuid.ToString("N") + Path.GetExtension(upload.FileName);
 		}
 	}
 }
