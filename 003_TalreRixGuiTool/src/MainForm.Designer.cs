@@ -25,10 +25,12 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRefresh;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerEdit;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerDelete;
+        private System.Windows.Forms.ContextMenuStrip menuTreeDb;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbDeleteFromHistory;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
         // Schedule backups (issue 13)
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerSchedule;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRunSchedule;
-        private System.Windows.Forms.ContextMenuStrip menuTreeDb;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbSchedule;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbRunSchedule;
         public TalreRix.GuiTool.UserControls.MainArea MA;
@@ -66,9 +68,11 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerEdit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerDelete = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDb = new System.Windows.Forms.ContextMenuStrip();
+            this.menuTreeDbDeleteFromHistory = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbMakeActive = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerSchedule = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerRunSchedule = new System.Windows.Forms.ToolStripMenuItem();
-            this.menuTreeDb = new System.Windows.Forms.ContextMenuStrip();
             this.menuTreeDbSchedule = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDbRunSchedule = new System.Windows.Forms.ToolStripMenuItem();
             this.MA = new TalreRix.GuiTool.UserControls.MainArea();
@@ -253,10 +257,24 @@ namespace TalreRix.GuiTool
             // menuTreeDb
             // 
             this.menuTreeDb.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuTreeDbDeleteFromHistory,
+            this.menuTreeDbMakeActive,
             this.menuTreeDbSchedule,
             this.menuTreeDbRunSchedule});
             this.menuTreeDb.Name = "menuTreeDb";
             this.menuTreeDb.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeDb_ItemClicked);
+            // 
+            // menuTreeDbDeleteFromHistory
+            // 
+            this.menuTreeDbDeleteFromHistory.Name = "menuTreeDbDeleteFromHistory";
+            this.menuTreeDbDeleteFromHistory.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.DeleteFromHistory;
+            this.menuTreeDbDeleteFromHistory.Text = "&Delete from History";
+            // 
+            // menuTreeDbMakeActive
+            // 
+            this.menuTreeDbMakeActive.Name = "menuTreeDbMakeActive";
+            this.menuTreeDbMakeActive.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.MakeActive;
+            this.menuTreeDbMakeActive.Text = "&Make Active";
             // 
             // menuTreeDbSchedule
             // 

@@ -53,6 +53,28 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionLastErrors.DismissWasClicked += sectionLastErrors_DismissWasClicked;
             MA.Dashboard.sectionRestoreHistory.DetailsRequested += sectionRestoreHistory_DetailsRequested;
             MA.Dashboard.scheduleSection.ActionRequested += scheduleSection_ActionRequested;
+            MA.Dashboard.sectionBackupHistory.buttonDetails.Click += sectionBackupHistory_DetailsClick;
+            MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
+        }
+
+        /// <summary>
+        /// upload: the agent gives up the revision's uploads not done yet; the history is fetched again.
+        /// </summary>
+        private void sectionBackupHistory_SkipUploadRequested(object sender, Args<LocalRevisionInfo> e)
+        {
+            var executor = _Model.SelectedObj == null ? null : _Model.SelectedObj.GetExecutor();
+            if (executor == null || MsgBox.ShowYesNo(this, "Are you sure you want to skip the upload of this backup?", 1) != DialogResult.Yes)
+                return;
+            ThreadWorker.CreateBackgroundThread(() =>
+            {
+                var result = executor.SkipRevisionUpload(e.Value.Guid);
+                ThreadGuiWorker.Invoke(this, () =>
+                {
+                    if (!string.IsNullOrEmpty(result.Error))
+                        MsgBox.ShowError(this, result.Error);
+                    WithSelection(_AsyncUpdater.RetrieveBackupHistory);
+                });
+            }).Start();
         }
 
         /// <summary>
@@ -97,6 +119,22 @@ namespace TalreRix.GuiTool
             var data = new RevRestoringLogData(executor, e.Value.TaskId, e.Value.Filename, e.Value.Guid);
             using (var dialog = new TabbedDialogHost(new RevRestoringDetailsModel(data)))
                 dialog.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The backed-up revision's details: its summary and its backup file's revisions.
+        /// </summary>
+        private void sectionBackupHistory_DetailsClick(object sender, EventArgs e)
+        {
+            var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;
+            var executor = _Model.SelectedObj == null ? null : _Model.SelectedObj.GetExecutor();
+            if (revision == null || executor == null) return;
+            var data = new RevRestoringLogData(executor, 0, revision.FileName, revision.Guid);
+            using (var dialog = new TabbedDialogHost(new RevBackupDetailsModel(data)))
+            {
+                dialog.Text = "Backup Details";
+                dialog.ShowDialog(this);
+            }
         }
 
         /// <summary>
@@ -175,9 +213,12 @@ namespace TalreRix.GuiTool
         /// </summary>
         private void treeInstances_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
-            var server = e.Node.Tag as SqlServerItem;
-            if (e.Button == MouseButtons.Right && e.Node.Tag is DatabaseItem && e.Node.Parent != null)
+            if (e.Button == MouseButtons.Right && e.Node.Tag is DatabaseItem)
+            {
                 ShowDatabaseMenu(e.Node, e.Location);
+                return;
+            }
+            var server = e.Node.Tag as SqlServerItem;
             if (e.Button != MouseButtons.Right || server == null) return;
             MA.instancesControl.treeInstances.SelectedNode = e.Node;
             menuTreeServerSchedule.Enabled = server.Agent != null && server.Agent.Status == AgentStatus.Active;
@@ -225,37 +266,6 @@ namespace TalreRix.GuiTool
         }
 
         // Schedule backups (issue 13)
-
-        /// <summary>
-        /// A database's menu: a schedule is made for it, or its schedule edited or run; the agent
-        /// must be activated.
-        /// </summary>
-        private void ShowDatabaseMenu(TreeNode node, System.Drawing.Point location)
-        {
-            var server = (SqlServerItem)node.Parent.Tag;
-            var database = (DatabaseItem)node.Tag;
-            MA.instancesControl.treeInstances.SelectedNode = node;
-            menuTreeDbSchedule.Enabled = server.Agent != null && server.Agent.Status == AgentStatus.Active;
-            menuTreeDbRunSchedule.Enabled = menuTreeDbSchedule.Enabled && database.HasSchedule;
-            menuTreeDb.Show(MA.instancesControl.treeInstances, location);
-        }
-
-        private void menuTreeDb_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
-        {
-            menuTreeDb.Close();
-            TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
-            var server = (SqlServerItem)node.Parent.Tag;
-            var database = (DatabaseItem)node.Tag;
-            switch (e.ClickedItem.Tag is DashboardTreeDbAction ? (DashboardTreeDbAction)e.ClickedItem.Tag : DashboardTreeDbAction.Unknown)
-            {
-                case DashboardTreeDbAction.AddEditSchedule:
-                    ScheduleBackup(server, database.ScheduleGroupId, database.Name);
-                    break;
-                case DashboardTreeDbAction.RunScheduledBackup:
-                    RunScheduledBackup(server, database.ScheduleGroupId, database.BackupDatabaseId);
-                    break;
-            }
-        }
 
         /// <summary>
         /// The Schedule Backup wizard for a new schedule (groupId 0) or the agent's; afterwards
@@ -315,6 +325,56 @@ namespace TalreRix.GuiTool
             if (!string.IsNullOrEmpty(result.Error))
                 MsgBox.ShowError(this, result.Error);
             ShowServers(server);
+        }
+
+        /// <summary>
+        /// A database the agent has history of and the server no longer lists can be forgotten or
+        /// created anew; a database is scheduled, or its schedule edited or run.
+        /// </summary>
+        private void ShowDatabaseMenu(TreeNode node, System.Drawing.Point location)
+        {
+            var database = (DatabaseItem)node.Tag;
+            var server = node.Parent.Tag as SqlServerItem;
+            MA.instancesControl.treeInstances.SelectedNode = node;
+            bool canQuery = server != null && server.CanExecuteQueries();
+            menuTreeDbDeleteFromHistory.Enabled = menuTreeDbMakeActive.Enabled = canQuery && database.IsNotExists;
+            // Schedule backups (issue 13): the agent must be activated.
+            menuTreeDbSchedule.Enabled = server != null && server.Agent != null && server.Agent.Status == AgentStatus.Active;
+            menuTreeDbRunSchedule.Enabled = menuTreeDbSchedule.Enabled && database.HasSchedule;
+            menuTreeDb.Show(MA.instancesControl.treeInstances, location);
+        }
+
+        private void menuTreeDb_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            menuTreeDb.Close();
+            TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
+            var database = node == null ? null : node.Tag as DatabaseItem;
+            if (database == null) return;
+            var server = (SqlServerItem)node.Parent.Tag;
+            var executor = server.Agent.QueryExecutor;
+            ServiceQueryResult result;
+            switch (e.ClickedItem.Tag is DashboardTreeDbAction ? (DashboardTreeDbAction)e.ClickedItem.Tag : DashboardTreeDbAction.Unknown)
+            {
+                case DashboardTreeDbAction.DeleteFromHistory:
+                    menuTreeDb.Hide();
+                    if (MsgBox.ShowYesNo(this, string.Format("Delete the backup history of database {0}?", database.Name)) != DialogResult.Yes) return;
+                    result = executor.DeleteFromHistory(server.SqlServerInfo.Name, database.Name);
+                    break;
+                case DashboardTreeDbAction.MakeActive:
+                    result = executor.MakeActive(server.SqlServerInfo.Name, database.Name);
+                    break;
+                case DashboardTreeDbAction.AddEditSchedule:
+                    ScheduleBackup(server, database.ScheduleGroupId, database.Name);
+                    return;
+                case DashboardTreeDbAction.RunScheduledBackup:
+                    RunScheduledBackup(server, database.ScheduleGroupId, database.BackupDatabaseId);
+                    return;
+                default:
+                    return;
+            }
+            if (!string.IsNullOrEmpty(result.Error))
+                MsgBox.ShowError(this, result.Error);
+            Env.RetrieveDatabases(node.Parent, database.Name);
         }
 
         /// <summary>

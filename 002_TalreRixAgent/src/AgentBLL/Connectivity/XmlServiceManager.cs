@@ -5,6 +5,7 @@ using System.Linq;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.Scheduling;
 using TalreRix.AgentBLL.Services.Notifications.Email;
+using TalreRix.AgentBLL.Uploading;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
@@ -252,15 +253,20 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The databases the server's schedules back up; the agent keeps no restore records yet.
+		/// The databases the server's schedules back up, and those the agent has backed up (the
+		/// restore records are not kept yet).
 		/// </summary>
 		public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
 		{
 			return Execute(r =>
 			{
 				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
-				r.Value = SettingsStorage.Inst.Schedules.GetForSqlServer(sqlServerId).SelectMany(x => x.Databases)
-					.Select(x => new DatabaseItemInfo { Name = x.DatabaseName, BackedUpDb = x }).ToArray();
+				var databases = SettingsStorage.Inst.Schedules.GetForSqlServer(sqlServerId).SelectMany(x => x.Databases)
+					.Select(x => new DatabaseItemInfo { Name = x.DatabaseName, BackedUpDb = x }).ToList();
+				foreach (var name in SettingsStorage.Inst.RevRegistrator.GetDatabases(sqlServerId))
+					if (!databases.Any(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase)))
+						databases.Add(new DatabaseItemInfo { Name = name });
+				r.Value = databases.ToArray();
 			}, new ServiceQueryResult<DatabaseItemInfo[]>());
 		}
 
@@ -363,6 +369,32 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => new BackupWorker(SettingsStorage.Inst).Run(settings), new ServiceQueryResult());
 		}
 
+		public ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.RevRegistrator.DeleteDatabase(RequireRegistered(sqlServerName), databaseName);
+				GuiSessionStates.Raise(EGuiState.Tree | EGuiState.History | EGuiState.Errors);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The server lists the database again: it is created anew, empty, for its backups to be
+		/// restored into.
+		/// </summary>
+		public ServiceQueryResult MakeActive(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				using (var adapter = new SqlAdapter(SettingsStorage.Inst.SqlServers.Get(RequireRegistered(sqlServerName))))
+				{
+					adapter.Open();
+					adapter.CreateDatabase(databaseName);
+				}
+				GuiSessionStates.Raise(EGuiState.Tree);
+			}, new ServiceQueryResult());
+		}
+
 		public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)
 		{
 			return Execute(r =>
@@ -379,6 +411,51 @@ namespace TalreRix.AgentBLL.Connectivity
 		public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
 		{
 			return Execute(r => r.Value = SettingsStorage.Inst.UploadLocations.GetAll(), new ServiceQueryResult<UploadLocationInfo[]>());
+		}
+
+		// upload: the upload locations, and the revisions' uploads
+
+		public ServiceQueryResult SaveUploadLocation(UploadLocationInfo info)
+		{
+			return Execute(r => SettingsStorage.Inst.UploadLocations.Save(info), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult RemoveUploadLocation(int locationId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.UploadLocations.Remove(locationId);
+				SettingsStorage.Inst.Uploads.SkipForLocation(locationId);
+				GuiSessionStates.Raise(EGuiState.History);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult TestUploadLocation(UploadLocationInfo info)
+		{
+			return Execute(r => RevisionUploader.Create(info).Test(), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The web storage keeps no passphrase or compression of the revisions it holds, so any
+		/// database's backups can go there once the agent may upload to it.
+		/// </summary>
+		public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
+		{
+			return Execute(r =>
+			{
+				RequireRegistered(sqlServerName);
+				new CloudUploader(SettingsStorage.Inst.Configuration).Test();
+				r.Value = true;
+			}, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult SkipRevisionUpload(Guid revisionId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Uploads.Skip(revisionId);
+				GuiSessionStates.Raise(EGuiState.History);
+			}, new ServiceQueryResult());
 		}
 
 		/// <summary>
