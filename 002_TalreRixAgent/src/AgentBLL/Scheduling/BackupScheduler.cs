@@ -131,7 +131,8 @@ namespace TalreRix.AgentBLL.Scheduling
 		/// <summary>
 		/// The backup of one database: its file in the schedule's folder (a folder of its own
 		/// where asked) named by the template, with the backupset's start for the date and time
-		/// where all backups of a set go to one file.
+		/// where all backups of a set go to one file; its revision queued for the schedule's
+		/// upload locations.
 		/// </summary>
 		public static RunBackupSettings CreateBackupSettings(ScheduleGroup group, ScheduleInfo schedule, string database, DateTime backupsetStartLocal)
 		{
@@ -152,7 +153,8 @@ namespace TalreRix.AgentBLL.Scheduling
 				BackupType = schedule.BackupType,
 				Compress = schedule.Compress,
 				Encrypt = schedule.Encrypt,
-				Passphrase = schedule.Passphrase
+				Passphrase = schedule.Passphrase,
+				UploadLocationIds = schedule.UploadLocationIds
 			};
 		}
 

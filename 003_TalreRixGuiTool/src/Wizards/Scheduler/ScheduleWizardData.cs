@@ -53,9 +53,10 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 		public string PreBackupScript = string.Empty;
 
 		/// <summary>
-		/// The Upload page's settings, kept for the upload work.
+		/// The agent's upload locations; the Upload page fills them.
 		/// </summary>
-		public string UploadSettingsXml;
+		public UploadLocationInfo[] UploadLocations = new UploadLocationInfo[0];
+		public readonly List<int> UploadLocationIds = new List<int>();
 
 		public bool Enabled = true;
 
@@ -131,7 +132,8 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 			Passphrase = PassphraseConfirm = full.Passphrase;
 			PreBackupScriptEnabled = full.PreBackupScriptEnabled;
 			PreBackupScript = full.PreBackupScript;
-			UploadSettingsXml = full.UploadSettingsXml;
+			UploadLocationIds.Clear();
+			UploadLocationIds.AddRange(full.UploadLocationIds);
 			WinAuth = full.WinAuth;
 			BackupLogin = full.BackupLogin;
 			BackupPwd = full.BackupPwd;
@@ -162,7 +164,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 				Passphrase = Encrypt ? Passphrase : string.Empty,
 				PreBackupScriptEnabled = PreBackupScriptEnabled,
 				PreBackupScript = PreBackupScript,
-				UploadSettingsXml = UploadSettingsXml,
+				UploadLocationIds = UploadLocationIds.ToArray(),
 				WinAuth = WinAuth,
 				BackupLogin = BackupLogin,
 				BackupPwd = BackupPwd

@@ -25,7 +25,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 				new SchedulePageModel(_Data, new SchedulePageView(_Data)),
 				new DestinationPageModel(_Data, new DestinationPageView(_Data)),
 				new RunScriptPageModel(_Data, new RunScriptPageView(_Data)),
-				new UploadPageModel(_Data, new UploadPageView()),
+				new UploadPageModel(_Data, new UploadPageView(_Data)),
 				new OptionsPageModel(new OptionsPageView(_Data)),
 				new CredentialsPageModel(_Data, new CredentialsPageView(_Data)),
 				new NotificationsPageModel(_Data, new LastPageView(_Data))

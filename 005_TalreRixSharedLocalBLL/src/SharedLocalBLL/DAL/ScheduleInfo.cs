@@ -64,16 +64,19 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public string BackupPwd;
 
 		/// <summary>
-		/// The upload settings of the Upload page, kept and handed on to the upload work.
+		/// The agent's upload locations (ids) of the Upload page: each backup's revision is
+		/// queued for them.
 		/// </summary>
-		public string UploadSettingsXml;
+		public int[] UploadLocationIds = new int[0];
 
 		/// <summary>
 		/// A copy for another backup type of the same group.
 		/// </summary>
 		public ScheduleInfo Clone()
 		{
-			return (ScheduleInfo)MemberwiseClone();
+			var clone = (ScheduleInfo)MemberwiseClone();
+			clone.UploadLocationIds = (int[])UploadLocationIds.Clone();
+			return clone;
 		}
 	}
 }
