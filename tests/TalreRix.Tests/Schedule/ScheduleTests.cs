@@ -53,6 +53,11 @@ namespace TalreRix.Tests.Schedule
 		/// </summary>
 		ScheduleWizardData SaveSchedule(params string[] databases)
 		{
+			return SaveSchedule(data => { }, databases);
+		}
+
+		ScheduleWizardData SaveSchedule(Action<ScheduleWizardData> setUp, params string[] databases)
+		{
 			var data = new ScheduleWizardData(_Server, 0, databases[0]);
 			data.Load();
 			data.CheckedDatabases.AddRange(databases.Skip(1));
@@ -62,6 +67,7 @@ namespace TalreRix.Tests.Schedule
 			full.Frequency = 5;
 			full.Measure = FrequencyMeasure.Minutes;
 			data.BackupRootFolder = _Folder;
+			setUp(data);
 			data.Save();
 			return data;
 		}
@@ -96,6 +102,26 @@ namespace TalreRix.Tests.Schedule
 			Assert.Equal(2, Executor.GetRevisionHistory(_Server.SqlServerInfo.Name, string.Empty, range).Value.Length);
 			Assert.Null(Executor.DeleteSchedule(data.ScheduleGroupId).Error);
 			Assert.Empty(Executor.GetSchedules(_Server.SqlServerInfo.Name).Value);
+		}
+
+		/// <summary>
+		/// Where old backupsets are deleted, a third full backup removes the first one's file;
+		/// its history stays.
+		/// </summary>
+		[Fact]
+		public void OnlyTheLastBackupsetsAreKeptWhereAsked()
+		{
+			var data = SaveSchedule(x => { x.NeedAutoDeleteStorageFile = true; x.StoredBackupsetCount = 2; }, "model");
+			var group = Executor.GetScheduleById(data.ScheduleGroupId, true).Value;
+			var scheduler = new BackupScheduler(SettingsStorage.Open());
+			for (int i = 0; i < 3; i++)
+			{
+				Thread.Sleep(1100);
+				Assert.Empty(scheduler.Run(group, group.Schedules[0], group.Databases, false, false));
+			}
+			var revisions = Executor.GetRevisionHistory(_Server.SqlServerInfo.Name, "model", new HistoryRange(DateTime.UtcNow.AddHours(-1), DateTime.UtcNow)).Value;
+			Assert.Equal(3, revisions.Length);
+			Assert.Equal(revisions.Take(2).Select(x => x.FileName).OrderBy(x => x), Directory.GetFiles(_Folder).OrderBy(x => x));
 		}
 
 		/// <summary>

@@ -116,7 +116,10 @@ namespace TalreRix.AgentBLL.Scheduling
 			{
 				try
 				{
-					new BackupWorker(_Storage).Run(CreateBackupSettings(group, schedule, database.DatabaseName, startNewBackupset ? startLocal : GetBackupsetStart(schedule, startLocal)), login);
+					var settings = CreateBackupSettings(group, schedule, database.DatabaseName, startNewBackupset ? startLocal : GetBackupsetStart(schedule, startLocal));
+					new BackupWorker(_Storage).Run(settings, login);
+					if (schedule.NeedAutoDeleteStorageFile && schedule.BackupType == RevBackupType.Full)
+						DeleteOldBackupsets(server.Id, database.DatabaseName, Path.GetDirectoryName(settings.FileName), Math.Max(1, schedule.StoredBackupsetCount));
 				}
 				catch (Exception ex)
 				{
@@ -178,6 +181,23 @@ namespace TalreRix.AgentBLL.Scheduling
 				default:
 					return day;
 			}
+		}
+
+		/// <summary>
+		/// Keeps the database's last backupsets in the folder: the files there that hold only
+		/// revisions made before the oldest full backup kept are deleted (their history stays).
+		/// </summary>
+		private void DeleteOldBackupsets(int sqlServerId, string database, string folder, int keep)
+		{
+			var revisions = _Storage.RevRegistrator.GetHistory(sqlServerId, database, new HistoryRange(DateTime.MinValue, DateTime.UtcNow));
+			var fulls = revisions.Where(x => x.BackupType == RevBackupType.Full && x.BackupStatus == BackupStatus.Success).ToList();
+			if (fulls.Count <= keep)
+				return;
+			var oldestKept = fulls[keep - 1].StartCreateUtc;
+			var keptFiles = new HashSet<string>(revisions.Where(x => x.StartCreateUtc >= oldestKept).Select(x => x.FileName));
+			foreach (var file in revisions.Select(x => x.FileName).Distinct())
+				if (!keptFiles.Contains(file) && Path.GetDirectoryName(file) == folder)
+					IoWorker.DeleteFile(file);
 		}
 
 		/// <summary>
