@@ -32,6 +32,14 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRefresh;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerEdit;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerDelete;
+        private System.Windows.Forms.ContextMenuStrip menuTreeDb;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbDeleteFromHistory;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
+        // Schedule backups (issue 13)
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerSchedule;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerRunSchedule;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbSchedule;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbRunSchedule;
         public TalreRix.GuiTool.UserControls.MainArea MA;
 
         protected override void Dispose(bool disposing)
@@ -73,6 +81,13 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerEdit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerDelete = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDb = new System.Windows.Forms.ContextMenuStrip();
+            this.menuTreeDbDeleteFromHistory = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbMakeActive = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerSchedule = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerRunSchedule = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbSchedule = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbRunSchedule = new System.Windows.Forms.ToolStripMenuItem();
             this.MA = new TalreRix.GuiTool.UserControls.MainArea();
             this.menuMain.SuspendLayout();
             this.toolMain.SuspendLayout();
@@ -240,7 +255,9 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRefresh,
             this.menuTreeServerEdit,
             this.menuTreeServerDelete,
-            this.menuTreeServerReactivate});
+            this.menuTreeServerReactivate,
+            this.menuTreeServerSchedule,
+            this.menuTreeServerRunSchedule});
             this.menuTreeServer.Name = "menuTreeServer";
             this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
             // 
@@ -279,6 +296,52 @@ namespace TalreRix.GuiTool
             this.menuTreeServerReactivate.Name = "menuTreeServerReactivate";
             this.menuTreeServerReactivate.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Reactivate;
             this.menuTreeServerReactivate.Text = "Re&activate...";
+            // 
+            // menuTreeServerSchedule
+            // 
+            this.menuTreeServerSchedule.Name = "menuTreeServerSchedule";
+            this.menuTreeServerSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.AddSchedule;
+            this.menuTreeServerSchedule.Text = "S&chedule Backup...";
+            // 
+            // menuTreeServerRunSchedule
+            // 
+            this.menuTreeServerRunSchedule.Name = "menuTreeServerRunSchedule";
+            this.menuTreeServerRunSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.RunScheduledBackup;
+            this.menuTreeServerRunSchedule.Text = "Ru&n Scheduled Backup...";
+            // 
+            // menuTreeDb
+            // 
+            this.menuTreeDb.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuTreeDbDeleteFromHistory,
+            this.menuTreeDbMakeActive,
+            this.menuTreeDbSchedule,
+            this.menuTreeDbRunSchedule});
+            this.menuTreeDb.Name = "menuTreeDb";
+            this.menuTreeDb.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeDb_ItemClicked);
+            // 
+            // menuTreeDbDeleteFromHistory
+            // 
+            this.menuTreeDbDeleteFromHistory.Name = "menuTreeDbDeleteFromHistory";
+            this.menuTreeDbDeleteFromHistory.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.DeleteFromHistory;
+            this.menuTreeDbDeleteFromHistory.Text = "&Delete from History";
+            // 
+            // menuTreeDbMakeActive
+            // 
+            this.menuTreeDbMakeActive.Name = "menuTreeDbMakeActive";
+            this.menuTreeDbMakeActive.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.MakeActive;
+            this.menuTreeDbMakeActive.Text = "&Make Active";
+            // 
+            // menuTreeDbSchedule
+            // 
+            this.menuTreeDbSchedule.Name = "menuTreeDbSchedule";
+            this.menuTreeDbSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.AddEditSchedule;
+            this.menuTreeDbSchedule.Text = "S&chedule Backup...";
+            // 
+            // menuTreeDbRunSchedule
+            // 
+            this.menuTreeDbRunSchedule.Name = "menuTreeDbRunSchedule";
+            this.menuTreeDbRunSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.RunScheduledBackup;
+            this.menuTreeDbRunSchedule.Text = "Ru&n Scheduled Backup...";
             // 
             // MA
             // 

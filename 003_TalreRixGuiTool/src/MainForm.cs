@@ -17,6 +17,9 @@ using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.UpgradeToAzure;
+using TalreRix.GuiTool.Wizards.RunScheduledBackup;
+using TalreRix.GuiTool.Wizards.Scheduler;
+using TalreRix.GuiTool.UserControls.MA.Dashboard;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Features;
@@ -54,6 +57,29 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionRestoreHistory.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveRestoreHistory);
             MA.Dashboard.sectionLastErrors.DismissWasClicked += sectionLastErrors_DismissWasClicked;
             MA.Dashboard.sectionRestoreHistory.DetailsRequested += sectionRestoreHistory_DetailsRequested;
+            MA.Dashboard.scheduleSection.ActionRequested += scheduleSection_ActionRequested;
+            MA.Dashboard.sectionBackupHistory.buttonDetails.Click += sectionBackupHistory_DetailsClick;
+            MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
+        }
+
+        /// <summary>
+        /// upload: the agent gives up the revision's uploads not done yet; the history is fetched again.
+        /// </summary>
+        private void sectionBackupHistory_SkipUploadRequested(object sender, Args<LocalRevisionInfo> e)
+        {
+            var executor = _Model.SelectedObj == null ? null : _Model.SelectedObj.GetExecutor();
+            if (executor == null || MsgBox.ShowYesNo(this, "Are you sure you want to skip the upload of this backup?", 1) != DialogResult.Yes)
+                return;
+            ThreadWorker.CreateBackgroundThread(() =>
+            {
+                var result = executor.SkipRevisionUpload(e.Value.Guid);
+                ThreadGuiWorker.Invoke(this, () =>
+                {
+                    if (!string.IsNullOrEmpty(result.Error))
+                        MsgBox.ShowError(this, result.Error);
+                    WithSelection(_AsyncUpdater.RetrieveBackupHistory);
+                });
+            }).Start();
         }
 
         /// <summary>
@@ -98,6 +124,22 @@ namespace TalreRix.GuiTool
             var data = new RevRestoringLogData(executor, e.Value.TaskId, e.Value.Filename, e.Value.Guid);
             using (var dialog = new TabbedDialogHost(new RevRestoringDetailsModel(data)))
                 dialog.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The backed-up revision's details: its summary and its backup file's revisions.
+        /// </summary>
+        private void sectionBackupHistory_DetailsClick(object sender, EventArgs e)
+        {
+            var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;
+            var executor = _Model.SelectedObj == null ? null : _Model.SelectedObj.GetExecutor();
+            if (revision == null || executor == null) return;
+            var data = new RevRestoringLogData(executor, 0, revision.FileName, revision.Guid);
+            using (var dialog = new TabbedDialogHost(new RevBackupDetailsModel(data)))
+            {
+                dialog.Text = "Backup Details";
+                dialog.ShowDialog(this);
+            }
         }
 
         /// <summary>
@@ -228,9 +270,16 @@ namespace TalreRix.GuiTool
         /// </summary>
         private void treeInstances_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
+            if (e.Button == MouseButtons.Right && e.Node.Tag is DatabaseItem)
+            {
+                ShowDatabaseMenu(e.Node, e.Location);
+                return;
+            }
             var server = e.Node.Tag as SqlServerItem;
             if (e.Button != MouseButtons.Right || server == null) return;
             MA.instancesControl.treeInstances.SelectedNode = e.Node;
+            menuTreeServerSchedule.Enabled = server.Agent != null && server.Agent.Status == AgentStatus.Active;
+            menuTreeServerRunSchedule.Enabled = menuTreeServerSchedule.Enabled && server.ScheduledBackupTasks != null && server.ScheduledBackupTasks.Length > 0;
             bool local = server.Agent != null && server.Agent.IsLocalServer;
             menuTreeServerStart.Enabled = local && server.Agent.Status == AgentStatus.Stopped;
             menuTreeServerStop.Enabled = local && (server.Agent.Status == AgentStatus.Active || server.Agent.Status == AgentStatus.NotActivated);
@@ -241,6 +290,8 @@ namespace TalreRix.GuiTool
 
         private void menuTreeServer_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
+            // Under Mono a menu whose item opens a dialog stays on the screen until it is closed.
+            menuTreeServer.Close();
             TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
             menuTreeServer.Close();
             switch (e.ClickedItem.Tag is DashboardTreeServerAction ? (DashboardTreeServerAction)e.ClickedItem.Tag : DashboardTreeServerAction.Unknown)
@@ -265,7 +316,127 @@ namespace TalreRix.GuiTool
                 case DashboardTreeServerAction.Reactivate:
                     Activate(((SqlServerItem)node.Tag).Agent);
                     break;
+                case DashboardTreeServerAction.AddSchedule:
+                    ScheduleBackup((SqlServerItem)node.Tag, 0, null);
+                    break;
+                case DashboardTreeServerAction.RunScheduledBackup:
+                    var server = (SqlServerItem)node.Tag;
+                    var group = MA.Dashboard.scheduleSection.GetCurrentGroup() ?? server.ScheduledBackupTasks[0];
+                    RunScheduledBackup(server, group.Id, -1);
+                    break;
             }
+        }
+
+        // Schedule backups (issue 13)
+
+        /// <summary>
+        /// The Schedule Backup wizard for a new schedule (groupId 0) or the agent's; afterwards
+        /// the notification options or a full backup of its databases, where the last page asked.
+        /// </summary>
+        private void ScheduleBackup(SqlServerItem server, int groupId, string database)
+        {
+            var data = new ScheduleWizardData(server, groupId, database);
+            using (var wizard = WizardManager.CreateScheduleWizard(data))
+                if (wizard.ShowDialog(this) != DialogResult.OK)
+                    return;
+            if (data.RunFullBackupNow)
+            {
+                var group = data.QueryExecutor.GetScheduleById(data.ScheduleGroupId, false);
+                var result = string.IsNullOrEmpty(group.Error) ? data.QueryExecutor.RunScheduledBackup(new RunBackupNowData(server, group.Value).CreateSettings()) : group;
+                if (!string.IsNullOrEmpty(result.Error))
+                    MsgBox.ShowError(this, result.Error);
+            }
+            if (data.ModifyNotificationSettings)
+                Env.ShowOptions(server, AgentOptionTab.Notifications);
+            ShowServers(server);
+        }
+
+        private void RunScheduledBackup(SqlServerItem server, int groupId, int databaseId)
+        {
+            using (var wizard = WizardManager.CreateRunScheduleBackupWizard(new RunBackupNowData(server, groupId, databaseId)))
+                wizard.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The scheduled-backups section's actions on its selected schedule.
+        /// </summary>
+        private void scheduleSection_ActionRequested(object sender, Args<ScheduleGroup> e)
+        {
+            var server = _Model.SelectedObj == null ? null : _Model.SelectedObj.Instance;
+            if (server == null || server.Agent == null || server.Agent.Status != AgentStatus.Active) return;
+            var executor = server.Agent.QueryExecutor;
+            ServiceQueryResult result = null;
+            switch (MA.Dashboard.scheduleSection.RequestedAction)
+            {
+                case ScheduleSection.ScheduleAction.Edit:
+                    ScheduleBackup(server, e.Value.Id, null);
+                    return;
+                case ScheduleSection.ScheduleAction.Run:
+                    RunScheduledBackup(server, e.Value.Id, -1);
+                    return;
+                case ScheduleSection.ScheduleAction.Enable:
+                case ScheduleSection.ScheduleAction.Disable:
+                    result = executor.EnableSchedule(e.Value.Id, MA.Dashboard.scheduleSection.RequestedAction == ScheduleSection.ScheduleAction.Enable);
+                    break;
+                case ScheduleSection.ScheduleAction.Delete:
+                    if (MsgBox.ShowYesNo(this, "Do you want to delete the backup schedule of " + string.Join(", ", System.Linq.Enumerable.Select(e.Value.Databases, x => x.DatabaseName)) + "?") != DialogResult.Yes)
+                        return;
+                    result = executor.DeleteSchedule(e.Value.Id);
+                    break;
+            }
+            if (!string.IsNullOrEmpty(result.Error))
+                MsgBox.ShowError(this, result.Error);
+            ShowServers(server);
+        }
+
+        /// <summary>
+        /// A database the agent has history of and the server no longer lists can be forgotten or
+        /// created anew; a database is scheduled, or its schedule edited or run.
+        /// </summary>
+        private void ShowDatabaseMenu(TreeNode node, System.Drawing.Point location)
+        {
+            var database = (DatabaseItem)node.Tag;
+            var server = node.Parent.Tag as SqlServerItem;
+            MA.instancesControl.treeInstances.SelectedNode = node;
+            bool canQuery = server != null && server.CanExecuteQueries();
+            menuTreeDbDeleteFromHistory.Enabled = menuTreeDbMakeActive.Enabled = canQuery && database.IsNotExists;
+            // Schedule backups (issue 13): the agent must be activated.
+            menuTreeDbSchedule.Enabled = server != null && server.Agent != null && server.Agent.Status == AgentStatus.Active;
+            menuTreeDbRunSchedule.Enabled = menuTreeDbSchedule.Enabled && database.HasSchedule;
+            menuTreeDb.Show(MA.instancesControl.treeInstances, location);
+        }
+
+        private void menuTreeDb_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            menuTreeDb.Close();
+            TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
+            var database = node == null ? null : node.Tag as DatabaseItem;
+            if (database == null) return;
+            var server = (SqlServerItem)node.Parent.Tag;
+            var executor = server.Agent.QueryExecutor;
+            ServiceQueryResult result;
+            switch (e.ClickedItem.Tag is DashboardTreeDbAction ? (DashboardTreeDbAction)e.ClickedItem.Tag : DashboardTreeDbAction.Unknown)
+            {
+                case DashboardTreeDbAction.DeleteFromHistory:
+                    menuTreeDb.Hide();
+                    if (MsgBox.ShowYesNo(this, string.Format("Delete the backup history of database {0}?", database.Name)) != DialogResult.Yes) return;
+                    result = executor.DeleteFromHistory(server.SqlServerInfo.Name, database.Name);
+                    break;
+                case DashboardTreeDbAction.MakeActive:
+                    result = executor.MakeActive(server.SqlServerInfo.Name, database.Name);
+                    break;
+                case DashboardTreeDbAction.AddEditSchedule:
+                    ScheduleBackup(server, database.ScheduleGroupId, database.Name);
+                    return;
+                case DashboardTreeDbAction.RunScheduledBackup:
+                    RunScheduledBackup(server, database.ScheduleGroupId, database.BackupDatabaseId);
+                    return;
+                default:
+                    return;
+            }
+            if (!string.IsNullOrEmpty(result.Error))
+                MsgBox.ShowError(this, result.Error);
+            Env.RetrieveDatabases(node.Parent, database.Name);
         }
 
         /// <summary>
@@ -284,12 +455,16 @@ namespace TalreRix.GuiTool
 
         private void EditRegistration(SqlServerItem server)
         {
+            bool runScheduleWizard;
             using (var form = new EditRegistrationForm(server.SqlServerInfo, server.Agent))
             {
                 if (form.ShowDialog(this) != DialogResult.OK) return;
+                runScheduleWizard = form.NeedRunScheduleWizard;
             }
             Env.AgentStore.Save();
             ShowServers(server);
+            if (runScheduleWizard)
+                ScheduleBackup(server, 0, null);
         }
 
         private void DeleteRegistration(SqlServerItem server)

@@ -96,6 +96,58 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetSchedules(sqlServerName);
         }
 
+        // Schedule backups (issue 13)
+
+        public ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords)
+        {
+            return _Remote.GetScheduleById(scheduleGroupId, withPasswords);
+        }
+
+        public ServiceQueryResult<int> SaveSchedule(ScheduleGroup group)
+        {
+            return _Remote.SaveSchedule(group);
+        }
+
+        public ServiceQueryResult EnableSchedule(int scheduleGroupId, bool enabled)
+        {
+            return _Remote.EnableSchedule(scheduleGroupId, enabled);
+        }
+
+        public ServiceQueryResult DeleteSchedule(int scheduleGroupId)
+        {
+            return _Remote.DeleteSchedule(scheduleGroupId);
+        }
+
+        public ServiceQueryResult RunScheduledBackup(RunScheduledBackupSettings settings)
+        {
+            return _Remote.RunScheduledBackup(settings);
+        }
+
+        public ServiceQueryResult<TransDriveInfo[]> GetDrives()
+        {
+            return _Remote.GetDrives();
+        }
+
+        public ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType mask, string filter, bool showHidden)
+        {
+            return _Remote.GetFolderContent(path, mask, filter, showHidden);
+        }
+
+        public ServiceQueryResult<string> GetServiceUserName()
+        {
+            return _Remote.GetServiceUserName();
+        }
+
+        public ServiceQueryResult<bool> IsPathExists(string path, bool isFile)
+        {
+            return _Remote.IsPathExists(path, isFile);
+        }
+
+        public ServiceQueryResult CreateFolder(string path)
+        {
+            return _Remote.CreateFolder(path);
+        }
+
         public ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range)
         {
             return _Remote.GetRevisionHistory(sqlServerName, databaseName, range);
@@ -144,6 +196,55 @@ namespace TalreRix.GuiTool.Engine
         public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
         {
             return _Remote.GetUploadLocations();
+        }
+
+        // Backup now (issue 11).
+
+        public ServiceQueryResult RunBackup(RunBackupSettings settings)
+        {
+            return _Remote.RunBackup(settings);
+        }
+
+        public ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName)
+        {
+            return _Remote.DeleteFromHistory(sqlServerName, databaseName);
+        }
+
+        public ServiceQueryResult MakeActive(string sqlServerName, string databaseName)
+        {
+            return _Remote.MakeActive(sqlServerName, databaseName);
+        }
+
+        public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)
+        {
+            return _Remote.GetRevFileInfo(fileName, revisionId);
+        }
+
+        // upload: the upload locations, and the revisions' uploads
+
+        public ServiceQueryResult SaveUploadLocation(UploadLocationInfo info)
+        {
+            return _Remote.SaveUploadLocation(info);
+        }
+
+        public ServiceQueryResult RemoveUploadLocation(int locationId)
+        {
+            return _Remote.RemoveUploadLocation(locationId);
+        }
+
+        public ServiceQueryResult TestUploadLocation(UploadLocationInfo info)
+        {
+            return _Remote.TestUploadLocation(info);
+        }
+
+        public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
+        {
+            return _Remote.TestDbUploadPossibility(sqlServerName, databaseName, passphraseHash, compress);
+        }
+
+        public ServiceQueryResult SkipRevisionUpload(Guid revisionId)
+        {
+            return _Remote.SkipRevisionUpload(revisionId);
         }
 
         public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)

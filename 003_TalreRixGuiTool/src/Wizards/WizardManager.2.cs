@@ -4,13 +4,16 @@ using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.Deactivation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.RunScheduledBackup;
+using TalreRix.GuiTool.Wizards.Scheduler;
 using TalreRix.GuiTool.Wizards.UpgradeToAzure;
 
 namespace TalreRix.GuiTool.Wizards
 {
 	/// <summary>
-	/// The register and delete entries of WizardManager, built while the rest of it waits for its
-	/// wizards (WizardManager.cs is in the Compile Remove list); they join it when it builds.
+	/// The entries of WizardManager whose wizards are built, copied as written, while the rest of
+	/// it waits for its wizards (WizardManager.cs is in the Compile Remove list); they join it when
+	/// it builds.
 	/// </summary>
 	partial class WizardManager
 	{
@@ -94,6 +97,26 @@ namespace TalreRix.GuiTool.Wizards
 			return window;
 		}
 
+		/// <summary>
+		/// Schedule, backup, restore and convert windows set only a minimum size, leaving the
+		/// starting size to the host, unlike activation and deactivation which fix an exact size.
+		/// </summary>
+		public static Form CreateScheduleWizard(ScheduleWizardData data)
+		{
+
+			var wizardModel = new ScheduleWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Schedule Backup";
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 600);
+			return window;
+		}
+
 		public static Form CreateUpgradeToAzure(UpgrageToAzureData data)
 		{
 			var wizardModel = new UpgradeToAzureModel(data);
@@ -109,5 +132,21 @@ namespace TalreRix.GuiTool.Wizards
 			window.MinimumSize = new System.Drawing.Size(500, 370);
 			return window;
 		}
-}
+
+		public static Form CreateRunScheduleBackupWizard(RunBackupNowData data)
+		{
+			var wizardModel = new RunScheduledBackupModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Run Scheduled Backup";
+			window.ColorSchema = WizardColorSchema.Normal;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.Size = new System.Drawing.Size(500, 400);
+			return window;
+		}
+	}
 }

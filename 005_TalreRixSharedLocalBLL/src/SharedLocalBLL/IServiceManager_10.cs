@@ -49,6 +49,51 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName);
 
+		// Schedule backups (issue 13)
+
+		/// <summary>
+		/// The group with that id; withPasswords false leaves its passwords and passphrase empty.
+		/// </summary>
+		ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords);
+
+		/// <summary>
+		/// Keeps a new group (Id 0) or replaces the one with its Id; Value is the group's id.
+		/// Each enabled schedule's next run is worked out anew.
+		/// </summary>
+		ServiceQueryResult<int> SaveSchedule(ScheduleGroup group);
+
+		ServiceQueryResult EnableSchedule(int scheduleGroupId, bool enabled);
+
+		ServiceQueryResult DeleteSchedule(int scheduleGroupId);
+
+		/// <summary>
+		/// Starts the backup of the settings' databases with the schedule's settings at once.
+		/// </summary>
+		ServiceQueryResult RunScheduledBackup(RunScheduledBackupSettings settings);
+
+		/// <summary>
+		/// The drives of the agent's computer.
+		/// </summary>
+		ServiceQueryResult<TransDriveInfo[]> GetDrives();
+
+		/// <summary>
+		/// The folders and (where the mask asks) files of a folder of the agent's computer whose
+		/// names match the filter (empty: all); hidden ones only with showHidden.
+		/// </summary>
+		ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType mask, string filter, bool showHidden);
+
+		/// <summary>
+		/// The account the agent's service runs under, which opens the paths it is given.
+		/// </summary>
+		ServiceQueryResult<string> GetServiceUserName();
+
+		ServiceQueryResult<bool> IsPathExists(string path, bool isFile);
+
+		/// <summary>
+		/// Creates the folder (and those above it) on the agent's computer.
+		/// </summary>
+		ServiceQueryResult CreateFolder(string path);
+
 		ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range);
 
 		ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range);
@@ -79,6 +124,58 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult<RevViewDetailsInfo> GetInfoForViewDetails(string filename, Guid revisionId);
 
 		ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations();
+
+		// Backup now (issue 11).
+
+		/// <summary>
+		/// Runs the backup and answers when its revision is written and registered (or failed:
+		/// Error holds the reason, which the agent records in its errors too).
+		/// </summary>
+		ServiceQueryResult RunBackup(RunBackupSettings settings);
+
+		/// <summary>
+		/// Forgets the revisions and errors of the server's database.
+		/// </summary>
+		ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName);
+
+		/// <summary>
+		/// Creates the database the agent has history of and the server no longer lists.
+		/// </summary>
+		ServiceQueryResult MakeActive(string sqlServerName, string databaseName);
+
+		/// <summary>
+		/// The backup file's header and revisions on the agent's machine; an empty file name means
+		/// the file of the registered revision.
+		/// </summary>
+		ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId);
+
+		// upload: the upload locations, and the revisions' uploads
+
+		/// <summary>
+		/// Adds the location (Id 0) or changes it.
+		/// </summary>
+		ServiceQueryResult SaveUploadLocation(UploadLocationInfo info);
+
+		/// <summary>
+		/// Forgets the location; the uploads to it not done yet are skipped.
+		/// </summary>
+		ServiceQueryResult RemoveUploadLocation(int locationId);
+
+		/// <summary>
+		/// The agent reaches the location as its uploads will; Error holds the location's refusal.
+		/// </summary>
+		ServiceQueryResult TestUploadLocation(UploadLocationInfo info);
+
+		/// <summary>
+		/// Whether the database's backups can go to the web storage with this passphrase (its
+		/// Base64 hash) and compression: those already there must have been made with the same.
+		/// </summary>
+		ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress);
+
+		/// <summary>
+		/// The revision's uploads not done yet (queued, failed, ...) are skipped.
+		/// </summary>
+		ServiceQueryResult SkipRevisionUpload(Guid revisionId);
 
 		/// <summary>
 		/// Registers the SQL Server with the agent; Value is the id the agent gives it.

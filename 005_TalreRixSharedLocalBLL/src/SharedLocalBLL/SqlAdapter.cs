@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Microsoft.Win32;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.StorageSharedTypes;
 
 namespace TalreRix.SharedLocalBLL
 {
@@ -24,6 +25,14 @@ namespace TalreRix.SharedLocalBLL
 		public SqlAdapter(SqlConnection connection)
 		{
 			_Connection = connection;
+		}
+
+		/// <summary>
+		/// An empty login is Windows authentication.
+		/// </summary>
+		public SqlAdapter(string instance, string database, string login, string password)
+			: this(new ConnectionSettings { Instance = instance, OwnAuth = string.IsNullOrEmpty(login), Login = login, Password = password }.GetSqlConnectionString(database))
+		{
 		}
 
 		public SqlAdapter(SqlServerInfo info)
@@ -103,6 +112,37 @@ namespace TalreRix.SharedLocalBLL
 		}
 
 		/// <summary>
+		/// BACKUP DATABASE (LOG for a transaction log backup) into the file, which it replaces;
+		/// WITH DIFFERENTIAL for a differential backup, COPY_ONLY as asked.
+		/// </summary>
+		public void Backup(string database, string fileName, RevBackupType backupType, bool copyOnly)
+		{
+			var options = new List<string> { "INIT" };
+			if (backupType == RevBackupType.Differential)
+				options.Add("DIFFERENTIAL");
+			if (copyOnly)
+				options.Add("COPY_ONLY");
+			string text = string.Format("BACKUP {0} @database TO DISK = @file WITH {1}",
+				backupType == RevBackupType.TransactionLog ? "LOG" : "DATABASE", string.Join(", ", options));
+			using (var command = new SqlCommand(text, _Connection))
+			{
+				command.CommandTimeout = 0;
+				command.Parameters.AddWithValue("@database", database);
+				command.Parameters.AddWithValue("@file", fileName);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>
+		/// CREATE DATABASE of the name, as a bracketed identifier.
+		/// </summary>
+		public void CreateDatabase(string database)
+		{
+			using (var command = new SqlCommand("CREATE DATABASE [" + database.Replace("]", "]]") + "]", _Connection))
+				command.ExecuteNonQuery();
+		}
+
+		/// <summary>
 		/// Gives a Windows account a login and makes it a sysadmin.
 		/// </summary>
 		public void CreateSA_WinUser(string userName)
@@ -114,6 +154,17 @@ namespace TalreRix.SharedLocalBLL
 		public void GrantSA_Privs(string userName)
 		{
 			ExecuteProcedure("sp_addsrvrolemember", "@loginame", userName, "@rolename", "sysadmin");
+		}
+
+		/// <summary>
+		/// Runs a script batch by batch (split at its GO lines); the first failing batch throws.
+		/// </summary>
+		public void ExecuteScript(string script)
+		{
+			foreach (string batch in System.Text.RegularExpressions.Regex.Split(script, @"^\s*GO\s*$", System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+				if (batch.Trim().Length > 0)
+					using (var command = new SqlCommand(batch, _Connection) { CommandTimeout = 0 })
+						command.ExecuteNonQuery();
 		}
 
 		public void Dispose()

@@ -1,7 +1,11 @@
 using System;
-using System.Net;
-using System.Net.Mail;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using TalreRix.AgentBLL.DAL;
+using TalreRix.AgentBLL.Scheduling;
+using TalreRix.AgentBLL.Services.Notifications.Email;
+using TalreRix.AgentBLL.Uploading;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
@@ -99,12 +103,134 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent keeps no backup schedules yet, so a server has none; the registration asks
-		/// before the server is registered.
+		/// The registration asks before the server is registered: an unknown server has none.
 		/// </summary>
 		public ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName)
 		{
-			return Execute(r => r.Value = new ScheduleGroup[0], new ServiceQueryResult<ScheduleGroup[]>());
+			return Execute(r =>
+			{
+				var server = SettingsStorage.Inst.SqlServers.Find(sqlServerName);
+				var groups = server == null ? new List<ScheduleGroup>() : SettingsStorage.Inst.Schedules.GetForSqlServer(server.Id);
+				groups.ForEach(HidePasswords);
+				r.Value = groups.ToArray();
+			}, new ServiceQueryResult<ScheduleGroup[]>());
+		}
+
+		// Schedule backups (issue 13)
+
+		public ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords)
+		{
+			return Execute(r =>
+			{
+				r.Value = SettingsStorage.Inst.Schedules.Get(scheduleGroupId);
+				if (!withPasswords)
+					HidePasswords(r.Value);
+			}, new ServiceQueryResult<ScheduleGroup>());
+		}
+
+		public ServiceQueryResult<int> SaveSchedule(ScheduleGroup group)
+		{
+			return Execute(r =>
+			{
+				ScheduleTimeRule.SetNextRuns(group, DateTime.UtcNow);
+				r.Value = SettingsStorage.Inst.Schedules.Save(RequireRegistered(group.SqlServerName), group);
+				GuiSessionStates.Raise(EGuiState.ScheduledTasks | EGuiState.Tree);
+			}, new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult EnableSchedule(int scheduleGroupId, bool enabled)
+		{
+			return Execute(r =>
+			{
+				var group = SettingsStorage.Inst.Schedules.Get(scheduleGroupId);
+				group.Enabled = enabled;
+				ScheduleTimeRule.SetNextRuns(group, DateTime.UtcNow);
+				SettingsStorage.Inst.Schedules.Save(RequireRegistered(group.SqlServerName), group);
+				GuiSessionStates.Raise(EGuiState.ScheduledTasks);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteSchedule(int scheduleGroupId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Schedules.Delete(scheduleGroupId);
+				GuiSessionStates.Raise(EGuiState.ScheduledTasks | EGuiState.Tree);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The backups run on a thread of their own: the call answers once they started. The
+		/// schedule is the stored group's, as the GUI showed it.
+		/// </summary>
+		public ServiceQueryResult RunScheduledBackup(RunScheduledBackupSettings settings)
+		{
+			return Execute(r =>
+			{
+				var group = SettingsStorage.Inst.Schedules.Get(settings.Databases[0].ScheduleGroupId);
+				var schedule = group.Schedules.First(x => x.BackupType == settings.Schedule.BackupType);
+				ThreadWorker.CreateBackgroundThread(() =>
+				{
+					try
+					{
+						new BackupScheduler(SettingsStorage.Inst).Run(group, schedule, settings.Databases, settings.ExecPreBackupScript, settings.StartNewBackupset);
+					}
+					catch (Exception ex)
+					{
+						ServiceCore.Instance.CoreErrorManager.AddError(ex);
+					}
+				}).Start();
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// Drives that are not ready are left out.
+		/// </summary>
+		public ServiceQueryResult<TransDriveInfo[]> GetDrives()
+		{
+			return Execute(r => r.Value = Array.ConvertAll(Array.FindAll(DriveInfo.GetDrives(), d => d.IsReady),
+				d => new TransDriveInfo { Name = d.Name, Type = d.DriveType }), new ServiceQueryResult<TransDriveInfo[]>());
+		}
+
+		public ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType mask, string filter, bool showHidden)
+		{
+			return Execute(r =>
+			{
+				var folder = new DirectoryInfo(AgentPath.Normalize(path));
+				var items = new List<TransFileSystemItem>();
+				string pattern = string.IsNullOrEmpty(filter) ? "*" : filter;
+				if ((mask & TransFileSystemItemType.Folder) != 0)
+					foreach (var dir in folder.GetDirectories(pattern))
+						if (showHidden || (dir.Attributes & FileAttributes.Hidden) == 0)
+							items.Add(new TransFileSystemItem { Name = dir.Name, Type = TransFileSystemItemType.Folder });
+				if ((mask & TransFileSystemItemType.File) != 0)
+					foreach (var file in folder.GetFiles(pattern))
+						if (showHidden || (file.Attributes & FileAttributes.Hidden) == 0)
+							items.Add(new TransFileSystemItem { Name = file.Name, Type = TransFileSystemItemType.File });
+				r.Value = new TransFolderContent { Items = items.ToArray() };
+			}, new ServiceQueryResult<TransFolderContent>());
+		}
+
+		public ServiceQueryResult<string> GetServiceUserName()
+		{
+			return GetAgentServiceUserName(null);
+		}
+
+		public ServiceQueryResult<bool> IsPathExists(string path, bool isFile)
+		{
+			return Execute(r => r.Value = isFile ? File.Exists(AgentPath.Normalize(path)) : Directory.Exists(AgentPath.Normalize(path)),
+				new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult CreateFolder(string path)
+		{
+			return Execute(r => Directory.CreateDirectory(AgentPath.Normalize(path)), new ServiceQueryResult());
+		}
+
+		private static void HidePasswords(ScheduleGroup group)
+		{
+			foreach (var schedule in group.Schedules)
+				schedule.BackupPwd = schedule.Passphrase = string.Empty;
 		}
 
 		/// <summary>
@@ -128,14 +254,20 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent keeps no restore records yet, so the list of a registered server is empty.
+		/// The databases the server's schedules back up, and those the agent has backed up (the
+		/// restore records are not kept yet).
 		/// </summary>
 		public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
 		{
 			return Execute(r =>
 			{
 				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
-				r.Value = new DatabaseItemInfo[0];
+				var databases = SettingsStorage.Inst.Schedules.GetForSqlServer(sqlServerId).SelectMany(x => x.Databases)
+					.Select(x => new DatabaseItemInfo { Name = x.DatabaseName, BackedUpDb = x }).ToList();
+				foreach (var name in SettingsStorage.Inst.RevRegistrator.GetDatabases(sqlServerId))
+					if (!databases.Any(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase)))
+						databases.Add(new DatabaseItemInfo { Name = name });
+				r.Value = databases.ToArray();
 			}, new ServiceQueryResult<DatabaseItemInfo[]>());
 		}
 
@@ -231,14 +363,105 @@ namespace TalreRix.AgentBLL.Connectivity
 				new ServiceQueryResult<RevViewDetailsInfo>());
 		}
 
+		// Backup now (issue 11).
+
+		public ServiceQueryResult RunBackup(RunBackupSettings settings)
+		{
+			return Execute(r => new BackupWorker(SettingsStorage.Inst).Run(settings), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.RevRegistrator.DeleteDatabase(RequireRegistered(sqlServerName), databaseName);
+				GuiSessionStates.Raise(EGuiState.Tree | EGuiState.History | EGuiState.Errors);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The server lists the database again: it is created anew, empty, for its backups to be
+		/// restored into.
+		/// </summary>
+		public ServiceQueryResult MakeActive(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				using (var adapter = new SqlAdapter(SettingsStorage.Inst.SqlServers.Get(RequireRegistered(sqlServerName))))
+				{
+					adapter.Open();
+					adapter.CreateDatabase(databaseName);
+				}
+				GuiSessionStates.Raise(EGuiState.Tree);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)
+		{
+			return Execute(r =>
+			{
+				if (string.IsNullOrEmpty(fileName) && revisionId != Guid.Empty)
+				{
+					var revision = SettingsStorage.Inst.RevRegistrator.Get(revisionId);
+					fileName = revision != null ? revision.FileName : fileName;
+				}
+				r.Value = new VerifyAfterDownloadRevInfo { RevInfo = StorageFile.ReadInfo(fileName) };
+			}, new ServiceQueryResult<VerifyAfterDownloadRevInfo>());
+		}
+
 		public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
 		{
 			return Execute(r => r.Value = SettingsStorage.Inst.UploadLocations.GetAll(), new ServiceQueryResult<UploadLocationInfo[]>());
 		}
 
+		// upload: the upload locations, and the revisions' uploads
+
+		public ServiceQueryResult SaveUploadLocation(UploadLocationInfo info)
+		{
+			return Execute(r => SettingsStorage.Inst.UploadLocations.Save(info), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult RemoveUploadLocation(int locationId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.UploadLocations.Remove(locationId);
+				SettingsStorage.Inst.Uploads.SkipForLocation(locationId);
+				GuiSessionStates.Raise(EGuiState.History);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult TestUploadLocation(UploadLocationInfo info)
+		{
+			return Execute(r => RevisionUploader.Create(info).Test(), new ServiceQueryResult());
+		}
+
 		/// <summary>
-		/// The agent asks the update service as itself; it keeps no schedules yet, so both of its
-		/// counts are 0. The version found is kept for the dashboard's update banner.
+		/// The web storage keeps no passphrase or compression of the revisions it holds, so any
+		/// database's backups can go there once the agent may upload to it.
+		/// </summary>
+		public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
+		{
+			return Execute(r =>
+			{
+				RequireRegistered(sqlServerName);
+				new CloudUploader(SettingsStorage.Inst.Configuration).Test();
+				r.Value = true;
+			}, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult SkipRevisionUpload(Guid revisionId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Uploads.Skip(revisionId);
+				GuiSessionStates.Raise(EGuiState.History);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The agent asks the update service as itself, with its schedule counts. The version found
+		/// is kept for the dashboard's update banner.
 		/// </summary>
 		public ServiceQueryResult<CheckUpdateResponse> CheckUpdates()
 		{
@@ -246,9 +469,10 @@ namespace TalreRix.AgentBLL.Connectivity
 			{
 				var configuration = SettingsStorage.Inst.Configuration;
 				var agentId = configuration.AgentID.GetValue();
+				var schedules = SettingsStorage.Inst.Schedules.GetAll();
 				var settings = UmsConnectionSettings.Create(ConfigItems.DF_UMS_SERVICE_URL, agentId, string.Empty, string.Empty, string.Empty);
 				r.Value = new ServiceFactory().CreateAuthServiceAdapter(settings).CheckUpdates(agentId, ProductId,
-					new CheckUpdatesAgentInfo { Version = RepositoryBLL.AppInfo.Version, SchedulesCount = 0, ActiveSchedulesCount = 0 });
+					new CheckUpdatesAgentInfo { Version = RepositoryBLL.AppInfo.Version, SchedulesCount = schedules.Count, ActiveSchedulesCount = schedules.Count(x => x.Enabled) });
 				if (r.Value != null && r.Value.Type == ResultType.Success && r.Value.VersionInfo != null)
 				{
 					configuration.NewAgentVersion.SetValue(r.Value.VersionInfo.NewAgentVersion ?? string.Empty);
@@ -290,25 +514,8 @@ namespace TalreRix.AgentBLL.Connectivity
 		/// </summary>
 		public ServiceQueryResult SendTestMessage(TransEmailSettings settings, string emails)
 		{
-			return Execute(r =>
-			{
-				if (settings.DeliveryMode != (int)NotificationDeliveryMode.SmtpServer || string.IsNullOrEmpty(settings.SmtpSettings))
-					throw new KnownException("The SQL Cloud Backup notification service cannot be reached.");
-				var smtp = SmtpServerSettings.LoadFromXml(settings.SmtpSettings);
-				using (var message = new MailMessage())
-				using (var client = new SmtpClient(smtp.Host, smtp.Port > 0 ? smtp.Port : 25))
-				{
-					message.From = new MailAddress(smtp.FromEmail, smtp.DisplayName);
-					foreach (string email in emails.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-						message.To.Add(email.Trim());
-					message.Subject = "SQL Cloud Backup test message";
-					message.Body = string.Format("This is a test message from the SQL Cloud Backup agent on {0}.", Environment.MachineName);
-					client.EnableSsl = smtp.UseSsl;
-					if (smtp.AuthenticationRequired)
-						client.Credentials = new NetworkCredential(smtp.Login, smtp.Password);
-					client.Send(message);
-				}
-			}, new ServiceQueryResult());
+			return Execute(r => new SmtpClient(settings).Send(SmtpClient.SplitEmails(emails), "SQL Cloud Backup test message",
+				string.Format("This is a test message from the SQL Cloud Backup agent on {0}.", Environment.MachineName)), new ServiceQueryResult());
 		}
 
 		public ServiceQueryResult<long> GetTimeZoneOffset()

@@ -60,15 +60,30 @@ namespace TalreRix.SharedLocalBLL.Features
 		}
 
 		/// <summary>
-		/// The current plan's limit; 0 without a plan. The account's state keeps one limit, the
-		/// cloud storage (the plan's DiskUsage quota).
+		/// The current plan's limit; 0 without a plan or where the plan names none. The account's
+		/// state keeps one limit, the cloud storage (the plan's DiskUsage quota).
 		/// </summary>
 		public long GetQuotaValue(QuotaLimit limit)
 		{
-			if (Info.CurrentPlan == null)
-				return 0;
-			var quota = Info.CurrentPlan.Quotas.FirstOrDefault(x => x.QuotaCode == QuotaCode.DiskUsage);
+			var quota = GetQuota(limit);
 			return quota == null ? 0 : quota.QuotaSize;
+		}
+
+		public QuotaSizeType GetQuotaMeasure(QuotaLimit limit)
+		{
+			var quota = GetQuota(limit);
+			return quota == null ? QuotaSizeType.Unknown : quota.QuotaSizeType;
+		}
+
+		private QuotaValuesInfoLite GetQuota(QuotaLimit limit)
+		{
+			if (Info.CurrentPlan == null)
+				return null;
+			var code = limit == QuotaLimit.CloudStorage ? QuotaCode.DiskUsage
+				: limit == QuotaLimit.MaxUploadsFull100 ? QuotaCode.BackupUpload
+				: limit == QuotaLimit.MaxUploadsDifferential100 ? QuotaCode.DifferentialBackupUpload
+				: QuotaCode.TransactionLogBackupUpload;
+			return Info.CurrentPlan.Quotas.FirstOrDefault(x => x.QuotaCode == code);
 		}
 	}
 }

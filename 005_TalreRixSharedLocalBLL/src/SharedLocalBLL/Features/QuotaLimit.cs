@@ -3,7 +3,8 @@ using System;
 namespace TalreRix.SharedLocalBLL.Features
 {
 	/// <summary>
-	/// A limit of the account's plan that FeaturesManager.GetQuotaValue reads.
+	/// A limit of the account's plan that FeaturesManager.GetQuotaValue reads: a value and a
+	/// measure (how many uploads a day, ...).
 	/// </summary>
 	[Serializable]
 	public enum QuotaLimit
@@ -11,6 +12,9 @@ namespace TalreRix.SharedLocalBLL.Features
 		/// <summary>
 		/// The cloud storage, in bytes.
 		/// </summary>
-		CloudStorage
+		CloudStorage,
+		MaxUploadsFull100,
+		MaxUploadsDifferential100,
+		MaxUploadsTransLog100
 	}
 }
