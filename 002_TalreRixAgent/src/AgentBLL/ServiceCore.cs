@@ -3,7 +3,10 @@ using System.Threading;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
 using TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore;
+using TalreRix.AgentBLL.FilesBackup;
 using TalreRix.RepositoryBLL.Interfaces;
+using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Utils;
 
 namespace TalreRix.AgentBLL
 {
@@ -28,6 +31,11 @@ namespace TalreRix.AgentBLL
 
 		private Thread _UmsPulseThread;
 
+		/// <summary>
+		/// The file backup job's worker (issue 18).
+		/// </summary>
+		public FilesUploader FilesUploader { get; private set; }
+
 		public ServiceCore(IErrorManager errorManager, AgentConfig config)
 		{
 			CoreErrorManager = errorManager;
@@ -35,6 +43,8 @@ namespace TalreRix.AgentBLL
 			Settings = SettingsStorage.Open();
 			SettingsStorageFU.Open();
 			SettingsStorageSR.Open();
+			FilesUploader = new FilesUploader(ConfigItems.DF_UMS_SERVICE_URL, errorManager);
+			_Workers.Add(ThreadWorker.CreateBackgroundThread(FilesUploader.Run));
 			Instance = this;
 		}
 

@@ -211,6 +211,58 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.CancelFilesUploading();
         }
 
+        // Files backup and files download (issue 18)
+
+        public ServiceQueryResult<int> SetupFilesBackupTask(FileSetTask task)
+        {
+            return _Remote.SetupFilesBackupTask(task);
+        }
+
+        public ServiceQueryResult DeleteAllFileBackups()
+        {
+            return _Remote.DeleteAllFileBackups();
+        }
+
+        public ServiceQueryResult<FileBackupStatusInfo> GetFileBackupStatusInfo()
+        {
+            return _Remote.GetFileBackupStatusInfo();
+        }
+
+        public ServiceQueryResult<TransDriveInfo[]> GetDrives()
+        {
+            return _Remote.GetDrives();
+        }
+
+        public ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType type, string mask, bool showHidden)
+        {
+            return _Remote.GetFolderContent(path, type, mask, showHidden);
+        }
+
+        public ServiceQueryResult<TransFileServerInfo[]> GetFileServerListFromUms()
+        {
+            return _Remote.GetFileServerListFromUms();
+        }
+
+        public ServiceQueryResult<TransFileSystemItem[]> GetFolderContentFromUms(Guid agentId, int folderId, bool showDeleted)
+        {
+            return _Remote.GetFolderContentFromUms(agentId, folderId, showDeleted);
+        }
+
+        public ServiceQueryResult StartFilesDownload(DownloadFileSetTask task)
+        {
+            return _Remote.StartFilesDownload(task);
+        }
+
+        public ServiceQueryResult<FileDownloadStatusInfo> GetFileDownloadStatusInfo()
+        {
+            return _Remote.GetFileDownloadStatusInfo();
+        }
+
+        public ServiceQueryResult CancelFilesDownloading()
+        {
+            return _Remote.CancelFilesDownloading();
+        }
+
         public ServiceQueryResult<CloudStorageInfo[]> GetStorageList()
         {
             return _Remote.GetStorageList();

@@ -138,6 +138,45 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult CancelFilesUploading();
 
+		// Files backup and files download (issue 18)
+
+		/// <summary>
+		/// Keeps the file backup job and scans it at once; Value is a CloudBLL.BLL.UmsFailReason,
+		/// 0 when the job was kept.
+		/// </summary>
+		ServiceQueryResult<int> SetupFilesBackupTask(FileSetTask task);
+
+		/// <summary>
+		/// Deletes every file this agent has backed up from the cloud's file storage.
+		/// </summary>
+		ServiceQueryResult DeleteAllFileBackups();
+
+		ServiceQueryResult<FileBackupStatusInfo> GetFileBackupStatusInfo();
+
+		ServiceQueryResult<TransDriveInfo[]> GetDrives();
+
+		/// <summary>
+		/// The folders and/or files (type) of a folder of the agent's machine ('\\' separated
+		/// path); hidden ones only with showHidden.
+		/// </summary>
+		ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType type, string mask, bool showHidden);
+
+		/// <summary>
+		/// The account's agents whose files the cloud's file storage holds.
+		/// </summary>
+		ServiceQueryResult<TransFileServerInfo[]> GetFileServerListFromUms();
+
+		/// <summary>
+		/// The items backed up by agentId under the storage's folder folderId (0: the roots).
+		/// </summary>
+		ServiceQueryResult<TransFileSystemItem[]> GetFolderContentFromUms(Guid agentId, int folderId, bool showDeleted);
+
+		ServiceQueryResult StartFilesDownload(DownloadFileSetTask task);
+
+		ServiceQueryResult<FileDownloadStatusInfo> GetFileDownloadStatusInfo();
+
+		ServiceQueryResult CancelFilesDownloading();
+
 		/// <summary>
 		/// The account's storage regions, the current one selected.
 		/// </summary>

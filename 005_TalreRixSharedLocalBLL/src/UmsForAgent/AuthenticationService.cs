@@ -46,5 +46,70 @@ namespace UmsForAgent
 		{
 			Invoke("SetCurrentStorage", new object[] { componentId, storageId });
 		}
+
+		// The file storage of the files backup and files download (issue 18)
+
+		[SoapDocumentMethod(ServiceNamespace + "ValidateFilesPassphrase", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public int ValidateFilesPassphrase(Guid componentId, string passphraseHash)
+		{
+			return (int)Invoke("ValidateFilesPassphrase", new object[] { componentId, passphraseHash })[0];
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "StartUploadingFiles", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public UMS.SharedTypes.StartUploadingFilesResult_File[] StartUploadingFiles(Guid componentId, int accountId, string displayName, UMS.SharedTypes.FileForUpload2[] files)
+		{
+			return (UMS.SharedTypes.StartUploadingFilesResult_File[])Invoke("StartUploadingFiles", new object[] { componentId, accountId, displayName, files })[0];
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "UploadFileBlob", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public void UploadFileBlob(Guid componentId, string blobId, byte[] content)
+		{
+			Invoke("UploadFileBlob", new object[] { componentId, blobId, content });
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "CommitFiles", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public void CommitFiles(Guid componentId, UMS.SharedTypes.CommittedFile[] files)
+		{
+			Invoke("CommitFiles", new object[] { componentId, files });
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "DeleteAllFiles", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public void DeleteAllFiles(Guid componentId)
+		{
+			Invoke("DeleteAllFiles", new object[] { componentId });
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "GetFileServers", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public UMS.SharedTypes.FileServerInfo[] GetFileServers(Guid componentId, int accountId)
+		{
+			return (UMS.SharedTypes.FileServerInfo[])Invoke("GetFileServers", new object[] { componentId, accountId })[0];
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "GetUploadedFolderContent", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public UMS.SharedTypes.UploadedFileForDownload[] GetUploadedFolderContent(Guid componentId, Guid sourceAgentId, int folderId, bool showDeleted)
+		{
+			return (UMS.SharedTypes.UploadedFileForDownload[])Invoke("GetUploadedFolderContent", new object[] { componentId, sourceAgentId, folderId, showDeleted })[0];
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "GetFilesForDownload", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public UMS.SharedTypes.DownloadedFileInfo[] GetFilesForDownload(Guid componentId, Guid sourceAgentId, string[] treeIds, DateTime pointInTime)
+		{
+			return (UMS.SharedTypes.DownloadedFileInfo[])Invoke("GetFilesForDownload", new object[] { componentId, sourceAgentId, treeIds, pointInTime })[0];
+		}
+
+		[SoapDocumentMethod(ServiceNamespace + "DownloadFileBlob", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
+			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+		public byte[] DownloadFileBlob(Guid componentId, Guid sourceAgentId, string blobId)
+		{
+			return (byte[])Invoke("DownloadFileBlob", new object[] { componentId, sourceAgentId, blobId })[0];
+		}
 	}
 }

@@ -5,7 +5,8 @@
 //    offering the newest version published in <data>/updates;
 //  - the published setup archives themselves (GET /updates/<version>.zip);
 //  - the error-report service (POST /ErrorReportService.asmx): each report, form or XML, is kept
-//    as a file in <data>/reports.
+//    as a file in <data>/reports;
+//  - the file storage of the agents' file backup and the storage regions (FileStorageService.cs).
 // Anything else is answered 404.
 using System;
 using System.IO;
@@ -33,6 +34,7 @@ namespace CloudStandIn
 
 			var versions = new PublishedVersions(options.DataFolder);
 			var updates = new UpdateService(versions, options.MinUploadVersion);
+			var files = new FileStorageService(options.DataFolder);
 			string reports = Path.Combine(options.DataFolder, "reports");
 			Directory.CreateDirectory(reports);
 
@@ -46,11 +48,11 @@ namespace CloudStandIn
 			while (true)
 			{
 				HttpListenerContext context = listener.GetContext();
-				new Thread(() => Serve(context, baseUrl, versions, updates, reports)) { IsBackground = true }.Start();
+				new Thread(() => Serve(context, baseUrl, versions, updates, files, reports)) { IsBackground = true }.Start();
 			}
 		}
 
-		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, string reports)
+		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, FileStorageService files, string reports)
 		{
 			HttpListenerRequest request = context.Request;
 			HttpListenerResponse response = context.Response;
@@ -61,7 +63,8 @@ namespace CloudStandIn
 				if (request.HttpMethod == "POST" && path.Equals("/AuthenticationService.asmx", StringComparison.OrdinalIgnoreCase))
 				{
 					bool fault;
-					string answer = updates.Answer(request.Headers["SOAPAction"] ?? string.Empty, body, baseUrl, out fault);
+					string answer = files.AnswerSoap(request.Headers["SOAPAction"] ?? string.Empty, body, out fault)
+						?? updates.Answer(request.Headers["SOAPAction"] ?? string.Empty, body, baseUrl, out fault);
 					response.StatusCode = fault ? 500 : 200;
 					Write(response, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(answer));
 				}

@@ -202,7 +202,7 @@ namespace TalreRix.Tests.Agent
 
 			Assert.Equal(ServiceAccessMode.Normal, ServiceManager.AccessMode);
 			Assert.Contains("Files upload settings file will be recreated.", AgentLog);
-			Assert.Equal(4L, Query(SettingsStorageFU.GetDefaultFileName(), "PRAGMA user_version"));
+			Assert.Equal(5L, Query(SettingsStorageFU.GetDefaultFileName(), "PRAGMA user_version"));
 		}
 	}
 }

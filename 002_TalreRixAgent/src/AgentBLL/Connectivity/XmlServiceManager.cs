@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Mail;
 using TalreRix.AgentBLL.DAL;
+using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
+using TalreRix.AgentBLL.FilesBackup;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
@@ -316,19 +321,159 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent has no file backup job: Value stays null.
+		/// The job kept in the files-upload storage, and for an activated agent the account's
+		/// current storage region.
 		/// </summary>
 		public ServiceQueryResult<FileBakupSettingsContent> GetFilesBackupTask()
 		{
-			return Execute(r => { }, new ServiceQueryResult<FileBakupSettingsContent>());
+			return Execute(r =>
+			{
+				DateTime lastScanUtc;
+				r.Value = new FileBakupSettingsContent { Task = SettingsStorageFU.Inst.FileBackup.GetTask(out lastScanUtc) };
+				if (SettingsStorage.Inst.Configuration.AccountId.GetValue() == 0)
+					return;
+				var storages = GetStorageList();
+				if (!string.IsNullOrEmpty(storages.Error))
+					throw new KnownException(storages.Error);
+				r.Value.Storage = storages.Value.FirstOrDefault(x => x.IsSelected);
+			}, new ServiceQueryResult<FileBakupSettingsContent>());
 		}
 
 		/// <summary>
-		/// Without a file backup job no files are being uploaded.
+		/// Disables the file backup job: it is removed, and a pass that runs ends after its
+		/// current file.
 		/// </summary>
 		public ServiceQueryResult CancelFilesUploading()
 		{
-			return Execute(r => { }, new ServiceQueryResult());
+			return Execute(r =>
+			{
+				SettingsStorageFU.Inst.FileBackup.DeleteTask();
+				if (ServiceCore.Instance != null)
+					ServiceCore.Instance.FilesUploader.Cancel();
+			}, new ServiceQueryResult());
+		}
+
+		// Files backup and files download (issue 18)
+
+		/// <summary>
+		/// Files already kept in the cloud must have been encrypted with the job's passphrase;
+		/// else Value is WrongEncryptionPassword and nothing is kept.
+		/// </summary>
+		public ServiceQueryResult<int> SetupFilesBackupTask(FileSetTask task)
+		{
+			return Execute(r =>
+			{
+				FilesUploader.RequireActivated();
+				using (var service = CreateAuthService())
+					r.Value = service.ValidateFilesPassphrase(SettingsStorage.Inst.Configuration.AgentID.GetValue(), Cryptography.GetMd5Hash(task.Passphrase ?? string.Empty));
+				if (r.Value == 0)
+					SettingsStorageFU.Inst.FileBackup.SaveTask(task);
+			}, new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult DeleteAllFileBackups()
+		{
+			return Execute(r =>
+			{
+				FilesUploader.RequireActivated();
+				using (var service = CreateAuthService())
+					service.DeleteAllFiles(SettingsStorage.Inst.Configuration.AgentID.GetValue());
+				SettingsStorageFU.Inst.FileBackup.ClearUploaded();
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// For each path of the job, the files uploaded under it (their newest versions) and
+		/// their size.
+		/// </summary>
+		public ServiceQueryResult<FileBackupStatusInfo> GetFileBackupStatusInfo()
+		{
+			return Execute(r =>
+			{
+				DateTime lastScanUtc;
+				var task = SettingsStorageFU.Inst.FileBackup.GetTask(out lastScanUtc);
+				var uploaded = SettingsStorageFU.Inst.FileBackup.GetUploaded();
+				r.Value = new FileBackupStatusInfo { Task = task, AllDataLoaded = task != null, LastScanUtc = lastScanUtc, RootItems = new FSItemInfo[0] };
+				if (task != null)
+					r.Value.RootItems = Array.ConvertAll(task.Template.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries), path =>
+					{
+						var files = uploaded.Where(x => x.Key.Equals(path, StringComparison.OrdinalIgnoreCase) || x.Key.StartsWith(path.TrimEnd('\\') + "\\", StringComparison.OrdinalIgnoreCase)).ToArray();
+						return new FSItemInfo
+						{
+							Path = path, TotalFiles = files.Length, TotalSize = files.Sum(x => x.Value.Size),
+							Type = File.Exists(FilesUploader.ToLocalPath(path)) ? FileSystemObjectType.File : FileSystemObjectType.Directory
+						};
+					});
+			}, new ServiceQueryResult<FileBackupStatusInfo>());
+		}
+
+		/// <summary>
+		/// The machine's drives; a drive that can't be read is left out.
+		/// </summary>
+		public ServiceQueryResult<TransDriveInfo[]> GetDrives()
+		{
+			return Execute(r => r.Value = DriveInfo.GetDrives().Where(x => x.IsReady).Select(x => new TransDriveInfo { Name = x.Name, Type = x.DriveType }).ToArray(),
+				new ServiceQueryResult<TransDriveInfo[]>());
+		}
+
+		public ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType type, string mask, bool showHidden)
+		{
+			return Execute(r =>
+			{
+				var folder = new DirectoryInfo(FilesUploader.ToLocalPath(path.EndsWith(":") ? path + "\\" : path));
+				var items = new List<TransFileSystemItem>();
+				if ((type & TransFileSystemItemType.Folder) != 0)
+					items.AddRange(folder.GetDirectories().Select(x => Item(x, TransFileSystemItemType.Folder)));
+				if ((type & TransFileSystemItemType.File) != 0)
+					items.AddRange(folder.GetFiles(string.IsNullOrEmpty(mask) ? "*" : mask).Select(x => Item(x, TransFileSystemItemType.File)));
+				r.Value = new TransFolderContent { Items = items.Where(x => showHidden || !x.Hidden).OrderBy(x => x.Name, StringComparer.OrdinalIgnoreCase).ToArray() };
+			}, new ServiceQueryResult<TransFolderContent>());
+		}
+
+		private static TransFileSystemItem Item(FileSystemInfo info, TransFileSystemItemType type)
+		{
+			return new TransFileSystemItem { Name = info.Name, Type = type, Hidden = (info.Attributes & FileAttributes.Hidden) != 0 };
+		}
+
+		public ServiceQueryResult<TransFileServerInfo[]> GetFileServerListFromUms()
+		{
+			return Execute(r =>
+			{
+				int accountId = FilesUploader.RequireActivated();
+				using (var service = CreateAuthService())
+					r.Value = Array.ConvertAll(service.GetFileServers(SettingsStorage.Inst.Configuration.AgentID.GetValue(), accountId) ?? new UMS.SharedTypes.FileServerInfo[0],
+						x => new TransFileServerInfo { AgentId = x.AgentId.ToString(), DisplayName = x.DisplayName });
+			}, new ServiceQueryResult<TransFileServerInfo[]>());
+		}
+
+		public ServiceQueryResult<TransFileSystemItem[]> GetFolderContentFromUms(Guid agentId, int folderId, bool showDeleted)
+		{
+			return Execute(r =>
+			{
+				FilesUploader.RequireActivated();
+				using (var service = CreateAuthService())
+					r.Value = Array.ConvertAll(service.GetUploadedFolderContent(SettingsStorage.Inst.Configuration.AgentID.GetValue(), agentId, folderId, showDeleted) ?? new UMS.SharedTypes.UploadedFileForDownload[0],
+						x => new TransFileSystemItem
+						{
+							Name = x.Name, Id = x.Id, TreeId = x.TreeId,
+							Type = x.EntityType == UMS.SharedTypes.FileSystemObjectType.File ? TransFileSystemItemType.File : TransFileSystemItemType.Folder
+						});
+			}, new ServiceQueryResult<TransFileSystemItem[]>());
+		}
+
+		public ServiceQueryResult StartFilesDownload(DownloadFileSetTask task)
+		{
+			return Execute(r => new FilesDownloader(ConfigItems.DF_UMS_SERVICE_URL, ServiceCore.Instance.CoreErrorManager).Start(task), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<FileDownloadStatusInfo> GetFileDownloadStatusInfo()
+		{
+			return Execute(r => r.Value = FilesDownloader.GetStatus(), new ServiceQueryResult<FileDownloadStatusInfo>());
+		}
+
+		public ServiceQueryResult CancelFilesDownloading()
+		{
+			return Execute(r => FilesDownloader.Cancel(), new ServiceQueryResult());
 		}
 
 		public ServiceQueryResult<CloudStorageInfo[]> GetStorageList()

@@ -9,7 +9,9 @@ namespace TalreRix.AgentBLL.DalServiceObjects.FileUpload
 	/// </summary>
 	public class SettingsStorageFU : SqliteStorage
 	{
-		public const int CurrentVersion = 4;
+		public readonly FileBackupStorage FileBackup;
+
+		public const int CurrentVersion = 5;
 
 		private static readonly object _Lock = new object();
 		private static SettingsStorageFU _Inst;
@@ -40,6 +42,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects.FileUpload
 		private SettingsStorageFU(string fileName)
 			: base(fileName, new FuUpgradeStorage(), CurrentVersion)
 		{
+			FileBackup = new FileBackupStorage(this);
 		}
 	}
 }

@@ -1,0 +1,11 @@
+using System;
+
+namespace TalreRix.SharedLocalBLL.DAL
+{
+	[Flags]
+	public enum TransFileSystemItemType
+	{
+		Folder = 1,
+		File = 2
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace TalreRix.SharedLocalBLL.DAL
+{
+	[Serializable]
+	public class TransFolderContent
+	{
+		public TransFileSystemItem[] Items;
+	}
+}

@@ -1,0 +1,8 @@
+namespace TalreRix.SharedLocalBLL.DALSerializable
+{
+	public enum FileSystemObjectType
+	{
+		File,
+		Directory
+	}
+}
