@@ -13,6 +13,8 @@ namespace TalreRix.GuiTool
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStart;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStop;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentOptions;
+        private System.Windows.Forms.ToolStripMenuItem menuFiles;
+        private System.Windows.Forms.ToolStripMenuItem menuFilesBackupSettings;
         private System.Windows.Forms.ToolStrip toolMain;
         private System.Windows.Forms.ToolStripButton toolRefresh;
         internal System.Windows.Forms.ToolStripButton toolAgentStart;
@@ -48,6 +50,8 @@ namespace TalreRix.GuiTool
             this.menuAgentStart = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentStop = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentOptions = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFiles = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFilesBackupSettings = new System.Windows.Forms.ToolStripMenuItem();
             this.toolMain = new System.Windows.Forms.ToolStrip();
             this.toolRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolAgentStart = new System.Windows.Forms.ToolStripButton();
@@ -71,7 +75,8 @@ namespace TalreRix.GuiTool
             this.menuMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuFile,
             this.menuView,
-            this.menuAgent});
+            this.menuAgent,
+            this.menuFiles});
             this.menuMain.Location = new System.Drawing.Point(0, 0);
             this.menuMain.Name = "menuMain";
             this.menuMain.Size = new System.Drawing.Size(984, 24);
@@ -137,6 +142,19 @@ namespace TalreRix.GuiTool
             this.menuAgentOptions.Name = "menuAgentOptions";
             this.menuAgentOptions.Text = "&Options...";
             this.menuAgentOptions.Click += new System.EventHandler(this.menuAgentOptions_Click);
+            // 
+            // menuFiles
+            // 
+            this.menuFiles.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuFilesBackupSettings});
+            this.menuFiles.Name = "menuFiles";
+            this.menuFiles.Text = "F&iles";
+            // 
+            // menuFilesBackupSettings
+            // 
+            this.menuFilesBackupSettings.Name = "menuFilesBackupSettings";
+            this.menuFilesBackupSettings.Text = "Files &Backup Settings...";
+            this.menuFilesBackupSettings.Click += new System.EventHandler(this.menuFilesBackupSettings_Click);
             // 
             // toolMain
             // 

@@ -13,6 +13,7 @@ using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.SetupFilesBackup;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Utils;
@@ -290,6 +291,17 @@ namespace TalreRix.GuiTool
             var server = Env.GetSelectedObject().Instance;
             if (server != null)
                 Env.ShowOptions(server, AgentOptionTab.Authentication);
+        }
+
+        // Files backup and files download (issue 18)
+
+        private void menuFilesBackupSettings_Click(object sender, EventArgs e)
+        {
+            var server = Env.GetSelectedObject().Instance;
+            if (server == null)
+                return;
+            using (var wizard = WizardManager.CreateFileBackupSettingsWizard(new SetupFilesBackupWizardData(Env, server)))
+                wizard.ShowDialog(this);
         }
     }
 }

@@ -56,5 +56,17 @@ namespace TalreRix.GuiTool.Utils
                 return false;
             }
         }
+
+        /// <summary>
+        /// The reason a passphrase and its confirmation can't be taken, or an empty string.
+        /// </summary>
+        public static string ValidatePassphrase(string passphrase, string confirmation)
+        {
+            if (string.IsNullOrEmpty(passphrase))
+                return "Please specify a passphrase.";
+            if (passphrase != confirmation)
+                return "The passphrase and its confirmation do not match.";
+            return string.Empty;
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.SetupFilesBackup;
 
 namespace TalreRix.GuiTool.Wizards
 {
@@ -39,6 +40,25 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.Size = new System.Drawing.Size(670, 450);
+			return window;
+		}
+
+		/// <summary>
+		/// Title includes the agent host, so data.Server.Agent must be set before calling.
+		/// </summary>
+		public static Form CreateFileBackupSettingsWizard(SetupFilesBackupWizardData data)
+		{
+			var wizardModel = new SetupFilesBackupWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Files Backup Settings - " + data.Server.Agent.Host;
+			window.ColorSchema = WizardColorSchema.WhiteWithNavyHeader;
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = true;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(600, 500);
 			return window;
 		}
 	}

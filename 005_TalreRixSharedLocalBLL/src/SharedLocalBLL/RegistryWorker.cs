@@ -13,6 +13,8 @@ namespace TalreRix.SharedLocalBLL
 
 		public static readonly RegistryWorker Instance = new RegistryWorker();
 
+		public readonly InternalVariables InternalVariables = new InternalVariables();
+
 		private RegistryWorker()
 		{
 		}

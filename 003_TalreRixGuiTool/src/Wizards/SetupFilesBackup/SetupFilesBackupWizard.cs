@@ -1,8 +1,6 @@
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.GuiTool.Engine;
-using TalreRix.GuiTool.Engine.Dispatchers;
-using TalreRix.GuiTool.Strings;
 using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards.SetupFilesBackup.Models;
 using TalreRix.GuiTool.Wizards.SetupFilesBackup.Views;

@@ -14,6 +14,8 @@ namespace TalreRix.SharedLocalBLL.Features
 
 		private readonly HashSet<QuotaCanDo> _Allowed;
 
+		private readonly Dictionary<QuotaLimit, long> _Quotas = new Dictionary<QuotaLimit, long>();
+
 		/// <summary>
 		/// The account's state; no call fills it yet, so it stays that of an unknown account.
 		/// </summary>
@@ -36,6 +38,15 @@ namespace TalreRix.SharedLocalBLL.Features
 		public bool CanDo(QuotaCanDo what)
 		{
 			return _Allowed.Contains(what);
+		}
+
+		/// <summary>
+		/// A quota of the plan; 0 while the plan sets none (or is not known).
+		/// </summary>
+		public long GetQuotaValue(QuotaLimit what)
+		{
+			long value;
+			return _Quotas.TryGetValue(what, out value) ? value : 0;
 		}
 	}
 }

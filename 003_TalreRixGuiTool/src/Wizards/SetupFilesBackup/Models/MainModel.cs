@@ -66,7 +66,11 @@ namespace TalreRix.GuiTool.Wizards.SetupFilesBackup.Models
                 informer.ShowError(error);
             }
 
-            ThreadGuiWorker.Invoke(this._Content.ParentForm, this._Content.UpdateView);
+            ThreadGuiWorker.Invoke(this._Content.ParentForm, () =>
+            {
+                this._Content.UpdateView();
+                base.Load(informer);
+            });
         }
 
         /// <summary>
