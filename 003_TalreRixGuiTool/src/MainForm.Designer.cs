@@ -15,6 +15,7 @@ namespace TalreRix.GuiTool
         internal System.Windows.Forms.ToolStripMenuItem menuAgentOptions;
         private System.Windows.Forms.ToolStripMenuItem menuFiles;
         private System.Windows.Forms.ToolStripMenuItem menuFilesBackupSettings;
+        private System.Windows.Forms.ToolStripMenuItem menuFilesBackupStatus;
         private System.Windows.Forms.ToolStrip toolMain;
         private System.Windows.Forms.ToolStripButton toolRefresh;
         internal System.Windows.Forms.ToolStripButton toolAgentStart;
@@ -52,6 +53,7 @@ namespace TalreRix.GuiTool
             this.menuAgentOptions = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFiles = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFilesBackupSettings = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFilesBackupStatus = new System.Windows.Forms.ToolStripMenuItem();
             this.toolMain = new System.Windows.Forms.ToolStrip();
             this.toolRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolAgentStart = new System.Windows.Forms.ToolStripButton();
@@ -146,7 +148,8 @@ namespace TalreRix.GuiTool
             // menuFiles
             // 
             this.menuFiles.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.menuFilesBackupSettings});
+            this.menuFilesBackupSettings,
+            this.menuFilesBackupStatus});
             this.menuFiles.Name = "menuFiles";
             this.menuFiles.Text = "F&iles";
             // 
@@ -155,6 +158,12 @@ namespace TalreRix.GuiTool
             this.menuFilesBackupSettings.Name = "menuFilesBackupSettings";
             this.menuFilesBackupSettings.Text = "Files &Backup Settings...";
             this.menuFilesBackupSettings.Click += new System.EventHandler(this.menuFilesBackupSettings_Click);
+            // 
+            // menuFilesBackupStatus
+            // 
+            this.menuFilesBackupStatus.Name = "menuFilesBackupStatus";
+            this.menuFilesBackupStatus.Text = "Files Backup &Status...";
+            this.menuFilesBackupStatus.Click += new System.EventHandler(this.menuFilesBackupStatus_Click);
             // 
             // toolMain
             // 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
 using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.Forms.FileBackupStatus;
 using TalreRix.GuiTool.SqlServerInteroperating;
 using TalreRix.GuiTool.TabbedDialogs;
 using TalreRix.GuiTool.TabbedDialogs.Options;
@@ -302,6 +303,15 @@ namespace TalreRix.GuiTool
                 return;
             using (var wizard = WizardManager.CreateFileBackupSettingsWizard(new SetupFilesBackupWizardData(Env, server)))
                 wizard.ShowDialog(this);
+        }
+
+        private void menuFilesBackupStatus_Click(object sender, EventArgs e)
+        {
+            var server = Env.GetSelectedObject().Instance;
+            if (server == null)
+                return;
+            using (var form = new FileBackupStatusForm(server))
+                form.ShowDialog(this);
         }
     }
 }
