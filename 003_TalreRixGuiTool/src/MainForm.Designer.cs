@@ -16,6 +16,8 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuFiles;
         private System.Windows.Forms.ToolStripMenuItem menuFilesBackupSettings;
         private System.Windows.Forms.ToolStripMenuItem menuFilesBackupStatus;
+        private System.Windows.Forms.ToolStripMenuItem menuFilesDownload;
+        private System.Windows.Forms.ToolStripMenuItem menuFilesDownloadStatus;
         private System.Windows.Forms.ToolStrip toolMain;
         private System.Windows.Forms.ToolStripButton toolRefresh;
         internal System.Windows.Forms.ToolStripButton toolAgentStart;
@@ -54,6 +56,8 @@ namespace TalreRix.GuiTool
             this.menuFiles = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFilesBackupSettings = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFilesBackupStatus = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFilesDownload = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFilesDownloadStatus = new System.Windows.Forms.ToolStripMenuItem();
             this.toolMain = new System.Windows.Forms.ToolStrip();
             this.toolRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolAgentStart = new System.Windows.Forms.ToolStripButton();
@@ -149,7 +153,9 @@ namespace TalreRix.GuiTool
             // 
             this.menuFiles.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuFilesBackupSettings,
-            this.menuFilesBackupStatus});
+            this.menuFilesBackupStatus,
+            this.menuFilesDownload,
+            this.menuFilesDownloadStatus});
             this.menuFiles.Name = "menuFiles";
             this.menuFiles.Text = "F&iles";
             // 
@@ -164,6 +170,18 @@ namespace TalreRix.GuiTool
             this.menuFilesBackupStatus.Name = "menuFilesBackupStatus";
             this.menuFilesBackupStatus.Text = "Files Backup &Status...";
             this.menuFilesBackupStatus.Click += new System.EventHandler(this.menuFilesBackupStatus_Click);
+            // 
+            // menuFilesDownload
+            // 
+            this.menuFilesDownload.Name = "menuFilesDownload";
+            this.menuFilesDownload.Text = "&Download Files...";
+            this.menuFilesDownload.Click += new System.EventHandler(this.menuFilesDownload_Click);
+            // 
+            // menuFilesDownloadStatus
+            // 
+            this.menuFilesDownloadStatus.Name = "menuFilesDownloadStatus";
+            this.menuFilesDownloadStatus.Text = "File Download S&tatus...";
+            this.menuFilesDownloadStatus.Click += new System.EventHandler(this.menuFilesDownloadStatus_Click);
             // 
             // toolMain
             // 

@@ -4,6 +4,7 @@ using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Forms.FileBackupStatus;
+using TalreRix.GuiTool.Forms.FileDownloadStatus;
 using TalreRix.GuiTool.SqlServerInteroperating;
 using TalreRix.GuiTool.TabbedDialogs;
 using TalreRix.GuiTool.TabbedDialogs.Options;
@@ -13,6 +14,7 @@ using TalreRix.GuiTool.UserControls.General;
 using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
+using TalreRix.GuiTool.Wizards.DownloadFiles;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.SetupFilesBackup;
 using TalreRix.SharedLocalBLL;
@@ -311,6 +313,34 @@ namespace TalreRix.GuiTool
             if (server == null)
                 return;
             using (var form = new FileBackupStatusForm(server))
+                form.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// A download the wizard started is followed in the File Download Status window.
+        /// </summary>
+        private void menuFilesDownload_Click(object sender, EventArgs e)
+        {
+            var server = Env.GetSelectedObject().Instance;
+            if (server == null)
+                return;
+            var data = new DownloadFilesWizardData(Env.AgentStore, server);
+            using (var wizard = WizardManager.CreateDownloadFilesWizard(data))
+                if (wizard.ShowDialog(this) != DialogResult.OK)
+                    return;
+            ShowFileDownloadStatus(data.DownloadActor);
+        }
+
+        private void menuFilesDownloadStatus_Click(object sender, EventArgs e)
+        {
+            var server = Env.GetSelectedObject().Instance;
+            if (server != null)
+                ShowFileDownloadStatus(server);
+        }
+
+        private void ShowFileDownloadStatus(SqlServerItem server)
+        {
+            using (var form = new FileDownloadStatusForm(Env.AgentStore, server))
                 form.ShowDialog(this);
         }
     }

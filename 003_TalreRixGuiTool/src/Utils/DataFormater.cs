@@ -33,6 +33,20 @@ namespace TalreRix.GuiTool.Utils
         }
 
         /// <summary>
+        /// "2 h 5 min", "5 min 3 s" or "3 s"; a negative span reads as 0 s.
+        /// </summary>
+        public static string GetFormatRemainingTime(TimeSpan time)
+        {
+            if (time < TimeSpan.Zero)
+                time = TimeSpan.Zero;
+            if (time.TotalHours >= 1)
+                return string.Format("{0} h {1} min", (int)time.TotalHours, time.Minutes);
+            if (time.TotalMinutes >= 1)
+                return string.Format("{0} min {1} s", time.Minutes, time.Seconds);
+            return string.Format("{0} s", time.Seconds);
+        }
+
+        /// <summary>
         /// How much of the original size the stored file takes, in percent; 0 for an empty backup.
         /// </summary>
         public static double GetRatio(long storedSize, long originalSize)

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
+using TalreRix.GuiTool.Wizards.DownloadFiles;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.SetupFilesBackup;
 
@@ -59,6 +60,21 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = true;
 			window.MinimizeBox = false;
 			window.MinimumSize = new System.Drawing.Size(600, 500);
+			return window;
+		}
+
+		public static Form CreateDownloadFilesWizard(DownloadFilesWizardData data)
+		{
+			var wizardModel = new DownloadFilesWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Download Files";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(500, 370);
 			return window;
 		}
 	}
