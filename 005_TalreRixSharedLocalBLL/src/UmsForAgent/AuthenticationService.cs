@@ -72,9 +72,9 @@ namespace UmsForAgent
 
 		[SoapDocumentMethod(ServiceNamespace + "CommitFiles", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
 			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-		public void CommitFiles(Guid componentId, UMS.SharedTypes.CommittedFile[] files)
+		public void CommitFiles(Guid componentId, UMS.SharedTypes.CommittedFile[] files, int expireAfterDays)
 		{
-			Invoke("CommitFiles", new object[] { componentId, files });
+			Invoke("CommitFiles", new object[] { componentId, files, expireAfterDays });
 		}
 
 		[SoapDocumentMethod(ServiceNamespace + "DeleteAllFiles", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,

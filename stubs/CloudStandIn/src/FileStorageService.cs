@@ -7,7 +7,8 @@
 // State, under <data>:
 //   storages.txt                  the regions, a line each: id<TAB>name (a try's set-up writes it)
 //   files/<agent>/agent.txt       the agent's account id, display name and chosen region
-//   files/<agent>/versions.txt    the committed versions, a line each (see Version)
+//   files/<agent>/versions.txt    the committed versions, a line each (see Version); a version
+//                                 replaced longer ago than the uploader's expiry is dropped
 //   files/<agent>/paths.txt       the folders and files of its tree; line number = item id
 //   files/<agent>/blobs/<blob>    the uploaded contents (as the agent sent them: encrypted)
 //   files/<agent>/pending/<blob>  a version started and not yet committed
@@ -194,6 +195,25 @@ namespace CloudStandIn
 				Console.WriteLine("File kept: agent {0}, {1} ({2} bytes)", agent, version.FullName, version.Size);
 			}
 			File.WriteAllLines(Path.Combine(Folder(agent), "paths.txt"), paths);
+			int days;
+			if (int.TryParse(Value(request, "expireAfterDays"), out days) && days > 0)
+				Expire(agent, DateTime.UtcNow.AddDays(-days));
+		}
+
+		/// <summary>
+		/// Drops the versions that a newer one replaced before the date, and their blobs; the
+		/// newest version of a file is never dropped.
+		/// </summary>
+		void Expire(Guid agent, DateTime replacedBeforeUtc)
+		{
+			var versions = ReadVersions(agent);
+			var kept = versions.Where((v, i) => !versions.Skip(i + 1).Any(x => x.FullName == v.FullName && x.UploadedUtc < replacedBeforeUtc)).ToArray();
+			if (kept.Length == versions.Length)
+				return;
+			foreach (var version in versions.Except(kept))
+				File.Delete(Path.Combine(Folder(agent, "blobs"), version.BlobId));
+			File.WriteAllLines(Path.Combine(Folder(agent), "versions.txt"), kept.Select(x => x.ToString()));
+			Console.WriteLine("Versions expired: agent {0}, {1}", agent, versions.Length - kept.Length);
 		}
 
 		IEnumerable<XElement[]> GetFileServers(string accountId)

@@ -112,7 +112,7 @@ namespace TalreRix.AgentBLL.FilesBackup
 							committed.Add(new CommittedFile { FullName = changed[done].Key, BlobName = started[done].BlobId });
 						}
 					}
-					service.CommitFiles(agentId, committed.ToArray());
+					service.CommitFiles(agentId, committed.ToArray(), task.ExpireAfterDays);
 					for (int i = 0; i < done; i++)
 						storage.SaveUploaded(changed[i].Key, changed[i].Value.Length, changed[i].Value.LastWriteTimeUtc, started[i].BlobId);
 					return committed.Count;
