@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
 using TalreRix.AgentBLL.FilesBackup;
@@ -71,15 +72,19 @@ namespace TalreRix.Tests.FilesBackup
 			return new FilesUploader(ServiceUrl, new ErrorManager(new IErrorListener[0]));
 		}
 
+		/// <summary>
+		/// The download job as the agent starts it, followed to its end.
+		/// </summary>
 		FileDownloadStatusInfo Download(string target, OverwriteFilesVariant rule, string passphrase)
 		{
-			var task = new DownloadFileSetTask
+			new FilesDownloader(ServiceUrl, new ErrorManager(new IErrorListener[0])).Start(new DownloadFileSetTask
 			{
 				AgentId = SettingsStorage.Inst.Configuration.AgentID.GetValue(), ItemIds = new[] { TreePath(_Data) }, Passphrase = passphrase,
 				TargetFolder = target, TruncatedPath = DownloadFileSetTask.GetCommonAncestor(new[] { TreePath(_Data) }), OverwriteFilesMode = rule
-			};
-			var status = new FileDownloadStatusInfo { Task = task };
-			new FilesDownloader(ServiceUrl, new ErrorManager(new IErrorListener[0])).Download(status);
+			});
+			var status = FilesDownloader.GetStatus();
+			for (int i = 0; i < 100 && (status.Task.Status == DownloadFileSetTaskStatus.Pending || status.Task.Status == DownloadFileSetTaskStatus.Downloading); i++)
+				Thread.Sleep(100);
 			return status;
 		}
 
@@ -116,7 +121,7 @@ namespace TalreRix.Tests.FilesBackup
 			Directory.CreateDirectory(Path.Combine(target, "data"));
 			File.WriteAllText(Path.Combine(target, "data", "a.txt"), "kept");
 
-			Assert.Equal(DownloadFileSetTaskStatus.Error, Download(target, OverwriteFilesVariant.Overwrite, "wrong").Task.Status);
+			Assert.Throws<KnownException>(() => Download(target, OverwriteFilesVariant.Overwrite, "wrong"));
 			Assert.Equal("kept", File.ReadAllText(Path.Combine(target, "data", "a.txt")));
 
 			var status = Download(target, OverwriteFilesVariant.KeepExisting, _Task.Passphrase);

@@ -9,6 +9,7 @@ using TalreRix.RepositoryBLL.Interfaces;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.Utils;
+using UMS.SharedTypes;
 using UmsForAgent;
 
 namespace TalreRix.AgentBLL.FilesBackup
@@ -58,26 +59,48 @@ namespace TalreRix.AgentBLL.FilesBackup
 		}
 
 		/// <summary>
-		/// Starts the job in the background; refused while another runs.
+		/// Starts the job in the background; refused while another runs, and when the files were
+		/// encrypted with another passphrase.
 		/// </summary>
 		public void Start(DownloadFileSetTask task)
 		{
 			FilesUploader.RequireActivated();
 			lock (_Lock)
+				if (IsRunning())
+					throw new KnownException("A File Download Job is already running on this agent. Simultaneous downloads are not supported.");
+			var files = GetFiles(task);
+			FileDownloadStatusInfo status;
+			lock (_Lock)
 			{
 				if (IsRunning())
 					throw new KnownException("A File Download Job is already running on this agent. Simultaneous downloads are not supported.");
 				task.Status = DownloadFileSetTaskStatus.Pending;
-				_Status = new FileDownloadStatusInfo { Task = task, RemainingTimeTicks = -1 };
+				status = _Status = new FileDownloadStatusInfo { Task = task, RemainingTimeTicks = -1, RemainingFiles = files.Length, RemainingDataLength = files.Sum(x => x.Size) };
 				_Canceled = false;
 			}
-			ThreadWorker.CreateBackgroundThread(() => Download(_Status)).Start();
+			ThreadWorker.CreateBackgroundThread(() => Download(status, files)).Start();
 		}
 
 		/// <summary>
-		/// Runs the job to its end, in the status given.
+		/// The chosen version of each file of the job's items.
 		/// </summary>
-		public void Download(FileDownloadStatusInfo status)
+		private DownloadedFileInfo[] GetFiles(DownloadFileSetTask task)
+		{
+			using (var service = new AuthenticationService(_ServiceUrl))
+			{
+				var files = service.GetFilesForDownload(SettingsStorage.Inst.Configuration.AgentID.GetValue(), task.AgentId, task.ItemIds,
+					task.VersionType == DownloadFilesVersionType.PointInTime ? task.PointInTime.ToUniversalTime() : DateTime.MaxValue) ?? new DownloadedFileInfo[0];
+				string passphraseHash = Cryptography.GetMd5Hash(task.Passphrase ?? string.Empty);
+				if (files.Any(x => x.PassphraseHash != passphraseHash))
+					throw new KnownException("The passphrase is not the one the files were encrypted with.");
+				return files;
+			}
+		}
+
+		/// <summary>
+		/// Fetches the files, in the status given, to the job's end.
+		/// </summary>
+		private void Download(FileDownloadStatusInfo status, DownloadedFileInfo[] files)
 		{
 			var task = status.Task;
 			try
@@ -85,13 +108,6 @@ namespace TalreRix.AgentBLL.FilesBackup
 				var agentId = SettingsStorage.Inst.Configuration.AgentID.GetValue();
 				using (var service = new AuthenticationService(_ServiceUrl))
 				{
-					var files = service.GetFilesForDownload(agentId, task.AgentId, task.ItemIds,
-						task.VersionType == DownloadFilesVersionType.PointInTime ? task.PointInTime.ToUniversalTime() : DateTime.MaxValue) ?? new UMS.SharedTypes.DownloadedFileInfo[0];
-					string passphraseHash = Cryptography.GetMd5Hash(task.Passphrase ?? string.Empty);
-					if (files.Any(x => x.PassphraseHash != passphraseHash))
-						throw new KnownException("The passphrase is not the one the files were encrypted with.");
-					status.RemainingFiles = files.Length;
-					status.RemainingDataLength = files.Sum(x => x.Size);
 					long total = Math.Max(status.RemainingDataLength, 1);
 					var watch = Stopwatch.StartNew();
 					lock (_Lock)

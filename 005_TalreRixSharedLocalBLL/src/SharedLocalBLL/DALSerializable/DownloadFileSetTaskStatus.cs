@@ -1,17 +1,18 @@
 namespace TalreRix.SharedLocalBLL.DALSerializable
 {
 	/// <summary>
-	/// Unknown: the agent has no download job.
+	/// Unknown (NotStarted): the agent runs no download job; Completed (Success): the last one
+	/// ended with all its files.
 	/// </summary>
 	public enum DownloadFileSetTaskStatus
 	{
-		Unknown,
-		NotStarted,
+		Unknown = 0,
+		NotStarted = Unknown,
 		Pending,
 		Downloading,
 		WaitingToResume,
 		Completed,
-		Success,
+		Success = Completed,
 		Canceled,
 		Error
 	}
