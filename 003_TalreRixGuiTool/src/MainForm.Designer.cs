@@ -18,6 +18,13 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuFilesBackupStatus;
         private System.Windows.Forms.ToolStripMenuItem menuFilesDownload;
         private System.Windows.Forms.ToolStripMenuItem menuFilesDownloadStatus;
+        // account: activation, the Help menu
+        internal System.Windows.Forms.ToolStripMenuItem menuAgentActivate;
+        internal System.Windows.Forms.ToolStripMenuItem menuAgentDeactivate;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerReactivate;
+        private System.Windows.Forms.ToolStripMenuItem menuHelp;
+        private System.Windows.Forms.ToolStripMenuItem menuHelpCheckUpdates;
+        private System.Windows.Forms.ToolStripMenuItem menuHelpAbout;
         private System.Windows.Forms.ToolStrip toolMain;
         private System.Windows.Forms.ToolStripButton toolRefresh;
         internal System.Windows.Forms.ToolStripButton toolAgentStart;
@@ -58,6 +65,12 @@ namespace TalreRix.GuiTool
             this.menuFilesBackupStatus = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFilesDownload = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFilesDownloadStatus = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgentActivate = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgentDeactivate = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerReactivate = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuHelp = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuHelpCheckUpdates = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuHelpAbout = new System.Windows.Forms.ToolStripMenuItem();
             this.toolMain = new System.Windows.Forms.ToolStrip();
             this.toolRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolAgentStart = new System.Windows.Forms.ToolStripButton();
@@ -82,7 +95,8 @@ namespace TalreRix.GuiTool
             this.menuFile,
             this.menuView,
             this.menuAgent,
-            this.menuFiles});
+            this.menuFiles,
+            this.menuHelp});
             this.menuMain.Location = new System.Drawing.Point(0, 0);
             this.menuMain.Name = "menuMain";
             this.menuMain.Size = new System.Drawing.Size(984, 24);
@@ -127,7 +141,9 @@ namespace TalreRix.GuiTool
             this.menuAgent.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuAgentStart,
             this.menuAgentStop,
-            this.menuAgentOptions});
+            this.menuAgentOptions,
+            this.menuAgentActivate,
+            this.menuAgentDeactivate});
             this.menuAgent.Name = "menuAgent";
             this.menuAgent.Text = "&Agent";
             // 
@@ -183,6 +199,38 @@ namespace TalreRix.GuiTool
             this.menuFilesDownloadStatus.Text = "File Download S&tatus...";
             this.menuFilesDownloadStatus.Click += new System.EventHandler(this.menuFilesDownloadStatus_Click);
             // 
+            // menuAgentActivate
+            // 
+            this.menuAgentActivate.Name = "menuAgentActivate";
+            this.menuAgentActivate.Text = "&Activate SQL Cloud Backup...";
+            this.menuAgentActivate.Click += new System.EventHandler(this.menuAgentActivate_Click);
+            // 
+            // menuAgentDeactivate
+            // 
+            this.menuAgentDeactivate.Name = "menuAgentDeactivate";
+            this.menuAgentDeactivate.Text = "&Deactivate agent...";
+            this.menuAgentDeactivate.Click += new System.EventHandler(this.menuAgentDeactivate_Click);
+            // 
+            // menuHelp
+            // 
+            this.menuHelp.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuHelpCheckUpdates,
+            this.menuHelpAbout});
+            this.menuHelp.Name = "menuHelp";
+            this.menuHelp.Text = "&Help";
+            // 
+            // menuHelpCheckUpdates
+            // 
+            this.menuHelpCheckUpdates.Name = "menuHelpCheckUpdates";
+            this.menuHelpCheckUpdates.Text = "Check for &Updates...";
+            this.menuHelpCheckUpdates.Click += new System.EventHandler(this.menuHelpCheckUpdates_Click);
+            // 
+            // menuHelpAbout
+            // 
+            this.menuHelpAbout.Name = "menuHelpAbout";
+            this.menuHelpAbout.Text = "&About...";
+            this.menuHelpAbout.Click += new System.EventHandler(this.menuHelpAbout_Click);
+            // 
             // toolMain
             // 
             this.toolMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -236,7 +284,8 @@ namespace TalreRix.GuiTool
             this.menuTreeServerStop,
             this.menuTreeServerRefresh,
             this.menuTreeServerEdit,
-            this.menuTreeServerDelete});
+            this.menuTreeServerDelete,
+            this.menuTreeServerReactivate});
             this.menuTreeServer.Name = "menuTreeServer";
             this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
             // 
@@ -269,6 +318,12 @@ namespace TalreRix.GuiTool
             this.menuTreeServerDelete.Name = "menuTreeServerDelete";
             this.menuTreeServerDelete.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.DeleteRegistration;
             this.menuTreeServerDelete.Text = "&Delete Registration...";
+            // 
+            // menuTreeServerReactivate
+            // 
+            this.menuTreeServerReactivate.Name = "menuTreeServerReactivate";
+            this.menuTreeServerReactivate.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Reactivate;
+            this.menuTreeServerReactivate.Text = "Re&activate...";
             // 
             // MA
             // 

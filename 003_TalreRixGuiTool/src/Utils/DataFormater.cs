@@ -20,16 +20,36 @@ namespace TalreRix.GuiTool.Utils
         /// </summary>
         public static string GetFormatSize(long size)
         {
+            int unit;
+            double value = InUnit(size, out unit);
+            return unit == 0
+                ? string.Format("{0} {1}", size, SizeUnits[0])
+                : string.Format("{0:0.##} {1}", value, SizeUnits[unit]);
+        }
+
+        /// <summary>
+        /// The size in its unit, rounded to a whole number: 26843545600 gives "25 GB".
+        /// </summary>
+        public static string GetFormatSizeWithRound(long size)
+        {
+            int unit;
+            double value = InUnit(size, out unit);
+            return string.Format("{0:0} {1}", value, SizeUnits[unit]);
+        }
+
+        /// <summary>
+        /// The size in the largest unit (of SizeUnits) it reaches.
+        /// </summary>
+        private static double InUnit(long size, out int unit)
+        {
             double value = size;
-            int unit = 0;
+            unit = 0;
             while (Math.Abs(value) >= 1024 && unit < SizeUnits.Length - 1)
             {
                 value /= 1024;
                 unit++;
             }
-            return unit == 0
-                ? string.Format("{0} {1}", size, SizeUnits[0])
-                : string.Format("{0:0.##} {1}", value, SizeUnits[unit]);
+            return value;
         }
 
         /// <summary>

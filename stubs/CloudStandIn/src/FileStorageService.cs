@@ -1,12 +1,10 @@
 // Part of CloudStandIn, the loopback stand-in for the vendor's cloud (see Program.cs): the
 // user-management service's file storage, where the agents' file backup keeps the files it
-// uploads, each change a new version, and the files download lists and fetches them; and the
-// storage regions the account may choose from. SOAP 1.1 the way the client proxy (005,
-// UmsForAgent.AuthenticationService) sends it.
+// uploads, each change a new version, and the files download lists and fetches them. SOAP 1.1 the
+// way the client proxy (005, UmsForAgent.AuthenticationService) sends it.
 //
 // State, under <data>:
-//   storages.txt                  the regions, a line each: id<TAB>name (a try's set-up writes it)
-//   files/<agent>/agent.txt       the agent's account id, display name and chosen region
+//   files/<agent>/agent.txt       the agent's account id and display name
 //   files/<agent>/versions.txt    the committed versions, a line each (see Version); a version
 //                                 replaced longer ago than the uploader's expiry is dropped
 //   files/<agent>/paths.txt       the folders and files of its tree; line number = item id
@@ -70,8 +68,6 @@ namespace CloudStandIn
 				Guid agent = request.Element(Tns + "componentId") != null ? new Guid(Value(request, "componentId")) : Guid.Empty;
 				switch (operation)
 				{
-					case "GetAvailableStorages": return Result(operation, GetStorages(agent));
-					case "SetCurrentStorage": SaveAgent(agent, null, null, Value(request, "storageId")); return Result(operation, null);
 					case "ValidateFilesPassphrase": return Result(operation, ValidatePassphrase(agent, Value(request, "passphraseHash")));
 					case "StartUploadingFiles": return Result(operation, StartUploading(agent, request));
 					case "UploadFileBlob":
@@ -118,20 +114,6 @@ namespace CloudStandIn
 			}
 		}
 
-		IEnumerable<XElement[]> GetStorages(Guid agent)
-		{
-			string file = Path.Combine(_Data, "storages.txt");
-			if (!File.Exists(file))
-				yield break;
-			string[] info = ReadAgent(agent);
-			var regions = File.ReadAllLines(file).Where(x => x.Contains('\t')).Select(x => x.Split('\t')).ToArray();
-			// An agent that chose none has the first region.
-			string selected = info[2] != string.Empty ? info[2] : regions.Select(x => x[0]).FirstOrDefault();
-			foreach (var region in regions)
-				yield return Fields("Id", region[0], "Name", region[1], "UploadSpeed", 0, "DownloadSpeed", 0, "IsSelected", region[0] == selected,
-					"ServiceContainerUrl", string.Empty, "TestBlobName", string.Empty);
-		}
-
 		/// <summary>
 		/// UmsFailReason: 0 when no file is kept yet or the kept ones were encrypted with this
 		/// passphrase, else WrongEncryptionPassword (103).
@@ -148,7 +130,7 @@ namespace CloudStandIn
 		/// </summary>
 		IEnumerable<XElement[]> StartUploading(Guid agent, XElement request)
 		{
-			SaveAgent(agent, Value(request, "accountId"), Value(request, "displayName"), null);
+			SaveAgent(agent, Value(request, "accountId"), Value(request, "displayName"));
 			var last = LastVersions(ReadVersions(agent));
 			foreach (var file in request.Element(Tns + "files").Elements())
 			{
@@ -163,9 +145,7 @@ namespace CloudStandIn
 				version.BlobId = same ? kept.BlobId : Guid.NewGuid().ToString("N");
 				if (!same)
 					File.WriteAllText(Path.Combine(Folder(agent, "pending"), version.BlobId), version.ToString());
-				int storage;
-				int.TryParse(ReadAgent(agent)[2], out storage);
-				yield return Fields("BlobId", version.BlobId, "StorageId", storage, "WasUploaded", same);
+				yield return Fields("BlobId", version.BlobId, "StorageId", 0, "WasUploaded", same);
 			}
 		}
 
@@ -290,18 +270,17 @@ namespace CloudStandIn
 		}
 
 		/// <summary>
-		/// Account id, display name, chosen region; empty where not known.
+		/// Account id and display name; empty where not known.
 		/// </summary>
 		string[] ReadAgent(Guid agent)
 		{
-			var lines = ReadLines(agent, "agent.txt").Concat(new[] { string.Empty, string.Empty, string.Empty }).ToArray();
-			return new[] { lines[0], lines[1], lines[2] };
+			var lines = ReadLines(agent, "agent.txt").Concat(new[] { string.Empty, string.Empty }).ToArray();
+			return new[] { lines[0], lines[1] };
 		}
 
-		void SaveAgent(Guid agent, string accountId, string displayName, string storageId)
+		void SaveAgent(Guid agent, string accountId, string displayName)
 		{
-			var info = ReadAgent(agent);
-			File.WriteAllLines(Path.Combine(Folder(agent), "agent.txt"), new[] { accountId ?? info[0], displayName ?? info[1], storageId ?? info[2] });
+			File.WriteAllLines(Path.Combine(Folder(agent), "agent.txt"), new[] { accountId, displayName });
 		}
 
 		string Folder(Guid agent, string sub = "")
@@ -363,7 +342,6 @@ namespace CloudStandIn
 		{
 			switch (operation)
 			{
-				case "GetAvailableStorages": return "StorageInfo";
 				case "StartUploadingFiles": return "StartUploadingFilesResult_File";
 				case "GetFileServers": return "FileServerInfo";
 				case "GetUploadedFolderContent": return "UploadedFileForDownload";

@@ -6,7 +6,8 @@
 //  - the published setup archives themselves (GET /updates/<version>.zip);
 //  - the error-report service (POST /ErrorReportService.asmx): each report, form or XML, is kept
 //    as a file in <data>/reports;
-//  - the file storage of the agents' file backup and the storage regions (FileStorageService.cs).
+//  - the user-management service's account operations (AccountService.cs);
+//  - the file storage of the agents' file backup (FileStorageService.cs).
 // Anything else is answered 404.
 using System;
 using System.IO;
@@ -34,6 +35,7 @@ namespace CloudStandIn
 
 			var versions = new PublishedVersions(options.DataFolder);
 			var updates = new UpdateService(versions, options.MinUploadVersion);
+			var accounts = new AccountService(options.DataFolder);
 			var files = new FileStorageService(options.DataFolder);
 			string reports = Path.Combine(options.DataFolder, "reports");
 			Directory.CreateDirectory(reports);
@@ -48,11 +50,11 @@ namespace CloudStandIn
 			while (true)
 			{
 				HttpListenerContext context = listener.GetContext();
-				new Thread(() => Serve(context, baseUrl, versions, updates, files, reports)) { IsBackground = true }.Start();
+				new Thread(() => Serve(context, baseUrl, versions, updates, accounts, files, reports)) { IsBackground = true }.Start();
 			}
 		}
 
-		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, FileStorageService files, string reports)
+		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, AccountService accounts, FileStorageService files, string reports)
 		{
 			HttpListenerRequest request = context.Request;
 			HttpListenerResponse response = context.Response;
@@ -63,8 +65,9 @@ namespace CloudStandIn
 				if (request.HttpMethod == "POST" && path.Equals("/AuthenticationService.asmx", StringComparison.OrdinalIgnoreCase))
 				{
 					bool fault;
-					string answer = files.AnswerSoap(request.Headers["SOAPAction"] ?? string.Empty, body, out fault)
-						?? updates.Answer(request.Headers["SOAPAction"] ?? string.Empty, body, baseUrl, out fault);
+					string action = request.Headers["SOAPAction"] ?? string.Empty;
+					string answer = AccountService.Handles(action) ? accounts.Answer(action, body, out fault)
+						: files.AnswerSoap(action, body, out fault) ?? updates.Answer(action, body, baseUrl, out fault);
 					response.StatusCode = fault ? 500 : 200;
 					Write(response, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(answer));
 				}

@@ -48,7 +48,8 @@ namespace TalreRix.AgentBLL.Connectivity
 					Version = RepositoryBLL.AppInfo.Version,
 					AccessMode = mode,
 					AgentId = mode == ServiceAccessMode.Normal && SettingsStorage.Inst != null ? SettingsStorage.Inst.Configuration.AgentID.GetValue() : Guid.Empty,
-					AccountId = mode == ServiceAccessMode.Normal && SettingsStorage.Inst != null ? SettingsStorage.Inst.Configuration.AccountId.GetValue() : 0
+					AccountId = mode == ServiceAccessMode.Normal && SettingsStorage.Inst != null ? SettingsStorage.Inst.Configuration.AccountId.GetValue() : 0,
+					Account = mode == ServiceAccessMode.Normal && SettingsStorage.Inst != null ? SettingsStorage.Inst.Configuration.GetAccountState(DateTime.UtcNow) : null
 				},
 				Error = mode == ServiceAccessMode.Normal ? null : ServiceManager.SafeModeErrorMessage,
 				FailReason = mode == ServiceAccessMode.Normal ? ServiceFailReason.None : ServiceFailReason.ServerUnavailable
@@ -507,6 +508,38 @@ namespace TalreRix.AgentBLL.Connectivity
 					throw new KnownException(tester.ErrorMessage);
 				r.Value = new StorageSpeedTestResult { UploadSpeed = tester.UploadSpeed, DownloadSpeed = tester.DownloadSpeed };
 			}, new ServiceQueryResult<StorageSpeedTestResult>());
+		}
+
+		// account: activation, deactivation and the plan's upgrade (AccountActivator)
+
+		public ServiceQueryResult ActivateAgent(string login, string password)
+		{
+			return Execute(r => Account().Activate(login, password), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult RegisterAccount(UserInfoForRegistration info)
+		{
+			return Execute(r => Account().Register(info), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult RestorePassword(string email)
+		{
+			return Execute(r => Account().RestorePassword(email), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeactivateAgent(DeactivationMethod method)
+		{
+			return Execute(r => Account().Deactivate(method), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult UpgradeToAzurePlan(int storageId)
+		{
+			return Execute(r => Account().UpgradeToAzurePlan(storageId), new ServiceQueryResult());
+		}
+
+		private static AccountActivator Account()
+		{
+			return new AccountActivator(SettingsStorage.Inst.Configuration, ConfigItems.DF_UMS_SERVICE_URL);
 		}
 
 		private static UMS.SharedTypes.StorageInfo[] GetAvailableStorages()

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Features;
 
 namespace TalreRix.AgentBLL.DAL
 {
@@ -18,7 +19,7 @@ namespace TalreRix.AgentBLL.DAL
 
 		public readonly ConfigItem<Guid> AgentID;
 
-		public readonly ConfigItem<bool> SendReportsFromAgent;
+		public readonly ConfigItem<bool> DoNotSendErrorReports;
 
 		/// <summary>
 		/// 0 until the agent is activated: an agent never activated has no plan.
@@ -77,7 +78,7 @@ namespace TalreRix.AgentBLL.DAL
 		{
 			_Storage = storage;
 			AgentID = new ConfigItem<Guid>(this, 1, Guid.Empty);
-			SendReportsFromAgent = new ConfigItem<bool>(this, 2, true);
+			DoNotSendErrorReports = new ConfigItem<bool>(this, AgentOption.DoNotSendErrorReports, false);
 			NotificationSettings = new ConfigItem<string>(this, 3, string.Empty);
 			AccountId = new ConfigItem<int>(this, 101, 0);
 			PlanIsTrial = new ConfigItem<bool>(this, 102, false);
@@ -97,6 +98,16 @@ namespace TalreRix.AgentBLL.DAL
 		public static bool IsAccountState(int id)
 		{
 			return id >= 101 && id <= 108;
+		}
+
+		/// <summary>
+		/// The account's state (ids 101 to 108) as the GUI reads it; a login (201) makes the
+		/// account a registered one.
+		/// </summary>
+		public AccountStateInfo GetAccountState(DateTime nowUtc)
+		{
+			return AccountStateInfo.Create(AccountId.GetValue(), PlanIsTrial.GetValue(), PlanPeriodEndUtc.GetValue(), PlanGracePeriodEndUtc.GetValue(),
+				UsedDiskSpace.GetValue(), DiskSpaceQuota.GetValue(), GetOption(AgentOption.Login), nowUtc);
 		}
 
 		/// <summary>
@@ -126,5 +137,18 @@ namespace TalreRix.AgentBLL.DAL
 				command.ExecuteNonQuery();
 			}
 		}
-	}
+	
+		/// <summary>
+		/// The option reads as its default again (deactivation clears the account's state).
+		/// </summary>
+		public void ClearOption(int id)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("DELETE FROM Configuration WHERE Id = @id", connection))
+			{
+				command.Parameters.AddWithValue("@id", id);
+				command.ExecuteNonQuery();
+			}
+		}
+}
 }
