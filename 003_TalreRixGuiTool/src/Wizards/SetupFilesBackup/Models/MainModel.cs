@@ -66,11 +66,7 @@ namespace TalreRix.GuiTool.Wizards.SetupFilesBackup.Models
                 informer.ShowError(error);
             }
 
-            ThreadGuiWorker.Invoke(this._Content.ParentForm, () =>
-            {
-                this._Content.UpdateView();
-                base.Load(informer);
-            });
+            ThreadGuiWorker.Invoke(this._Content.ParentForm, this._Content.UpdateView);
         }
 
         /// <summary>
