@@ -13,6 +13,11 @@ namespace TalreRix.GuiTool
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStart;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStop;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentOptions;
+        private System.Windows.Forms.ToolStripMenuItem menuFiles;
+        private System.Windows.Forms.ToolStripMenuItem menuFilesBackupSettings;
+        private System.Windows.Forms.ToolStripMenuItem menuFilesBackupStatus;
+        private System.Windows.Forms.ToolStripMenuItem menuFilesDownload;
+        private System.Windows.Forms.ToolStripMenuItem menuFilesDownloadStatus;
         // account: activation, the Help menu
         internal System.Windows.Forms.ToolStripMenuItem menuAgentActivate;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentDeactivate;
@@ -63,6 +68,11 @@ namespace TalreRix.GuiTool
             this.menuAgentStart = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentStop = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentOptions = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFiles = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFilesBackupSettings = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFilesBackupStatus = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFilesDownload = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFilesDownloadStatus = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentActivate = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentDeactivate = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerReactivate = new System.Windows.Forms.ToolStripMenuItem();
@@ -100,6 +110,7 @@ namespace TalreRix.GuiTool
             this.menuFile,
             this.menuView,
             this.menuAgent,
+            this.menuFiles,
             this.menuHelp});
             this.menuMain.Location = new System.Drawing.Point(0, 0);
             this.menuMain.Name = "menuMain";
@@ -168,6 +179,40 @@ namespace TalreRix.GuiTool
             this.menuAgentOptions.Name = "menuAgentOptions";
             this.menuAgentOptions.Text = "&Options...";
             this.menuAgentOptions.Click += new System.EventHandler(this.menuAgentOptions_Click);
+            // 
+            // menuFiles
+            // 
+            this.menuFiles.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuFilesBackupSettings,
+            this.menuFilesBackupStatus,
+            this.menuFilesDownload,
+            this.menuFilesDownloadStatus});
+            this.menuFiles.Name = "menuFiles";
+            this.menuFiles.Text = "F&iles";
+            // 
+            // menuFilesBackupSettings
+            // 
+            this.menuFilesBackupSettings.Name = "menuFilesBackupSettings";
+            this.menuFilesBackupSettings.Text = "Files &Backup Settings...";
+            this.menuFilesBackupSettings.Click += new System.EventHandler(this.menuFilesBackupSettings_Click);
+            // 
+            // menuFilesBackupStatus
+            // 
+            this.menuFilesBackupStatus.Name = "menuFilesBackupStatus";
+            this.menuFilesBackupStatus.Text = "Files Backup &Status...";
+            this.menuFilesBackupStatus.Click += new System.EventHandler(this.menuFilesBackupStatus_Click);
+            // 
+            // menuFilesDownload
+            // 
+            this.menuFilesDownload.Name = "menuFilesDownload";
+            this.menuFilesDownload.Text = "&Download Files...";
+            this.menuFilesDownload.Click += new System.EventHandler(this.menuFilesDownload_Click);
+            // 
+            // menuFilesDownloadStatus
+            // 
+            this.menuFilesDownloadStatus.Name = "menuFilesDownloadStatus";
+            this.menuFilesDownloadStatus.Text = "File Download S&tatus...";
+            this.menuFilesDownloadStatus.Click += new System.EventHandler(this.menuFilesDownloadStatus_Click);
             // 
             // menuAgentActivate
             // 

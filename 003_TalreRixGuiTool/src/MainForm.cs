@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
 using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.Forms.FileBackupStatus;
+using TalreRix.GuiTool.Forms.FileDownloadStatus;
 using TalreRix.GuiTool.Forms.NagScreen;
 using TalreRix.GuiTool.SqlServerInteroperating;
 using TalreRix.GuiTool.TabbedDialogs;
@@ -15,7 +17,9 @@ using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
+using TalreRix.GuiTool.Wizards.DownloadFiles;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.SetupFilesBackup;
 using TalreRix.GuiTool.Wizards.UpgradeToAzure;
 using TalreRix.GuiTool.Wizards.RunScheduledBackup;
 using TalreRix.GuiTool.Wizards.Scheduler;
@@ -590,6 +594,54 @@ namespace TalreRix.GuiTool
             var server = Env.GetSelectedObject().Instance;
             if (server != null)
                 Env.ShowOptions(server, AgentOptionTab.Authentication);
+        }
+
+        // Files backup and files download (issue 18)
+
+        private void menuFilesBackupSettings_Click(object sender, EventArgs e)
+        {
+            var server = Env.GetSelectedObject().Instance;
+            if (server == null)
+                return;
+            using (var wizard = WizardManager.CreateFileBackupSettingsWizard(new SetupFilesBackupWizardData(Env, server)))
+                wizard.ShowDialog(this);
+        }
+
+        private void menuFilesBackupStatus_Click(object sender, EventArgs e)
+        {
+            var server = Env.GetSelectedObject().Instance;
+            if (server == null)
+                return;
+            using (var form = new FileBackupStatusForm(server))
+                form.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// A download the wizard started is followed in the File Download Status window.
+        /// </summary>
+        private void menuFilesDownload_Click(object sender, EventArgs e)
+        {
+            var server = Env.GetSelectedObject().Instance;
+            if (server == null)
+                return;
+            var data = new DownloadFilesWizardData(Env.AgentStore, server);
+            using (var wizard = WizardManager.CreateDownloadFilesWizard(data))
+                if (wizard.ShowDialog(this) != DialogResult.OK)
+                    return;
+            ShowFileDownloadStatus(data.DownloadActor);
+        }
+
+        private void menuFilesDownloadStatus_Click(object sender, EventArgs e)
+        {
+            var server = Env.GetSelectedObject().Instance;
+            if (server != null)
+                ShowFileDownloadStatus(server);
+        }
+
+        private void ShowFileDownloadStatus(SqlServerItem server)
+        {
+            using (var form = new FileDownloadStatusForm(Env.AgentStore, server))
+                form.ShowDialog(this);
         }
     }
 }

@@ -3,8 +3,11 @@ using System.Threading;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
 using TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore;
+using TalreRix.AgentBLL.FilesBackup;
 using TalreRix.AgentBLL.Uploading;
 using TalreRix.RepositoryBLL.Interfaces;
+using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Utils;
 
 namespace TalreRix.AgentBLL
 {
@@ -29,6 +32,11 @@ namespace TalreRix.AgentBLL
 
 		private Thread _UmsPulseThread;
 
+		/// <summary>
+		/// The file backup job's worker (issue 18).
+		/// </summary>
+		public FilesUploader FilesUploader { get; private set; }
+
 		public ServiceCore(IErrorManager errorManager, AgentConfig config)
 		{
 			CoreErrorManager = errorManager;
@@ -38,6 +46,8 @@ namespace TalreRix.AgentBLL
 			SettingsStorageSR.Open();
 			// upload: the revisions queued for upload go to their locations
 			_Workers.Add(UploadWorker.CreateThread());
+			FilesUploader = new FilesUploader(ConfigItems.DF_UMS_SERVICE_URL, errorManager);
+			_Workers.Add(ThreadWorker.CreateBackgroundThread(FilesUploader.Run));
 			Instance = this;
 			_Workers.Add(new Scheduling.BackupScheduler(Settings).CreateThread(errorManager));
 		}

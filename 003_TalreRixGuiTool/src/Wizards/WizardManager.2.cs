@@ -3,9 +3,11 @@ using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.Deactivation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
+using TalreRix.GuiTool.Wizards.DownloadFiles;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.RunScheduledBackup;
 using TalreRix.GuiTool.Wizards.Scheduler;
+using TalreRix.GuiTool.Wizards.SetupFilesBackup;
 using TalreRix.GuiTool.Wizards.UpgradeToAzure;
 
 namespace TalreRix.GuiTool.Wizards
@@ -114,6 +116,40 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.MinimumSize = new System.Drawing.Size(700, 600);
+			return window;
+		}
+
+		/// <summary>
+		/// Title includes the agent host, so data.Server.Agent must be set before calling.
+		/// </summary>
+		public static Form CreateFileBackupSettingsWizard(SetupFilesBackupWizardData data)
+		{
+			var wizardModel = new SetupFilesBackupWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Files Backup Settings - " + data.Server.Agent.Host;
+			window.ColorSchema = WizardColorSchema.WhiteWithNavyHeader;
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = true;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(600, 500);
+			return window;
+		}
+
+		public static Form CreateDownloadFilesWizard(DownloadFilesWizardData data)
+		{
+			var wizardModel = new DownloadFilesWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Download Files";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(500, 370);
 			return window;
 		}
 

@@ -7,7 +7,8 @@
 //  - the error-report service (POST /ErrorReportService.asmx): each report, form or XML, is kept
 //    as a file in <data>/reports;
 //  - the user-management service's account operations (AccountService.cs);
-//  - the cloud storage of revisions (/storage/..., RevisionStorage).
+//  - the cloud storage of revisions (/storage/..., RevisionStorage);
+//  - the file storage of the agents' file backup (FileStorageService.cs).
 // Anything else is answered 404.
 using System;
 using System.IO;
@@ -36,6 +37,7 @@ namespace CloudStandIn
 			var versions = new PublishedVersions(options.DataFolder);
 			var updates = new UpdateService(versions, options.MinUploadVersion);
 			var accounts = new AccountService(options.DataFolder);
+			var files = new FileStorageService(options.DataFolder);
 			string reports = Path.Combine(options.DataFolder, "reports");
 			Directory.CreateDirectory(reports);
 			var storage = new RevisionStorage(options.DataFolder);
@@ -50,11 +52,11 @@ namespace CloudStandIn
 			while (true)
 			{
 				HttpListenerContext context = listener.GetContext();
-				new Thread(() => Serve(context, baseUrl, versions, updates, accounts, reports, storage)) { IsBackground = true }.Start();
+				new Thread(() => Serve(context, baseUrl, versions, updates, accounts, files, reports, storage)) { IsBackground = true }.Start();
 			}
 		}
 
-		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, AccountService accounts, string reports, RevisionStorage storage)
+		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, AccountService accounts, FileStorageService files, string reports, RevisionStorage storage)
 		{
 			HttpListenerRequest request = context.Request;
 			HttpListenerResponse response = context.Response;
@@ -71,7 +73,8 @@ namespace CloudStandIn
 				{
 					bool fault;
 					string action = request.Headers["SOAPAction"] ?? string.Empty;
-					string answer = AccountService.Handles(action) ? accounts.Answer(action, body, out fault) : updates.Answer(action, body, baseUrl, out fault);
+					string answer = AccountService.Handles(action) ? accounts.Answer(action, body, out fault)
+						: files.AnswerSoap(action, body, out fault) ?? updates.Answer(action, body, baseUrl, out fault);
 					response.StatusCode = fault ? 500 : 200;
 					Write(response, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(answer));
 				}

@@ -82,7 +82,8 @@ namespace TalreRix.SharedLocalBLL.Features
 			var code = limit == QuotaLimit.CloudStorage ? QuotaCode.DiskUsage
 				: limit == QuotaLimit.MaxUploadsFull100 ? QuotaCode.BackupUpload
 				: limit == QuotaLimit.MaxUploadsDifferential100 ? QuotaCode.DifferentialBackupUpload
-				: QuotaCode.TransactionLogBackupUpload;
+				: limit == QuotaLimit.MaxUploadsTransLog100 ? QuotaCode.TransactionLogBackupUpload
+				: QuotaCode.RetentionPeriod;
 			return Info.CurrentPlan.Quotas.FirstOrDefault(x => x.QuotaCode == code);
 		}
 	}

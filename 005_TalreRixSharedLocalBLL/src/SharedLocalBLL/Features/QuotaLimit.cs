@@ -15,6 +15,11 @@ namespace TalreRix.SharedLocalBLL.Features
 		CloudStorage,
 		MaxUploadsFull100,
 		MaxUploadsDifferential100,
-		MaxUploadsTransLog100
+		MaxUploadsTransLog100,
+
+		/// <summary>
+		/// Days that older versions of backed-up files are kept.
+		/// </summary>
+		Retention
 	}
 }
