@@ -9,10 +9,10 @@ namespace CloudStandIn
 	/// <summary>
 	/// Stand-in for the vendor's cloud storage of revisions: an agent's upload is kept as a file
 	/// under &lt;data&gt;/storage/account/agent/server/database/revision/, with the revision's
-	/// backup type and start (ticks, UTC) in revision.txt beside it.
+	/// backup type, start (ticks, UTC), passphrase hash (Base64) and compression in revision.txt beside it.
 	///   PUT    /storage/account/agent/server/database/revision/file   keeps the file
 	///   DELETE /storage/account/agent/server/database/revision        removes the revision
-	///   GET    /storage/account/agent/server/database/                one line a revision: id, backup type, start ticks, file, size
+	///   GET    /storage/account/agent/server/database/                one line a revision: id, backup type, start ticks, passphrase hash, compressed, file, size
 	///   GET    /storage/account/agent/server/database/revision/file   the file
 	/// </summary>
 	internal class RevisionStorage
@@ -41,7 +41,8 @@ namespace CloudStandIn
 				using (var file = File.Create(path))
 					request.InputStream.CopyTo(file);
 				File.WriteAllText(Path.Combine(Path.GetDirectoryName(path), "revision.txt"),
-					request.Headers["X-Backup-Type"] + "\t" + request.Headers["X-Backup-Started"]);
+					string.Join("\t", request.Headers["X-Backup-Type"], request.Headers["X-Backup-Started"],
+						request.Headers["X-Passphrase-Hash"], request.Headers["X-Compressed"]));
 				Console.WriteLine("Revision kept: {0}", path);
 				Answer(response, 200, "OK");
 			}

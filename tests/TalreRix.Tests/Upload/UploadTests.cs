@@ -76,20 +76,20 @@ namespace TalreRix.Tests.Upload
 		}
 
 		[Fact]
-		public void AQueuedRevisionGoesToItsFtpLocationAndTheUploadThatFailedIsSkipped()
+		public void ABackupGoesToItsFtpLocationTheCloudRefusesAnAgentNeverActivatedAndFailedUploadsAreSkipped()
 		{
 			int good = Save(Location(FtpPassword)), refused = Save(Location("wrong"));
 			string file = Path.Combine(_Setup._Folder, "master.talrerix");
 			Assert.Null(_Executor.RunBackup(new RunBackupSettings { SqlServerName = _Registered._Server.SqlServerInfo.Name, DatabaseName = "master",
-				FileName = file, BackupType = RevBackupType.Full, UploadLocationIds = new[] { good, refused } }).Error);
+				FileName = file, BackupType = RevBackupType.Full, UploadLocationIds = new[] { good, refused, RevisionUploader.CloudLocationId } }).Error);
 			var guid = _Executor.GetRevisionHistory(_Registered._Server.SqlServerInfo.Name, "master", new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow)).Value.Single().Guid;
 
 			Func<UploadStatus[]> states = () => _Executor.GetInfoForViewDetails(file, guid).Value.Revision.UploadLocations.Select(x => x.UploadStatus).ToArray();
-			DashboardTests.WaitFor(() => states().SequenceEqual(new[] { UploadStatus.Success, UploadStatus.Failed }));
+			DashboardTests.WaitFor(() => states().SequenceEqual(new[] { UploadStatus.Success, UploadStatus.Failed, UploadStatus.Failed }));
 			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(_FtpFolder, "backups", "master_" + guid.ToString("N") + ".talrerix")));
 
 			Assert.Null(_Executor.SkipRevisionUpload(guid).Error);
-			Assert.Equal(new[] { UploadStatus.Success, UploadStatus.Skipped }, states());
+			Assert.Equal(new[] { UploadStatus.Success, UploadStatus.Skipped, UploadStatus.Skipped }, states());
 		}
 
 		[Fact]

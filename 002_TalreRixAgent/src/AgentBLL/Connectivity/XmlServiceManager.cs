@@ -278,17 +278,12 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => RevisionUploader.Create(info).Test(), new ServiceQueryResult());
 		}
 
-		/// <summary>
-		/// The web storage keeps no passphrase or compression of the revisions it holds, so any
-		/// database's backups can go there once the agent may upload to it.
-		/// </summary>
 		public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
 		{
 			return Execute(r =>
 			{
 				RequireRegistered(sqlServerName);
-				new CloudUploader(SettingsStorage.Inst.Configuration).Test();
-				r.Value = true;
+				r.Value = new CloudUploader(SettingsStorage.Inst.Configuration).CanAddRevisions(sqlServerName, databaseName, passphraseHash, compress);
 			}, new ServiceQueryResult<bool>());
 		}
 

@@ -3,8 +3,11 @@ using System.IO;
 using System.Net;
 using TalreRix.AgentBLL.Connectivity;
 using TalreRix.AgentBLL.DAL;
+using TalreRix.RepositoryBLL;
+using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedTypes.Storage;
 
 namespace TalreRix.AgentBLL.Uploading
 {
@@ -40,6 +43,9 @@ namespace TalreRix.AgentBLL.Uploading
 			var request = CreateRequest(RevisionUrl(upload) + "/" + Uri.EscapeDataString(RemoteName(upload)), "PUT");
 			request.Headers.Add("X-Backup-Type", ((int)upload.BackupType).ToString());
 			request.Headers.Add("X-Backup-Started", upload.StartCreateUtc.Ticks.ToString());
+			var header = (StorageInfo)StorageFile.ReadInfo(upload.FileName).StorageInfo;
+			request.Headers.Add("X-Passphrase-Hash", PassphraseHash(header));
+			request.Headers.Add("X-Compressed", ((header.ChainNodes & StorageChainNodes.Compression) != 0).ToString());
 			using (var file = File.OpenRead(upload.FileName))
 			{
 				request.ContentLength = file.Length;
@@ -49,19 +55,52 @@ namespace TalreRix.AgentBLL.Uploading
 			Run(request);
 		}
 
+		/// <summary>
+		/// Whether the database's revisions in the storage (if any) were made with this passphrase
+		/// hash (Base64) and compression.
+		/// </summary>
+		public bool CanAddRevisions(string sqlServerName, string databaseName, string passphraseHash, bool compress)
+		{
+			Test();
+			string list;
+			using (var client = new WebClient())
+				list = client.DownloadString(DatabaseUrl(sqlServerName, databaseName) + "/");
+			foreach (string line in list.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] fields = line.Split('\t');
+				if (fields[3] != passphraseHash || fields[4] != compress.ToString())
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The hash of the passphrase the file's revisions are encrypted with; that of an empty one
+		/// for a file not encrypted.
+		/// </summary>
+		private static string PassphraseHash(StorageInfo header)
+		{
+			return Convert.ToBase64String(header.IsEncrypted ? header.PassPhrase : StorageInfo.GetHashOfPassphrase(string.Empty));
+		}
+
 		public override void Delete(QueuedUpload upload)
 		{
 			Run(CreateRequest(RevisionUrl(upload), "DELETE"));
 		}
 
 		/// <summary>
-		/// storage/account/agent/server/database/revision under the service's address.
+		/// storage/account/agent/server/database under the service's address.
 		/// </summary>
-		private string RevisionUrl(QueuedUpload upload)
+		private string DatabaseUrl(string sqlServerName, string databaseName)
 		{
 			return new Uri(new Uri(ConfigItems.DF_UMS_SERVICE_URL), "/storage/") + string.Join("/",
 				_Configuration.AccountId.GetValue().ToString(), _Configuration.AgentID.GetValue().ToString(),
-				Uri.EscapeDataString(upload.SqlServerName ?? string.Empty), Uri.EscapeDataString(upload.DatabaseName), upload.RevisionGuid.ToString());
+				Uri.EscapeDataString(sqlServerName ?? string.Empty), Uri.EscapeDataString(databaseName));
+		}
+
+		private string RevisionUrl(QueuedUpload upload)
+		{
+			return DatabaseUrl(upload.SqlServerName, upload.DatabaseName) + "/" + upload.RevisionGuid;
 		}
 
 		private static HttpWebRequest CreateRequest(string url, string method)

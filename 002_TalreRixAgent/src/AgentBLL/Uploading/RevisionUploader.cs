@@ -6,8 +6,8 @@ using TalreRix.SharedLocalBLL.DAL;
 namespace TalreRix.AgentBLL.Uploading
 {
 	/// <summary>
-	/// Puts revision files on an upload location and removes them from it. Location id 0 is the
-	/// account's cloud storage, which the UploadLocations table does not list.
+	/// Puts revision files on an upload location and removes them from it. The account's cloud
+	/// storage is location id 0, or a SqlCloud location of the UploadLocations table.
 	/// </summary>
 	public abstract class RevisionUploader
 	{
@@ -25,9 +25,14 @@ namespace TalreRix.AgentBLL.Uploading
 
 		public static RevisionUploader Create(UploadLocationInfo location)
 		{
-			if (location.Type != UploadStorageType.Ftp)
-				throw new KnownException(string.Format("Uploads to a location of type {0} are not supported.", location.Type));
-			return new FtpUploader(FtpUploadStorage.FromXml(location.XmlParameters));
+			switch (location.Type)
+			{
+				case UploadStorageType.Ftp:
+					return new FtpUploader(FtpUploadStorage.FromXml(location.XmlParameters));
+				case UploadStorageType.SqlCloud:
+					return new CloudUploader(SettingsStorage.Inst.Configuration);
+			}
+			throw new KnownException(string.Format("Uploads to a location of type {0} are not supported.", location.Type));
 		}
 
 		/// <summary>
