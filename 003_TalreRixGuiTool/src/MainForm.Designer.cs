@@ -13,6 +13,8 @@ namespace TalreRix.GuiTool
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStart;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentStop;
         internal System.Windows.Forms.ToolStripMenuItem menuAgentOptions;
+        // upload
+        internal System.Windows.Forms.ToolStripMenuItem menuAgentUploadLocations;
         private System.Windows.Forms.ToolStrip toolMain;
         private System.Windows.Forms.ToolStripButton toolRefresh;
         internal System.Windows.Forms.ToolStripButton toolAgentStart;
@@ -48,6 +50,7 @@ namespace TalreRix.GuiTool
             this.menuAgentStart = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentStop = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgentOptions = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgentUploadLocations = new System.Windows.Forms.ToolStripMenuItem();
             this.toolMain = new System.Windows.Forms.ToolStrip();
             this.toolRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolAgentStart = new System.Windows.Forms.ToolStripButton();
@@ -116,7 +119,8 @@ namespace TalreRix.GuiTool
             this.menuAgent.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuAgentStart,
             this.menuAgentStop,
-            this.menuAgentOptions});
+            this.menuAgentOptions,
+            this.menuAgentUploadLocations});
             this.menuAgent.Name = "menuAgent";
             this.menuAgent.Text = "&Agent";
             // 
@@ -137,6 +141,12 @@ namespace TalreRix.GuiTool
             this.menuAgentOptions.Name = "menuAgentOptions";
             this.menuAgentOptions.Text = "&Options...";
             this.menuAgentOptions.Click += new System.EventHandler(this.menuAgentOptions_Click);
+            // 
+            // menuAgentUploadLocations
+            // 
+            this.menuAgentUploadLocations.Name = "menuAgentUploadLocations";
+            this.menuAgentUploadLocations.Text = "&FTP Servers...";
+            this.menuAgentUploadLocations.Click += new System.EventHandler(this.menuAgentUploadLocations_Click);
             // 
             // toolMain
             // 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
 using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.Forms.UploadProviders;
 using TalreRix.GuiTool.SqlServerInteroperating;
 using TalreRix.GuiTool.TabbedDialogs;
 using TalreRix.GuiTool.TabbedDialogs.Options;
@@ -311,6 +312,15 @@ namespace TalreRix.GuiTool
             var server = Env.GetSelectedObject().Instance;
             if (server != null)
                 Env.ShowOptions(server, AgentOptionTab.Authentication);
+        }
+
+        /// <summary>
+        /// upload: the FTP servers the active agents upload to.
+        /// </summary>
+        private void menuAgentUploadLocations_Click(object sender, EventArgs e)
+        {
+            using (var form = new UploadProvidersForm(Env.AgentStore))
+                form.ShowDialog(this);
         }
     }
 }

@@ -54,6 +54,14 @@ namespace TalreRix.GuiTool.Engine
         }
 
         /// <summary>
+        /// The agent's computer, as the upload locations' agent list shows it.
+        /// </summary>
+        public override string ToString()
+        {
+            return Host;
+        }
+
+        /// <summary>
         /// The agent of this machine: the GUI reaches it without SQL Server and can start and
         /// stop its service.
         /// </summary>

@@ -63,7 +63,7 @@ namespace TalreRix.AgentBLL.Uploading
 				url = url.TrimEnd('/');
 			var request = (FtpWebRequest)WebRequest.Create(url);
 			request.Method = method;
-			request.Credentials = new NetworkCredential(_Storage.Login ?? "anonymous", _Storage.Password ?? string.Empty);
+			request.Credentials = new NetworkCredential(string.IsNullOrEmpty(_Storage.Login) ? "anonymous" : _Storage.Login, _Storage.Password ?? string.Empty);
 			request.UseBinary = true;
 			request.KeepAlive = false;
 			return request;

@@ -99,7 +99,7 @@ namespace TalreRix.GuiTool.Forms.UploadProviders
             string text2;
             switch (typedItem.Location.Type)
             {
-                case UploadStorageType.FtpServer:
+                case UploadStorageType.Ftp:
                     {
                         text1 = "FTP server";
                         text2 = "ftp://" + ((FtpUploadStorage) typedItem.Location).Host;
@@ -107,7 +107,7 @@ namespace TalreRix.GuiTool.Forms.UploadProviders
                     break;
                 // Any storage type without its own case is drawn as web storage.
                 default:
-                case UploadStorageType.WebStorage:
+                case UploadStorageType.SqlCloud:
                     {
                         text1 = "SQL Cloud Backup";
                         text2 = "SQL Cloud Backup web storage";
