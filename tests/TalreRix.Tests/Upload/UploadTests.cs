@@ -37,9 +37,18 @@ namespace TalreRix.Tests.Upload
 			_Executor = _Registered._Store.LocalAgent.QueryExecutor;
 			_FtpFolder = Path.Combine(_Setup._Folder, "ftp");
 			Directory.CreateDirectory(_FtpFolder);
-			_Ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m pyftpdlib -i 127.0.0.1 -p {0} -u {1} -P {2} -w -d \"{3}\"",
-				_FtpPort, FtpLogin, FtpPassword, _FtpFolder)) { UseShellExecute = false, RedirectStandardError = true });
-			DashboardTests.WaitFor(() => { try { new TcpClient("127.0.0.1", _FtpPort).Close(); return true; } catch (SocketException) { return false; } });
+			_Ftp = StartFtp(_FtpFolder, _FtpPort);
+		}
+
+		/// <summary>
+		/// pyftpdlib serving the folder to the one login, once it listens.
+		/// </summary>
+		internal static Process StartFtp(string folder, int port)
+		{
+			var ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("-m pyftpdlib -i 127.0.0.1 -p {0} -u {1} -P {2} -w -d \"{3}\"",
+				port, FtpLogin, FtpPassword, folder)) { UseShellExecute = false, RedirectStandardError = true });
+			DashboardTests.WaitFor(() => { try { new TcpClient("127.0.0.1", port).Close(); return true; } catch (SocketException) { return false; } });
+			return ftp;
 		}
 
 		public void Dispose()
@@ -51,7 +60,12 @@ namespace TalreRix.Tests.Upload
 
 		FtpUploadStorage Location(string password)
 		{
-			return new FtpUploadStorage { Host = "127.0.0.1", Port = _FtpPort, Folder = "backups", Login = FtpLogin, Password = password };
+			return Location(_FtpPort, password);
+		}
+
+		internal static FtpUploadStorage Location(int port, string password)
+		{
+			return new FtpUploadStorage { Host = "127.0.0.1", Port = port, Folder = "backups", Login = FtpLogin, Password = password };
 		}
 
 		int Save(FtpUploadStorage location)
@@ -105,6 +119,60 @@ namespace TalreRix.Tests.Upload
 			Assert.Equal(copies.Skip(4), UploadWorker.GetExpired(copies, false, 2, now));
 			Assert.Equal(copies.Skip(2), UploadWorker.GetExpired(copies, false, 1, now));
 			Assert.Empty(UploadWorker.GetExpired(copies, true, 0, now));
+		}
+	}
+
+	/// <summary>
+	/// The upload worker of the agent's code run here on a storage of its own (no agent runs on
+	/// it), uploading to pyftpdlib.
+	/// </summary>
+	[Collection("Process environment")]
+	public class UploadExpirationTests : IDisposable
+	{
+		readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-upload-tests-" + Guid.NewGuid());
+		readonly int _FtpPort = AgentConnectorTests.FreePort();
+		readonly Process _Ftp;
+
+		public UploadExpirationTests()
+		{
+			Directory.CreateDirectory(Path.Combine(_Folder, "ftp"));
+			Environment.SetEnvironmentVariable(TalreRix.RepositoryBLL.AppInfo.DataFolderVariable, _Folder);
+			_Ftp = UploadTests.StartFtp(Path.Combine(_Folder, "ftp"), _FtpPort);
+		}
+
+		public void Dispose()
+		{
+			_Ftp.Kill();
+			_Ftp.Dispose();
+			Environment.SetEnvironmentVariable(TalreRix.RepositoryBLL.AppInfo.DataFolderVariable, null);
+			Directory.Delete(_Folder, true);
+		}
+
+		/// <summary>
+		/// Each backup set kept to two: the third full backup's upload removes the first copy.
+		/// </summary>
+		[Fact]
+		public void AnUploadRemovesTheCopiesItsExpirationPeriodOutlived()
+		{
+			var storage = SettingsStorage.Open();
+			int server = storage.SqlServers.Add(new SqlServerInfo { Name = "expiration-test" });
+			int location = storage.UploadLocations.Save(UploadTests.Location(_FtpPort, "Ftp-Pass1").PackInfo());
+			var revisions = new[] { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
+			for (int i = 0; i < revisions.Length; i++)
+			{
+				string file = Path.Combine(_Folder, "db.talrerix");
+				File.WriteAllText(file, "backup " + i);
+				storage.RevRegistrator.Add(server, new TransRevisionInfo { Guid = revisions[i], Database = "db", FileName = file, BackupType = RevBackupType.Full, StartCreateUtc = DateTime.UtcNow.AddDays(i - 3) });
+				storage.RevRegistrator.SetResult(revisions[i], RevRegistrator.StatusSuccess, 0, 0);
+				storage.RevRegistrator.QueueUploads(revisions[i], new[] { location });
+				DashboardTests.Write("UPDATE Rev2UploadLocations SET ExpireInDays = 0, ExpireLength = 2 WHERE RevisionGuid = @guid", revisions[i], DateTime.UtcNow);
+				UploadWorker.UploadQueued(storage);
+			}
+
+			Assert.Equal(revisions.Skip(1).Select(g => "db_" + g.ToString("N") + ".talrerix"),
+				Directory.GetFiles(Path.Combine(_Folder, "ftp", "backups")).Select(Path.GetFileName).OrderBy(n => Array.FindIndex(revisions, g => n.Contains(g.ToString("N")))));
+			Assert.Empty(storage.RevRegistrator.GetUploads(revisions[0]));
+			Assert.Equal(UploadStatus.Success, storage.RevRegistrator.GetUploads(revisions[2]).Single().UploadStatus);
 		}
 	}
 }
