@@ -104,14 +104,16 @@ namespace TalreRix.AgentBLL
 			if (backupType == RevBackupType.Full)
 				return;
 			QuotaCanDo feature = backupType == RevBackupType.Differential ? QuotaCanDo.DifferentialBackup : QuotaCanDo.TransactionLogBackup;
-			if (!GetFeatures().CanDo(feature))
+			if (!GetFeatures(_Storage.Configuration).CanDo(feature))
 				throw new KnownException(string.Format("The plan of this agent's account does not allow {0} backups.",
 					backupType == RevBackupType.Differential ? "differential" : "transaction log"));
 		}
 
-		private FeaturesManager GetFeatures()
+		/// <summary>
+		/// What the account's plan allows while it is in force (the cloud upload asks it too).
+		/// </summary>
+		internal static FeaturesManager GetFeatures(ConfigurationItems config)
 		{
-			var config = _Storage.Configuration;
 			DateTime nowUtc = DateTime.UtcNow;
 			bool planInForce = config.AccountId.GetValue() != 0
 				&& (config.PlanPeriodEndUtc.GetValue() > nowUtc || config.PlanGracePeriodEndUtc.GetValue() > nowUtc);

@@ -7,6 +7,8 @@ using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Features;
+using TalreRix.StorageSharedTypes;
 using TalreRix.SharedTypes.Storage;
 
 namespace TalreRix.AgentBLL.Uploading
@@ -14,8 +16,8 @@ namespace TalreRix.AgentBLL.Uploading
 	/// <summary>
 	/// The account's cloud storage: a revision's file is kept there under the account, the agent,
 	/// the server, the database and the revision (HTTP PUT, DELETE), at the user-management
-	/// service's host. Only an activated agent uploads, and only while the update service says
-	/// its version may.
+	/// service's host. Only an activated agent uploads, only while the update service says its
+	/// version may, and only what its plan and storage quota allow.
 	/// </summary>
 	public class CloudUploader : RevisionUploader
 	{
@@ -40,6 +42,7 @@ namespace TalreRix.AgentBLL.Uploading
 		public override void Upload(QueuedUpload upload)
 		{
 			Test();
+			CheckPlan(upload);
 			var request = CreateRequest(RevisionUrl(upload) + "/" + Uri.EscapeDataString(RemoteName(upload)), "PUT");
 			request.Headers.Add("X-Backup-Type", ((int)upload.BackupType).ToString());
 			request.Headers.Add("X-Backup-Started", upload.StartCreateUtc.Ticks.ToString());
@@ -53,6 +56,24 @@ namespace TalreRix.AgentBLL.Uploading
 					file.CopyTo(stream);
 			}
 			Run(request);
+		}
+
+		/// <summary>
+		/// The plan must allow uploads of the backup's type, and the file must fit in what is left
+		/// of the account's storage quota (0: none).
+		/// </summary>
+		private void CheckPlan(QueuedUpload upload)
+		{
+			var features = BackupWorker.GetFeatures(_Configuration);
+			if (!features.CanDo(QuotaCanDo.UploadBackup))
+				throw new KnownException("Your subscription plan does not allow to upload backups to the cloud storage.");
+			if (upload.BackupType == RevBackupType.Differential && !features.CanDo(QuotaCanDo.UploadDifferentialBackup))
+				throw new KnownException("Differential backups cannot be uploaded to the cloud storage.");
+			if (upload.BackupType == RevBackupType.TransactionLog && !features.CanDo(QuotaCanDo.UploadTransactionLogBackup))
+				throw new KnownException("Transaction log backups cannot be uploaded to the cloud storage.");
+			long quota = _Configuration.DiskSpaceQuota.GetValue();
+			if (quota > 0 && _Configuration.UsedDiskSpace.GetValue() + new FileInfo(upload.FileName).Length > quota)
+				throw new KnownException("The backup does not fit in the account's cloud storage quota.");
 		}
 
 		/// <summary>
