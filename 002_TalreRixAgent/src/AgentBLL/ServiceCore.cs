@@ -4,6 +4,7 @@ using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
 using TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore;
 using TalreRix.RepositoryBLL.Interfaces;
+using TalreRix.SharedLocalBLL.Downloading;
 
 namespace TalreRix.AgentBLL
 {
@@ -22,6 +23,13 @@ namespace TalreRix.AgentBLL
 		public SettingsStorage Settings { get; private set; }
 
 		/// <summary>
+		/// The download/restore queue (restore job), kept in TaskQueue.xml, and its runner.
+		/// </summary>
+		public Restoring.AgentTaskQueue TaskQueueStorage { get; private set; }
+
+		public TaskQueueManager TaskQueue { get; private set; }
+
+		/// <summary>
 		/// The workers StartAllThreads starts, the UMS pulse among them; each comes with its job.
 		/// </summary>
 		private readonly List<Thread> _Workers = new List<Thread>();
@@ -35,6 +43,8 @@ namespace TalreRix.AgentBLL
 			Settings = SettingsStorage.Open();
 			SettingsStorageFU.Open();
 			SettingsStorageSR.Open();
+			TaskQueueStorage = new Restoring.AgentTaskQueue(Restoring.AgentTaskQueue.GetDefaultFileName());
+			TaskQueue = new TaskQueueManager(TaskQueueStorage, new Restoring.AgentTaskManagerEnv(errorManager));
 			Instance = this;
 		}
 

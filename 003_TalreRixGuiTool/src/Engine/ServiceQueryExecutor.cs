@@ -126,6 +126,53 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.TryRestoreAgain(taskId, revisionGuid);
         }
 
+        // Restore (issue 14).
+
+        public ServiceQueryResult<int> QueueTasks(string xmlTasks)
+        {
+            return _Remote.QueueTasks(xmlTasks);
+        }
+
+        public ServiceQueryResult<SharedLocalBLL.Downloading.QueuedTaskInfo[]> GetRestoreRevisionStates()
+        {
+            return _Remote.GetRestoreRevisionStates();
+        }
+
+        public ServiceQueryResult ChangeDownloadStatus(int taskId, SharedLocalBLL.Downloading.UniversalTaskStatus status)
+        {
+            return _Remote.ChangeDownloadStatus(taskId, status);
+        }
+
+        public ServiceQueryResult DeleteDownloadFromList(int taskId)
+        {
+            return _Remote.DeleteDownloadFromList(taskId);
+        }
+
+        public ServiceQueryResult<string> GetAllActions(int taskId)
+        {
+            return _Remote.GetAllActions(taskId);
+        }
+
+        public ServiceQueryResult ModifyPostAction(int taskId, string xmlActions)
+        {
+            return _Remote.ModifyPostAction(taskId, xmlActions);
+        }
+
+        public ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(SharedLocalBLL.Configuration.ConfigurationRestore config)
+        {
+            return _Remote.GetDataFilesForRevision(config);
+        }
+
+        public ServiceQueryResult<string> CanRestoreWithOptions(ConnectionSettings connectionSettings, RestoringSettings restoringSettings)
+        {
+            return _Remote.CanRestoreWithOptions(connectionSettings, restoringSettings);
+        }
+
+        public ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings)
+        {
+            return _Remote.GetDbPropertiesForRestoring(connectionSettings);
+        }
+
         public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)
         {
             return _Remote.GetRestoringLogs(targetDatabaseId, revisionId);

@@ -64,6 +64,48 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid);
 
+		// Restore (issue 14): the restore wizard's checks and the agent's download/restore queue.
+
+		/// <summary>
+		/// Queues the tasks (XmlTaskWorker's text: the first runs, the others follow it); Value is
+		/// the first task's id.
+		/// </summary>
+		ServiceQueryResult<int> QueueTasks(string xmlTasks);
+
+		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetRestoreRevisionStates();
+
+		/// <summary>
+		/// A task set New (Queued) runs again.
+		/// </summary>
+		ServiceQueryResult ChangeDownloadStatus(int taskId, Downloading.UniversalTaskStatus status);
+
+		/// <summary>
+		/// Deletes the task's whole set.
+		/// </summary>
+		ServiceQueryResult DeleteDownloadFromList(int taskId);
+
+		/// <summary>
+		/// The task and its post actions as XmlTaskWorker's text.
+		/// </summary>
+		ServiceQueryResult<string> GetAllActions(int taskId);
+
+		ServiceQueryResult ModifyPostAction(int taskId, string xmlActions);
+
+		/// <summary>
+		/// The database files of a revision of a revision file on the agent's machine.
+		/// </summary>
+		ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(Configuration.ConfigurationRestore config);
+
+		/// <summary>
+		/// Value is why the restore can't run with these options, or empty.
+		/// </summary>
+		ServiceQueryResult<string> CanRestoreWithOptions(ConnectionSettings connectionSettings, RestoringSettings restoringSettings);
+
+		/// <summary>
+		/// The target database as its server reports it; Value is null when there is none.
+		/// </summary>
+		ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings);
+
 		/// <summary>
 		/// The restore logs of the revision restored into a target database; a scheduled restore
 		/// task has one target database, so the task's id (RestoredRevision.TaskId) stands for it.

@@ -116,6 +116,69 @@ namespace TalreRix.SharedLocalBLL
 			ExecuteProcedure("sp_addsrvrolemember", "@loginame", userName, "@rolename", "sysadmin");
 		}
 
+		// Restore (job 14): the files of a backup, RESTORE DATABASE with the restore options, and the
+		// post-restore scripts.
+
+		/// <summary>
+		/// RESTORE FILELISTONLY: the database files the backup holds.
+		/// </summary>
+		public RepositoryBLL.RepoSections.BackupFileInfo[] GetBackupFileList(string fileName)
+		{
+			var files = new List<RepositoryBLL.RepoSections.BackupFileInfo>();
+			using (var command = new SqlCommand("RESTORE FILELISTONLY FROM DISK = @file", _Connection))
+			{
+				command.Parameters.AddWithValue("@file", fileName);
+				using (var reader = command.ExecuteReader())
+					while (reader.Read())
+						files.Add(new RepositoryBLL.RepoSections.BackupFileInfo
+						{
+							LogicalName = Convert.ToString(reader["LogicalName"]),
+							PhysicalName = Convert.ToString(reader["PhysicalName"]),
+							IsLog = Convert.ToString(reader["Type"]) == "L",
+							Size = Convert.ToInt64(reader["Size"])
+						});
+			}
+			return files.ToArray();
+		}
+
+		/// <summary>
+		/// RESTORE DATABASE from the SQL Server backup file, each file of the settings moved to its
+		/// target path, with REPLACE, the recovery state (STANDBY with its undo file),
+		/// KEEP_REPLICATION and RESTRICTED_USER as they say.
+		/// </summary>
+		public void Restore(string database, string fileName, RestoringSettings settings)
+		{
+			var command = new SqlCommand { Connection = _Connection, CommandTimeout = 0 };
+			command.Parameters.AddWithValue("@database", database);
+			command.Parameters.AddWithValue("@file", fileName);
+			var options = new List<string>();
+			var files = settings.DataFiles ?? new BackupFileInfoForRestore[0];
+			for (int i = 0; i < files.Length; i++)
+			{
+				if (string.IsNullOrEmpty(files[i].TargetPath))
+					continue;
+				options.Add(string.Format("MOVE @logical{0} TO @physical{0}", i));
+				command.Parameters.AddWithValue("@logical" + i, files[i].LogicalName);
+				command.Parameters.AddWithValue("@physical" + i, files[i].TargetPath);
+			}
+			if (settings.Replace)
+				options.Add("REPLACE");
+			if (settings.RecoveryMode == RestoreRecoveryType.WithNoRecovery)
+				options.Add("NORECOVERY");
+			else if (settings.RecoveryMode == RestoreRecoveryType.WithStandby)
+			{
+				options.Add("STANDBY = @standby");
+				command.Parameters.AddWithValue("@standby", settings.StandbyFile);
+			}
+			if (settings.KeepReplication)
+				options.Add("KEEP_REPLICATION");
+			if (settings.RestrictedUser)
+				options.Add("RESTRICTED_USER");
+			command.CommandText = "RESTORE DATABASE @database FROM DISK = @file" + (options.Count > 0 ? " WITH " + string.Join(", ", options) : string.Empty);
+			using (command)
+				command.ExecuteNonQuery();
+		}
+
 		public void Dispose()
 		{
 			if (_OwnsConnection)

@@ -256,11 +256,48 @@ namespace SqlServerStandIn
 			return Processed("BACKUP", database);
 		}
 
-		/// <summary>RESTORE DATABASE name FROM DISK = path [WITH ...]: creates or replaces the database from a backup file.</summary>
+		/// <summary>RESTORE DATABASE name FROM DISK = path [WITH MOVE 'logical' TO 'file', REPLACE, NORECOVERY,
+		/// STANDBY = 'file', ...]: creates or replaces the database from a backup file. RESTORE FILELISTONLY
+		/// FROM DISK = path lists the backup's files.</summary>
 		private StatementResult Restore(List<SqlToken> s, Dictionary<string, object> parameters)
 		{
+			if (s.Count >= 6 && s[1].Is("FILELISTONLY") && s[2].Is("FROM") && s[3].Is("DISK") && s[4].IsSymbol("="))
+			{
+				string listPath = Convert.ToString(new SelectEvaluator(_Instance, _Session, _Spid, parameters).Value(s[5]));
+				BackupFile listed = LoadBackup(s, listPath);
+				return StatementResult.Table(new[] { "LogicalName", "PhysicalName", "Type", "FileGroupName", "Size", "FileId" }, new List<object[]>
+				{
+					new object[] { listed.DatabaseName, listed.DatabaseName + ".mdf", "D", "PRIMARY", (long)listed.Data.Length, 1L },
+					new object[] { listed.DatabaseName + "_log", listed.DatabaseName + "_log.ldf", "L", null, (long)listed.Log.Length, 2L }
+				});
+			}
 			string name, path;
 			ReadDatabaseAndDisk(s, "FROM", parameters, out name, out path);
+			BackupFile backup = LoadBackup(s, path);
+			var options = ReadRestoreOptions(s, parameters);
+			DatabaseEntry existing = _Instance.FindDatabase(name);
+			if (existing != null && !options.ContainsKey("REPLACE") && existing.State != "RESTORING")
+			{
+				if (!string.Equals(existing.Name, backup.DatabaseName, StringComparison.OrdinalIgnoreCase))
+					throw new SqlError(3154, 16, 4, s[0].Line, string.Format(
+						"The backup set holds a backup of a database other than the existing '{0}' database.", existing.Name));
+				if (existing.RecoveryModel != "SIMPLE")
+					throw new SqlError(3159, 16, 1, s[0].Line, string.Format("The tail of the log for the database \"{0}\" has not been backed up. " +
+						"Use BACKUP LOG WITH NORECOVERY to backup the log if it contains work you do not want to lose. Use the WITH REPLACE or " +
+						"WITH STOPAT clause of the RESTORE statement to just overwrite the contents of the log.", existing.Name));
+			}
+			string state = options.ContainsKey("NORECOVERY") ? "RESTORING" : options.ContainsKey("STANDBY") ? "STANDBY" : "ONLINE";
+			object dataFile, logFile;
+			options.TryGetValue("MOVE " + backup.DatabaseName, out dataFile);
+			options.TryGetValue("MOVE " + backup.DatabaseName + "_log", out logFile);
+			DatabaseEntry database = _Instance.StoreDatabase(name, backup.RecoveryModel, state, backup.Data, backup.Log, (string)dataFile, (string)logFile);
+			if (options.ContainsKey("STANDBY"))
+				File.WriteAllText(Convert.ToString(options["STANDBY"]), "undo file of " + name);
+			return Processed("RESTORE", database);
+		}
+
+		private BackupFile LoadBackup(List<SqlToken> s, string path)
+		{
 			BackupFile backup;
 			try
 			{
@@ -277,9 +314,33 @@ namespace SqlServerStandIn
 			if (backup == null)
 				throw new SqlError(3241, 16, 0, s[0].Line, string.Format(
 					"The media family on device '{0}' is incorrectly formed. SQL Server cannot process this media family.", path));
-			bool noRecovery = s.Skip(7).Any(t => t.Is("NORECOVERY"));
-			DatabaseEntry database = _Instance.StoreDatabase(name, backup.RecoveryModel, noRecovery ? "RESTORING" : "ONLINE", backup.Data, backup.Log);
-			return Processed("RESTORE", database);
+			return backup;
+		}
+
+		/// <summary>The WITH options after FROM DISK = path: a flag's word, "STANDBY" with its file, "MOVE logical" with its file.</summary>
+		private Dictionary<string, object> ReadRestoreOptions(List<SqlToken> s, Dictionary<string, object> parameters)
+		{
+			var options = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+			if (s.Count <= 7) return options;
+			if (!s[7].Is("WITH")) throw NotRun(s);
+			var evaluator = new SelectEvaluator(_Instance, _Session, _Spid, parameters);
+			for (int i = 8; i < s.Count; i++)
+			{
+				if (s[i].IsSymbol(",")) continue;
+				if (s[i].Is("MOVE") && i + 3 < s.Count && s[i + 2].Is("TO"))
+				{
+					options["MOVE " + Convert.ToString(evaluator.Value(s[i + 1]))] = Convert.ToString(evaluator.Value(s[i + 3]));
+					i += 3;
+				}
+				else if (i + 2 < s.Count && s[i + 1].IsSymbol("="))
+				{
+					options[s[i].Text] = evaluator.Value(s[i + 2]);
+					i += 2;
+				}
+				else
+					options[s[i].Text] = true;
+			}
+			return options;
 		}
 
 		/// <summary>The database and the disk path of BACKUP DATABASE x TO DISK = ... or RESTORE DATABASE x FROM DISK = ...</summary>

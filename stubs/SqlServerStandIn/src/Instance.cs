@@ -77,7 +77,7 @@ namespace SqlServerStandIn
 		}
 
 		/// <summary>Writes a database's files and puts it into the catalogue, replacing one of that name.</summary>
-		public DatabaseEntry StoreDatabase(string name, string recoveryModel, string state, byte[] data, byte[] log)
+		public DatabaseEntry StoreDatabase(string name, string recoveryModel, string state, byte[] data, byte[] log, string dataFile = null, string logFile = null)
 		{
 			var entry = FindDatabase(name);
 			if (entry == null)
@@ -90,6 +90,8 @@ namespace SqlServerStandIn
 				};
 				Databases.Add(entry);
 			}
+			if (!string.IsNullOrEmpty(dataFile)) entry.DataFile = dataFile;
+			if (!string.IsNullOrEmpty(logFile)) entry.LogFile = logFile;
 			File.WriteAllBytes(entry.DataFile, data);
 			File.WriteAllBytes(entry.LogFile, log);
 			entry.RecoveryModel = recoveryModel;

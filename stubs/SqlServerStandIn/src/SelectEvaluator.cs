@@ -247,8 +247,10 @@ namespace SqlServerStandIn
 					for (int i = 0; i < _Instance.Databases.Count; i++)
 					{
 						DatabaseEntry d = _Instance.Databases[i];
-						rows.Add(Row(columns, d.Name, i + 1, Array.IndexOf(StateNames, d.State), d.State,
-							Array.IndexOf(RecoveryNames, d.RecoveryModel), d.RecoveryModel, false, false));
+						bool standby = d.State == "STANDBY";
+						string state = standby ? "ONLINE" : d.State;
+						rows.Add(Row(columns, d.Name, i + 1, Array.IndexOf(StateNames, state), state,
+							Array.IndexOf(RecoveryNames, d.RecoveryModel), d.RecoveryModel, standby, standby));
 					}
 					return rows;
 				case "master_files":

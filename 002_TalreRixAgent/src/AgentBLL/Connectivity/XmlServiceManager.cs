@@ -11,6 +11,10 @@ using TalreRix.SharedLocalBLL.Azure.SpeedTest;
 using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.Notifications;
 using TalreRix.SharedLocalBLL.Utils;
+using TalreRix.SharedLocalBLL.Configuration;
+using TalreRix.SharedLocalBLL.Downloading;
+using TalreRix.SharedLocalBLL.Restoring;
+using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL.Ums.UmsLight;
 using TalreRix.SharedLocalBLL.UmsLight;
 using CloudBLL.BLL;
@@ -210,8 +214,73 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r =>
 			{
 				SettingsStorage.Inst.Restores.TryAgain(taskId, revisionGuid);
+				var queued = ServiceCore.Instance.TaskQueueStorage.GetTaskById(taskId) as RestoreDbTask;
+				if (queued != null && queued.RevisionGuid == revisionGuid)
+					ServiceCore.Instance.TaskQueue.ChangeDownloadStatus(taskId, UniversalTaskStatus.New);
 				GuiSessionStates.Raise(EGuiState.RestoreHistory);
 			}, new ServiceQueryResult());
+		}
+
+		// Restore (issue 14): the agent's download/restore queue and the restore wizard's checks.
+
+		public ServiceQueryResult<int> QueueTasks(string xmlTasks)
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.AddTasks(xmlTasks), new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult<QueuedTaskInfo[]> GetRestoreRevisionStates()
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetRestoreRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
+		}
+
+		public ServiceQueryResult ChangeDownloadStatus(int taskId, UniversalTaskStatus status)
+		{
+			return Execute(r => ServiceCore.Instance.TaskQueue.ChangeDownloadStatus(taskId, status), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteDownloadFromList(int taskId)
+		{
+			return Execute(r => ServiceCore.Instance.TaskQueue.DeleteTask(taskId), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<string> GetAllActions(int taskId)
+		{
+			return Execute(r =>
+			{
+				var task = ServiceCore.Instance.TaskQueueStorage.GetTaskById(taskId);
+				if (task == null)
+					throw new KnownException(string.Format("Task with Id={0} was not found", taskId));
+				var worker = new XmlTaskWorker(null);
+				var tasks = worker.ReadTasks(task.PostActions);
+				tasks.Insert(0, task);
+				r.Value = worker.ToXml(tasks, false);
+			}, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult ModifyPostAction(int taskId, string xmlActions)
+		{
+			return Execute(r => ServiceCore.Instance.TaskQueueStorage.ModifyPostActions(taskId, xmlActions), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<BackupFileInfo[]> GetDataFilesForRevision(ConfigurationRestore config)
+		{
+			return Execute(r =>
+			{
+				var files = new RestoreStarter().GetDataFilesForRevision(config);
+				r.Value = files.Value;
+				r.Error = files.Error;
+				r.FailReason = files.FailReason;
+			}, new ServiceQueryResult<BackupFileInfo[]>());
+		}
+
+		public ServiceQueryResult<string> CanRestoreWithOptions(ConnectionSettings connectionSettings, RestoringSettings restoringSettings)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().CanRestoreWithOptions(connectionSettings, restoringSettings).Value, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().GetDbPropertiesForRestoring(connectionSettings).Value, new ServiceQueryResult<LiveDbProperties>());
 		}
 
 		public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)

@@ -84,6 +84,63 @@ namespace TalreRix.AgentBLL.DAL
 		}
 
 		/// <summary>
+		/// The row of the task's restore of the revision, now Restoring (a new one, or the one that
+		/// Try again put back); answers its Id.
+		/// </summary>
+		public int StartRestore(int taskId, int sqlServerId, RestoredRevision revision)
+		{
+			using (var connection = _Storage.OpenConnection())
+			{
+				using (var find = new SqliteCommand("SELECT Id FROM RestoredRevisions WHERE TaskId = @task AND Guid = @guid", connection))
+				{
+					find.Parameters.AddWithValue("@task", taskId);
+					find.Parameters.AddWithValue("@guid", revision.Guid.ToString());
+					var id = find.ExecuteScalar();
+					if (id != null)
+					{
+						using (var update = new SqliteCommand("UPDATE RestoredRevisions SET RestoreStatus = @restoring, RestoreStartedUtc = @now, RestoreLog = NULL WHERE Id = @id", connection))
+						{
+							update.Parameters.AddWithValue("@restoring", (int)RestoredRevisionStatus.Restoring);
+							update.Parameters.AddWithValue("@now", DateTime.UtcNow.Ticks);
+							update.Parameters.AddWithValue("@id", Convert.ToInt32(id));
+							update.ExecuteNonQuery();
+						}
+						return Convert.ToInt32(id);
+					}
+				}
+				using (var insert = new SqliteCommand("INSERT INTO RestoredRevisions (TaskId, SqlServerId, Guid, FileName, TargetDbName, BackupType, StorageType, " +
+					"BackupStartedUtc, RestoreStartedUtc, RevisionSize, RestoreStatus) VALUES (@task, @server, @guid, @file, @db, @type, @storage, @backupStarted, @now, @size, @restoring); " +
+					"SELECT last_insert_rowid();", connection))
+				{
+					insert.Parameters.AddWithValue("@task", taskId);
+					insert.Parameters.AddWithValue("@server", sqlServerId);
+					insert.Parameters.AddWithValue("@guid", revision.Guid.ToString());
+					insert.Parameters.AddWithValue("@file", revision.Filename);
+					insert.Parameters.AddWithValue("@db", revision.TargetDbName);
+					insert.Parameters.AddWithValue("@type", (int)revision.BackupType);
+					insert.Parameters.AddWithValue("@storage", (int)revision.StorageType);
+					insert.Parameters.AddWithValue("@backupStarted", revision.BackupStartedUtc.Ticks);
+					insert.Parameters.AddWithValue("@now", DateTime.UtcNow.Ticks);
+					insert.Parameters.AddWithValue("@size", revision.RevisionSize);
+					insert.Parameters.AddWithValue("@restoring", (int)RestoredRevisionStatus.Restoring);
+					return Convert.ToInt32(insert.ExecuteScalar());
+				}
+			}
+		}
+
+		public void FinishRestore(int id, RestoredRevisionStatus status, string log)
+		{
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("UPDATE RestoredRevisions SET RestoreStatus = @status, RestoreLog = @log WHERE Id = @id", connection))
+			{
+				command.Parameters.AddWithValue("@status", (int)status);
+				command.Parameters.AddWithValue("@log", log);
+				command.Parameters.AddWithValue("@id", id);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>
 		/// The restore logs of the revision written by the given restore tasks; a log is complete
 		/// once its restore no longer runs.
 		/// </summary>

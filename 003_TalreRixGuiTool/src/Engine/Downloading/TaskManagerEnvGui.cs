@@ -91,6 +91,25 @@ namespace TalreRix.GuiTool.Engine.Downloading
             return new TaskExecutionResult(UniversalTaskStatus.Success, string.Empty);
         }
 
+        /// <summary>
+        /// The GUI restores in its own process; the task's message is the restore's log.
+        /// </summary>
+        public TaskExecutionResult ExecuteRestoreTask(RestoreDbTask task, IErrorManager errorManager)
+        {
+            var log = new System.Text.StringBuilder();
+            try
+            {
+                new SharedLocalBLL.Restoring.RestoreStarter().Restore(task, log);
+                return new TaskExecutionResult(UniversalTaskStatus.Completed, log.ToString());
+            }
+            catch (Exception ex)
+            {
+                errorManager.AddError(ex);
+                log.AppendLine(RepositoryBLL.Utils.ExceptionProcessing.GetFriendlyMessage(ex).Message);
+                return new TaskExecutionResult(UniversalTaskStatus.Failed, log.ToString());
+            }
+        }
+
         internal void SaveCredentials(int taskId, string login, string password)
         {
             if (task_2_credentials == null) task_2_credentials = new Dictionary<int, Pair<string, string>>();

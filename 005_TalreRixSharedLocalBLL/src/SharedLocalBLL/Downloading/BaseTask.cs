@@ -11,6 +11,10 @@ namespace TalreRix.SharedLocalBLL.Downloading
 	[XmlInclude(typeof(DownloadTask))]
 	[XmlInclude(typeof(EmailNotifyTask))]
 	[XmlInclude(typeof(ShowMsgBoxTask))]
+	[XmlInclude(typeof(RestoreDbTask))]
+	[XmlInclude(typeof(ValidateIntegrityTask))]
+	[XmlInclude(typeof(RunSqlScriptTask))]
+	[XmlInclude(typeof(DeleteFileTask))]
 	public abstract class BaseTask
 	{
 		public int Id { get; set; }

@@ -12,5 +12,10 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		TaskExecutionResult ExecuteSendEmailTask(EmailNotifyTask task, IErrorManager errorManager);
 
 		TaskExecutionResult ExecuteMsgBoxTask(ShowMsgBoxTask task, IErrorManager errorManager);
+
+		/// <summary>
+		/// Restores the task's revision, keeping what the program keeps of a restore.
+		/// </summary>
+		TaskExecutionResult ExecuteRestoreTask(RestoreDbTask task, IErrorManager errorManager);
 	}
 }

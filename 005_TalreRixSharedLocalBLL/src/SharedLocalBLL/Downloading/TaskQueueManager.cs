@@ -82,6 +82,21 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				var msgBoxTask = task as ShowMsgBoxTask;
 				if (msgBoxTask != null)
 					return _Env.ExecuteMsgBoxTask(msgBoxTask, errorManager);
+				var restoreTask = task as RestoreDbTask;
+				if (restoreTask != null)
+					return _Env.ExecuteRestoreTask(restoreTask, errorManager);
+				var validateTask = task as ValidateIntegrityTask;
+				if (validateTask != null)
+				{
+					Restoring.RestoreStarter.CheckRevision(validateTask.BackupFile, Guid.Empty, validateTask.PassPhrase);
+					return new TaskExecutionResult(UniversalTaskStatus.Completed, "The backup file is valid.");
+				}
+				var deleteTask = task as DeleteFileTask;
+				if (deleteTask != null)
+				{
+					IoWorker.DeleteFile(deleteTask.FileName);
+					return new TaskExecutionResult(UniversalTaskStatus.Completed, string.Empty);
+				}
 				return new TaskExecutionResult(UniversalTaskStatus.Failed, string.Format("This queue can't run a {0} task", task.Type));
 			}
 			catch (Exception ex)
@@ -89,6 +104,26 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				errorManager.AddError(ex);
 				return new TaskExecutionResult(UniversalTaskStatus.Failed, ExceptionProcessing.GetFriendlyMessage(ex).Message);
 			}
+		}
+
+		/// <summary>
+		/// Queues the tasks (XmlTaskWorker's text) as one set: the first is run, the others are its
+		/// post actions. Answers the first task's Id.
+		/// </summary>
+		public int AddTasks(string xmlTasks)
+		{
+			var worker = new XmlTaskWorker(null);
+			var tasks = worker.ReadTasks(xmlTasks);
+			if (tasks.Count == 0)
+				throw new ArgumentException("No task to queue.");
+			var first = tasks[0];
+			tasks.RemoveAt(0);
+			first.Status = UniversalTaskStatus.New;
+			first.RootTaskId = 0;
+			first.PostActions = worker.ToXml(tasks, false);
+			_Queue.Insert(first);
+			Start();
+			return first.Id;
 		}
 
 		/// <summary>

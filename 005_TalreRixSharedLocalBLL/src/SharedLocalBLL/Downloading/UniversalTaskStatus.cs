@@ -15,6 +15,8 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		Completed,
 		Failed,
 		Interrupted,
-		Success = Completed
+		CancelPending,
+		Success = Completed,
+		Queued = New
 	}
 }

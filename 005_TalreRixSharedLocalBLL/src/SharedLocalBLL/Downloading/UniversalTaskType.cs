@@ -8,6 +8,9 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		DownloadBackup,
 		RestoreBackup,
 		EmailNotify,
-		ShowMsgBox
+		ShowMsgBox,
+		ValidateIntegrity,
+		RunSqlScript,
+		DeleteFile
 	}
 }

@@ -1,0 +1,79 @@
+using System;
+using System.Text;
+using TalreRix.AgentBLL.Connectivity;
+using TalreRix.AgentBLL.DAL;
+using TalreRix.RepositoryBLL.Interfaces;
+using TalreRix.RepositoryBLL.Utils;
+using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Downloading;
+using TalreRix.SharedLocalBLL.Restoring;
+using TalreRix.StorageSharedTypes;
+
+namespace TalreRix.AgentBLL.Restoring
+{
+	/// <summary>
+	/// What the agent's queue gives its tasks: its log, and the restore history (RestoredRevisions)
+	/// that each restore writes with its log.
+	/// </summary>
+	public class AgentTaskManagerEnv : ITaskManagerEnv
+	{
+		private readonly IErrorManager _ErrorManager;
+
+		public AgentTaskManagerEnv(IErrorManager errorManager)
+		{
+			_ErrorManager = errorManager;
+		}
+
+		public IErrorManager CreateErrorManager(string fileName)
+		{
+			return _ErrorManager;
+		}
+
+		public TaskExecutionResult ExecuteSendEmailTask(EmailNotifyTask task, IErrorManager errorManager)
+		{
+			return new TaskExecutionResult(UniversalTaskStatus.Failed, "The agent's queue sends no e-mail.");
+		}
+
+		/// <summary>
+		/// A service shows no message box; the GUI's Restore Manager shows the task's state.
+		/// </summary>
+		public TaskExecutionResult ExecuteMsgBoxTask(ShowMsgBoxTask task, IErrorManager errorManager)
+		{
+			return new TaskExecutionResult(UniversalTaskStatus.Completed, string.Empty);
+		}
+
+		public TaskExecutionResult ExecuteRestoreTask(RestoreDbTask task, IErrorManager errorManager)
+		{
+			var storage = SettingsStorage.Inst;
+			var server = storage.SqlServers.Find(task.ConnectionSettings.Instance);
+			var known = storage.RevRegistrator.Get(task.RevisionGuid);
+			var revision = new RestoredRevision
+			{
+				Guid = task.RevisionGuid,
+				Filename = task.BackupFile,
+				TargetDbName = task.TargetDbName ?? task.ConnectionSettings.Database,
+				BackupType = known != null ? known.BackupType : RevBackupType.Full,
+				StorageType = known != null ? known.StorageType : RevStorageType.Talrerix,
+				BackupStartedUtc = known != null ? known.StartCreateUtc : task.RevisionDateUtc,
+				RevisionSize = known != null ? known.RevisionSize : 0
+			};
+			var rowId = storage.Restores.StartRestore(task.Id, server != null ? server.Id : 0, revision);
+			GuiSessionStates.Raise(EGuiState.RestoreHistory);
+			var log = new StringBuilder();
+			var result = new TaskExecutionResult(UniversalTaskStatus.Completed, string.Empty);
+			try
+			{
+				new RestoreStarter().Restore(task, log);
+			}
+			catch (Exception ex)
+			{
+				errorManager.AddError(ex);
+				log.AppendLine(ExceptionProcessing.GetFriendlyMessage(ex).Message);
+				result = new TaskExecutionResult(UniversalTaskStatus.Failed, ExceptionProcessing.GetFriendlyMessage(ex).Message);
+			}
+			storage.Restores.FinishRestore(rowId, result.Status == UniversalTaskStatus.Completed ? RestoredRevisionStatus.Restored : RestoredRevisionStatus.Failed, log.ToString());
+			GuiSessionStates.Raise(EGuiState.RestoreHistory);
+			return result;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace TalreRix.SharedLocalBLL.Configuration
+{
+	/// <summary>
+	/// What is done with a revision of a revision file.
+	/// </summary>
+	public enum OperationType
+	{
+		Restore,
+		Convert
+	}
+}

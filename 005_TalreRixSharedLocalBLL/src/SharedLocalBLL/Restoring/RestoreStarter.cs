@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Text;
+using TalreRix.RepositoryBLL.RepoSections;
+using TalreRix.RepositoryBLL.Utils;
+using TalreRix.SharedLocalBLL.Configuration;
+using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Downloading;
+
+namespace TalreRix.SharedLocalBLL.Restoring
+{
+	/// <summary>
+	/// Restores a revision of a revision file: its SQL Server backup is taken out of the file (the
+	/// passphrase checked) into a temporary file that the SQL Server reads, and removed after.
+	/// </summary>
+	public class RestoreStarter
+	{
+		public string LogsFolder;
+
+		/// <summary>
+		/// The files of the revision's database, as the target SQL Server lists them from its backup.
+		/// </summary>
+		public ServiceQueryResult<BackupFileInfo[]> GetDataFilesForRevision(ConfigurationRestore config)
+		{
+			try
+			{
+				var connection = new ConnectionSettings { Instance = config.Instance, Database = "master", OwnAuth = string.IsNullOrEmpty(config.Login), Login = config.Login, Password = config.Password };
+				BackupFileInfo[] files = null;
+				WithExtractedBackup(config.StorageFile, Guid.Empty, config.RevisionId, config.PassPhrase, bakFile =>
+				{
+					using (var adapter = OpenAdapter(connection))
+						files = adapter.GetBackupFileList(bakFile);
+				});
+				return new ServiceQueryResult<BackupFileInfo[]> { Value = files };
+			}
+			catch (Exception ex)
+			{
+				return new ServiceQueryResult<BackupFileInfo[]> { Error = ExceptionProcessing.GetFriendlyMessage(ex).Message, FailReason = ServiceFailReason.Other };
+			}
+		}
+
+		/// <summary>
+		/// Runs the task's RESTORE DATABASE; each step goes into the log. A failure throws.
+		/// </summary>
+		public void Restore(RestoreDbTask task, StringBuilder log)
+		{
+			var dbName = task.TargetDbName ?? task.ConnectionSettings.Database;
+			log.AppendLine(string.Format("{0:u} Reading revision {1} from {2}", DateTime.UtcNow, task.RevisionGuid, task.BackupFile));
+			WithExtractedBackup(task.BackupFile, task.RevisionGuid, 0, task.PassPhrase, bakFile =>
+			{
+				log.AppendLine(string.Format("{0:u} Restoring the {1} database on {2}", DateTime.UtcNow, dbName, task.ConnectionSettings.Instance));
+				var master = new ConnectionSettings { Instance = task.ConnectionSettings.Instance, Database = "master", OwnAuth = task.ConnectionSettings.OwnAuth, Login = task.ConnectionSettings.Login, Password = task.ConnectionSettings.Password };
+				using (var adapter = OpenAdapter(master))
+					adapter.Restore(dbName, bakFile, task.RestoringSettings ?? new RestoringSettings());
+			});
+			log.AppendLine(string.Format("{0:u} The {1} database was restored", DateTime.UtcNow, dbName));
+		}
+
+		/// <summary>
+		/// Reads the revision (by its guid, else by its id in the file) with the passphrase; throws
+		/// where the file, the revision or the passphrase is wrong.
+		/// </summary>
+		public static void CheckRevision(string storageFile, Guid revisionGuid, string passPhrase)
+		{
+			WithExtractedBackup(storageFile, revisionGuid, 0, passPhrase, bakFile => { });
+		}
+
+		public static SqlAdapter OpenAdapter(ConnectionSettings connection)
+		{
+			var info = new SqlServerInfo { Name = connection.Instance, WinAuth = connection.OwnAuth, Login = connection.Login, Password = connection.Password };
+			var adapter = new SqlAdapter(info);
+			adapter.Open();
+			return adapter;
+		}
+
+		private static void WithExtractedBackup(string storageFile, Guid revisionGuid, int idInFile, string passPhrase, Action<string> action)
+		{
+			var bakFile = Path.Combine(Path.GetTempPath(), "talrerix-restore-" + Guid.NewGuid().ToString("N") + ".bak");
+			try
+			{
+				File.WriteAllBytes(bakFile, ExtractBackup(storageFile, revisionGuid, idInFile, passPhrase));
+				action(bakFile);
+			}
+			finally
+			{
+				IoWorker.DeleteFile(bakFile);
+			}
+		}
+
+		private static byte[] ExtractBackup(string storageFile, Guid revisionGuid, int idInFile, string passPhrase)
+		{
+			throw new NotSupportedException("Revision files are read once the backup job's reader is merged.");
+		}
+	}
+}
