@@ -62,7 +62,7 @@ namespace TalreRix.RepositoryBLL
 						throw new KnownException(string.Format("The file {0} holds the backups of database {1}, not of {2}.", fileName, existing.Database, header.Database));
 					existing.CheckPassphrase(passphrase);
 					header = existing;
-					revision.IdInFile = ReadRevisions(reader, fileName).Count;
+					revision.IdInFile = ReadRevisions(reader, fileName).Count + 1;
 				}
 				else
 				{
@@ -71,7 +71,7 @@ namespace TalreRix.RepositoryBLL
 					header.PassPhrase = header.IsEncrypted ? StorageInfo.GetHashOfPassphrase(passphrase) : new byte[0];
 					writer.Write(Mark);
 					header.Write(writer);
-					revision.IdInFile = 0;
+					revision.IdInFile = 1;
 				}
 				byte[] data = Pack(backup, header.ChainNodes, passphrase);
 				revision.BackupSize = backup.Length;
@@ -136,7 +136,7 @@ namespace TalreRix.RepositoryBLL
 			{
 				long length;
 				var revision = ReadRevision(reader, fileName, out length);
-				revision.IdInFile = revisions.Count;
+				revision.IdInFile = revisions.Count + 1;
 				revisions.Add(revision);
 				reader.BaseStream.Seek(length, SeekOrigin.Current);
 			}

@@ -58,7 +58,7 @@ namespace TalreRix.Tests.Backup
 			Assert.Equal("Sales", info.StorageInfo.Database);
 			Assert.Equal(StorageChainNodes.Compression | StorageChainNodes.Encryption, info.StorageInfo.ChainNodes);
 			Assert.Equal(new[] { first.RevisionGuid, second.RevisionGuid }, info.Revisions.Select(r => r.RevisionGuid));
-			Assert.Equal(new[] { 0, 1 }, info.Revisions.Select(r => r.IdInFile));
+			Assert.Equal(new[] { 1, 2 }, info.Revisions.Select(r => r.IdInFile));
 			Assert.Equal(new long[] { full.Length, diff.Length }, info.Revisions.Select(r => r.BackupSize));
 			Assert.True(StorageInfo.IsValidPassphrase("secret", info.StorageInfo.PassPhrase));
 			Assert.Equal(diff, StorageFile.ExtractRevision(file, second.RevisionGuid, "secret"));

@@ -4,7 +4,7 @@ using TalreRix.StorageSharedTypes;
 namespace TalreRix.SharedLocalBLL.DALSerializable
 {
 	/// <summary>
-	/// One revision of a backup file: IdInFile is its place in the file (0 the first written).
+	/// One revision of a backup file: IdInFile is its place in the file (1 the first written; the restore wizard takes only a positive id).
 	/// BackupSize is the SQL Server backup's size before compression and encryption.
 	/// </summary>
 	[Serializable]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL.Configuration;
@@ -87,9 +88,24 @@ namespace TalreRix.SharedLocalBLL.Restoring
 			}
 		}
 
+		/// <summary>
+		/// A revision asked by its id in the file (no guid given) is found in the file's list.
+		/// </summary>
 		private static byte[] ExtractBackup(string storageFile, Guid revisionGuid, int idInFile, string passPhrase)
 		{
-			throw new NotSupportedException("Revision files are read once the backup job's reader is merged.");
+			if (revisionGuid == Guid.Empty)
+			{
+				var info = StorageFile.ReadInfo(storageFile);
+				if (!info.FileExists)
+					throw new KnownException(string.Format("The {0} file was not found.", storageFile));
+				var revision = idInFile > 0
+					? Array.Find(info.Revisions, r => r.IdInFile == idInFile)
+					: (info.Revisions.Length > 0 ? info.Revisions[info.Revisions.Length - 1] : null);
+				if (revision == null)
+					throw new KnownException(string.Format("The file {0} holds no revision {1}.", storageFile, idInFile));
+				revisionGuid = revision.RevisionGuid;
+			}
+			return StorageFile.ExtractRevision(storageFile, revisionGuid, passPhrase);
 		}
 	}
 }
