@@ -247,9 +247,46 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.RunBackup(settings);
         }
 
+        public ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName)
+        {
+            return _Remote.DeleteFromHistory(sqlServerName, databaseName);
+        }
+
+        public ServiceQueryResult MakeActive(string sqlServerName, string databaseName)
+        {
+            return _Remote.MakeActive(sqlServerName, databaseName);
+        }
+
         public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)
         {
             return _Remote.GetRevFileInfo(fileName, revisionId);
+        }
+
+        // upload: the upload locations, and the revisions' uploads
+
+        public ServiceQueryResult SaveUploadLocation(UploadLocationInfo info)
+        {
+            return _Remote.SaveUploadLocation(info);
+        }
+
+        public ServiceQueryResult RemoveUploadLocation(int locationId)
+        {
+            return _Remote.RemoveUploadLocation(locationId);
+        }
+
+        public ServiceQueryResult TestUploadLocation(UploadLocationInfo info)
+        {
+            return _Remote.TestUploadLocation(info);
+        }
+
+        public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
+        {
+            return _Remote.TestDbUploadPossibility(sqlServerName, databaseName, passphraseHash, compress);
+        }
+
+        public ServiceQueryResult SkipRevisionUpload(Guid revisionId)
+        {
+            return _Remote.SkipRevisionUpload(revisionId);
         }
 
         public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)

@@ -171,10 +171,48 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult RunBackup(RunBackupSettings settings);
 
 		/// <summary>
+		/// Forgets the revisions and errors of the server's database.
+		/// </summary>
+		ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName);
+
+		/// <summary>
+		/// Creates the database the agent has history of and the server no longer lists.
+		/// </summary>
+		ServiceQueryResult MakeActive(string sqlServerName, string databaseName);
+
+		/// <summary>
 		/// The backup file's header and revisions on the agent's machine; an empty file name means
 		/// the file of the registered revision.
 		/// </summary>
 		ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId);
+
+		// upload: the upload locations, and the revisions' uploads
+
+		/// <summary>
+		/// Adds the location (Id 0) or changes it.
+		/// </summary>
+		ServiceQueryResult SaveUploadLocation(UploadLocationInfo info);
+
+		/// <summary>
+		/// Forgets the location; the uploads to it not done yet are skipped.
+		/// </summary>
+		ServiceQueryResult RemoveUploadLocation(int locationId);
+
+		/// <summary>
+		/// The agent reaches the location as its uploads will; Error holds the location's refusal.
+		/// </summary>
+		ServiceQueryResult TestUploadLocation(UploadLocationInfo info);
+
+		/// <summary>
+		/// Whether the database's backups can go to the web storage with this passphrase (its
+		/// Base64 hash) and compression: those already there must have been made with the same.
+		/// </summary>
+		ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress);
+
+		/// <summary>
+		/// The revision's uploads not done yet (queued, failed, ...) are skipped.
+		/// </summary>
+		ServiceQueryResult SkipRevisionUpload(Guid revisionId);
 
 		/// <summary>
 		/// Registers the SQL Server with the agent; Value is the id the agent gives it.

@@ -4,6 +4,8 @@ using System.IO;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.Scheduling;
 using TalreRix.AgentBLL.Services.Notifications.Email;
+using System.Linq;
+using TalreRix.AgentBLL.Uploading;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
@@ -231,14 +233,14 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent keeps no restore records yet, so the list of a registered server is empty.
+		/// The databases the agent has backed up (the restore records are not kept yet).
 		/// </summary>
 		public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
 		{
 			return Execute(r =>
 			{
 				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
-				r.Value = new DatabaseItemInfo[0];
+				r.Value = SettingsStorage.Inst.RevRegistrator.GetDatabases(sqlServerId).Select(x => new DatabaseItemInfo { Name = x }).ToArray();
 			}, new ServiceQueryResult<DatabaseItemInfo[]>());
 		}
 
@@ -406,6 +408,32 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => new BackupWorker(SettingsStorage.Inst).Run(settings), new ServiceQueryResult());
 		}
 
+		public ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.RevRegistrator.DeleteDatabase(RequireRegistered(sqlServerName), databaseName);
+				GuiSessionStates.Raise(EGuiState.Tree | EGuiState.History | EGuiState.Errors);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The server lists the database again: it is created anew, empty, for its backups to be
+		/// restored into.
+		/// </summary>
+		public ServiceQueryResult MakeActive(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				using (var adapter = new SqlAdapter(SettingsStorage.Inst.SqlServers.Get(RequireRegistered(sqlServerName))))
+				{
+					adapter.Open();
+					adapter.CreateDatabase(databaseName);
+				}
+				GuiSessionStates.Raise(EGuiState.Tree);
+			}, new ServiceQueryResult());
+		}
+
 		public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)
 		{
 			return Execute(r =>
@@ -422,6 +450,51 @@ namespace TalreRix.AgentBLL.Connectivity
 		public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
 		{
 			return Execute(r => r.Value = SettingsStorage.Inst.UploadLocations.GetAll(), new ServiceQueryResult<UploadLocationInfo[]>());
+		}
+
+		// upload: the upload locations, and the revisions' uploads
+
+		public ServiceQueryResult SaveUploadLocation(UploadLocationInfo info)
+		{
+			return Execute(r => SettingsStorage.Inst.UploadLocations.Save(info), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult RemoveUploadLocation(int locationId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.UploadLocations.Remove(locationId);
+				SettingsStorage.Inst.Uploads.SkipForLocation(locationId);
+				GuiSessionStates.Raise(EGuiState.History);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult TestUploadLocation(UploadLocationInfo info)
+		{
+			return Execute(r => RevisionUploader.Create(info).Test(), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The web storage keeps no passphrase or compression of the revisions it holds, so any
+		/// database's backups can go there once the agent may upload to it.
+		/// </summary>
+		public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
+		{
+			return Execute(r =>
+			{
+				RequireRegistered(sqlServerName);
+				new CloudUploader(SettingsStorage.Inst.Configuration).Test();
+				r.Value = true;
+			}, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult SkipRevisionUpload(Guid revisionId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Uploads.Skip(revisionId);
+				GuiSessionStates.Raise(EGuiState.History);
+			}, new ServiceQueryResult());
 		}
 
 		/// <summary>

@@ -29,6 +29,7 @@ namespace TalreRix.AgentBLL.DAL
 		public readonly UploadLocationList UploadLocations;
 
 		public readonly ScheduleList Schedules;
+		public readonly UploadQueue Uploads;
 
 		public static SettingsStorage Inst
 		{
@@ -63,6 +64,7 @@ namespace TalreRix.AgentBLL.DAL
 			Restores = new RestoreHistory(this);
 			UploadLocations = new UploadLocationList(this);
 			Schedules = new ScheduleList(this);
+			Uploads = new UploadQueue(this);
 			if (WasCreated)
 				Configuration.AgentID.SetValue(Guid.NewGuid());
 		}
