@@ -28,6 +28,10 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ContextMenuStrip menuTreeDb;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbDeleteFromHistory;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
+        private System.Windows.Forms.ToolStripMenuItem menuFileRestore;
+        private System.Windows.Forms.ToolStripMenuItem menuFileRestoreManager;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerRestore;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbRestore;
         public TalreRix.GuiTool.UserControls.MainArea MA;
 
         protected override void Dispose(bool disposing)
@@ -45,6 +49,10 @@ namespace TalreRix.GuiTool
             this.menuFile = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRegister = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileRestore = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileRestoreManager = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerRestore = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuView = new System.Windows.Forms.ToolStripMenuItem();
             this.menuRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgent = new System.Windows.Forms.ToolStripMenuItem();
@@ -87,6 +95,8 @@ namespace TalreRix.GuiTool
             // 
             this.menuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuFileRegister,
+            this.menuFileRestore,
+            this.menuFileRestoreManager,
             this.menuFileExit});
             this.menuFile.Name = "menuFile";
             this.menuFile.Text = "&File";
@@ -96,6 +106,18 @@ namespace TalreRix.GuiTool
             this.menuFileRegister.Name = "menuFileRegister";
             this.menuFileRegister.Text = "&Register SQL Server...";
             this.menuFileRegister.Click += new System.EventHandler(this.menuFileRegister_Click);
+            // 
+            // menuFileRestore (restore job)
+            // 
+            this.menuFileRestore.Name = "menuFileRestore";
+            this.menuFileRestore.Text = "Restore Database";
+            this.menuFileRestore.Click += new System.EventHandler(this.menuFileRestore_Click);
+            // 
+            // menuFileRestoreManager
+            // 
+            this.menuFileRestoreManager.Name = "menuFileRestoreManager";
+            this.menuFileRestoreManager.Text = "Restore Manager";
+            this.menuFileRestoreManager.Click += new System.EventHandler(this.menuFileRestoreManager_Click);
             // 
             // menuFileExit
             // 
@@ -197,7 +219,8 @@ namespace TalreRix.GuiTool
             this.menuTreeServerStop,
             this.menuTreeServerRefresh,
             this.menuTreeServerEdit,
-            this.menuTreeServerDelete});
+            this.menuTreeServerDelete,
+            this.menuTreeServerRestore});
             this.menuTreeServer.Name = "menuTreeServer";
             this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
             // 
@@ -231,11 +254,18 @@ namespace TalreRix.GuiTool
             this.menuTreeServerDelete.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.DeleteRegistration;
             this.menuTreeServerDelete.Text = "&Delete Registration...";
             // 
+            // menuTreeServerRestore
+            // 
+            this.menuTreeServerRestore.Name = "menuTreeServerRestore";
+            this.menuTreeServerRestore.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Restore;
+            this.menuTreeServerRestore.Text = "Re&store...";
+            // 
             // menuTreeDb
             // 
             this.menuTreeDb.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuTreeDbDeleteFromHistory,
-            this.menuTreeDbMakeActive});
+            this.menuTreeDbMakeActive,
+            this.menuTreeDbRestore});
             this.menuTreeDb.Name = "menuTreeDb";
             this.menuTreeDb.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeDb_ItemClicked);
             // 
@@ -250,6 +280,12 @@ namespace TalreRix.GuiTool
             this.menuTreeDbMakeActive.Name = "menuTreeDbMakeActive";
             this.menuTreeDbMakeActive.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.MakeActive;
             this.menuTreeDbMakeActive.Text = "&Make Active";
+            // 
+            // menuTreeDbRestore
+            // 
+            this.menuTreeDbRestore.Name = "menuTreeDbRestore";
+            this.menuTreeDbRestore.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.Restore;
+            this.menuTreeDbRestore.Text = "Re&store...";
             // 
             // MA
             // 

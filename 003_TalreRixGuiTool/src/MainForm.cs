@@ -13,6 +13,7 @@ using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.Restore;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Utils;
@@ -51,6 +52,7 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionRestoreHistory.DetailsRequested += sectionRestoreHistory_DetailsRequested;
             MA.Dashboard.sectionBackupHistory.buttonDetails.Click += sectionBackupHistory_DetailsClick;
             MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
+            MA.Dashboard.sectionBackupHistory.buttonRestore.Click += sectionBackupHistory_RestoreClick;
         }
 
         /// <summary>
@@ -120,6 +122,28 @@ namespace TalreRix.GuiTool
         /// <summary>
         /// The backed-up revision's details: its summary and its backup file's revisions.
         /// </summary>
+        /// <summary>
+        /// restore: the backup history's selected revision, restored over its database by default.
+        /// </summary>
+        private void sectionBackupHistory_RestoreClick(object sender, EventArgs e)
+        {
+            var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;
+            var server = _Model.SelectedObj == null ? null : _Model.SelectedObj.Instance;
+            if (revision == null || server == null) return;
+            Env.RunRestoreWizard(new RestoreWizardData(Env, server, revision.Database, new RestoringRevisionInfo(revision)));
+        }
+
+        private void menuFileRestore_Click(object sender, EventArgs e)
+        {
+            var selected = Env.GetSelectedObject();
+            Env.RunRestoreWizard(new RestoreWizardData(Env, selected.Instance, selected.Db != null ? selected.Db.Name : string.Empty, null));
+        }
+
+        private void menuFileRestoreManager_Click(object sender, EventArgs e)
+        {
+            Env.ShowRestoreManager();
+        }
+
         private void sectionBackupHistory_DetailsClick(object sender, EventArgs e)
         {
             var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;
@@ -221,6 +245,7 @@ namespace TalreRix.GuiTool
             menuTreeServerStart.Enabled = local && server.Agent.Status == AgentStatus.Stopped;
             menuTreeServerStop.Enabled = local && (server.Agent.Status == AgentStatus.Active || server.Agent.Status == AgentStatus.NotActivated);
             menuTreeServerEdit.Enabled = server.CanExecuteQueries();
+            menuTreeServerRestore.Enabled = server.CanExecuteQueries();
             menuTreeServer.Show(MA.instancesControl.treeInstances, e.Location);
         }
 
@@ -246,6 +271,9 @@ namespace TalreRix.GuiTool
                 case DashboardTreeServerAction.DeleteRegistration:
                     DeleteRegistration((SqlServerItem)node.Tag);
                     break;
+                case DashboardTreeServerAction.Restore:
+                    Env.RunRestoreWizard(new RestoreWizardData(Env, (SqlServerItem)node.Tag, string.Empty, null));
+                    break;
             }
         }
 
@@ -260,6 +288,7 @@ namespace TalreRix.GuiTool
             MA.instancesControl.treeInstances.SelectedNode = node;
             bool canQuery = server != null && server.CanExecuteQueries();
             menuTreeDbDeleteFromHistory.Enabled = menuTreeDbMakeActive.Enabled = canQuery && database.IsNotExists;
+            menuTreeDbRestore.Enabled = canQuery;
             menuTreeDb.Show(MA.instancesControl.treeInstances, location);
         }
 
@@ -281,6 +310,9 @@ namespace TalreRix.GuiTool
                 case DashboardTreeDbAction.MakeActive:
                     result = executor.MakeActive(server.SqlServerInfo.Name, database.Name);
                     break;
+                case DashboardTreeDbAction.Restore:
+                    Env.RunRestoreWizard(new RestoreWizardData(Env, server, database.Name, null));
+                    return;
                 default:
                     return;
             }

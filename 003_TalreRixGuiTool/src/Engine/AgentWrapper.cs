@@ -124,5 +124,28 @@ namespace TalreRix.GuiTool.Engine
                 return result;
             }
         }
+    
+
+        // Restore/download wizards (issue 14): where this agent's downloads go, kept for the user
+        // under the agent's host in the registry.
+
+        public string DownloadFilePathTemplate { get; private set; }
+
+        public string DownloadFolderPathTemplate { get; private set; }
+
+        public void ExtractDownloadPathTemplates()
+        {
+            using (var key = SharedLocalBLL.RegistryWorker.Instance.GetRegistryKeyForUser(@"DownloadWizard\" + Host))
+            {
+                DownloadFilePathTemplate = SharedLocalBLL.RegistryWorker.Instance.GetStringValue(key, "TargetFilePathTemplate", string.Empty);
+                DownloadFolderPathTemplate = SharedLocalBLL.RegistryWorker.Instance.GetStringValue(key, "TargetFolderPathTemplate", string.Empty);
+            }
+        }
+
+        public void SaveDownloadRevPathTemplate(bool isFile, string template)
+        {
+            using (var key = SharedLocalBLL.RegistryWorker.Instance.GetRegistryKeyForUser(@"DownloadWizard\" + Host))
+                SharedLocalBLL.RegistryWorker.Instance.SetValue(key, isFile ? "TargetFilePathTemplate" : "TargetFolderPathTemplate", template);
+        }
     }
 }

@@ -42,6 +42,34 @@ namespace TalreRix.GuiTool.Engine
             return TaskQueue;
         }
 
+        // Restore (issue 14): the Restore Database wizard and the Restore Manager.
+
+        /// <summary>
+        /// The Restore Manager window while it is open.
+        /// </summary>
+        internal Form RestoreManager { get; private set; }
+
+        internal void ShowRestoreManager()
+        {
+            if (RestoreManager == null || RestoreManager.IsDisposed)
+            {
+                RestoreManager = new RestoreManagerForm(this);
+                RestoreManager.Show(P);
+            }
+            else
+                RestoreManager.Activate();
+        }
+
+        /// <summary>
+        /// A restore queued by the wizard is followed in the Restore Manager.
+        /// </summary>
+        public void RunRestoreWizard(Wizards.Restore.RestoreWizardData data)
+        {
+            using (var wizard = Wizards.WizardManager.CreateRestoreWizard(data))
+                if (wizard.ShowDialog(P) == DialogResult.OK)
+                    ShowRestoreManager();
+        }
+
         /// <summary>
         /// True where the GUI has no agent to ask and the Options dialog offers only the storage
         /// speed test; nothing starts the GUI that way yet.

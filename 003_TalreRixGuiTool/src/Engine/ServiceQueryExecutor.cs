@@ -205,7 +205,7 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.ModifyPostAction(taskId, xmlActions);
         }
 
-        public ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(SharedLocalBLL.Configuration.ConfigurationRestore config)
+        public ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(SharedLocalBLL.ConfigurationRestore config)
         {
             return _Remote.GetDataFilesForRevision(config);
         }
@@ -218,6 +218,66 @@ namespace TalreRix.GuiTool.Engine
         public ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings)
         {
             return _Remote.GetDbPropertiesForRestoring(connectionSettings);
+        }
+
+        public ServiceQueryResult<SharedLocalBLL.Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates()
+        {
+            return _Remote.GetDownloadRevisionStates();
+        }
+
+        public ServiceQueryResult<TransEmailSettings> GetEmailSettings()
+        {
+            return _Remote.GetEmailSettings();
+        }
+
+        public ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder)
+        {
+            return _Remote.CanSaveDownloadedFilesToFolder(folder);
+        }
+
+        public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+        {
+            return _Remote.CanDownloadRevisionSetFromFtp(revisionId, locationId);
+        }
+
+        public ServiceQueryResult ValidateRevision(string filename, string passphrase)
+        {
+            return _Remote.ValidateRevision(filename, passphrase);
+        }
+
+        public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
+        {
+            return _Remote.GetUploadedSqlServers();
+        }
+
+        public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
+        {
+            return _Remote.GetUploadedSqlServers_OnPassiveLocation(locationId);
+        }
+
+        public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+        {
+            return _Remote.GetUploadedRevisions(databaseId, revCount, dtStart, dtEnd, backupTypeFilter);
+        }
+
+        public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+        {
+            return _Remote.GetUploadedRevisions_OnPassiveLocation(locationId, databaseId, revCount, dtStart, dtEnd, backupTypeFilter);
+        }
+
+        public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
+        {
+            return _Remote.ValidateRevisionPassphrase(locationId, revisionId, passphraseHash);
+        }
+
+        public ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
+        {
+            return _Remote.GetRevisionFileList(locationType, revisionId);
+        }
+
+        public ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task)
+        {
+            return _Remote.GetDataFilesForDbs(task);
         }
 
         public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)

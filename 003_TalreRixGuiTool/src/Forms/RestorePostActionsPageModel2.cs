@@ -5,7 +5,6 @@ using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Utils;
 using TalreRix.SharedLocalBLL.Downloading;
 using System.Windows.Forms;
-using TalreRix.GuiTool.Wizards.Restore.ExecutionModules;
 
 namespace TalreRix.GuiTool.Forms
 {

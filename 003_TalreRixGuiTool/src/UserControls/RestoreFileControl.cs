@@ -66,7 +66,7 @@ namespace TalreRix.GuiTool.UserControls
 		/// </summary>
 		public bool NeedDecrypt
 		{
-			get { return (this._StorageInfo.ChainNodes & ChainNodeInfo.Encrypted) != 0; }
+			get { return (this._StorageInfo.ChainNodes & TalreRix.SharedTypes.Storage.StorageChainNodes.Encryption) != 0; }
 		}
 
 		public SmallRevInfo RestoredRevision { get; private set; }
@@ -375,7 +375,7 @@ namespace TalreRix.GuiTool.UserControls
 				}
 			}
 			
-			this.textPassphrase.Enabled = (this._StorageInfo.ChainNodes & ChainNodeInfo.Encrypted) != 0;
+			this.textPassphrase.Enabled = (this._StorageInfo.ChainNodes & TalreRix.SharedTypes.Storage.StorageChainNodes.Encryption) != 0;
 			this.gridRevisions.Enabled = true;
 			
 			this.groupBoxFileInfo.Visible = true;

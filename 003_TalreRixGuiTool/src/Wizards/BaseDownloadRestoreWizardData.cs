@@ -16,6 +16,7 @@ using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.UmsLight;
 using TalreRix.StorageSharedTypes;
 using TalreRix.GuiTool.Utils;
+using RevBackupType = TalreRix.StorageSharedTypes.RevBackupType;
 
 namespace TalreRix.GuiTool.Wizards
 {

@@ -1,4 +1,4 @@
-using TalreRix.CloudBLL.BLL;
+using CloudBLL.BLL;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.UiHelpers.RestoreWizard;
 using TalreRix.SharedLocalBLL;

@@ -1,6 +1,8 @@
 using System.Windows.Forms;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.Wizards.Restore;
 
 namespace TalreRix.GuiTool.Wizards
 {
@@ -39,6 +41,38 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.Size = new System.Drawing.Size(670, 450);
+			return window;
+		}
+
+		// Restore (issue 14).
+
+		public static Form CreatePostRestoreActionsForm(RestoreWizardData data, SharedLocalBLL.Downloading.QueuedTaskInfo revisionInfo)
+		{
+			var wizardModel = new RestorePostActionsFormModel(data, revisionInfo);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Restore post actions";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 550);
+			return window;
+		}
+
+		public static Form CreateRestoreWizard(RestoreWizardData data)
+		{
+			var wizardModel = new RestoreWizardModel(data);
+			WindowHost window = new WindowHost( wizardModel );
+			window.Text = "Restore Database";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 600);
 			return window;
 		}
 	}

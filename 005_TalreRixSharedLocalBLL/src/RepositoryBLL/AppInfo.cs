@@ -35,6 +35,19 @@ namespace TalreRix.RepositoryBLL
 		}
 
 		/// <summary>
+		/// The backup file's extension (StorageFile.Extension).
+		/// </summary>
+		public const string Extension = StorageFile.Extension;
+
+		/// <summary>
+		/// Where the GUI's own restores and conversions log.
+		/// </summary>
+		public static string ConsoleLogFolder
+		{
+			get { return Path.Combine(GuiToolWorkFolder, "Logs"); }
+		}
+
+		/// <summary>
 		/// The GUI tool's own files (window layout, agent list), created on first use.
 		/// </summary>
 		public static string GuiToolWorkFolder

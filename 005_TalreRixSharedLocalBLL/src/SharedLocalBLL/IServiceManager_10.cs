@@ -134,7 +134,7 @@ namespace TalreRix.SharedLocalBLL
 		/// <summary>
 		/// The database files of a revision of a revision file on the agent's machine.
 		/// </summary>
-		ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(Configuration.ConfigurationRestore config);
+		ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(ConfigurationRestore config);
 
 		/// <summary>
 		/// Value is why the restore can't run with these options, or empty.
@@ -145,6 +145,45 @@ namespace TalreRix.SharedLocalBLL
 		/// The target database as its server reports it; Value is null when there is none.
 		/// </summary>
 		ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings);
+
+		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates();
+
+		/// <summary>
+		/// The e-mail settings of the agent's notifications; Value is null while none are set.
+		/// </summary>
+		ServiceQueryResult<TransEmailSettings> GetEmailSettings();
+
+		/// <summary>
+		/// Value is why files can't be saved to the folder on the agent's machine, or empty.
+		/// </summary>
+		ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder);
+
+		ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId);
+
+		/// <summary>
+		/// Reads every revision of the backup file on the agent's machine with the passphrase.
+		/// </summary>
+		ServiceQueryResult ValidateRevision(string filename, string passphrase);
+
+		// The revision browsers of the cloud and FTP sources (the restore wizard builds them; their
+		// job is the download's).
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers();
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		/// <summary>
+		/// Whether the passphrase's hash (Base64) opens the revision uploaded to the location.
+		/// </summary>
+		ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash);
+
+		ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId);
+
+		ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task);
 
 		/// <summary>
 		/// The restore logs of the revision restored into a target database; a scheduled restore

@@ -160,6 +160,19 @@ namespace TalreRix.SharedLocalBLL
 		// post-restore scripts.
 
 		/// <summary>
+		/// The instance's default folders of new data and log files.
+		/// </summary>
+		public Pair<string, string> GetDefaultDataAndLogFolders()
+		{
+			using (var command = new SqlCommand("SELECT SERVERPROPERTY('InstanceDefaultDataPath'), SERVERPROPERTY('InstanceDefaultLogPath')", _Connection))
+			using (var reader = command.ExecuteReader())
+			{
+				reader.Read();
+				return new Pair<string, string>(reader.IsDBNull(0) ? string.Empty : reader.GetString(0), reader.IsDBNull(1) ? string.Empty : reader.GetString(1));
+			}
+		}
+
+		/// <summary>
 		/// RESTORE FILELISTONLY: the database files the backup holds.
 		/// </summary>
 		public RepositoryBLL.RepoSections.BackupFileInfo[] GetBackupFileList(string fileName)

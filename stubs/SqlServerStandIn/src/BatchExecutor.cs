@@ -269,8 +269,8 @@ namespace SqlServerStandIn
 				BackupFile listed = LoadBackup(s, listPath);
 				return StatementResult.Table(new[] { "LogicalName", "PhysicalName", "Type", "FileGroupName", "Size", "FileId" }, new List<object[]>
 				{
-					new object[] { listed.DatabaseName, listed.DatabaseName + ".mdf", "D", "PRIMARY", (long)listed.Data.Length, 1L },
-					new object[] { listed.DatabaseName + "_log", listed.DatabaseName + "_log.ldf", "L", null, (long)listed.Log.Length, 2L }
+					new object[] { listed.DatabaseName, _Instance.DefaultDataFile(listed.DatabaseName), "D", "PRIMARY", (long)listed.Data.Length, 1L },
+					new object[] { listed.DatabaseName + "_log", _Instance.DefaultLogFile(listed.DatabaseName), "L", null, (long)listed.Log.Length, 2L }
 				});
 			}
 			string name, path;
@@ -292,6 +292,13 @@ namespace SqlServerStandIn
 			object dataFile, logFile;
 			options.TryGetValue("MOVE " + backup.DatabaseName, out dataFile);
 			options.TryGetValue("MOVE " + backup.DatabaseName + "_log", out logFile);
+			foreach (string file in new[] { (string)dataFile ?? (existing == null ? _Instance.DefaultDataFile(name) : null), (string)logFile ?? (existing == null ? _Instance.DefaultLogFile(name) : null) })
+			{
+				DatabaseEntry user = _Instance.Databases.FirstOrDefault(d => d != existing && file != null &&
+					(string.Equals(d.DataFile, file, StringComparison.OrdinalIgnoreCase) || string.Equals(d.LogFile, file, StringComparison.OrdinalIgnoreCase)));
+				if (user != null)
+					throw new SqlError(1834, 16, 1, s[0].Line, string.Format("The file '{0}' cannot be overwritten.  It is being used by database '{1}'.", file, user.Name));
+			}
 			DatabaseEntry database = _Instance.StoreDatabase(name, backup.RecoveryModel, state, backup.Data, backup.Log, (string)dataFile, (string)logFile);
 			if (options.ContainsKey("STANDBY"))
 				File.WriteAllText(Convert.ToString(options["STANDBY"]), "undo file of " + name);

@@ -76,6 +76,17 @@ namespace SqlServerStandIn
 			return StoreDatabase(name, recoveryModel, "ONLINE", data, log);
 		}
 
+		/// <summary>Where a new database's data file goes: the data folder, under its name.</summary>
+		public string DefaultDataFile(string name)
+		{
+			return Path.Combine(DataFolder, name + ".mdf");
+		}
+
+		public string DefaultLogFile(string name)
+		{
+			return Path.Combine(DataFolder, name + "_log.ldf");
+		}
+
 		/// <summary>Writes a database's files and puts it into the catalogue, replacing one of that name.</summary>
 		public DatabaseEntry StoreDatabase(string name, string recoveryModel, string state, byte[] data, byte[] log, string dataFile = null, string logFile = null)
 		{
@@ -85,8 +96,8 @@ namespace SqlServerStandIn
 				entry = new DatabaseEntry
 				{
 					Name = name,
-					DataFile = Path.Combine(DataFolder, name + ".mdf"),
-					LogFile = Path.Combine(DataFolder, name + "_log.ldf")
+					DataFile = DefaultDataFile(name),
+					LogFile = DefaultLogFile(name)
 				};
 				Databases.Add(entry);
 			}

@@ -210,6 +210,8 @@ namespace SqlServerStandIn
 						case "SERVERNAME": return _Instance.ServerName;
 						case "INSTANCENAME": return _Instance.ServerName.Contains("\\") ? _Instance.InstanceName : null;
 						case "INSTANCEDEFAULTBACKUPPATH": return Path.Combine(_Instance.DataFolder, "Backup") + Path.DirectorySeparatorChar;
+						case "INSTANCEDEFAULTDATAPATH":
+						case "INSTANCEDEFAULTLOGPATH": return _Instance.DataFolder + Path.DirectorySeparatorChar;
 					}
 					return null;
 				case "IS_SRVROLEMEMBER":

@@ -214,7 +214,7 @@ namespace TalreRix.Tests.Dashboard
 		/// <summary>
 		/// The account's state as activation and the account's updates write it (no client may).
 		/// </summary>
-		static void SetAccountState(int id, string value)
+		internal static void SetAccountState(int id, string value)
 		{
 			using (var connection = SqliteStorage.OpenConnection(SettingsStorage.GetDefaultFileName()))
 			using (var command = new SqliteCommand("INSERT OR REPLACE INTO Configuration (Id, Value) VALUES (@id, @value)", connection))

@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using TalreRix.GuiTool;
 using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool.Wizards.Restore;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;
 using TalreRix.StorageSharedTypes;
 using TalreRix.Tests.Dashboard;
+using TalreRix.Tests.Register;
 using Xunit;
 
 namespace TalreRix.Tests.Restore
@@ -69,6 +72,46 @@ namespace TalreRix.Tests.Restore
 				Thread.Sleep(250);
 			}
 			throw new TimeoutException("The restore task did not end.");
+		}
+
+		/// <summary>
+		/// The wizard's way, against the activated agent: the backup file read on the agent's
+		/// machine, the passphrase checked against its header, the backup's files renamed after the
+		/// new database, the options checked, the restore queued with the agent; the stand-in then
+		/// lists the database, and the restore history shows it with its log.
+		/// </summary>
+		[Fact]
+		public void TheWizardsDataRestoresTheRevisionUnderANewName()
+		{
+			DashboardTests.SetAccountState(101, "7");
+			var store = _Registered._Store;
+			RegistrationTests.WaitUntilAnswered(store.LocalAgent);
+			Assert.Equal(AgentStatus.Active, store.LocalAgent.Status);
+			using (var form = new MainForm(store))
+			{
+				var data = new RestoreWizardData(form.Env, _Server, "copy", null);
+				data.InitActors(form);
+				var file = data.RestoreHelper.AnalyzeFile(_File, Guid.Empty);
+				Assert.Null(file.Error);
+				data.LoadRevisionFile(file.FileInfo);
+				Assert.Equal(_Revision, data.RevisionInfo.RevisionGuid);
+				Assert.True(data.RevisionInfo.NeedDecrypt);
+				data.PassPhrase = "wrong";
+				Assert.False(data.IsPassphraseValid());
+				data.PassPhrase = "pass";
+				Assert.True(data.IsPassphraseValid());
+
+				Assert.Null(data.LoadRestoreOptions());
+				Assert.Equal(2, data.RestoringSettings.DataFiles.Length);
+				Assert.All(data.RestoringSettings.DataFiles, f => Assert.StartsWith("copy", Path.GetFileName(f.TargetPath)));
+				Assert.Equal(string.Empty, data.Actor.CanRestoreWithOptions(data.ConnectionSettings, data.RestoringSettings).Value);
+				Assert.Equal(string.Empty, data.Queue());
+				Assert.Equal(UniversalTaskStatus.Completed, WaitUntilRun(data.QueuedTaskId).Status);
+			}
+			Assert.Equal(DatabaseState.Normal, Executor.GetDbPropertiesForRestoring(Target("copy")).Value.State);
+			var restored = Assert.Single(Executor.GetRestoreHistory(_Server.SqlServerInfo.Name, "copy", Today(), RevBackupTypeFlags.Full, false).Value);
+			Assert.Equal(RestoredRevisionStatus.Restored, restored.RestoreStatus);
+			Assert.Contains("The copy database was restored", Executor.GetRestoringLogs2(_Revision, new[] { restored.TaskId }).Value.Single().Log);
 		}
 
 		/// <summary>

@@ -15,9 +15,9 @@ using TalreRix.SharedLocalBLL.Azure.SpeedTest;
 using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.Notifications;
 using TalreRix.SharedLocalBLL.Utils;
-using TalreRix.SharedLocalBLL.Configuration;
 using TalreRix.SharedLocalBLL.Downloading;
 using TalreRix.SharedLocalBLL.Restoring;
+using TalreRix.SharedLocalBLL.Verification;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL.Ums.UmsLight;
 using TalreRix.SharedLocalBLL.UmsLight;
@@ -383,6 +383,77 @@ namespace TalreRix.AgentBLL.Connectivity
 		public ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings)
 		{
 			return Execute(r => r.Value = new DownloadRestoreWizardHelper().GetDbPropertiesForRestoring(connectionSettings).Value, new ServiceQueryResult<LiveDbProperties>());
+		}
+
+		public ServiceQueryResult<QueuedTaskInfo[]> GetDownloadRevisionStates()
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
+		}
+
+		public ServiceQueryResult<TransEmailSettings> GetEmailSettings()
+		{
+			return Execute(r =>
+			{
+				var settings = GetNotificationSettings();
+				r.Error = settings.Error;
+				r.Value = settings.Value != null ? settings.Value.EmailSettings : null;
+			}, new ServiceQueryResult<TransEmailSettings>());
+		}
+
+		public ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().CanSaveDownloadedFilesToFolder(folder).Value, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
+		{
+			return Execute(r => new InlineVerificationExecutor(ServiceCore.Instance.CoreErrorManager).CheckAllRevisions(filename, passphrase), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The revisions uploaded to a cloud or FTP location are browsed with the download job;
+		/// until then these calls answer that they can't.
+		/// </summary>
+		private static readonly string NoUploadBrowsing = "The agent does not browse the revisions uploaded to the cloud or FTP storages.";
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsSqlServerInfo[]>());
+		}
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsSqlServerInfo[]>());
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<CloudRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<CloudRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult<BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<BackupFileInfo[]>());
+		}
+
+		public ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]>());
 		}
 
 		public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)

@@ -1,7 +1,5 @@
 using System;
-using TalreRix.GuiTool.Engine.ServerConnection;
 using TalreRix.GuiTool.Utils;
-using TalreRix.RepositoryBLL.DAL;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 

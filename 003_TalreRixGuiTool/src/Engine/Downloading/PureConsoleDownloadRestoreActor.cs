@@ -1,5 +1,4 @@
 using System;
-using TalreRix.GuiTool.Engine.ServerConnection;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;

@@ -1,5 +1,6 @@
 using System;
 using TalreRix.RepositoryBLL;
+using RepoSections = TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;

@@ -15,6 +15,7 @@ using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.Restoring;
 using TalreRix.SharedLocalBLL.Verification;
 using TalreRix.StorageSharedTypes;
+using AppInfo = TalreRix.RepositoryBLL.AppInfo;
 
 namespace TalreRix.GuiTool.UiHelpers.RestoreWizard
 {

@@ -10,6 +10,8 @@ namespace TalreRix.SharedLocalBLL.DAL
 	{
 		public int LocationId;
 
+		public UploadStorageType LocationType;
+
 		public UploadStatus UploadStatus;
 	}
 }

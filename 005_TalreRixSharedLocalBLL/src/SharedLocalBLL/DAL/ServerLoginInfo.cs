@@ -14,6 +14,14 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public LoginInfo[] LastLogins;
 
 		/// <summary>
+		/// Windows authentication, with no logins used yet.
+		/// </summary>
+		public static ServerLoginInfo createServerLoginInfo()
+		{
+			return new ServerLoginInfo { OwnAuth = true, LastLogins = new LoginInfo[0] };
+		}
+
+		/// <summary>
 		/// The logins this console keeps for the server in the user's registry (Servers\name:
 		/// OwnAuth, Login); null when it keeps none.
 		/// </summary>

@@ -25,6 +25,19 @@ namespace TalreRix.SharedLocalBLL.DAL
 		/// </summary>
 		public ServerLoginInfo ServerLoginsInfo;
 
+		/// <summary>
+		/// The index of the login among the logins used last (case-insensitive), or -1.
+		/// </summary>
+		public int FindLogin(string login)
+		{
+			if (ServerLoginsInfo == null || ServerLoginsInfo.LastLogins == null)
+				return -1;
+			for (int i = 0; i < ServerLoginsInfo.LastLogins.Length; i++)
+				if (string.Equals(ServerLoginsInfo.LastLogins[i].Login, login, StringComparison.OrdinalIgnoreCase))
+					return i;
+			return -1;
+		}
+
 		private string _DisplayName;
 
 		/// <summary>

@@ -37,5 +37,16 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		public string PostActions { get; set; }
 
 		public abstract UniversalTaskType Type { get; }
+
+		/// <summary>
+		/// The first task of that kind in the list, or null.
+		/// </summary>
+		public static T GetTask<T>(System.Collections.Generic.List<BaseTask> tasks) where T : BaseTask
+		{
+			foreach (var task in tasks)
+				if (task is T)
+					return (T)task;
+			return null;
+		}
 	}
 }

@@ -14,6 +14,11 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		public CommonStatus Status;
 
 		/// <summary>
+		/// The location as the agent keeps it (its XmlParameters).
+		/// </summary>
+		public UploadLocationInfo StorageInfo;
+
+		/// <summary>
 		/// The location's line of a backup's summary.
 		/// </summary>
 		public abstract string GetSummary();
@@ -37,6 +42,7 @@ namespace TalreRix.SharedLocalBLL.Downloading
 					return null;
 			}
 			task.LocationId = location.Id;
+			task.StorageInfo = location;
 			task.Status = CommonStatus.Inactive;
 			return task;
 		}

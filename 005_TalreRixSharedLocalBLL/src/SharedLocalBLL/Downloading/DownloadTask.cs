@@ -12,6 +12,45 @@ namespace TalreRix.SharedLocalBLL.Downloading
 			get { return UniversalTaskType.DownloadBackup; }
 		}
 
+		// What to download and where (the restore and download wizards' AddDownloadTask).
+
+		public DAL.UploadStorageType LocationType { get; set; }
+
+		/// <summary>
+		/// The FTP location; -1 for the cloud storage.
+		/// </summary>
+		public int LocationId { get; set; }
+
+		public System.Guid AgentId { get; set; }
+
+		public string SqlServerName { get; set; }
+
+		public string DbName { get; set; }
+
+		public System.Guid RevisionGuid { get; set; }
+
+		public StorageSharedTypes.RevBackupType BackupType { get; set; }
+
+		public System.DateTime DateCreatedUtc { get; set; }
+
+		public string TargetPath { get; set; }
+
+		public CloudBLL.BLL.RevRetrievingMode DownloadMode { get; set; }
+
+		public static DownloadTask CreateSqlCloudTask(DAL.UploadStorageType locationType, System.Guid agentId, string sqlServerName, string dbName, System.Guid revisionGuid,
+			StorageSharedTypes.RevBackupType backupType, System.DateTime dateCreatedUtc, string targetPath, CloudBLL.BLL.RevRetrievingMode downloadMode)
+		{
+			return new DownloadTask { LocationType = locationType, LocationId = -1, AgentId = agentId, SqlServerName = sqlServerName, DbName = dbName, RevisionGuid = revisionGuid,
+				BackupType = backupType, DateCreatedUtc = dateCreatedUtc, TargetPath = targetPath, DownloadMode = downloadMode };
+		}
+
+		public static DownloadTask CreateFtpTask(int locationId, string sqlServerName, string dbName, System.Guid revisionGuid,
+			StorageSharedTypes.RevBackupType backupType, System.DateTime dateCreatedUtc, string targetPath, CloudBLL.BLL.RevRetrievingMode downloadMode)
+		{
+			return new DownloadTask { LocationType = DAL.UploadStorageType.Ftp, LocationId = locationId, SqlServerName = sqlServerName, DbName = dbName, RevisionGuid = revisionGuid,
+				BackupType = backupType, DateCreatedUtc = dateCreatedUtc, TargetPath = targetPath, DownloadMode = downloadMode };
+		}
+
 		/// <summary>
 		/// "current/total", in bytes.
 		/// </summary>

@@ -16,15 +16,46 @@ namespace TalreRix.SharedLocalBLL.Downloading
 
 		public UniversalTaskStatus Status { get; set; }
 
+		// Restore (issue 14): what the Restore Manager and its log window show of a task.
+
+		public string SqlServerName { get; set; }
+
+		public string DatabaseName { get; set; }
+
+		public string TargetFileName { get; set; }
+
+		public Guid RevisionGuid { get; set; }
+
+		public DateTime RevisionDateUtc { get; set; }
+
+		public string ResultLogMessage { get; set; }
+
+		public DateTime DateStartedUtc { get; set; }
+
+		public DateTime DateFinishedUtc { get; set; }
+
 		public static QueuedTaskInfo CreateForTask(BaseTask task)
 		{
-			return new QueuedTaskInfo
+			var info = new QueuedTaskInfo
 			{
 				TaskId = task.Id,
 				RootTaskId = task.RootTaskId,
 				Type = task.Type,
-				Status = task.Status
+				Status = task.Status,
+				ResultLogMessage = task.ResultLogMessage,
+				DateStartedUtc = task.DateStartedUtc,
+				DateFinishedUtc = task.DateFinishedUtc
 			};
+			var restore = task as RestoreDbTask;
+			if (restore != null)
+			{
+				info.SqlServerName = restore.ConnectionSettings != null ? restore.ConnectionSettings.Instance : null;
+				info.DatabaseName = restore.TargetDbName;
+				info.TargetFileName = restore.BackupFile;
+				info.RevisionGuid = restore.RevisionGuid;
+				info.RevisionDateUtc = restore.RevisionDateUtc;
+			}
+			return info;
 		}
 	}
 }

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.RepositoryBLL.Utils;
-using TalreRix.SharedLocalBLL.Configuration;
+using TalreRix.SharedLocalBLL.BackupDB;
+using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;
 
@@ -55,6 +57,59 @@ namespace TalreRix.SharedLocalBLL.Restoring
 					adapter.Restore(dbName, bakFile, task.RestoringSettings ?? new RestoringSettings());
 			});
 			log.AppendLine(string.Format("{0:u} The {1} database was restored", DateTime.UtcNow, dbName));
+		}
+
+		/// <summary>
+		/// Raised after each revision Convert writes; Cancel stops before the next.
+		/// </summary>
+		public event EventHandler<RestoreEventArgs> RestoreProgress;
+
+		/// <summary>
+		/// Writes each revision of the set as a SQL Server backup named from the template (its
+		/// substitutions made with the revision's header and date; .bak where it gives no
+		/// extension). Answers what failed; an empty list when all were written.
+		/// </summary>
+		public List<Exception> Convert(ConfigurationConvert config)
+		{
+			var errors = new List<Exception>();
+			try
+			{
+				var info = StorageFile.ReadInfo(config.StorageFile);
+				if (!info.FileExists)
+					throw new KnownException(string.Format("The {0} file was not found.", config.StorageFile));
+				var keys = config.RevisionSet ?? new RevisionIntKey[0];
+				for (int i = 0; i < keys.Length; i++)
+				{
+					var revision = Array.Find(info.Revisions, r => r.IdInFile == keys[i].IdInFile);
+					if (revision == null)
+					{
+						errors.Add(new KnownException(string.Format("The file {0} holds no revision {1}.", config.StorageFile, keys[i].IdInFile)));
+						continue;
+					}
+					var target = StorageFileNameGenerator.GetFileNameWithTemplate(info.StorageInfo.Instance, info.StorageInfo.Database,
+						StorageFileNameGenerator.BackupTypeToShortString(revision.BackupType, revision.StorageType), config.BackupFilenameTemplate, revision.DateCreatedUtc.ToLocalTime(), false);
+					if (string.IsNullOrEmpty(Path.GetExtension(target)))
+						target += ".bak";
+					try
+					{
+						StorageFile.ExtractRevision(config.StorageFile, revision.RevisionGuid, config.PassPhrase, target);
+					}
+					catch (Exception ex)
+					{
+						errors.Add(ex);
+					}
+					var progress = new RestoreEventArgs { ProcessedDataLength = i + 1, TotalDataLength = keys.Length };
+					if (RestoreProgress != null)
+						RestoreProgress(this, progress);
+					if (progress.Cancel)
+						break;
+				}
+			}
+			catch (Exception ex)
+			{
+				errors.Add(ex);
+			}
+			return errors;
 		}
 
 		/// <summary>

@@ -1,7 +1,8 @@
 using System;
 using System.IO;
+using TalreRix.SharedLocalBLL;
 
-namespace TalreRix.SharedLocalBLL
+namespace TalreRix.SharedLocalBLL.DAL
 {
 	/// <summary>
 	/// The options of RESTORE DATABASE: where each file goes, replace, the recovery state, and

@@ -1,6 +1,7 @@
 using System;
+using TalreRix.SharedLocalBLL.DAL;
 
-namespace TalreRix.SharedLocalBLL.Configuration
+namespace TalreRix.SharedLocalBLL
 {
 	/// <summary>
 	/// A revision of a revision file (StorageFile, RevisionId: its id in the file) and the SQL

@@ -1,0 +1,17 @@
+using TalreRix.GuiTool.Wizards.Models;
+using TalreRix.GuiTool.Wizards.Views;
+
+namespace TalreRix.GuiTool.Wizards.Restore.Models
+{
+	internal class SelectSourceTypeModel : BaseSelectRevSourceTypeModel
+	{
+		public SelectSourceTypeModel(RestoreWizardData data, SelectRevSourceTypeView content)
+			: base(data, content)
+		{
+		}
+
+		public override int Key { get { return (int)WizardPage.SelectSourceType; } }
+		public override int PrevPageKey { get { return (int)WizardPage.SelectDb; } }
+		public override int NextPageKey { get { return (int)WizardPage.SelectLocalRevision; } }
+	}
+}

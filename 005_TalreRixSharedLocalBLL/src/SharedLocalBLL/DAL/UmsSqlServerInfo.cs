@@ -1,0 +1,13 @@
+using System;
+
+namespace TalreRix.SharedLocalBLL.DAL
+{
+	/// <summary>
+	/// A SQL Server whose revisions were uploaded to a storage location.
+	/// </summary>
+	[Serializable]
+	public class UmsSqlServerInfo
+	{
+		public string Name;
+	}
+}
