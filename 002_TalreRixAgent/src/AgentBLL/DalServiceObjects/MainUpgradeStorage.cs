@@ -3,7 +3,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 	/// <summary>
 	/// The main storage's scripts: version 1 holds the configuration items and the revisions,
 	/// version 64 what the dashboard reads (the revisions' backups, the errors, the restored
-	/// revisions with their restore logs) and the upload locations, version 65 adds the registered SQL Servers, version 66 the revisions' upload locations, 67 their upload states' details. Dates are UTC ticks.
+	/// revisions with their restore logs) and the upload locations, version 65 adds the registered SQL Servers, version 66 the revisions' upload locations, 67 their upload states' details, version 70 the backup schedule groups (issue 13). Dates are UTC ticks.
 	/// </summary>
 	public class MainUpgradeStorage : IUpgradeStorage
 	{
@@ -44,6 +44,8 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 						"ALTER TABLE Rev2UploadLocations ADD COLUMN ExpireInDays INTEGER NOT NULL DEFAULT 1;" +
 						"ALTER TABLE Rev2UploadLocations ADD COLUMN ExpireLength INTEGER NOT NULL DEFAULT 0;" +
 						"ALTER TABLE Rev2UploadLocations ADD COLUMN UploadedUtc INTEGER;";
+				case 70:
+					return "CREATE TABLE ScheduleGroups (Id INTEGER PRIMARY KEY AUTOINCREMENT, SqlServerId INTEGER NOT NULL, Xml TEXT NOT NULL);";
 			}
 			return null;
 		}
