@@ -49,6 +49,46 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName);
 
+		// Schedule backups (issue 13)
+
+		/// <summary>
+		/// The group with that id; withPasswords false leaves its passwords and passphrase empty.
+		/// </summary>
+		ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords);
+
+		/// <summary>
+		/// Keeps a new group (Id 0) or replaces the one with its Id; Value is the group's id.
+		/// Each enabled schedule's next run is worked out anew.
+		/// </summary>
+		ServiceQueryResult<int> SaveSchedule(ScheduleGroup group);
+
+		ServiceQueryResult EnableSchedule(int scheduleGroupId, bool enabled);
+
+		ServiceQueryResult DeleteSchedule(int scheduleGroupId);
+
+		/// <summary>
+		/// The drives of the agent's computer.
+		/// </summary>
+		ServiceQueryResult<TransDriveInfo[]> GetDrives();
+
+		/// <summary>
+		/// The folders and (where the mask asks) files of a folder of the agent's computer whose
+		/// names match the filter (empty: all); hidden ones only with showHidden.
+		/// </summary>
+		ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType mask, string filter, bool showHidden);
+
+		/// <summary>
+		/// The account the agent's service runs under, which opens the paths it is given.
+		/// </summary>
+		ServiceQueryResult<string> GetServiceUserName();
+
+		ServiceQueryResult<bool> IsPathExists(string path, bool isFile);
+
+		/// <summary>
+		/// Creates the folder (and those above it) on the agent's computer.
+		/// </summary>
+		ServiceQueryResult CreateFolder(string path);
+
 		ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range);
 
 		ServiceQueryResult<ErrorItem[]> GetErrors(string sqlServerName, string databaseName, HistoryRange range);
@@ -63,6 +103,87 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed);
 
 		ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid);
+
+		// Restore (issue 14): the restore wizard's checks and the agent's download/restore queue.
+
+		/// <summary>
+		/// Queues the tasks (XmlTaskWorker's text: the first runs, the others follow it); Value is
+		/// the first task's id.
+		/// </summary>
+		ServiceQueryResult<int> QueueTasks(string xmlTasks);
+
+		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetRestoreRevisionStates();
+
+		/// <summary>
+		/// A task set New (Queued) runs again.
+		/// </summary>
+		ServiceQueryResult ChangeDownloadStatus(int taskId, Downloading.UniversalTaskStatus status);
+
+		/// <summary>
+		/// Deletes the task's whole set.
+		/// </summary>
+		ServiceQueryResult DeleteDownloadFromList(int taskId);
+
+		/// <summary>
+		/// The task and its post actions as XmlTaskWorker's text.
+		/// </summary>
+		ServiceQueryResult<string> GetAllActions(int taskId);
+
+		ServiceQueryResult ModifyPostAction(int taskId, string xmlActions);
+
+		/// <summary>
+		/// The database files of a revision of a revision file on the agent's machine.
+		/// </summary>
+		ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(ConfigurationRestore config);
+
+		/// <summary>
+		/// Value is why the restore can't run with these options, or empty.
+		/// </summary>
+		ServiceQueryResult<string> CanRestoreWithOptions(ConnectionSettings connectionSettings, RestoringSettings restoringSettings);
+
+		/// <summary>
+		/// The target database as its server reports it; Value is null when there is none.
+		/// </summary>
+		ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings);
+
+		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates();
+
+		/// <summary>
+		/// The e-mail settings of the agent's notifications; Value is null while none are set.
+		/// </summary>
+		ServiceQueryResult<TransEmailSettings> GetEmailSettings();
+
+		/// <summary>
+		/// Value is why files can't be saved to the folder on the agent's machine, or empty.
+		/// </summary>
+		ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder);
+
+		ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId);
+
+		/// <summary>
+		/// Reads every revision of the backup file on the agent's machine with the passphrase.
+		/// </summary>
+		ServiceQueryResult ValidateRevision(string filename, string passphrase);
+
+		// The revision browsers of the cloud and FTP sources (the restore wizard builds them; their
+		// job is the download's).
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers();
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		/// <summary>
+		/// Whether the passphrase's hash (Base64) opens the revision uploaded to the location.
+		/// </summary>
+		ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash);
+
+		ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId);
+
+		ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task);
 
 		/// <summary>
 		/// The restore logs of the revision restored into a target database; a scheduled restore

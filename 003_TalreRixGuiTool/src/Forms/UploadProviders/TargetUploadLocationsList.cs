@@ -297,5 +297,14 @@ namespace TalreRix.GuiTool.Forms.UploadProviders
             this.Location = location;
             this.AllowConfigure = allowConfigure;
         }
+
+        /// <summary>
+        /// The same location (by its id) stays selected after the list is filled again.
+        /// </summary>
+        public override int CompareTo(ExtendedListBoxItem other)
+        {
+            var item = other as TargetUploadLocationsItem;
+            return item != null && item.Location.Id == Location.Id ? 0 : 1;
+        }
     }
 }

@@ -1,16 +1,10 @@
-using System;
-
 namespace TalreRix.GuiTool.UserControls.General
 {
 	/// <summary>
-	/// A row of an ExtendedListBox. After the list is filled again the row that compares equal
-	/// to the one selected before stays selected; a row equals only itself.
+	/// An item of ExtendedListBox; equal items (CompareTo 0) keep the selection across a refill.
 	/// </summary>
-	public class ExtendedListBoxItem : IComparable
+	public abstract class ExtendedListBoxItem
 	{
-		public virtual int CompareTo(object other)
-		{
-			return ReferenceEquals(this, other) ? 0 : 1;
-		}
+		public abstract int CompareTo(ExtendedListBoxItem other);
 	}
 }
