@@ -6,6 +6,7 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.MenuStrip menuMain;
         private System.Windows.Forms.ToolStripMenuItem menuFile;
         private System.Windows.Forms.ToolStripMenuItem menuFileRegister;
+        private System.Windows.Forms.ToolStripMenuItem menuFileBackup;
         private System.Windows.Forms.ToolStripMenuItem menuFileExit;
         private System.Windows.Forms.ToolStripMenuItem menuView;
         private System.Windows.Forms.ToolStripMenuItem menuRefresh;
@@ -20,12 +21,14 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.StatusStrip statusMain;
         internal System.Windows.Forms.ToolStripStatusLabel labelAgentState;
         private System.Windows.Forms.ContextMenuStrip menuTreeServer;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerBackup;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerStart;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerStop;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRefresh;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerEdit;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerDelete;
         private System.Windows.Forms.ContextMenuStrip menuTreeDb;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbBackup;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbDeleteFromHistory;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
         private System.Windows.Forms.ToolStripMenuItem menuFileRestore;
@@ -48,6 +51,7 @@ namespace TalreRix.GuiTool
             this.menuMain = new System.Windows.Forms.MenuStrip();
             this.menuFile = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRegister = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileBackup = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestoreManager = new System.Windows.Forms.ToolStripMenuItem();
@@ -66,12 +70,14 @@ namespace TalreRix.GuiTool
             this.statusMain = new System.Windows.Forms.StatusStrip();
             this.labelAgentState = new System.Windows.Forms.ToolStripStatusLabel();
             this.menuTreeServer = new System.Windows.Forms.ContextMenuStrip();
+            this.menuTreeServerBackup = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerStart = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerStop = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerEdit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerDelete = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDb = new System.Windows.Forms.ContextMenuStrip();
+            this.menuTreeDbBackup = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDbDeleteFromHistory = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDbMakeActive = new System.Windows.Forms.ToolStripMenuItem();
             this.MA = new TalreRix.GuiTool.UserControls.MainArea();
@@ -97,6 +103,7 @@ namespace TalreRix.GuiTool
             this.menuFileRegister,
             this.menuFileRestore,
             this.menuFileRestoreManager,
+            this.menuFileBackup,
             this.menuFileExit});
             this.menuFile.Name = "menuFile";
             this.menuFile.Text = "&File";
@@ -118,6 +125,12 @@ namespace TalreRix.GuiTool
             this.menuFileRestoreManager.Name = "menuFileRestoreManager";
             this.menuFileRestoreManager.Text = "Restore Manager";
             this.menuFileRestoreManager.Click += new System.EventHandler(this.menuFileRestoreManager_Click);
+            // 
+            // menuFileBackup
+            // 
+            this.menuFileBackup.Name = "menuFileBackup";
+            this.menuFileBackup.Text = "&Backup Database...";
+            this.menuFileBackup.Click += new System.EventHandler(this.menuFileBackup_Click);
             // 
             // menuFileExit
             // 
@@ -215,6 +228,7 @@ namespace TalreRix.GuiTool
             // menuTreeServer
             // 
             this.menuTreeServer.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuTreeServerBackup,
             this.menuTreeServerStart,
             this.menuTreeServerStop,
             this.menuTreeServerRefresh,
@@ -223,6 +237,12 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRestore});
             this.menuTreeServer.Name = "menuTreeServer";
             this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
+            // 
+            // menuTreeServerBackup
+            // 
+            this.menuTreeServerBackup.Name = "menuTreeServerBackup";
+            this.menuTreeServerBackup.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Backup;
+            this.menuTreeServerBackup.Text = "&Backup...";
             // 
             // menuTreeServerStart
             // 
@@ -263,11 +283,18 @@ namespace TalreRix.GuiTool
             // menuTreeDb
             // 
             this.menuTreeDb.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuTreeDbBackup,
             this.menuTreeDbDeleteFromHistory,
             this.menuTreeDbMakeActive,
             this.menuTreeDbRestore});
             this.menuTreeDb.Name = "menuTreeDb";
             this.menuTreeDb.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeDb_ItemClicked);
+            // 
+            // menuTreeDbBackup
+            // 
+            this.menuTreeDbBackup.Name = "menuTreeDbBackup";
+            this.menuTreeDbBackup.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.Backup;
+            this.menuTreeDbBackup.Text = "&Backup...";
             // 
             // menuTreeDbDeleteFromHistory
             // 

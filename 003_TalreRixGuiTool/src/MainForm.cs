@@ -11,6 +11,7 @@ using TalreRix.GuiTool.UserControls;
 using TalreRix.GuiTool.UserControls.General;
 using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.Restore;
@@ -246,6 +247,7 @@ namespace TalreRix.GuiTool
             menuTreeServerStop.Enabled = local && (server.Agent.Status == AgentStatus.Active || server.Agent.Status == AgentStatus.NotActivated);
             menuTreeServerEdit.Enabled = server.CanExecuteQueries();
             menuTreeServerRestore.Enabled = server.CanExecuteQueries();
+            menuTreeServerBackup.Enabled = server.CanExecuteQueries();
             menuTreeServer.Show(MA.instancesControl.treeInstances, e.Location);
         }
 
@@ -254,6 +256,9 @@ namespace TalreRix.GuiTool
             TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
             switch (e.ClickedItem.Tag is DashboardTreeServerAction ? (DashboardTreeServerAction)e.ClickedItem.Tag : DashboardTreeServerAction.Unknown)
             {
+                case DashboardTreeServerAction.Backup:
+                    ShowBackupWizard((SqlServerItem)node.Tag, null);
+                    break;
                 case DashboardTreeServerAction.Start:
                     Env.ControlLocalAgent(true);
                     break;
@@ -289,6 +294,7 @@ namespace TalreRix.GuiTool
             bool canQuery = server != null && server.CanExecuteQueries();
             menuTreeDbDeleteFromHistory.Enabled = menuTreeDbMakeActive.Enabled = canQuery && database.IsNotExists;
             menuTreeDbRestore.Enabled = canQuery;
+            menuTreeDbBackup.Enabled = canQuery && !database.IsNotExists;
             menuTreeDb.Show(MA.instancesControl.treeInstances, location);
         }
 
@@ -302,6 +308,9 @@ namespace TalreRix.GuiTool
             ServiceQueryResult result;
             switch (e.ClickedItem.Tag is DashboardTreeDbAction ? (DashboardTreeDbAction)e.ClickedItem.Tag : DashboardTreeDbAction.Unknown)
             {
+                case DashboardTreeDbAction.Backup:
+                    ShowBackupWizard(server, database.Name);
+                    return;
                 case DashboardTreeDbAction.DeleteFromHistory:
                     menuTreeDb.Hide();
                     if (MsgBox.ShowYesNo(this, string.Format("Delete the backup history of database {0}?", database.Name)) != DialogResult.Yes) return;
@@ -319,6 +328,29 @@ namespace TalreRix.GuiTool
             if (!string.IsNullOrEmpty(result.Error))
                 MsgBox.ShowError(this, result.Error);
             Env.RetrieveDatabases(node.Parent, database.Name);
+        }
+
+        /// <summary>
+        /// Backup Database for the server (and database) given; the server's databases are listed
+        /// again (the agent's list names the one backed up) and the dashboard shows the revision.
+        /// </summary>
+        private void ShowBackupWizard(SqlServerItem server, string databaseName)
+        {
+            menuTreeServer.Hide();
+            menuTreeDb.Hide();
+            var data = new BackupWizardData(Env, Env.AgentStore, server, databaseName);
+            using (var wizard = WizardManager.CreateBackupWizard(data))
+                wizard.ShowDialog(this);
+            foreach (TreeNode node in MA.instancesControl.treeInstances.Nodes)
+                if (node.Tag == data.SqlServerActor && data.ConnectionSettings != null)
+                    Env.RetrieveDatabases(node, data.ConnectionSettings.Database);
+            UpdateView();
+        }
+
+        private void menuFileBackup_Click(object sender, EventArgs e)
+        {
+            var selected = Env.GetSelectedObject();
+            ShowBackupWizard(selected.Instance, selected.Db == null ? null : selected.Db.Name);
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace TalreRix.AgentBLL
 					StorageFileNameGenerator.BackupTypeToShortString(settings.BackupType, RevStorageType.Fs), settings.FileName, startUtc.ToLocalTime(), false)
 			};
 			_Storage.RevRegistrator.Add(server.Id, revision);
-			GuiSessionStates.Raise(EGuiState.History);
+			GuiSessionStates.Raise(EGuiState.Tree | EGuiState.History);
 
 			string bakFile = Path.Combine(Path.Combine(RepositoryBLL.AppInfo.AppDataLocal, "Temp"), revision.Guid + ".bak");
 			try

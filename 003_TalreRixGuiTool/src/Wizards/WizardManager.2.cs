@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Forms;
@@ -73,6 +74,22 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.MinimumSize = new System.Drawing.Size(700, 600);
+			return window;
+		}
+
+		// Backup now (issue 11).
+		public static Form CreateBackupWizard(BackupWizardData data)
+		{
+			var wizardModel = new BackupWizardModel(data);
+			var window = new WindowHost(wizardModel);
+			window.Text = "Backup Database";
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 500);
 			return window;
 		}
 	}

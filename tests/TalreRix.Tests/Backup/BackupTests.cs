@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.RepositoryBLL;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
@@ -49,6 +52,39 @@ namespace TalreRix.Tests.Backup
 		HistoryRange Today()
 		{
 			return new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow.AddMinutes(1));
+		}
+
+		/// <summary>
+		/// The wizard, as Backup opens it for a database: its pages in turn, then Finish runs
+		/// the backup on the agent, whose history the dashboard reads.
+		/// </summary>
+		[Fact]
+		public void ABackupStartedThroughTheWizardIsInTheHistoryTheDashboardReads()
+		{
+			string file = Path.Combine(_Setup._Folder, "wizard.talrerix");
+			var data = new BackupWizardData(null, _Store, _Server, "model");
+			using (var wizard = (WindowHost)WizardManager.CreateBackupWizard(data))
+			{
+				var model = wizard.WizardModel;
+				wizard.Show();
+				Func<WizardPage, bool> on = page => model.CurrentPage != null && model.CurrentPage.Key == page.GetHashCode() && wizard.Controls.Find("buttonNext", true)[0].Enabled;
+				DashboardTests.WaitFor(() => on(WizardPage.SelectDb));
+				model.MovePageNext(wizard);
+				DashboardTests.WaitFor(() => on(WizardPage.BackupOptions));
+				data.RevisionFileName = file;
+				data.Encrypt = true;
+				data.Passphrase = data.PassphraseConfirm = "pass";
+				model.MovePageNext(wizard);
+				DashboardTests.WaitFor(() => on(WizardPage.UploadOptions));
+				model.MovePageNext(wizard);
+				DashboardTests.WaitFor(() => on(WizardPage.Summary));
+				model.MovePageNext(wizard);
+				Assert.Equal(DialogResult.OK, wizard.DialogResult);
+			}
+			var revision = Assert.Single(Executor.GetRevisionHistory(_Server.SqlServerInfo.Name, "model", Today()).Value);
+			Assert.Equal(BackupStatus.Success, revision.BackupStatus);
+			Assert.Equal(file, revision.FileName);
+			Assert.Equal(StorageChainNodes.Compression | StorageChainNodes.Encryption, StorageFile.ReadInfo(file).StorageInfo.ChainNodes);
 		}
 
 		/// <summary>

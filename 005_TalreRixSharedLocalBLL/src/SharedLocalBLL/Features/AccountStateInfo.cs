@@ -15,5 +15,12 @@ namespace TalreRix.SharedLocalBLL.Features
 		/// Whether the account is registered at the Customer Portal.
 		/// </summary>
 		public bool IsRegistered { get; set; }
+
+		/// <summary>
+		/// The account's web storage region: its kind and id (0 while none is chosen).
+		/// </summary>
+		public CloudBLL.BLL.StorageType AgentStorageType { get; set; }
+
+		public int AgentStorageId { get; set; }
 	}
 }

@@ -21,7 +21,7 @@ namespace TalreRix.GuiTool.Wizards.Backup.Models
         public override string Title { get { return "Summary"; } }
         public override string Description { get { return "Check the backup's settings and click Finish to start it."; } }
         public override int Key { get { return WizardPage.Summary.GetHashCode(); } }
-        public override int PrevPageKey { get { return WizardPage.BackupOptions.GetHashCode(); } }
+        public override int PrevPageKey { get { return WizardPage.UploadOptions.GetHashCode(); } }
         public override int NextPageKey { get { return -1; } }
         public override string ButtonNextText { get { return "&Finish"; } }
 
