@@ -12,5 +12,13 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public DatabaseState State;
 		public bool IsReadOnly;
 		public bool IsInStandBy;
+
+		/// <summary>
+		/// The database's name, as the database lists (a combo box of these) show and read it.
+		/// </summary>
+		public override string ToString()
+		{
+			return Name;
+		}
 	}
 }
