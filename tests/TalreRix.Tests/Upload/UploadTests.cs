@@ -102,6 +102,9 @@ namespace TalreRix.Tests.Upload
 			DashboardTests.WaitFor(() => states().SequenceEqual(new[] { UploadStatus.Success, UploadStatus.Failed, UploadStatus.Failed }));
 			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(_FtpFolder, "backups", "master_" + guid.ToString("N") + ".talrerix")));
 
+			var errors = _Executor.GetErrors(_Registered._Server.SqlServerInfo.Name, "master", new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow.AddMinutes(1))).Value;
+			Assert.Contains(errors, e => e.Area == UploadWorker.ErrorArea && e.Severity == EventsType.Warning && e.Message.Contains("530"));
+
 			Assert.Null(_Executor.SkipRevisionUpload(guid).Error);
 			Assert.Equal(new[] { UploadStatus.Success, UploadStatus.Skipped, UploadStatus.Skipped }, states());
 		}

@@ -11,11 +11,17 @@ namespace TalreRix.AgentBLL.Uploading
 	/// <summary>
 	/// The agent's upload worker: every few seconds each queued upload of a revision backed up
 	/// successfully goes to its location; after an upload the database's copies there that the
-	/// expiration period chosen for it outlived are removed.
+	/// expiration period chosen for it outlived are removed. A failed upload is kept with its
+	/// message, and told as a warning.
 	/// </summary>
 	public static class UploadWorker
 	{
 		private static readonly TimeSpan Interval = TimeSpan.FromSeconds(3);
+
+		/// <summary>
+		/// A failed upload is a warning of the backup's database in the dashboard's last errors.
+		/// </summary>
+		public const string ErrorArea = "Upload";
 
 		public static Thread CreateThread()
 		{
@@ -60,6 +66,8 @@ namespace TalreRix.AgentBLL.Uploading
 				catch (Exception ex)
 				{
 					storage.Uploads.SetStatus(upload.Id, UploadStatus.Failed, ex.Message);
+					storage.Errors.Add(upload.SqlServerId, upload.DatabaseName, EventsType.Warning, ErrorArea, ex.Message);
+					GuiSessionStates.Raise(EGuiState.Errors);
 					if (ServiceCore.Instance != null)
 						ServiceCore.Instance.CoreErrorManager.AddError(ex);
 				}
