@@ -82,6 +82,15 @@ namespace TalreRix.AgentBLL.DAL
 		}
 
 		/// <summary>
+		/// An upload still in progress at start was broken off by the agent's stop: it is tried again.
+		/// </summary>
+		public void RequeueInterrupted()
+		{
+			Execute("UPDATE Rev2UploadLocations SET UploadStatus = @queued WHERE UploadStatus = @inProgress",
+				"@queued", (int)UploadStatus.Queued, "@inProgress", (int)UploadStatus.InProgress);
+		}
+
+		/// <summary>
 		/// The copy is no longer on its location.
 		/// </summary>
 		public void Remove(int id)

@@ -30,6 +30,7 @@ namespace TalreRix.AgentBLL.Uploading
 
 		private static void Run()
 		{
+			SettingsStorage.Inst.Uploads.RequeueInterrupted();
 			while (true)
 			{
 				try
