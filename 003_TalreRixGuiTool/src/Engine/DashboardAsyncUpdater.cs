@@ -84,7 +84,12 @@ namespace TalreRix.GuiTool.Engine
 				                             			EGuiState result = _InfoRetriever.GetDashboardInfo(selectedObject, tab, state);
 				                             			AgentWrapper agent = selectedObject.Instance.Agent;
 				                             			if ((result & EGuiState.Tree) != 0)
+				                             			{
+				                             				// Cleared as the banners are: the tree's refresh
+				                             				// selects its node again, which polls anew.
+				                             				agent.QueryExecutor.ResetGuiState(agent.SessionId, EGuiState.Tree);
 				                             				_DashboardUpdater.RefreshInstanceAndDbTree();
+				                             			}
 				                             			if ((result & EGuiState.Banners) != 0)
 				                             				RefreshBannerBody(agent);
 				                             		}
