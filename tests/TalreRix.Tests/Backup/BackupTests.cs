@@ -5,6 +5,11 @@ using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.Backup;
+using TalreRix.GuiTool.Wizards.Backup.Models;
+using TalreRix.GuiTool.TabbedDialogs;
+using TalreRix.GuiTool.TabbedDialogs.RevDetails;
+using TalreRix.SharedLocalBLL.Features;
+using EvteRio.Windows.iGridLib;
 using TalreRix.RepositoryBLL;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
@@ -110,6 +115,37 @@ namespace TalreRix.Tests.Backup
 			Assert.Equal(history.Select(r => r.Guid).OrderBy(g => g), info.Revisions.Select(r => r.RevisionGuid).OrderBy(g => g));
 			Assert.Equal(history[0].BackupSize, StorageFile.ExtractRevision(file, history[0].Guid, "pass").Length);
 			Assert.Equal(2, Executor.GetSummaryInfo(_Server.SqlServerInfo.Name, string.Empty).Value.Backups.Total);
+
+			// The history's Details: the file's page lists both revisions.
+			var model = new RevBackupDetailsModel(new RevRestoringLogData(Executor, 0, file, history[0].Guid));
+			using (var dialog = new TabbedDialogHost(model))
+			{
+				dialog.Show();
+				DashboardTests.WaitFor(() => model.Pages[0].Content.Controls[0].Text.Contains("Backup size"));
+				model.MoveToPage(dialog, 1);
+				var grid = (iGrid)model.Pages[1].Content.Controls.Find("gridRevisions", true)[0];
+				DashboardTests.WaitFor(() => grid.Rows.Count == 2);
+			}
+		}
+
+		/// <summary>
+		/// The options page's rules: a file, a passphrase confirmed, the plan's backup types.
+		/// </summary>
+		[Fact]
+		public void TheOptionsPageAsksForAFileAConfirmedPassphraseAndThePlansBackupType()
+		{
+			var data = new BackupWizardData(null, _Store, _Server, "master");
+			var none = new FeaturesManager(Guid.Empty, null);
+			Assert.Equal("Please specify the backup file.", BackupOptionsPageModel.GetValidationMessage(data, none));
+			data.RevisionFileName = "/tmp/x.talrerix";
+			data.Encrypt = true;
+			data.Passphrase = "a";
+			data.PassphraseConfirm = "b";
+			Assert.Equal("The passphrase and its confirmation do not match.", BackupOptionsPageModel.GetValidationMessage(data, none));
+			data.PassphraseConfirm = "a";
+			data.BackupType = RevBackupType.TransactionLog;
+			Assert.Equal("Your subscription plan does not allow transaction log backups.", BackupOptionsPageModel.GetValidationMessage(data, none));
+			Assert.Empty(BackupOptionsPageModel.GetValidationMessage(data, new FeaturesManager(Guid.Empty, new[] { QuotaCanDo.TransactionLogBackup })));
 		}
 
 		/// <summary>
