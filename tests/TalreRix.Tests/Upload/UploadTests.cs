@@ -82,11 +82,11 @@ namespace TalreRix.Tests.Upload
 			Assert.True(Directory.Exists(Path.Combine(_FtpFolder, "backups")));
 
 			int id = Save(Location(FtpPassword));
-			var listed = (FtpUploadStorage)BaseUploadStorage.CreateFrom(id, UploadStorageType.Ftp, _Executor.GetUploadLocations().Value.Single().XmlParameters);
+			var listed = (FtpUploadStorage)BaseUploadStorage.CreateFrom(id, UploadStorageType.Ftp, _Executor.GetUploadLocations().Value.Single(x => x.Type == UploadStorageType.Ftp).XmlParameters);
 			Assert.Equal(_FtpPort, listed.Port);
 
 			Assert.Null(_Executor.RemoveUploadLocation(id).Error);
-			Assert.Empty(_Executor.GetUploadLocations().Value);
+			Assert.Equal(UploadStorageType.SqlCloud, _Executor.GetUploadLocations().Value.Single().Type);
 		}
 
 		[Fact]

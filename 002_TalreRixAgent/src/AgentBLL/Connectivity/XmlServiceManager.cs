@@ -518,9 +518,17 @@ namespace TalreRix.AgentBLL.Connectivity
 			}, new ServiceQueryResult<VerifyAfterDownloadRevInfo>());
 		}
 
+		/// <summary>
+		/// The account's web storage (location 0, which the upload refuses to an agent not
+		/// activated) first, then the locations of the main storage.
+		/// </summary>
 		public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
 		{
-			return Execute(r => r.Value = SettingsStorage.Inst.UploadLocations.GetAll(), new ServiceQueryResult<UploadLocationInfo[]>());
+			return Execute(r =>
+			{
+				var cloud = new UploadLocationInfo { Id = RevisionUploader.CloudLocationId, Type = UploadStorageType.SqlCloud };
+				r.Value = new[] { cloud }.Concat(SettingsStorage.Inst.UploadLocations.GetAll()).ToArray();
+			}, new ServiceQueryResult<UploadLocationInfo[]>());
 		}
 
 		// upload: the upload locations, and the revisions' uploads
