@@ -6,6 +6,7 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.MenuStrip menuMain;
         private System.Windows.Forms.ToolStripMenuItem menuFile;
         private System.Windows.Forms.ToolStripMenuItem menuFileRegister;
+        private System.Windows.Forms.ToolStripMenuItem menuFileBackup;
         private System.Windows.Forms.ToolStripMenuItem menuFileExit;
         private System.Windows.Forms.ToolStripMenuItem menuView;
         private System.Windows.Forms.ToolStripMenuItem menuRefresh;
@@ -25,6 +26,8 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuHelp;
         private System.Windows.Forms.ToolStripMenuItem menuHelpCheckUpdates;
         private System.Windows.Forms.ToolStripMenuItem menuHelpAbout;
+        // upload
+        internal System.Windows.Forms.ToolStripMenuItem menuAgentUploadLocations;
         private System.Windows.Forms.ToolStrip toolMain;
         private System.Windows.Forms.ToolStripButton toolRefresh;
         internal System.Windows.Forms.ToolStripButton toolAgentStart;
@@ -32,12 +35,14 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.StatusStrip statusMain;
         internal System.Windows.Forms.ToolStripStatusLabel labelAgentState;
         private System.Windows.Forms.ContextMenuStrip menuTreeServer;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerBackup;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerStart;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerStop;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRefresh;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerEdit;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerDelete;
         private System.Windows.Forms.ContextMenuStrip menuTreeDb;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbBackup;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbDeleteFromHistory;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
         // Schedule backups (issue 13)
@@ -45,6 +50,10 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRunSchedule;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbSchedule;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbRunSchedule;
+        private System.Windows.Forms.ToolStripMenuItem menuFileRestore;
+        private System.Windows.Forms.ToolStripMenuItem menuFileRestoreManager;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerRestore;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbRestore;
         public TalreRix.GuiTool.UserControls.MainArea MA;
 
         protected override void Dispose(bool disposing)
@@ -61,7 +70,12 @@ namespace TalreRix.GuiTool
             this.menuMain = new System.Windows.Forms.MenuStrip();
             this.menuFile = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRegister = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileBackup = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileRestore = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileRestoreManager = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerRestore = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuView = new System.Windows.Forms.ToolStripMenuItem();
             this.menuRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgent = new System.Windows.Forms.ToolStripMenuItem();
@@ -79,6 +93,7 @@ namespace TalreRix.GuiTool
             this.menuHelp = new System.Windows.Forms.ToolStripMenuItem();
             this.menuHelpCheckUpdates = new System.Windows.Forms.ToolStripMenuItem();
             this.menuHelpAbout = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgentUploadLocations = new System.Windows.Forms.ToolStripMenuItem();
             this.toolMain = new System.Windows.Forms.ToolStrip();
             this.toolRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolAgentStart = new System.Windows.Forms.ToolStripButton();
@@ -86,12 +101,14 @@ namespace TalreRix.GuiTool
             this.statusMain = new System.Windows.Forms.StatusStrip();
             this.labelAgentState = new System.Windows.Forms.ToolStripStatusLabel();
             this.menuTreeServer = new System.Windows.Forms.ContextMenuStrip();
+            this.menuTreeServerBackup = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerStart = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerStop = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerEdit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerDelete = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDb = new System.Windows.Forms.ContextMenuStrip();
+            this.menuTreeDbBackup = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDbDeleteFromHistory = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDbMakeActive = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerSchedule = new System.Windows.Forms.ToolStripMenuItem();
@@ -121,6 +138,9 @@ namespace TalreRix.GuiTool
             // 
             this.menuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuFileRegister,
+            this.menuFileRestore,
+            this.menuFileRestoreManager,
+            this.menuFileBackup,
             this.menuFileExit});
             this.menuFile.Name = "menuFile";
             this.menuFile.Text = "&File";
@@ -130,6 +150,24 @@ namespace TalreRix.GuiTool
             this.menuFileRegister.Name = "menuFileRegister";
             this.menuFileRegister.Text = "&Register SQL Server...";
             this.menuFileRegister.Click += new System.EventHandler(this.menuFileRegister_Click);
+            // 
+            // menuFileRestore (restore job)
+            // 
+            this.menuFileRestore.Name = "menuFileRestore";
+            this.menuFileRestore.Text = "Restore Database";
+            this.menuFileRestore.Click += new System.EventHandler(this.menuFileRestore_Click);
+            // 
+            // menuFileRestoreManager
+            // 
+            this.menuFileRestoreManager.Name = "menuFileRestoreManager";
+            this.menuFileRestoreManager.Text = "Restore Manager";
+            this.menuFileRestoreManager.Click += new System.EventHandler(this.menuFileRestoreManager_Click);
+            // 
+            // menuFileBackup
+            // 
+            this.menuFileBackup.Name = "menuFileBackup";
+            this.menuFileBackup.Text = "&Backup Database...";
+            this.menuFileBackup.Click += new System.EventHandler(this.menuFileBackup_Click);
             // 
             // menuFileExit
             // 
@@ -158,7 +196,8 @@ namespace TalreRix.GuiTool
             this.menuAgentStop,
             this.menuAgentOptions,
             this.menuAgentActivate,
-            this.menuAgentDeactivate});
+            this.menuAgentDeactivate,
+            this.menuAgentUploadLocations});
             this.menuAgent.Name = "menuAgent";
             this.menuAgent.Text = "&Agent";
             // 
@@ -245,6 +284,11 @@ namespace TalreRix.GuiTool
             this.menuHelpAbout.Name = "menuHelpAbout";
             this.menuHelpAbout.Text = "&About...";
             this.menuHelpAbout.Click += new System.EventHandler(this.menuHelpAbout_Click);
+            // menuAgentUploadLocations
+            // 
+            this.menuAgentUploadLocations.Name = "menuAgentUploadLocations";
+            this.menuAgentUploadLocations.Text = "&FTP Servers...";
+            this.menuAgentUploadLocations.Click += new System.EventHandler(this.menuAgentUploadLocations_Click);
             // 
             // toolMain
             // 
@@ -295,6 +339,7 @@ namespace TalreRix.GuiTool
             // menuTreeServer
             // 
             this.menuTreeServer.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuTreeServerBackup,
             this.menuTreeServerStart,
             this.menuTreeServerStop,
             this.menuTreeServerRefresh,
@@ -302,9 +347,16 @@ namespace TalreRix.GuiTool
             this.menuTreeServerDelete,
             this.menuTreeServerReactivate,
             this.menuTreeServerSchedule,
-            this.menuTreeServerRunSchedule});
+            this.menuTreeServerRunSchedule,
+            this.menuTreeServerRestore});
             this.menuTreeServer.Name = "menuTreeServer";
             this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
+            // 
+            // menuTreeServerBackup
+            // 
+            this.menuTreeServerBackup.Name = "menuTreeServerBackup";
+            this.menuTreeServerBackup.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Backup;
+            this.menuTreeServerBackup.Text = "&Backup...";
             // 
             // menuTreeServerStart
             // 
@@ -353,16 +405,29 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRunSchedule.Name = "menuTreeServerRunSchedule";
             this.menuTreeServerRunSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.RunScheduledBackup;
             this.menuTreeServerRunSchedule.Text = "Ru&n Scheduled Backup...";
+            // menuTreeServerRestore
+            // 
+            this.menuTreeServerRestore.Name = "menuTreeServerRestore";
+            this.menuTreeServerRestore.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Restore;
+            this.menuTreeServerRestore.Text = "Re&store...";
             // 
             // menuTreeDb
             // 
             this.menuTreeDb.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuTreeDbBackup,
             this.menuTreeDbDeleteFromHistory,
             this.menuTreeDbMakeActive,
             this.menuTreeDbSchedule,
-            this.menuTreeDbRunSchedule});
+            this.menuTreeDbRunSchedule,
+            this.menuTreeDbRestore});
             this.menuTreeDb.Name = "menuTreeDb";
             this.menuTreeDb.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeDb_ItemClicked);
+            // 
+            // menuTreeDbBackup
+            // 
+            this.menuTreeDbBackup.Name = "menuTreeDbBackup";
+            this.menuTreeDbBackup.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.Backup;
+            this.menuTreeDbBackup.Text = "&Backup...";
             // 
             // menuTreeDbDeleteFromHistory
             // 
@@ -387,6 +452,11 @@ namespace TalreRix.GuiTool
             this.menuTreeDbRunSchedule.Name = "menuTreeDbRunSchedule";
             this.menuTreeDbRunSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.RunScheduledBackup;
             this.menuTreeDbRunSchedule.Text = "Ru&n Scheduled Backup...";
+            // menuTreeDbRestore
+            // 
+            this.menuTreeDbRestore.Name = "menuTreeDbRestore";
+            this.menuTreeDbRestore.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.Restore;
+            this.menuTreeDbRestore.Text = "Re&store...";
             // 
             // MA
             // 

@@ -7,6 +7,7 @@ using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Forms.FileBackupStatus;
 using TalreRix.GuiTool.Forms.FileDownloadStatus;
 using TalreRix.GuiTool.Forms.NagScreen;
+using TalreRix.GuiTool.Forms.UploadProviders;
 using TalreRix.GuiTool.SqlServerInteroperating;
 using TalreRix.GuiTool.TabbedDialogs;
 using TalreRix.GuiTool.TabbedDialogs.Options;
@@ -16,6 +17,7 @@ using TalreRix.GuiTool.UserControls.General;
 using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.Activation;
+using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.DownloadFiles;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
@@ -24,6 +26,7 @@ using TalreRix.GuiTool.Wizards.UpgradeToAzure;
 using TalreRix.GuiTool.Wizards.RunScheduledBackup;
 using TalreRix.GuiTool.Wizards.Scheduler;
 using TalreRix.GuiTool.UserControls.MA.Dashboard;
+using TalreRix.GuiTool.Wizards.Restore;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Features;
@@ -64,6 +67,7 @@ namespace TalreRix.GuiTool
             MA.Dashboard.scheduleSection.ActionRequested += scheduleSection_ActionRequested;
             MA.Dashboard.sectionBackupHistory.buttonDetails.Click += sectionBackupHistory_DetailsClick;
             MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
+            MA.Dashboard.sectionBackupHistory.buttonRestore.Click += sectionBackupHistory_RestoreClick;
         }
 
         /// <summary>
@@ -133,6 +137,28 @@ namespace TalreRix.GuiTool
         /// <summary>
         /// The backed-up revision's details: its summary and its backup file's revisions.
         /// </summary>
+        /// <summary>
+        /// restore: the backup history's selected revision, restored over its database by default.
+        /// </summary>
+        private void sectionBackupHistory_RestoreClick(object sender, EventArgs e)
+        {
+            var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;
+            var server = _Model.SelectedObj == null ? null : _Model.SelectedObj.Instance;
+            if (revision == null || server == null) return;
+            Env.RunRestoreWizard(new RestoreWizardData(Env, server, revision.Database, new RestoringRevisionInfo(revision)));
+        }
+
+        private void menuFileRestore_Click(object sender, EventArgs e)
+        {
+            var selected = Env.GetSelectedObject();
+            Env.RunRestoreWizard(new RestoreWizardData(Env, selected.Instance, selected.Db != null ? selected.Db.Name : string.Empty, null));
+        }
+
+        private void menuFileRestoreManager_Click(object sender, EventArgs e)
+        {
+            Env.ShowRestoreManager();
+        }
+
         private void sectionBackupHistory_DetailsClick(object sender, EventArgs e)
         {
             var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;
@@ -289,6 +315,8 @@ namespace TalreRix.GuiTool
             menuTreeServerStop.Enabled = local && (server.Agent.Status == AgentStatus.Active || server.Agent.Status == AgentStatus.NotActivated);
             menuTreeServerEdit.Enabled = server.CanExecuteQueries();
             menuTreeServerReactivate.Enabled = server.CanExecuteQueries();
+            menuTreeServerRestore.Enabled = server.CanExecuteQueries();
+            menuTreeServerBackup.Enabled = server.CanExecuteQueries();
             menuTreeServer.Show(MA.instancesControl.treeInstances, e.Location);
         }
 
@@ -300,6 +328,9 @@ namespace TalreRix.GuiTool
             menuTreeServer.Close();
             switch (e.ClickedItem.Tag is DashboardTreeServerAction ? (DashboardTreeServerAction)e.ClickedItem.Tag : DashboardTreeServerAction.Unknown)
             {
+                case DashboardTreeServerAction.Backup:
+                    ShowBackupWizard((SqlServerItem)node.Tag, null);
+                    break;
                 case DashboardTreeServerAction.Start:
                     Env.ControlLocalAgent(true);
                     break;
@@ -327,6 +358,9 @@ namespace TalreRix.GuiTool
                     var server = (SqlServerItem)node.Tag;
                     var group = MA.Dashboard.scheduleSection.GetCurrentGroup() ?? server.ScheduledBackupTasks[0];
                     RunScheduledBackup(server, group.Id, -1);
+                    break;
+                case DashboardTreeServerAction.Restore:
+                    Env.RunRestoreWizard(new RestoreWizardData(Env, (SqlServerItem)node.Tag, string.Empty, null));
                     break;
             }
         }
@@ -407,6 +441,8 @@ namespace TalreRix.GuiTool
             // Schedule backups (issue 13): the agent must be activated.
             menuTreeDbSchedule.Enabled = server != null && server.Agent != null && server.Agent.Status == AgentStatus.Active;
             menuTreeDbRunSchedule.Enabled = menuTreeDbSchedule.Enabled && database.HasSchedule;
+            menuTreeDbRestore.Enabled = canQuery;
+            menuTreeDbBackup.Enabled = canQuery && !database.IsNotExists;
             menuTreeDb.Show(MA.instancesControl.treeInstances, location);
         }
 
@@ -421,6 +457,9 @@ namespace TalreRix.GuiTool
             ServiceQueryResult result;
             switch (e.ClickedItem.Tag is DashboardTreeDbAction ? (DashboardTreeDbAction)e.ClickedItem.Tag : DashboardTreeDbAction.Unknown)
             {
+                case DashboardTreeDbAction.Backup:
+                    ShowBackupWizard(server, database.Name);
+                    return;
                 case DashboardTreeDbAction.DeleteFromHistory:
                     menuTreeDb.Hide();
                     if (MsgBox.ShowYesNo(this, string.Format("Delete the backup history of database {0}?", database.Name)) != DialogResult.Yes) return;
@@ -435,12 +474,38 @@ namespace TalreRix.GuiTool
                 case DashboardTreeDbAction.RunScheduledBackup:
                     RunScheduledBackup(server, database.ScheduleGroupId, database.BackupDatabaseId);
                     return;
+                case DashboardTreeDbAction.Restore:
+                    Env.RunRestoreWizard(new RestoreWizardData(Env, server, database.Name, null));
+                    return;
                 default:
                     return;
             }
             if (!string.IsNullOrEmpty(result.Error))
                 MsgBox.ShowError(this, result.Error);
             Env.RetrieveDatabases(node.Parent, database.Name);
+        }
+
+        /// <summary>
+        /// Backup Database for the server (and database) given; the server's databases are listed
+        /// again (the agent's list names the one backed up) and the dashboard shows the revision.
+        /// </summary>
+        private void ShowBackupWizard(SqlServerItem server, string databaseName)
+        {
+            menuTreeServer.Hide();
+            menuTreeDb.Hide();
+            var data = new BackupWizardData(Env, Env.AgentStore, server, databaseName);
+            using (var wizard = WizardManager.CreateBackupWizard(data))
+                wizard.ShowDialog(this);
+            foreach (TreeNode node in MA.instancesControl.treeInstances.Nodes)
+                if (node.Tag == data.SqlServerActor && data.ConnectionSettings != null)
+                    Env.RetrieveDatabases(node, data.ConnectionSettings.Database);
+            UpdateView();
+        }
+
+        private void menuFileBackup_Click(object sender, EventArgs e)
+        {
+            var selected = Env.GetSelectedObject();
+            ShowBackupWizard(selected.Instance, selected.Db == null ? null : selected.Db.Name);
         }
 
         /// <summary>
@@ -641,6 +706,15 @@ namespace TalreRix.GuiTool
         private void ShowFileDownloadStatus(SqlServerItem server)
         {
             using (var form = new FileDownloadStatusForm(Env.AgentStore, server))
+                form.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// upload: the FTP servers the active agents upload to.
+        /// </summary>
+        private void menuAgentUploadLocations_Click(object sender, EventArgs e)
+        {
+            using (var form = new UploadProvidersForm(Env.AgentStore))
                 form.ShowDialog(this);
         }
     }

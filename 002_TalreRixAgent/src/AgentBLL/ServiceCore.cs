@@ -8,6 +8,7 @@ using TalreRix.AgentBLL.Uploading;
 using TalreRix.RepositoryBLL.Interfaces;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Utils;
+using TalreRix.SharedLocalBLL.Downloading;
 
 namespace TalreRix.AgentBLL
 {
@@ -24,6 +25,13 @@ namespace TalreRix.AgentBLL
 		public AgentConfig Config { get; private set; }
 
 		public SettingsStorage Settings { get; private set; }
+
+		/// <summary>
+		/// The download/restore queue (restore job), kept in TaskQueue.xml, and its runner.
+		/// </summary>
+		public Restoring.AgentTaskQueue TaskQueueStorage { get; private set; }
+
+		public TaskQueueManager TaskQueue { get; private set; }
 
 		/// <summary>
 		/// The workers StartAllThreads starts, the UMS pulse among them; each comes with its job.
@@ -44,6 +52,8 @@ namespace TalreRix.AgentBLL
 			Settings = SettingsStorage.Open();
 			SettingsStorageFU.Open();
 			SettingsStorageSR.Open();
+			TaskQueueStorage = new Restoring.AgentTaskQueue(Restoring.AgentTaskQueue.GetDefaultFileName());
+			TaskQueue = new TaskQueueManager(TaskQueueStorage, new Restoring.AgentTaskManagerEnv(errorManager));
 			// upload: the revisions queued for upload go to their locations
 			_Workers.Add(UploadWorker.CreateThread());
 			FilesUploader = new FilesUploader(ConfigItems.DF_UMS_SERVICE_URL, errorManager);

@@ -1,10 +1,13 @@
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Wizards.Activation;
+using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Wizards.Deactivation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.DownloadFiles;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.Restore;
 using TalreRix.GuiTool.Wizards.RunScheduledBackup;
 using TalreRix.GuiTool.Wizards.Scheduler;
 using TalreRix.GuiTool.Wizards.SetupFilesBackup;
@@ -110,6 +113,51 @@ namespace TalreRix.GuiTool.Wizards
 			WindowHost window = new WindowHost(wizardModel);
 			window.Text = "Schedule Backup";
 			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 600);
+			return window;
+		}
+
+		public static Form CreateBackupWizard(BackupWizardData data)
+		{
+			var wizardModel = new BackupWizardModel(data);
+			var window = new WindowHost(wizardModel);
+			window.Text = "Backup Database";
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 500);
+			return window;
+		}
+
+		public static Form CreatePostRestoreActionsForm(RestoreWizardData data, SharedLocalBLL.Downloading.QueuedTaskInfo revisionInfo)
+		{
+			var wizardModel = new RestorePostActionsFormModel(data, revisionInfo);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Restore post actions";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 550);
+			return window;
+		}
+
+		public static Form CreateRestoreWizard(RestoreWizardData data)
+		{
+			var wizardModel = new RestoreWizardModel(data);
+			WindowHost window = new WindowHost( wizardModel );
+			window.Text = "Restore Database";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
 			window.StartPosition = FormStartPosition.CenterParent;
 			window.ShowInTaskbar = false;
 			window.ShowIcon = false;

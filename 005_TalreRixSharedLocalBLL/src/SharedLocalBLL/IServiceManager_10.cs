@@ -109,6 +109,87 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid);
 
+		// Restore (issue 14): the restore wizard's checks and the agent's download/restore queue.
+
+		/// <summary>
+		/// Queues the tasks (XmlTaskWorker's text: the first runs, the others follow it); Value is
+		/// the first task's id.
+		/// </summary>
+		ServiceQueryResult<int> QueueTasks(string xmlTasks);
+
+		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetRestoreRevisionStates();
+
+		/// <summary>
+		/// A task set New (Queued) runs again.
+		/// </summary>
+		ServiceQueryResult ChangeDownloadStatus(int taskId, Downloading.UniversalTaskStatus status);
+
+		/// <summary>
+		/// Deletes the task's whole set.
+		/// </summary>
+		ServiceQueryResult DeleteDownloadFromList(int taskId);
+
+		/// <summary>
+		/// The task and its post actions as XmlTaskWorker's text.
+		/// </summary>
+		ServiceQueryResult<string> GetAllActions(int taskId);
+
+		ServiceQueryResult ModifyPostAction(int taskId, string xmlActions);
+
+		/// <summary>
+		/// The database files of a revision of a revision file on the agent's machine.
+		/// </summary>
+		ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(ConfigurationRestore config);
+
+		/// <summary>
+		/// Value is why the restore can't run with these options, or empty.
+		/// </summary>
+		ServiceQueryResult<string> CanRestoreWithOptions(ConnectionSettings connectionSettings, RestoringSettings restoringSettings);
+
+		/// <summary>
+		/// The target database as its server reports it; Value is null when there is none.
+		/// </summary>
+		ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings);
+
+		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates();
+
+		/// <summary>
+		/// The e-mail settings of the agent's notifications; Value is null while none are set.
+		/// </summary>
+		ServiceQueryResult<TransEmailSettings> GetEmailSettings();
+
+		/// <summary>
+		/// Value is why files can't be saved to the folder on the agent's machine, or empty.
+		/// </summary>
+		ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder);
+
+		ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId);
+
+		/// <summary>
+		/// Reads every revision of the backup file on the agent's machine with the passphrase.
+		/// </summary>
+		ServiceQueryResult ValidateRevision(string filename, string passphrase);
+
+		// The revision browsers of the cloud and FTP sources (the restore wizard builds them; their
+		// job is the download's).
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers();
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		/// <summary>
+		/// Whether the passphrase's hash (Base64) opens the revision uploaded to the location.
+		/// </summary>
+		ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash);
+
+		ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId);
+
+		ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task);
+
 		/// <summary>
 		/// The restore logs of the revision restored into a target database; a scheduled restore
 		/// task has one target database, so the task's id (RestoredRevision.TaskId) stands for it.

@@ -210,6 +210,8 @@ namespace SqlServerStandIn
 						case "SERVERNAME": return _Instance.ServerName;
 						case "INSTANCENAME": return _Instance.ServerName.Contains("\\") ? _Instance.InstanceName : null;
 						case "INSTANCEDEFAULTBACKUPPATH": return Path.Combine(_Instance.DataFolder, "Backup") + Path.DirectorySeparatorChar;
+						case "INSTANCEDEFAULTDATAPATH":
+						case "INSTANCEDEFAULTLOGPATH": return _Instance.DataFolder + Path.DirectorySeparatorChar;
 					}
 					return null;
 				case "IS_SRVROLEMEMBER":
@@ -247,8 +249,10 @@ namespace SqlServerStandIn
 					for (int i = 0; i < _Instance.Databases.Count; i++)
 					{
 						DatabaseEntry d = _Instance.Databases[i];
-						rows.Add(Row(columns, d.Name, i + 1, Array.IndexOf(StateNames, d.State), d.State,
-							Array.IndexOf(RecoveryNames, d.RecoveryModel), d.RecoveryModel, false, false));
+						bool standby = d.State == "STANDBY";
+						string state = standby ? "ONLINE" : d.State;
+						rows.Add(Row(columns, d.Name, i + 1, Array.IndexOf(StateNames, state), state,
+							Array.IndexOf(RecoveryNames, d.RecoveryModel), d.RecoveryModel, standby, standby));
 					}
 					return rows;
 				case "master_files":

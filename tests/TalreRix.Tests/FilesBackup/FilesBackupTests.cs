@@ -57,6 +57,7 @@ namespace TalreRix.Tests.FilesBackup
 		public void Dispose()
 		{
 			_StandIn.Kill();
+			_StandIn.WaitForExit();
 			_StandIn.Dispose();
 			Environment.SetEnvironmentVariable(AppInfo.DataFolderVariable, null);
 			Directory.Delete(_Folder, true);

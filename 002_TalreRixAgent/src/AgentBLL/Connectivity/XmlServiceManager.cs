@@ -18,6 +18,10 @@ using TalreRix.SharedLocalBLL.Azure.SpeedTest;
 using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.Notifications;
 using TalreRix.SharedLocalBLL.Utils;
+using TalreRix.SharedLocalBLL.Downloading;
+using TalreRix.SharedLocalBLL.Restoring;
+using TalreRix.SharedLocalBLL.Verification;
+using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL.Ums.UmsLight;
 using TalreRix.SharedLocalBLL.UmsLight;
 using CloudBLL.BLL;
@@ -318,8 +322,144 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r =>
 			{
 				SettingsStorage.Inst.Restores.TryAgain(taskId, revisionGuid);
+				var queued = ServiceCore.Instance.TaskQueueStorage.GetTaskById(taskId) as RestoreDbTask;
+				if (queued != null && queued.RevisionGuid == revisionGuid)
+					ServiceCore.Instance.TaskQueue.ChangeDownloadStatus(taskId, UniversalTaskStatus.New);
 				GuiSessionStates.Raise(EGuiState.RestoreHistory);
 			}, new ServiceQueryResult());
+		}
+
+		// Restore (issue 14): the agent's download/restore queue and the restore wizard's checks.
+
+		public ServiceQueryResult<int> QueueTasks(string xmlTasks)
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.AddTasks(xmlTasks), new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult<QueuedTaskInfo[]> GetRestoreRevisionStates()
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetRestoreRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
+		}
+
+		public ServiceQueryResult ChangeDownloadStatus(int taskId, UniversalTaskStatus status)
+		{
+			return Execute(r => ServiceCore.Instance.TaskQueue.ChangeDownloadStatus(taskId, status), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteDownloadFromList(int taskId)
+		{
+			return Execute(r => ServiceCore.Instance.TaskQueue.DeleteTask(taskId), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<string> GetAllActions(int taskId)
+		{
+			return Execute(r =>
+			{
+				var task = ServiceCore.Instance.TaskQueueStorage.GetTaskById(taskId);
+				if (task == null)
+					throw new KnownException(string.Format("Task with Id={0} was not found", taskId));
+				var worker = new XmlTaskWorker(null);
+				var tasks = worker.ReadTasks(task.PostActions);
+				tasks.Insert(0, task);
+				r.Value = worker.ToXml(tasks, false);
+			}, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult ModifyPostAction(int taskId, string xmlActions)
+		{
+			return Execute(r => ServiceCore.Instance.TaskQueueStorage.ModifyPostActions(taskId, xmlActions), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<BackupFileInfo[]> GetDataFilesForRevision(ConfigurationRestore config)
+		{
+			return Execute(r =>
+			{
+				var files = new RestoreStarter().GetDataFilesForRevision(config);
+				r.Value = files.Value;
+				r.Error = files.Error;
+				r.FailReason = files.FailReason;
+			}, new ServiceQueryResult<BackupFileInfo[]>());
+		}
+
+		public ServiceQueryResult<string> CanRestoreWithOptions(ConnectionSettings connectionSettings, RestoringSettings restoringSettings)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().CanRestoreWithOptions(connectionSettings, restoringSettings).Value, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().GetDbPropertiesForRestoring(connectionSettings).Value, new ServiceQueryResult<LiveDbProperties>());
+		}
+
+		public ServiceQueryResult<QueuedTaskInfo[]> GetDownloadRevisionStates()
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
+		}
+
+		public ServiceQueryResult<TransEmailSettings> GetEmailSettings()
+		{
+			return Execute(r =>
+			{
+				var settings = GetNotificationSettings();
+				r.Error = settings.Error;
+				r.Value = settings.Value != null ? settings.Value.EmailSettings : null;
+			}, new ServiceQueryResult<TransEmailSettings>());
+		}
+
+		public ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().CanSaveDownloadedFilesToFolder(folder).Value, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
+		{
+			return Execute(r => new InlineVerificationExecutor(ServiceCore.Instance.CoreErrorManager).CheckAllRevisions(filename, passphrase), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The revisions uploaded to a cloud or FTP location are browsed with the download job;
+		/// until then these calls answer that they can't.
+		/// </summary>
+		private static readonly string NoUploadBrowsing = "The agent does not browse the revisions uploaded to the cloud or FTP storages.";
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsSqlServerInfo[]>());
+		}
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsSqlServerInfo[]>());
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<CloudRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<CloudRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult<BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<BackupFileInfo[]>());
+		}
+
+		public ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]>());
 		}
 
 		public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)
@@ -384,9 +524,17 @@ namespace TalreRix.AgentBLL.Connectivity
 			}, new ServiceQueryResult<VerifyAfterDownloadRevInfo>());
 		}
 
+		/// <summary>
+		/// The account's web storage (location 0, which the upload refuses to an agent not
+		/// activated) first, then the locations of the main storage.
+		/// </summary>
 		public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
 		{
-			return Execute(r => r.Value = SettingsStorage.Inst.UploadLocations.GetAll(), new ServiceQueryResult<UploadLocationInfo[]>());
+			return Execute(r =>
+			{
+				var cloud = new UploadLocationInfo { Id = RevisionUploader.CloudLocationId, Type = UploadStorageType.SqlCloud };
+				r.Value = new[] { cloud }.Concat(SettingsStorage.Inst.UploadLocations.GetAll()).ToArray();
+			}, new ServiceQueryResult<UploadLocationInfo[]>());
 		}
 
 		// upload: the upload locations, and the revisions' uploads
@@ -411,17 +559,12 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => RevisionUploader.Create(info).Test(), new ServiceQueryResult());
 		}
 
-		/// <summary>
-		/// The web storage keeps no passphrase or compression of the revisions it holds, so any
-		/// database's backups can go there once the agent may upload to it.
-		/// </summary>
 		public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
 		{
 			return Execute(r =>
 			{
 				RequireRegistered(sqlServerName);
-				new CloudUploader(SettingsStorage.Inst.Configuration).Test();
-				r.Value = true;
+				r.Value = new CloudUploader(SettingsStorage.Inst.Configuration).CanAddRevisions(sqlServerName, databaseName, passphraseHash, compress);
 			}, new ServiceQueryResult<bool>());
 		}
 

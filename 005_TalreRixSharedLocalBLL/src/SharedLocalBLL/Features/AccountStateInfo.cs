@@ -105,5 +105,12 @@ namespace TalreRix.SharedLocalBLL.Features
 			plan.Quotas.Add(new QuotaValuesInfoLite { QuotaCode = QuotaCode.DiskUsage, QuotaName = "Cloud storage", QuotaSize = diskSpaceQuota });
 			return plan;
 		}
+
+		/// <summary>
+		/// The account's web storage region: its kind and id (0 while none is chosen).
+		/// </summary>
+		public CloudBLL.BLL.StorageType AgentStorageType { get; set; }
+
+		public int AgentStorageId { get; set; }
 	}
 }
