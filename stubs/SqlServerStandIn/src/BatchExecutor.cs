@@ -226,7 +226,7 @@ namespace SqlServerStandIn
 			return new StatementResult();
 		}
 
-		/// <summary>BACKUP DATABASE|LOG name TO DISK = path [WITH ...]: writes a backup file of the database's files (LOG refused in the SIMPLE recovery model).</summary>
+		/// <summary>BACKUP DATABASE|LOG name TO DISK = path [WITH ...]: writes a backup file of the database's files (LOG refused in the SIMPLE recovery model; DIFFERENTIAL and LOG need a full backup taken before, not COPY_ONLY).</summary>
 		private StatementResult Backup(List<SqlToken> s, Dictionary<string, object> parameters)
 		{
 			string name, path;
@@ -238,6 +238,11 @@ namespace SqlServerStandIn
 				throw new SqlError(927, 14, 2, s[0].Line, string.Format("Database '{0}' cannot be opened. It is in the middle of a restore.", name));
 			if (s[1].Is("LOG") && database.RecoveryModel == "SIMPLE")
 				throw new SqlError(4208, 16, 1, s[0].Line, "The statement BACKUP LOG is not allowed while the recovery model is SIMPLE. Use BACKUP DATABASE or change the recovery model using ALTER DATABASE.");
+			bool differential = s.Skip(7).Any(t => t.Is("DIFFERENTIAL")), full = s[1].Is("DATABASE") && !differential;
+			if (!full && !database.HasFullBackup)
+				throw s[1].Is("LOG")
+					? new SqlError(4214, 16, 1, s[0].Line, "BACKUP LOG cannot be performed because there is no current database backup.")
+					: new SqlError(3035, 16, 1, s[0].Line, string.Format("Cannot perform a differential backup for database \"{0}\", because a current database backup does not exist.", database.Name));
 			var backup = new BackupFile
 			{
 				DatabaseName = database.Name,
@@ -254,6 +259,11 @@ namespace SqlServerStandIn
 			catch (Exception exc) when (exc is IOException || exc is UnauthorizedAccessException)
 			{
 				throw CannotOpenDevice(s, path, exc);
+			}
+			if (full && !database.HasFullBackup && !s.Skip(7).Any(t => t.Is("COPY_ONLY")))
+			{
+				database.HasFullBackup = true;
+				_Instance.SaveCatalogue();
 			}
 			return Processed("BACKUP", database);
 		}

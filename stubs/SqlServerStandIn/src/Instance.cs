@@ -1,6 +1,6 @@
 // Part of SqlServerStandIn, the loopback stand-in for SQL Server (see Program.cs): the one instance,
 // its catalogue of databases (catalogue.txt, one tab-separated line a database: name, state,
-// recovery model, size in KB, data file, log file; the files themselves beside it) and its stored
+// recovery model, size in KB, data file, log file, whether a full backup was taken; the files themselves beside it) and its stored
 // procedures (procedures/<schema>.<name>.sql, the text of each CREATE PROCEDURE).
 using System;
 using System.Collections.Generic;
@@ -108,9 +108,14 @@ namespace SqlServerStandIn
 			entry.RecoveryModel = recoveryModel;
 			entry.State = state;
 			entry.SizeKB = (data.Length + log.Length + 1023) / 1024;
-			File.WriteAllLines(CatalogueFile, new[] { "# name\tstate\trecovery model\tsize KB\tdata file\tlog file" }
-				.Concat(Databases.Select(d => d.ToLine())));
+			SaveCatalogue();
 			return entry;
+		}
+
+		public void SaveCatalogue()
+		{
+			File.WriteAllLines(CatalogueFile, new[] { "# name\tstate\trecovery model\tsize KB\tdata file\tlog file\tfull backup" }
+				.Concat(Databases.Select(d => d.ToLine())));
 		}
 
 		public string GetProcedure(string name)

@@ -191,5 +191,28 @@ namespace TalreRix.Tests.Backup
 			Assert.Empty(Executor.GetErrors(name, "Gone", Today()).Value);
 			Assert.Null(gone().RestoredDb);
 		}
+
+		/// <summary>
+		/// An agent activated with a plan in force makes differential backups, once a full
+		/// backup (not copy-only) is their base, as the SQL Server says.
+		/// </summary>
+		[Fact]
+		public void AnActivatedAgentsDifferentialBackupFollowsAFullOne()
+		{
+			DashboardTests.SetAccountState(101, "7");
+			DashboardTests.SetAccountState(103, DateTime.UtcNow.AddDays(30).ToString(System.Globalization.CultureInfo.InvariantCulture));
+			string file = Path.Combine(_Setup._Folder, "model.talrerix");
+			var differential = Settings("model", file);
+			differential.BackupType = RevBackupType.Differential;
+			Assert.Contains("a current database backup does not exist", Executor.RunBackup(differential).Error);
+
+			var copyOnly = Settings("model", file);
+			copyOnly.CopyOnly = true;
+			Assert.Null(Executor.RunBackup(copyOnly).Error);
+			Assert.Contains("a current database backup does not exist", Executor.RunBackup(differential).Error);
+			Assert.Null(Executor.RunBackup(Settings("model", file)).Error);
+			Assert.Null(Executor.RunBackup(differential).Error);
+			Assert.Equal(new[] { RevBackupType.Full, RevBackupType.Full, RevBackupType.Differential }, StorageFile.ReadInfo(file).Revisions.Select(r => r.BackupType).ToArray());
+		}
 	}
 }
