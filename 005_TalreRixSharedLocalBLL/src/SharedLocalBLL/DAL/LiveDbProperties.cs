@@ -12,5 +12,13 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public DatabaseState State;
 		public bool IsReadOnly;
 		public bool IsInStandBy;
+
+		/// <summary>
+		/// A database list (the backup wizard's combo) shows its name.
+		/// </summary>
+		public override string ToString()
+		{
+			return Name;
+		}
 	}
 }

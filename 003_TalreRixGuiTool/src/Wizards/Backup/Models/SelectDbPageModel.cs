@@ -25,14 +25,16 @@ namespace TalreRix.GuiTool.Wizards.Backup.Models
         public override int NextPageKey { get { return WizardPage.BackupOptions.GetHashCode(); } }
 
         /// <summary>
-        /// The registered servers, the wizard's own selected; the agent runs the backup, so the
-        /// logins are the agent's.
+        /// The registered servers, the wizard's own selected with its registration's login (the
+        /// agent runs the backup with it). The list is not fixed: under Mono a fixed list selects
+        /// its first server before the login is applied, leaving Windows authentication; a name
+        /// typed that is not registered is refused by Validate.
         /// </summary>
         public override void Load(IWizardInformer informer)
         {
             var names = _Data.Agents.GetSqlServers().Select(x => x.SqlServerInfo.Name).ToList();
             string selected = _Data.SqlServerActor == null ? null : _Data.SqlServerActor.SqlServerInfo.Name;
-            _View.controlSourceDb.FillInstances(names, _Data.Agents, true, true, selected);
+            _View.controlSourceDb.FillInstances(names, _Data.Agents, true, false, selected);
             _View.controlSourceDb.DatabaseName = _Data.InitialDatabaseName;
             base.Load(informer);
         }
