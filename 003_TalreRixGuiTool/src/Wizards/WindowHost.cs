@@ -125,6 +125,9 @@ namespace TalreRix.GuiTool.Wizards
                         finally
                         {
                             HideInformer();
+                            // A long-loading page shows its content once loaded (pages hide it
+                            // until their Load; the long ones' Load runs off this thread).
+                            ThreadGuiWorker.Invoke(this, () => page.Content.Visible = true);
                             UpdateNavigations();
                         }
                     });

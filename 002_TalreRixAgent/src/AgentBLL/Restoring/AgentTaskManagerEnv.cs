@@ -60,7 +60,7 @@ namespace TalreRix.AgentBLL.Restoring
 			var rowId = storage.Restores.StartRestore(task.Id, server != null ? server.Id : 0, revision);
 			GuiSessionStates.Raise(EGuiState.RestoreHistory);
 			var log = new StringBuilder();
-			var result = new TaskExecutionResult(UniversalTaskStatus.Completed, string.Empty);
+			var status = UniversalTaskStatus.Completed;
 			try
 			{
 				new RestoreStarter().Restore(task, log);
@@ -69,11 +69,11 @@ namespace TalreRix.AgentBLL.Restoring
 			{
 				errorManager.AddError(ex);
 				log.AppendLine(ExceptionProcessing.GetFriendlyMessage(ex).Message);
-				result = new TaskExecutionResult(UniversalTaskStatus.Failed, ExceptionProcessing.GetFriendlyMessage(ex).Message);
+				status = UniversalTaskStatus.Failed;
 			}
-			storage.Restores.FinishRestore(rowId, result.Status == UniversalTaskStatus.Completed ? RestoredRevisionStatus.Restored : RestoredRevisionStatus.Failed, log.ToString());
+			storage.Restores.FinishRestore(rowId, status == UniversalTaskStatus.Completed ? RestoredRevisionStatus.Restored : RestoredRevisionStatus.Failed, log.ToString());
 			GuiSessionStates.Raise(EGuiState.RestoreHistory);
-			return result;
+			return new TaskExecutionResult(status, log.ToString());
 		}
 	}
 }

@@ -50,6 +50,7 @@ namespace TalreRix.GuiTool.Wizards.Restore.Models
 
 		public override void Save()
 		{
+			base.Save();
 			_Data.SetTargetServer(_Data.SqlServerActor.SqlServerInfo, _View.controlSourceDb.DatabaseName);
 			_Data.InitialDatabaseName = _View.controlSourceDb.DatabaseName;
 			// A revision chosen already (the backup history's Restore) needs the helper of the
