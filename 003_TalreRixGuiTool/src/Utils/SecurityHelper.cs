@@ -67,5 +67,38 @@ namespace TalreRix.GuiTool.Utils
                 return false;
             }
         }
+
+        /// <summary>
+        /// restore: the login of the settings may restore on the server (a sysadmin there); where
+        /// it is not, with an agent, granting the role to the agent's account is offered (logging
+        /// in with agentSettings). silent shows nothing and only answers.
+        /// </summary>
+        public static bool CanPerformOperation(IWizardInformer informer, AgentWrapper agent, ConnectionSettings agentSettings, ConnectionSettings settings, bool silent)
+        {
+            bool isSysadmin;
+            try
+            {
+                using (var adapter = SharedLocalBLL.Restoring.RestoreStarter.OpenAdapter(settings))
+                    isSysadmin = adapter.CanBackupAndRestore();
+            }
+            catch (System.Exception exc)
+            {
+                if (!silent)
+                    informer.ShowError(ExceptionProcessing.GetFriendlyMessage(exc).Message);
+                return false;
+            }
+            if (isSysadmin)
+                return true;
+            string message = string.Format("The login {0} is not a member of the sysadmin role on {1}.",
+                settings.OwnAuth ? "of the Windows account" : settings.Login, settings.Instance);
+            if (silent)
+                return false;
+            if (agent == null)
+            {
+                informer.ShowWarning(message);
+                return false;
+            }
+            return SuggestToGrantSaPermission(informer, agent, agentSettings, message);
+        }
     }
 }

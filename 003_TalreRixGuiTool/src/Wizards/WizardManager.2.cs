@@ -3,6 +3,8 @@ using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Wizards.Restore;
+using TalreRix.GuiTool.TabbedDialogs;
+using TalreRix.GuiTool.TabbedDialogs.RestoreOptionsDialog;
 
 namespace TalreRix.GuiTool.Wizards
 {
@@ -73,6 +75,21 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.MinimumSize = new System.Drawing.Size(700, 600);
+			return window;
+		}
+
+		public static Form CreateRestoringOptionsDialog(RestoreOptionsData data)
+		{
+			var wizardModel = new RestoreOptionsModel(data);
+			var window = new TabbedDialogHost(wizardModel);
+			window.Text = "Restore Options";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(500, 560);
 			return window;
 		}
 	}

@@ -76,7 +76,7 @@ namespace TalreRix.SharedLocalBLL
 		public List<LiveDbProperties> GetDbListWithProperties()
 		{
 			var result = new List<LiveDbProperties>();
-			using (var command = new SqlCommand("SELECT name, state, is_read_only, is_in_standby FROM sys.databases", _Connection))
+			using (var command = new SqlCommand("SELECT name, state, is_read_only, is_in_standby, recovery_model FROM sys.databases", _Connection))
 			using (var reader = command.ExecuteReader())
 			{
 				while (reader.Read())
@@ -86,7 +86,8 @@ namespace TalreRix.SharedLocalBLL
 						Name = reader.GetString(0),
 						State = (DatabaseState)Convert.ToInt32(reader.GetValue(1)),
 						IsReadOnly = Convert.ToBoolean(reader.GetValue(2)),
-						IsInStandBy = Convert.ToBoolean(reader.GetValue(3))
+						IsInStandBy = Convert.ToBoolean(reader.GetValue(3)),
+						IsModelSimple = Convert.ToInt32(reader.GetValue(4)) == 3
 					});
 				}
 			}

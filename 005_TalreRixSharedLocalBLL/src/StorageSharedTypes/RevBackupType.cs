@@ -11,6 +11,7 @@ namespace TalreRix.StorageSharedTypes
 		None = 0,
 		Full = 1,
 		Differential = 2,
-		TransactionLog = 3
+		TransactionLog = 3,
+		Archive = 4
 	}
 }

@@ -3,7 +3,6 @@ using TalreRix.SharedLocalBLL.DAL;
 using System.Windows.Forms;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.GuiTool.UiHelpers.RestoreWizard;
-using TalreRix.SharedLocalBLL.Configuration;
 using TalreRix.StorageSharedTypes;
 using TalreRix.SharedLocalBLL.Downloading;
 using TalreRix.GuiTool.Wizards;
@@ -11,7 +10,6 @@ using TalreRix.SharedLocalBLL;
 using TalreRix.GuiTool.Engine.Downloading;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Utils;
-using TalreRix.SharedLocalBLL.Security;
 namespace TalreRix.GuiTool.TabbedDialogs.RestoreOptionsDialog
 {
     /// <summary>

@@ -20,6 +20,30 @@ namespace TalreRix.SharedLocalBLL.DAL
 
 		public string Password;
 
+		public ConnectionSettings()
+		{
+		}
+
+		public ConnectionSettings(ConnectionSettings other)
+		{
+			Instance = other.Instance;
+			Database = other.Database;
+			OwnAuth = other.OwnAuth;
+			Login = other.Login;
+			Password = other.Password;
+		}
+
+		/// <summary>
+		/// The same server (case-insensitive), database and login; two nulls are equal.
+		/// </summary>
+		public static bool AreEquals(ConnectionSettings a, ConnectionSettings b)
+		{
+			if (a == null || b == null)
+				return a == b;
+			return string.Equals(a.Instance, b.Instance, StringComparison.OrdinalIgnoreCase) && string.Equals(a.Database, b.Database, StringComparison.OrdinalIgnoreCase)
+				&& a.OwnAuth == b.OwnAuth && a.Login == b.Login && a.Password == b.Password;
+		}
+
 		/// <summary>
 		/// Windows authentication with OwnAuth, else the login and password.
 		/// </summary>

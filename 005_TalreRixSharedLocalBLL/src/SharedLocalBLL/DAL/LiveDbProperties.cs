@@ -12,5 +12,10 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public DatabaseState State;
 		public bool IsReadOnly;
 		public bool IsInStandBy;
+
+		/// <summary>
+		/// The database's recovery model is SIMPLE (its log needs no tail backup before a restore).
+		/// </summary>
+		public bool IsModelSimple;
 	}
 }

@@ -5,7 +5,6 @@ namespace TalreRix.GuiTool.TabbedDialogs.RestoreOptionsDialog.Models
 
     using TalreRix.GuiTool.TabbedDialogs.RestoreOptionsDialog.Pages;
     using TalreRix.GuiTool.Wizards;
-    using TalreRix.GuiTool.Wizards._Common;
     using TalreRix.SharedLocalBLL.Utils;
 
     /// <summary>

@@ -5,7 +5,6 @@ namespace TalreRix.GuiTool.TabbedDialogs.RestoreOptionsDialog.Pages
 	using System.Linq;
 	using System.Windows.Forms;
 	using TalreRix.GuiTool.Engine;
-	using TalreRix.GuiTool.UiHelpers.Backup;
 	using TalreRix.GuiTool.UiHelpers.RestoreWizard;
 	using TalreRix.GuiTool.UserControls;
 	using TalreRix.GuiTool.Wizards;
