@@ -7,6 +7,8 @@ using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;
 using TalreRix.SharedLocalBLL.Restoring;
+using TalreRix.SharedLocalBLL.Utils;
+using TalreRix.AgentBLL.Services.Notifications.Email;
 using TalreRix.StorageSharedTypes;
 
 namespace TalreRix.AgentBLL.Restoring
@@ -29,9 +31,18 @@ namespace TalreRix.AgentBLL.Restoring
 			return _ErrorManager;
 		}
 
+		/// <summary>
+		/// Mails the task's addresses through the agent's notification e-mail settings.
+		/// </summary>
 		public TaskExecutionResult ExecuteSendEmailTask(EmailNotifyTask task, IErrorManager errorManager)
 		{
-			return new TaskExecutionResult(UniversalTaskStatus.Failed, "The agent's queue sends no e-mail.");
+			var xml = SettingsStorage.Inst.Configuration.NotificationSettings.GetValue();
+			var settings = string.IsNullOrEmpty(xml) ? null : XmlText.FromXml<TransNotificationSettings>(xml);
+			if (settings == null || settings.EmailSettings == null)
+				return new TaskExecutionResult(UniversalTaskStatus.Failed, "The agent's e-mail notifications are not configured.");
+			new SmtpClient(settings.EmailSettings).Send(SmtpClient.SplitEmails(task.Emails), "SQL Cloud Backup restore task",
+				string.Format("The restore task {0} on {1} has completed.", task.RootTaskId, Environment.MachineName));
+			return new TaskExecutionResult(UniversalTaskStatus.Completed, string.Empty);
 		}
 
 		/// <summary>
