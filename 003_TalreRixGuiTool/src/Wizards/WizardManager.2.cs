@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Wizards.Restore;
 using TalreRix.GuiTool.TabbedDialogs;
@@ -90,6 +91,22 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.MinimumSize = new System.Drawing.Size(500, 560);
+			return window;
+		}
+
+		// Backup now (issue 11).
+		public static Form CreateBackupWizard(BackupWizardData data)
+		{
+			var wizardModel = new BackupWizardModel(data);
+			var window = new WindowHost(wizardModel);
+			window.Text = "Backup Database";
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 500);
 			return window;
 		}
 	}

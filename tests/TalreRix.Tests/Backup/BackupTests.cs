@@ -1,7 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.Backup;
+using TalreRix.GuiTool.Wizards.Backup.Models;
+using TalreRix.GuiTool.TabbedDialogs;
+using TalreRix.GuiTool.TabbedDialogs.RevDetails;
+using TalreRix.SharedLocalBLL.Features;
+using EvteRio.Windows.iGridLib;
 using TalreRix.RepositoryBLL;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
@@ -52,6 +60,39 @@ namespace TalreRix.Tests.Backup
 		}
 
 		/// <summary>
+		/// The wizard, as Backup opens it for a database: its pages in turn, then Finish runs
+		/// the backup on the agent, whose history the dashboard reads.
+		/// </summary>
+		[Fact]
+		public void ABackupStartedThroughTheWizardIsInTheHistoryTheDashboardReads()
+		{
+			string file = Path.Combine(_Setup._Folder, "wizard.talrerix");
+			var data = new BackupWizardData(null, _Store, _Server, "model");
+			using (var wizard = (WindowHost)WizardManager.CreateBackupWizard(data))
+			{
+				var model = wizard.WizardModel;
+				wizard.Show();
+				Func<WizardPage, bool> on = page => model.CurrentPage != null && model.CurrentPage.Key == page.GetHashCode() && wizard.Controls.Find("buttonNext", true)[0].Enabled;
+				DashboardTests.WaitFor(() => on(WizardPage.SelectDb));
+				model.MovePageNext(wizard);
+				DashboardTests.WaitFor(() => on(WizardPage.BackupOptions));
+				data.RevisionFileName = file;
+				data.Encrypt = true;
+				data.Passphrase = data.PassphraseConfirm = "pass";
+				model.MovePageNext(wizard);
+				DashboardTests.WaitFor(() => on(WizardPage.UploadOptions));
+				model.MovePageNext(wizard);
+				DashboardTests.WaitFor(() => on(WizardPage.Summary));
+				model.MovePageNext(wizard);
+				Assert.Equal(DialogResult.OK, wizard.DialogResult);
+			}
+			var revision = Assert.Single(Executor.GetRevisionHistory(_Server.SqlServerInfo.Name, "model", Today()).Value);
+			Assert.Equal(BackupStatus.Success, revision.BackupStatus);
+			Assert.Equal(file, revision.FileName);
+			Assert.Equal(StorageChainNodes.Compression | StorageChainNodes.Encryption, StorageFile.ReadInfo(file).StorageInfo.ChainNodes);
+		}
+
+		/// <summary>
 		/// Two backups of a database appended to one file, encrypted with a passphrase: both are
 		/// in the history the dashboard reads and in the file's info.
 		/// </summary>
@@ -74,6 +115,37 @@ namespace TalreRix.Tests.Backup
 			Assert.Equal(history.Select(r => r.Guid).OrderBy(g => g), info.Revisions.Select(r => r.RevisionGuid).OrderBy(g => g));
 			Assert.Equal(history[0].BackupSize, StorageFile.ExtractRevision(file, history[0].Guid, "pass").Length);
 			Assert.Equal(2, Executor.GetSummaryInfo(_Server.SqlServerInfo.Name, string.Empty).Value.Backups.Total);
+
+			// The history's Details: the file's page lists both revisions.
+			var model = new RevBackupDetailsModel(new RevRestoringLogData(Executor, 0, file, history[0].Guid));
+			using (var dialog = new TabbedDialogHost(model))
+			{
+				dialog.Show();
+				DashboardTests.WaitFor(() => model.Pages[0].Content.Controls[0].Text.Contains("Backup size"));
+				model.MoveToPage(dialog, 1);
+				var grid = (iGrid)model.Pages[1].Content.Controls.Find("gridRevisions", true)[0];
+				DashboardTests.WaitFor(() => grid.Rows.Count == 2);
+			}
+		}
+
+		/// <summary>
+		/// The options page's rules: a file, a passphrase confirmed, the plan's backup types.
+		/// </summary>
+		[Fact]
+		public void TheOptionsPageAsksForAFileAConfirmedPassphraseAndThePlansBackupType()
+		{
+			var data = new BackupWizardData(null, _Store, _Server, "master");
+			var none = new FeaturesManager(Guid.Empty, null);
+			Assert.Equal("Please specify the backup file.", BackupOptionsPageModel.GetValidationMessage(data, none));
+			data.RevisionFileName = "/tmp/x.talrerix";
+			data.Encrypt = true;
+			data.Passphrase = "a";
+			data.PassphraseConfirm = "b";
+			Assert.Equal("The passphrase and its confirmation do not match.", BackupOptionsPageModel.GetValidationMessage(data, none));
+			data.PassphraseConfirm = "a";
+			data.BackupType = RevBackupType.TransactionLog;
+			Assert.Equal("Your subscription plan does not allow transaction log backups.", BackupOptionsPageModel.GetValidationMessage(data, none));
+			Assert.Empty(BackupOptionsPageModel.GetValidationMessage(data, new FeaturesManager(Guid.Empty, new[] { QuotaCanDo.TransactionLogBackup })));
 		}
 
 		/// <summary>
