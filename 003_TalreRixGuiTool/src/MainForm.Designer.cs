@@ -35,6 +35,11 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuFileRestoreManager;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRestore;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbRestore;
+        // Schedule backups (issue 13)
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerSchedule;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerRunSchedule;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbSchedule;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbRunSchedule;
         public TalreRix.GuiTool.UserControls.MainArea MA;
 
         protected override void Dispose(bool disposing)
@@ -80,6 +85,10 @@ namespace TalreRix.GuiTool
             this.menuTreeDbBackup = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDbDeleteFromHistory = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDbMakeActive = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerSchedule = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerRunSchedule = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbSchedule = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbRunSchedule = new System.Windows.Forms.ToolStripMenuItem();
             this.MA = new TalreRix.GuiTool.UserControls.MainArea();
             this.menuMain.SuspendLayout();
             this.toolMain.SuspendLayout();
@@ -234,7 +243,9 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRefresh,
             this.menuTreeServerEdit,
             this.menuTreeServerDelete,
-            this.menuTreeServerRestore});
+            this.menuTreeServerRestore,
+            this.menuTreeServerSchedule,
+            this.menuTreeServerRunSchedule});
             this.menuTreeServer.Name = "menuTreeServer";
             this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
             // 
@@ -280,13 +291,27 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRestore.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Restore;
             this.menuTreeServerRestore.Text = "Re&store...";
             // 
+            // menuTreeServerSchedule
+            // 
+            this.menuTreeServerSchedule.Name = "menuTreeServerSchedule";
+            this.menuTreeServerSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.AddSchedule;
+            this.menuTreeServerSchedule.Text = "S&chedule Backup...";
+            // 
+            // menuTreeServerRunSchedule
+            // 
+            this.menuTreeServerRunSchedule.Name = "menuTreeServerRunSchedule";
+            this.menuTreeServerRunSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.RunScheduledBackup;
+            this.menuTreeServerRunSchedule.Text = "Ru&n Scheduled Backup...";
+            // 
             // menuTreeDb
             // 
             this.menuTreeDb.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuTreeDbBackup,
             this.menuTreeDbDeleteFromHistory,
             this.menuTreeDbMakeActive,
-            this.menuTreeDbRestore});
+            this.menuTreeDbRestore,
+            this.menuTreeDbSchedule,
+            this.menuTreeDbRunSchedule});
             this.menuTreeDb.Name = "menuTreeDb";
             this.menuTreeDb.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeDb_ItemClicked);
             // 
@@ -313,6 +338,18 @@ namespace TalreRix.GuiTool
             this.menuTreeDbRestore.Name = "menuTreeDbRestore";
             this.menuTreeDbRestore.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.Restore;
             this.menuTreeDbRestore.Text = "Re&store...";
+            // 
+            // menuTreeDbSchedule
+            // 
+            this.menuTreeDbSchedule.Name = "menuTreeDbSchedule";
+            this.menuTreeDbSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.AddEditSchedule;
+            this.menuTreeDbSchedule.Text = "S&chedule Backup...";
+            // 
+            // menuTreeDbRunSchedule
+            // 
+            this.menuTreeDbRunSchedule.Name = "menuTreeDbRunSchedule";
+            this.menuTreeDbRunSchedule.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.RunScheduledBackup;
+            this.menuTreeDbRunSchedule.Text = "Ru&n Scheduled Backup...";
             // 
             // MA
             // 

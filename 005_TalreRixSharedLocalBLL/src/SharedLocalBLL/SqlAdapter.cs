@@ -233,6 +233,17 @@ namespace TalreRix.SharedLocalBLL
 				command.ExecuteNonQuery();
 		}
 
+		/// <summary>
+		/// Runs a script batch by batch (split at its GO lines); the first failing batch throws.
+		/// </summary>
+		public void ExecuteScript(string script)
+		{
+			foreach (string batch in System.Text.RegularExpressions.Regex.Split(script, @"^\s*GO\s*$", System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+				if (batch.Trim().Length > 0)
+					using (var command = new SqlCommand(batch, _Connection) { CommandTimeout = 0 })
+						command.ExecuteNonQuery();
+		}
+
 		public void Dispose()
 		{
 			if (_OwnsConnection)

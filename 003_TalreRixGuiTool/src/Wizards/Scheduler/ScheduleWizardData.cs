@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TalreRix.GuiTool.Engine;
 using TalreRix.SharedLocalBLL;
+using TalreRix.SharedLocalBLL.BackupDB;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.StorageSharedTypes;
 
@@ -36,9 +37,10 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 		#region Destination
 		public string BackupRootFolder = string.Empty;
 		public bool CreateSubFolder;
-		public string Template = string.Empty;
+		public string Template = StorageFileNameGenerator.StandardTemplateWithType;
 		public bool AllBackupsToSingleFile;
 		public bool Deduplicate;
+		public TypeCreateNewStorageFile StorageRecreationPeriod;
 		public bool NeedAutoDeleteStorageFile;
 		public int StoredBackupsetCount = 2;
 		public bool Compress = true;
@@ -51,9 +53,10 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 		public string PreBackupScript = string.Empty;
 
 		/// <summary>
-		/// The Upload page's settings, kept for the upload work.
+		/// The agent's upload locations; the Upload page fills them.
 		/// </summary>
-		public string UploadSettingsXml;
+		public UploadLocationInfo[] UploadLocations = new UploadLocationInfo[0];
+		public readonly List<int> UploadLocationIds = new List<int>();
 
 		public bool Enabled = true;
 
@@ -121,6 +124,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 			Template = full.Template;
 			AllBackupsToSingleFile = full.AllBackupsToSingleFile;
 			Deduplicate = full.Deduplicate;
+			StorageRecreationPeriod = (TypeCreateNewStorageFile)full.StorageRecreationPeriod;
 			NeedAutoDeleteStorageFile = full.NeedAutoDeleteStorageFile;
 			StoredBackupsetCount = full.StoredBackupsetCount;
 			Compress = full.Compress;
@@ -128,7 +132,8 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 			Passphrase = PassphraseConfirm = full.Passphrase;
 			PreBackupScriptEnabled = full.PreBackupScriptEnabled;
 			PreBackupScript = full.PreBackupScript;
-			UploadSettingsXml = full.UploadSettingsXml;
+			UploadLocationIds.Clear();
+			UploadLocationIds.AddRange(full.UploadLocationIds);
 			WinAuth = full.WinAuth;
 			BackupLogin = full.BackupLogin;
 			BackupPwd = full.BackupPwd;
@@ -151,6 +156,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 				Template = Template,
 				AllBackupsToSingleFile = AllBackupsToSingleFile,
 				Deduplicate = Deduplicate,
+				StorageRecreationPeriod = (int)StorageRecreationPeriod,
 				NeedAutoDeleteStorageFile = NeedAutoDeleteStorageFile,
 				StoredBackupsetCount = StoredBackupsetCount,
 				Compress = Compress,
@@ -158,7 +164,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 				Passphrase = Encrypt ? Passphrase : string.Empty,
 				PreBackupScriptEnabled = PreBackupScriptEnabled,
 				PreBackupScript = PreBackupScript,
-				UploadSettingsXml = UploadSettingsXml,
+				UploadLocationIds = UploadLocationIds.ToArray(),
 				WinAuth = WinAuth,
 				BackupLogin = BackupLogin,
 				BackupPwd = BackupPwd
