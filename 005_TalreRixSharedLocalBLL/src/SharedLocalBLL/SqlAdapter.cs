@@ -234,6 +234,27 @@ namespace TalreRix.SharedLocalBLL
 		}
 
 		/// <summary>
+		/// DBCC CHECKDB of the database; the errors it finds throw.
+		/// </summary>
+		public void CheckDb(string database)
+		{
+			using (var command = new SqlCommand("DBCC CHECKDB (@database)", _Connection) { CommandTimeout = 0 })
+			{
+				command.Parameters.AddWithValue("@database", database);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>
+		/// DROP DATABASE (a name can't be a parameter: it is quoted as an identifier).
+		/// </summary>
+		public void DropDatabase(string database)
+		{
+			using (var command = new SqlCommand("DROP DATABASE [" + database.Replace("]", "]]") + "]", _Connection))
+				command.ExecuteNonQuery();
+		}
+
+		/// <summary>
 		/// Runs a script batch by batch (split at its GO lines); the first failing batch throws.
 		/// </summary>
 		public void ExecuteScript(string script)

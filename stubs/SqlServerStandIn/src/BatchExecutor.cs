@@ -148,6 +148,10 @@ namespace SqlServerStandIn
 					throw NotRun(s);
 				case "DROP":
 					if (s.Count > 2 && (s[1].Is("PROC") || s[1].Is("PROCEDURE"))) return One(DropProcedure(s));
+					if (s.Count == 3 && s[1].Is("DATABASE")) return One(DropDatabase(s));
+					throw NotRun(s);
+				case "DBCC":
+					if (s.Count >= 5 && s[1].Is("CHECKDB") && s[2].IsSymbol("(") && s[4].IsSymbol(")")) return One(CheckDb(s, parameters));
 					throw NotRun(s);
 				case "BACKUP":
 					return One(Backup(s, parameters));
@@ -350,6 +354,32 @@ namespace SqlServerStandIn
 					options[s[i].Text] = true;
 			}
 			return options;
+		}
+
+		/// <summary>DROP DATABASE [x]: the database and its files are gone (3701 when there is none).</summary>
+		private StatementResult DropDatabase(List<SqlToken> s)
+		{
+			string name = s[2].Value ?? s[2].Text;
+			DatabaseEntry database = _Instance.FindDatabase(name);
+			if (database == null)
+				throw new SqlError(3701, 11, 1, s[0].Line, string.Format("Cannot drop the database '{0}', because it does not exist or you do not have permission.", name));
+			_Instance.DropDatabase(database);
+			return new StatementResult();
+		}
+
+		/// <summary>DBCC CHECKDB (@db | N'db') [WITH ...]: the stand-in's files hold no pages to check, so an
+		/// online database has no errors; one that is not online can't be opened (922).</summary>
+		private StatementResult CheckDb(List<SqlToken> s, Dictionary<string, object> parameters)
+		{
+			string name = Convert.ToString(new SelectEvaluator(_Instance, _Session, _Spid, parameters).Value(s[3]));
+			DatabaseEntry database = _Instance.FindDatabase(name);
+			if (database == null)
+				throw new SqlError(2520, 16, 11, s[0].Line, string.Format("Could not find database '{0}'. The database either does not exist, or was dropped before a statement tried to use it.", name));
+			if (database.State == "RESTORING")
+				throw new SqlError(922, 14, 1, s[0].Line, string.Format("Database '{0}' is being recovered. Waiting until recovery is finished.", name));
+			var result = new StatementResult();
+			result.Messages.Add(new KeyValuePair<int, string>(8989, string.Format("CHECKDB found 0 allocation errors and 0 consistency errors in database '{0}'.", name)));
+			return result;
 		}
 
 		/// <summary>The database and the disk path of BACKUP DATABASE x TO DISK = ... or RESTORE DATABASE x FROM DISK = ...</summary>

@@ -108,9 +108,23 @@ namespace SqlServerStandIn
 			entry.RecoveryModel = recoveryModel;
 			entry.State = state;
 			entry.SizeKB = (data.Length + log.Length + 1023) / 1024;
+			SaveCatalogue();
+			return entry;
+		}
+
+		/// <summary>Takes the database out of the catalogue and deletes its files.</summary>
+		public void DropDatabase(DatabaseEntry entry)
+		{
+			Databases.Remove(entry);
+			File.Delete(entry.DataFile);
+			File.Delete(entry.LogFile);
+			SaveCatalogue();
+		}
+
+		private void SaveCatalogue()
+		{
 			File.WriteAllLines(CatalogueFile, new[] { "# name\tstate\trecovery model\tsize KB\tdata file\tlog file" }
 				.Concat(Databases.Select(d => d.ToLine())));
-			return entry;
 		}
 
 		public string GetProcedure(string name)

@@ -156,6 +156,23 @@ namespace TalreRix.Tests.Restore
 			Assert.Equal("Please specify the standby file.", Executor.CanRestoreWithOptions(Target("other"), settings).Value);
 		}
 
+		/// <summary>
+		/// The post actions follow the restore: DBCC CHECKDB, then dropping the database.
+		/// </summary>
+		[Fact]
+		public void ThePostActionsCheckAndDropTheRestoredDatabase()
+		{
+			var restore = new RestoreDbTask(_File, "pass", _Revision, DateTime.UtcNow, Target("checked"), new RestoringSettings());
+			restore.GetConvertedDbName();
+			var tasks = new List<BaseTask> { restore, new RunSqlScriptTask(Target("checked"), SqlScriptTaskType.RunCheckDb), new RunSqlScriptTask(Target("checked"), SqlScriptTaskType.DropDb) };
+			var queued = Executor.QueueTasks(new XmlTaskWorker(null).ToXml(tasks, false));
+			Assert.Equal(UniversalTaskStatus.Completed, WaitUntilRun(queued.Value).Status);
+			for (int i = 0; i < 40 && Executor.GetDbPropertiesForRestoring(Target("checked")).Value != null; i++)
+				Thread.Sleep(250);
+			Assert.Null(Executor.GetDbPropertiesForRestoring(Target("checked")).Value);
+			Assert.Contains("RunSqlScript", Executor.GetAllActions(queued.Value).Value);
+		}
+
 		static HistoryRange Today()
 		{
 			return new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow.AddMinutes(1));

@@ -91,6 +91,12 @@ namespace TalreRix.SharedLocalBLL.Downloading
 					Restoring.RestoreStarter.CheckRevision(validateTask.BackupFile, Guid.Empty, validateTask.PassPhrase);
 					return new TaskExecutionResult(UniversalTaskStatus.Completed, "The backup file is valid.");
 				}
+				var scriptTask = task as RunSqlScriptTask;
+				if (scriptTask != null)
+				{
+					Restoring.RestoreStarter.RunScript(scriptTask);
+					return new TaskExecutionResult(UniversalTaskStatus.Completed, string.Empty);
+				}
 				var deleteTask = task as DeleteFileTask;
 				if (deleteTask != null)
 				{

@@ -121,6 +121,22 @@ namespace TalreRix.SharedLocalBLL.Restoring
 			WithExtractedBackup(storageFile, revisionGuid, 0, passPhrase, bakFile => { });
 		}
 
+		/// <summary>
+		/// A post action on the restored database: DBCC CHECKDB, or dropping it.
+		/// </summary>
+		public static void RunScript(RunSqlScriptTask task)
+		{
+			var settings = task.ConnectionSettings;
+			var master = new ConnectionSettings { Instance = settings.Instance, Database = "master", OwnAuth = settings.OwnAuth, Login = settings.Login, Password = settings.Password };
+			using (var adapter = OpenAdapter(master))
+			{
+				if (task.ScriptType == SqlScriptTaskType.RunCheckDb)
+					adapter.CheckDb(settings.Database);
+				else
+					adapter.DropDatabase(settings.Database);
+			}
+		}
+
 		public static SqlAdapter OpenAdapter(ConnectionSettings connection)
 		{
 			var info = new SqlServerInfo { Name = connection.Instance, WinAuth = connection.OwnAuth, Login = connection.Login, Password = connection.Password };
