@@ -115,6 +115,40 @@ namespace TalreRix.Tests.Restore
 		}
 
 		/// <summary>
+		/// With the agent not activated the GUI restores by itself: the file read on this machine
+		/// (ConsoleFsAdapterForRestore) and the restore queued in Program.Main's own queue.
+		/// </summary>
+		[Fact]
+		public void WithoutAnActiveAgentTheGuiRestoresThroughItsOwnQueue()
+		{
+			var store = _Registered._Store;
+			Assert.NotEqual(AgentStatus.Active, store.LocalAgent.Status);
+			using (var form = new MainForm(store))
+			{
+				// The GUI's queue manager and environment on a queue of its own file (TaskQueueWorkerGui's
+				// file is fixed per process, which the task queue tests own).
+				var queue = new AgentBLL.Restoring.AgentTaskQueue(Path.Combine(_Registered._Setup._Folder, "GuiQueue.xml"));
+				var env = new GuiTool.Engine.Downloading.TaskManagerEnvGui(string.Empty, string.Empty);
+				form.Env.TaskQueue = new GuiTool.Forms.ConsoleDownloadAdapter(queue, env, new TaskQueueManager(queue, env));
+				var data = new RestoreWizardData(form.Env, _Server, "local_copy", null);
+				data.InitActors(form);
+				Assert.IsType<GuiTool.UiHelpers.RestoreWizard.ConsoleFsAdapterForRestore>(data.RestoreHelper);
+				data.LoadRevisionFile(data.RestoreHelper.AnalyzeFile(_File, Guid.Empty).FileInfo);
+				data.PassPhrase = "pass";
+				Assert.Null(data.LoadRestoreOptions());
+				Assert.Equal(string.Empty, data.Queue());
+				QueuedTaskInfo state = null;
+				for (int i = 0; i < 60 && (state == null || state.Status == UniversalTaskStatus.New || state.Status == UniversalTaskStatus.Current); i++)
+				{
+					Thread.Sleep(250);
+					state = form.Env.TaskQueue.GetRestoreRevisionStates().Value.Single(t => t.TaskId == data.QueuedTaskId);
+				}
+				Assert.Equal(UniversalTaskStatus.Completed, state.Status);
+			}
+			Assert.NotNull(Executor.GetDbPropertiesForRestoring(Target("local_copy")).Value);
+		}
+
+		/// <summary>
 		/// A wrong passphrase fails the restore with the file's refusal; Try again from the
 		/// restore history, with the task's revision, runs the same task once more.
 		/// </summary>
