@@ -1,6 +1,6 @@
 // Part of SqlServerStandIn, the loopback stand-in for SQL Server (see Program.cs): the one instance,
 // its catalogue of databases (catalogue.txt, one tab-separated line a database: name, state,
-// recovery model, size in KB, data file, log file; the files themselves beside it) and its stored
+// recovery model, size in KB, data file, log file, whether a full backup was taken; the files themselves beside it) and its stored
 // procedures (procedures/<schema>.<name>.sql, the text of each CREATE PROCEDURE).
 using System;
 using System.Collections.Generic;
@@ -121,9 +121,9 @@ namespace SqlServerStandIn
 			SaveCatalogue();
 		}
 
-		private void SaveCatalogue()
+		public void SaveCatalogue()
 		{
-			File.WriteAllLines(CatalogueFile, new[] { "# name\tstate\trecovery model\tsize KB\tdata file\tlog file" }
+			File.WriteAllLines(CatalogueFile, new[] { "# name\tstate\trecovery model\tsize KB\tdata file\tlog file\tfull backup" }
 				.Concat(Databases.Select(d => d.ToLine())));
 		}
 

@@ -17,5 +17,13 @@ namespace TalreRix.SharedLocalBLL.DAL
 		/// The database's recovery model is SIMPLE (its log needs no tail backup before a restore).
 		/// </summary>
 		public bool IsModelSimple;
+
+		/// <summary>
+		/// A database list (the backup wizard's combo) shows its name.
+		/// </summary>
+		public override string ToString()
+		{
+			return Name;
+		}
 	}
 }
