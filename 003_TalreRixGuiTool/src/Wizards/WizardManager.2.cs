@@ -1,6 +1,8 @@
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Forms;
+using TalreRix.GuiTool.TabbedDialogs.RestoreOptionsDialog;
+using TalreRix.GuiTool.TabbedDialogs;
 using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Wizards.Deactivation;
@@ -149,6 +151,25 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.MinimumSize = new System.Drawing.Size(700, 550);
+			return window;
+		}
+
+		/// <summary>
+		/// Restore options and restoring details use the tabbed dialog host instead of the wizard
+		/// host.
+		/// </summary>
+		public static Form CreateRestoringOptionsDialog(RestoreOptionsData data)
+		{
+			var wizardModel = new RestoreOptionsModel(data);
+			var window = new TabbedDialogHost(wizardModel);
+			window.Text = "Restore Options";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(500, 560);
 			return window;
 		}
 

@@ -76,7 +76,7 @@ namespace TalreRix.SharedLocalBLL
 		public List<LiveDbProperties> GetDbListWithProperties()
 		{
 			var result = new List<LiveDbProperties>();
-			using (var command = new SqlCommand("SELECT name, state, is_read_only, is_in_standby FROM sys.databases", _Connection))
+			using (var command = new SqlCommand("SELECT name, state, is_read_only, is_in_standby, recovery_model FROM sys.databases", _Connection))
 			using (var reader = command.ExecuteReader())
 			{
 				while (reader.Read())
@@ -86,7 +86,8 @@ namespace TalreRix.SharedLocalBLL
 						Name = reader.GetString(0),
 						State = (DatabaseState)Convert.ToInt32(reader.GetValue(1)),
 						IsReadOnly = Convert.ToBoolean(reader.GetValue(2)),
-						IsInStandBy = Convert.ToBoolean(reader.GetValue(3))
+						IsInStandBy = Convert.ToBoolean(reader.GetValue(3)),
+						IsModelSimple = Convert.ToInt32(reader.GetValue(4)) == 3
 					});
 				}
 			}
@@ -154,17 +155,6 @@ namespace TalreRix.SharedLocalBLL
 		public void GrantSA_Privs(string userName)
 		{
 			ExecuteProcedure("sp_addsrvrolemember", "@loginame", userName, "@rolename", "sysadmin");
-		}
-
-		/// <summary>
-		/// Runs a script batch by batch (split at its GO lines); the first failing batch throws.
-		/// </summary>
-		public void ExecuteScript(string script)
-		{
-			foreach (string batch in System.Text.RegularExpressions.Regex.Split(script, @"^\s*GO\s*$", System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.IgnoreCase))
-				if (batch.Trim().Length > 0)
-					using (var command = new SqlCommand(batch, _Connection) { CommandTimeout = 0 })
-						command.ExecuteNonQuery();
 		}
 
 		// Restore (job 14): the files of a backup, RESTORE DATABASE with the restore options, and the
@@ -241,6 +231,38 @@ namespace TalreRix.SharedLocalBLL
 			command.CommandText = "RESTORE DATABASE @database FROM DISK = @file" + (options.Count > 0 ? " WITH " + string.Join(", ", options) : string.Empty);
 			using (command)
 				command.ExecuteNonQuery();
+		}
+
+		/// <summary>
+		/// DBCC CHECKDB of the database; the errors it finds throw.
+		/// </summary>
+		public void CheckDb(string database)
+		{
+			using (var command = new SqlCommand("DBCC CHECKDB (@database)", _Connection) { CommandTimeout = 0 })
+			{
+				command.Parameters.AddWithValue("@database", database);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		/// <summary>
+		/// DROP DATABASE (a name can't be a parameter: it is quoted as an identifier).
+		/// </summary>
+		public void DropDatabase(string database)
+		{
+			using (var command = new SqlCommand("DROP DATABASE [" + database.Replace("]", "]]") + "]", _Connection))
+				command.ExecuteNonQuery();
+		}
+
+		/// <summary>
+		/// Runs a script batch by batch (split at its GO lines); the first failing batch throws.
+		/// </summary>
+		public void ExecuteScript(string script)
+		{
+			foreach (string batch in System.Text.RegularExpressions.Regex.Split(script, @"^\s*GO\s*$", System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+				if (batch.Trim().Length > 0)
+					using (var command = new SqlCommand(batch, _Connection) { CommandTimeout = 0 })
+						command.ExecuteNonQuery();
 		}
 
 		public void Dispose()

@@ -112,6 +112,15 @@ namespace SqlServerStandIn
 			return entry;
 		}
 
+		/// <summary>Takes the database out of the catalogue and deletes its files.</summary>
+		public void DropDatabase(DatabaseEntry entry)
+		{
+			Databases.Remove(entry);
+			File.Delete(entry.DataFile);
+			File.Delete(entry.LogFile);
+			SaveCatalogue();
+		}
+
 		public void SaveCatalogue()
 		{
 			File.WriteAllLines(CatalogueFile, new[] { "# name\tstate\trecovery model\tsize KB\tdata file\tlog file\tfull backup" }

@@ -14,7 +14,12 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public bool IsInStandBy;
 
 		/// <summary>
-		/// The database's name, as the database lists (a combo box of these) show and read it.
+		/// The database's recovery model is SIMPLE (its log needs no tail backup before a restore).
+		/// </summary>
+		public bool IsModelSimple;
+
+		/// <summary>
+		/// A database list (the backup wizard's combo) shows its name.
 		/// </summary>
 		public override string ToString()
 		{
