@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
+using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.RepositoryBLL.Utils;
+using TalreRix.SharedLocalBLL.BackupDB;
 using TalreRix.SharedLocalBLL.Configuration;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.Downloading;
 
 namespace TalreRix.SharedLocalBLL.Restoring
@@ -54,6 +59,77 @@ namespace TalreRix.SharedLocalBLL.Restoring
 					adapter.Restore(dbName, bakFile, task.RestoringSettings ?? new RestoringSettings());
 			});
 			log.AppendLine(string.Format("{0:u} The {1} database was restored", DateTime.UtcNow, dbName));
+		}
+
+		/// <summary>
+		/// Raised after each revision Convert wrote.
+		/// </summary>
+		public event EventHandler<RestoreEventArgs> RestoreProgress;
+
+		/// <summary>
+		/// Writes each revision of the set out as the native SQL Server backup it holds (decrypted
+		/// with the passphrase, uncompressed), named by the template from its file's server and
+		/// database and its own type and date; a name without extension gets ".bak". A revision
+		/// that fails does not stop the others: the answer holds each failure, empty when all went.
+		/// </summary>
+		public List<Exception> Convert(ConfigurationConvert config)
+		{
+			var exceptions = new List<Exception>();
+			var revisions = new List<KeyValuePair<string, SmallRevInfo>>();
+			var files = new Dictionary<string, RevFileInfo_Restore>();
+			foreach (RevisionIntKey key in config.RevisionSet)
+			{
+				try
+				{
+					string file = string.IsNullOrEmpty(key.FileName) ? config.StorageFile : key.FileName;
+					RevFileInfo_Restore info;
+					if (!files.TryGetValue(file, out info))
+						files[file] = info = StorageFile.ReadInfo(file);
+					if (!info.FileExists)
+						throw new FileNotFoundException(string.Format("The file {0} was not found.", file), file);
+					revisions.Add(new KeyValuePair<string, SmallRevInfo>(file, info.Revisions.First(r => r.IdInFile == key.Id)));
+				}
+				catch (Exception ex)
+				{
+					exceptions.Add(ex);
+				}
+			}
+
+			long total = revisions.Sum(r => r.Value.BackupSize), processed = 0;
+			foreach (var pair in revisions)
+			{
+				SmallRevInfo revision = pair.Value;
+				try
+				{
+					TransStorageInfo header = files[pair.Key].StorageInfo;
+					string type = StorageFileNameGenerator.BackupTypeToShortString(revision.BackupType, revision.StorageType);
+					string target = StorageFileNameGenerator.GetFileNameWithTemplate(header.Instance, header.Database, type, config.BackupFilenameTemplate, revision.DateCreatedUtc.ToLocalTime(), false);
+					if (string.IsNullOrEmpty(Path.GetExtension(target)))
+						target += ".bak";
+					StorageFile.ExtractRevision(pair.Key, revision.RevisionGuid, config.PassPhrase, target);
+					Log(config, string.Format("{0:u} Revision {1} of {2} was converted to {3}", DateTime.UtcNow, revision.RevisionGuid, pair.Key, target));
+				}
+				catch (Exception ex)
+				{
+					Log(config, string.Format("{0:u} Revision {1} of {2} was not converted: {3}", DateTime.UtcNow, revision.RevisionGuid, pair.Key, ex.Message));
+					exceptions.Add(ex);
+				}
+				processed += revision.BackupSize;
+				if (RestoreProgress != null)
+					RestoreProgress(this, new RestoreEventArgs(processed, total));
+			}
+			return exceptions;
+		}
+
+		/// <summary>
+		/// Convert's log (Convert.log in LogsFolder), when the configuration asks for one.
+		/// </summary>
+		private void Log(ConfigurationConvert config, string line)
+		{
+			if (!config.NeedLogging || string.IsNullOrEmpty(LogsFolder))
+				return;
+			Directory.CreateDirectory(LogsFolder);
+			File.AppendAllText(Path.Combine(LogsFolder, "Convert.log"), line + Environment.NewLine);
 		}
 
 		/// <summary>

@@ -1,4 +1,4 @@
-namespace TalreRix.SharedLocalBLL.Configuration
+namespace TalreRix.SharedLocalBLL
 {
 	/// <summary>
 	/// What is done with a revision of a revision file.
