@@ -50,7 +50,7 @@ namespace TalreRix.Tests.Convert
 				StorageFile = _File,
 				BackupFilenameTemplate = template,
 				PassPhrase = passphrase,
-				RevisionSet = new[] { new RevisionIntKey(null, 0), new RevisionIntKey(null, 1) }
+				RevisionSet = new[] { new RevisionIntKey(null, 1), new RevisionIntKey(null, 2) }
 			};
 		}
 

@@ -86,8 +86,11 @@ namespace TalreRix.SharedLocalBLL.Restoring
 					if (!files.TryGetValue(file, out info))
 						files[file] = info = StorageFile.ReadInfo(file);
 					if (!info.FileExists)
-						throw new FileNotFoundException(string.Format("The file {0} was not found.", file), file);
-					revisions.Add(new KeyValuePair<string, SmallRevInfo>(file, info.Revisions.First(r => r.IdInFile == key.Id)));
+						throw new KnownException(string.Format("The {0} file was not found.", file));
+					var revision = Array.Find(info.Revisions, r => r.IdInFile == key.Id);
+					if (revision == null)
+						throw new KnownException(string.Format("The file {0} holds no revision {1}.", file, key.Id));
+					revisions.Add(new KeyValuePair<string, SmallRevInfo>(file, revision));
 				}
 				catch (Exception ex)
 				{
