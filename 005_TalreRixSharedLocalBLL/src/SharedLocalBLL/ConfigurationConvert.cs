@@ -1,11 +1,11 @@
 using System;
+using TalreRix.SharedLocalBLL.DALSerializable;
 
 namespace TalreRix.SharedLocalBLL
 {
 	/// <summary>
-	/// Revisions of a revision file (StorageFile; a key's own file name wins where it has one) to
-	/// write out as native SQL Server backups, named by BackupFilenameTemplate (a path whose
-	/// name may hold StorageFileNameGenerator's substitutions).
+	/// Revisions of a backup file (RevisionSet) to write out as SQL Server backups, each under
+	/// BackupFilenameTemplate.
 	/// </summary>
 	[Serializable]
 	public class ConfigurationConvert

@@ -3,18 +3,23 @@ using System;
 namespace TalreRix.SharedLocalBLL
 {
 	/// <summary>
-	/// A revision by its file and its id in that file; FileName is empty for the file at hand.
+	/// A revision by the file it is in and its id there (SmallRevInfo.IdInFile).
 	/// </summary>
 	[Serializable]
 	public class RevisionIntKey
 	{
-		public readonly string FileName;
-		public readonly int Id;
+		public string FileName;
 
-		public RevisionIntKey(string fileName, int id)
+		public int IdInFile;
+
+		public RevisionIntKey()
+		{
+		}
+
+		public RevisionIntKey(string fileName, int idInFile)
 		{
 			FileName = fileName;
-			Id = id;
+			IdInFile = idInFile;
 		}
 	}
 }

@@ -189,7 +189,7 @@ namespace TalreRix.Tests.Dashboard
 			}
 		}
 
-		static void WaitFor(Func<bool> condition)
+		internal static void WaitFor(Func<bool> condition)
 		{
 			var until = DateTime.Now.AddSeconds(20);
 			while (!condition() && DateTime.Now < until)
@@ -200,7 +200,7 @@ namespace TalreRix.Tests.Dashboard
 			Assert.True(condition());
 		}
 
-		static void Write(string sql, Guid guid, DateTime date)
+		internal static void Write(string sql, Guid guid, DateTime date)
 		{
 			using (var connection = SqliteStorage.OpenConnection(SettingsStorage.GetDefaultFileName()))
 			using (var command = new SqliteCommand(sql, connection))
@@ -214,7 +214,7 @@ namespace TalreRix.Tests.Dashboard
 		/// <summary>
 		/// The account's state as activation and the account's updates write it (no client may).
 		/// </summary>
-		static void SetAccountState(int id, string value)
+		internal static void SetAccountState(int id, string value)
 		{
 			using (var connection = SqliteStorage.OpenConnection(SettingsStorage.GetDefaultFileName()))
 			using (var command = new SqliteCommand("INSERT OR REPLACE INTO Configuration (Id, Value) VALUES (@id, @value)", connection))

@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.Scheduling;
 using TalreRix.AgentBLL.Services.Notifications.Email;
+using System.Linq;
+using TalreRix.AgentBLL.Uploading;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
@@ -14,9 +15,9 @@ using TalreRix.SharedLocalBLL.Azure.SpeedTest;
 using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.Notifications;
 using TalreRix.SharedLocalBLL.Utils;
-using TalreRix.SharedLocalBLL.Configuration;
 using TalreRix.SharedLocalBLL.Downloading;
 using TalreRix.SharedLocalBLL.Restoring;
+using TalreRix.SharedLocalBLL.Verification;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL.Ums.UmsLight;
 using TalreRix.SharedLocalBLL.UmsLight;
@@ -384,6 +385,77 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = new DownloadRestoreWizardHelper().GetDbPropertiesForRestoring(connectionSettings).Value, new ServiceQueryResult<LiveDbProperties>());
 		}
 
+		public ServiceQueryResult<QueuedTaskInfo[]> GetDownloadRevisionStates()
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
+		}
+
+		public ServiceQueryResult<TransEmailSettings> GetEmailSettings()
+		{
+			return Execute(r =>
+			{
+				var settings = GetNotificationSettings();
+				r.Error = settings.Error;
+				r.Value = settings.Value != null ? settings.Value.EmailSettings : null;
+			}, new ServiceQueryResult<TransEmailSettings>());
+		}
+
+		public ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().CanSaveDownloadedFilesToFolder(folder).Value, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
+		{
+			return Execute(r => new InlineVerificationExecutor(ServiceCore.Instance.CoreErrorManager).CheckAllRevisions(filename, passphrase), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The revisions uploaded to a cloud or FTP location are browsed with the download job;
+		/// until then these calls answer that they can't.
+		/// </summary>
+		private static readonly string NoUploadBrowsing = "The agent does not browse the revisions uploaded to the cloud or FTP storages.";
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsSqlServerInfo[]>());
+		}
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsSqlServerInfo[]>());
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<CloudRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<CloudRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult<BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<BackupFileInfo[]>());
+		}
+
+		public ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]>());
+		}
+
 		public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)
 		{
 			return Execute(r => r.Value = SettingsStorage.Inst.Restores.GetLogs(revisionId, new[] { targetDatabaseId }), new ServiceQueryResult<RestoringLogInfo[]>());
@@ -449,6 +521,51 @@ namespace TalreRix.AgentBLL.Connectivity
 		public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
 		{
 			return Execute(r => r.Value = SettingsStorage.Inst.UploadLocations.GetAll(), new ServiceQueryResult<UploadLocationInfo[]>());
+		}
+
+		// upload: the upload locations, and the revisions' uploads
+
+		public ServiceQueryResult SaveUploadLocation(UploadLocationInfo info)
+		{
+			return Execute(r => SettingsStorage.Inst.UploadLocations.Save(info), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult RemoveUploadLocation(int locationId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.UploadLocations.Remove(locationId);
+				SettingsStorage.Inst.Uploads.SkipForLocation(locationId);
+				GuiSessionStates.Raise(EGuiState.History);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult TestUploadLocation(UploadLocationInfo info)
+		{
+			return Execute(r => RevisionUploader.Create(info).Test(), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The web storage keeps no passphrase or compression of the revisions it holds, so any
+		/// database's backups can go there once the agent may upload to it.
+		/// </summary>
+		public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
+		{
+			return Execute(r =>
+			{
+				RequireRegistered(sqlServerName);
+				new CloudUploader(SettingsStorage.Inst.Configuration).Test();
+				r.Value = true;
+			}, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult SkipRevisionUpload(Guid revisionId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Uploads.Skip(revisionId);
+				GuiSessionStates.Raise(EGuiState.History);
+			}, new ServiceQueryResult());
 		}
 
 		/// <summary>

@@ -3,7 +3,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 	/// <summary>
 	/// The main storage's scripts: version 1 holds the configuration items and the revisions,
 	/// version 64 what the dashboard reads (the revisions' backups, the errors, the restored
-	/// revisions with their restore logs) and the upload locations, version 65 adds the registered SQL Servers, version 66 the revisions' upload locations, version 70 the backup schedule groups (issue 13). Dates are UTC ticks.
+	/// revisions with their restore logs) and the upload locations, version 65 adds the registered SQL Servers, version 66 the revisions' upload locations, 67 their upload states' details, version 70 the backup schedule groups (issue 13). Dates are UTC ticks.
 	/// </summary>
 	public class MainUpgradeStorage : IUpgradeStorage
 	{
@@ -38,6 +38,12 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 				case 66:
 					return "CREATE TABLE Rev2UploadLocations (Id INTEGER PRIMARY KEY AUTOINCREMENT, RevisionGuid TEXT NOT NULL, " +
 						"LocationId INTEGER NOT NULL, UploadStatus INTEGER NOT NULL);";
+				case 67:
+					// upload: why an upload failed, the expiration period chosen for the copy, when it was uploaded
+					return "ALTER TABLE Rev2UploadLocations ADD COLUMN Message TEXT;" +
+						"ALTER TABLE Rev2UploadLocations ADD COLUMN ExpireInDays INTEGER NOT NULL DEFAULT 1;" +
+						"ALTER TABLE Rev2UploadLocations ADD COLUMN ExpireLength INTEGER NOT NULL DEFAULT 0;" +
+						"ALTER TABLE Rev2UploadLocations ADD COLUMN UploadedUtc INTEGER;";
 				case 70:
 					return "CREATE TABLE ScheduleGroups (Id INTEGER PRIMARY KEY AUTOINCREMENT, SqlServerId INTEGER NOT NULL, Xml TEXT NOT NULL);";
 			}

@@ -1,19 +1,14 @@
-using System;
+using System.ComponentModel;
 
 namespace TalreRix.SharedLocalBLL.Restoring
 {
 	/// <summary>
-	/// How much of the revisions' SQL Server backups is written so far.
+	/// How much of a backup file's data has been processed; setting Cancel stops the work.
 	/// </summary>
-	public class RestoreEventArgs : EventArgs
+	public class RestoreEventArgs : CancelEventArgs
 	{
-		public readonly long ProcessedDataLength;
-		public readonly long TotalDataLength;
+		public long ProcessedDataLength;
 
-		public RestoreEventArgs(long processedDataLength, long totalDataLength)
-		{
-			ProcessedDataLength = processedDataLength;
-			TotalDataLength = totalDataLength;
-		}
+		public long TotalDataLength;
 	}
 }

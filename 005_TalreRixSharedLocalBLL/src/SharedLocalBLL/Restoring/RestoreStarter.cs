@@ -1,15 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL.BackupDB;
-using TalreRix.SharedLocalBLL.Configuration;
-using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.DALSerializable;
+using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;
 
 namespace TalreRix.SharedLocalBLL.Restoring
@@ -62,77 +60,56 @@ namespace TalreRix.SharedLocalBLL.Restoring
 		}
 
 		/// <summary>
-		/// Raised after each revision Convert wrote.
+		/// Raised after each revision Convert writes; Cancel stops before the next.
 		/// </summary>
 		public event EventHandler<RestoreEventArgs> RestoreProgress;
 
 		/// <summary>
-		/// Writes each revision of the set out as the native SQL Server backup it holds (decrypted
-		/// with the passphrase, uncompressed), named by the template from its file's server and
-		/// database and its own type and date; a name without extension gets ".bak". A revision
-		/// that fails does not stop the others: the answer holds each failure, empty when all went.
+		/// Writes each revision of the set as a SQL Server backup named from the template (its
+		/// substitutions made with the revision's header and date; .bak where it gives no
+		/// extension). Answers what failed; an empty list when all were written.
 		/// </summary>
 		public List<Exception> Convert(ConfigurationConvert config)
 		{
-			var exceptions = new List<Exception>();
-			var revisions = new List<KeyValuePair<string, SmallRevInfo>>();
-			var files = new Dictionary<string, RevFileInfo_Restore>();
-			foreach (RevisionIntKey key in config.RevisionSet)
+			var errors = new List<Exception>();
+			try
 			{
-				try
+				var info = StorageFile.ReadInfo(config.StorageFile);
+				if (!info.FileExists)
+					throw new KnownException(string.Format("The {0} file was not found.", config.StorageFile));
+				var keys = config.RevisionSet ?? new RevisionIntKey[0];
+				for (int i = 0; i < keys.Length; i++)
 				{
-					string file = string.IsNullOrEmpty(key.FileName) ? config.StorageFile : key.FileName;
-					RevFileInfo_Restore info;
-					if (!files.TryGetValue(file, out info))
-						files[file] = info = StorageFile.ReadInfo(file);
-					if (!info.FileExists)
-						throw new KnownException(string.Format("The {0} file was not found.", file));
-					var revision = Array.Find(info.Revisions, r => r.IdInFile == key.Id);
+					var revision = Array.Find(info.Revisions, r => r.IdInFile == keys[i].IdInFile);
 					if (revision == null)
-						throw new KnownException(string.Format("The file {0} holds no revision {1}.", file, key.Id));
-					revisions.Add(new KeyValuePair<string, SmallRevInfo>(file, revision));
-				}
-				catch (Exception ex)
-				{
-					exceptions.Add(ex);
-				}
-			}
-
-			long total = revisions.Sum(r => r.Value.BackupSize), processed = 0;
-			foreach (var pair in revisions)
-			{
-				SmallRevInfo revision = pair.Value;
-				try
-				{
-					TransStorageInfo header = files[pair.Key].StorageInfo;
-					string type = StorageFileNameGenerator.BackupTypeToShortString(revision.BackupType, revision.StorageType);
-					string target = StorageFileNameGenerator.GetFileNameWithTemplate(header.Instance, header.Database, type, config.BackupFilenameTemplate, revision.DateCreatedUtc.ToLocalTime(), false);
+					{
+						errors.Add(new KnownException(string.Format("The file {0} holds no revision {1}.", config.StorageFile, keys[i].IdInFile)));
+						continue;
+					}
+					var target = StorageFileNameGenerator.GetFileNameWithTemplate(info.StorageInfo.Instance, info.StorageInfo.Database,
+						StorageFileNameGenerator.BackupTypeToShortString(revision.BackupType, revision.StorageType), config.BackupFilenameTemplate, revision.DateCreatedUtc.ToLocalTime(), false);
 					if (string.IsNullOrEmpty(Path.GetExtension(target)))
 						target += ".bak";
-					StorageFile.ExtractRevision(pair.Key, revision.RevisionGuid, config.PassPhrase, target);
-					Log(config, string.Format("{0:u} Revision {1} of {2} was converted to {3}", DateTime.UtcNow, revision.RevisionGuid, pair.Key, target));
+					try
+					{
+						StorageFile.ExtractRevision(config.StorageFile, revision.RevisionGuid, config.PassPhrase, target);
+					}
+					catch (Exception ex)
+					{
+						errors.Add(ex);
+					}
+					var progress = new RestoreEventArgs { ProcessedDataLength = i + 1, TotalDataLength = keys.Length };
+					if (RestoreProgress != null)
+						RestoreProgress(this, progress);
+					if (progress.Cancel)
+						break;
 				}
-				catch (Exception ex)
-				{
-					Log(config, string.Format("{0:u} Revision {1} of {2} was not converted: {3}", DateTime.UtcNow, revision.RevisionGuid, pair.Key, ex.Message));
-					exceptions.Add(ex);
-				}
-				processed += revision.BackupSize;
-				if (RestoreProgress != null)
-					RestoreProgress(this, new RestoreEventArgs(processed, total));
 			}
-			return exceptions;
-		}
-
-		/// <summary>
-		/// Convert's log (Convert.log in LogsFolder), when the configuration asks for one.
-		/// </summary>
-		private void Log(ConfigurationConvert config, string line)
-		{
-			if (!config.NeedLogging || string.IsNullOrEmpty(LogsFolder))
-				return;
-			Directory.CreateDirectory(LogsFolder);
-			File.AppendAllText(Path.Combine(LogsFolder, "Convert.log"), line + Environment.NewLine);
+			catch (Exception ex)
+			{
+				errors.Add(ex);
+			}
+			return errors;
 		}
 
 		/// <summary>
