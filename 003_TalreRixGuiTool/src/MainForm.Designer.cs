@@ -6,6 +6,7 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.MenuStrip menuMain;
         private System.Windows.Forms.ToolStripMenuItem menuFile;
         private System.Windows.Forms.ToolStripMenuItem menuFileRegister;
+        private System.Windows.Forms.ToolStripMenuItem menuFileConvert;
         private System.Windows.Forms.ToolStripMenuItem menuFileExit;
         private System.Windows.Forms.ToolStripMenuItem menuView;
         private System.Windows.Forms.ToolStripMenuItem menuRefresh;
@@ -48,6 +49,7 @@ namespace TalreRix.GuiTool
             this.menuMain = new System.Windows.Forms.MenuStrip();
             this.menuFile = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRegister = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileConvert = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestoreManager = new System.Windows.Forms.ToolStripMenuItem();
@@ -97,6 +99,7 @@ namespace TalreRix.GuiTool
             this.menuFileRegister,
             this.menuFileRestore,
             this.menuFileRestoreManager,
+            this.menuFileConvert,
             this.menuFileExit});
             this.menuFile.Name = "menuFile";
             this.menuFile.Text = "&File";
@@ -118,6 +121,11 @@ namespace TalreRix.GuiTool
             this.menuFileRestoreManager.Name = "menuFileRestoreManager";
             this.menuFileRestoreManager.Text = "Restore Manager";
             this.menuFileRestoreManager.Click += new System.EventHandler(this.menuFileRestoreManager_Click);
+            // menuFileConvert
+            // 
+            this.menuFileConvert.Name = "menuFileConvert";
+            this.menuFileConvert.Text = "Convert to a native SQL Server backup";
+            this.menuFileConvert.Click += new System.EventHandler(this.menuFileConvert_Click);
             // 
             // menuFileExit
             // 

@@ -11,6 +11,7 @@ using TalreRix.GuiTool.UserControls;
 using TalreRix.GuiTool.UserControls.General;
 using TalreRix.GuiTool.Utils;
 using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.Converter;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.Restore;
@@ -53,6 +54,7 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionBackupHistory.buttonDetails.Click += sectionBackupHistory_DetailsClick;
             MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
             MA.Dashboard.sectionBackupHistory.buttonRestore.Click += sectionBackupHistory_RestoreClick;
+            MA.Dashboard.sectionBackupHistory.buttonConvert.Click += sectionBackupHistory_ConvertClick;
         }
 
         /// <summary>
@@ -155,6 +157,31 @@ namespace TalreRix.GuiTool
                 dialog.Text = "Backup Details";
                 dialog.ShowDialog(this);
             }
+        }
+
+        /// <summary>
+        /// The selected revision's file (on this computer: Convert is offered for a local server)
+        /// in the convert wizard, that revision checked.
+        /// </summary>
+        private void sectionBackupHistory_ConvertClick(object sender, EventArgs e)
+        {
+            var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;
+            if (revision != null)
+                ShowConvertWizard(revision.FileName, revision.Guid);
+        }
+
+        /// <summary>
+        /// The wizard asks for the revision file itself (its Browse button).
+        /// </summary>
+        private void menuFileConvert_Click(object sender, EventArgs e)
+        {
+            ShowConvertWizard(string.Empty, Guid.Empty);
+        }
+
+        private void ShowConvertWizard(string fileName, Guid revisionId)
+        {
+            using (var wizard = new ConvertWizard(fileName, revisionId, string.Empty))
+                wizard.ShowDialog(this);
         }
 
         /// <summary>

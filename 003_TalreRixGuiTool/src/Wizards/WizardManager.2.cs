@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using TalreRix.GuiTool.Wizards.Converter;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Forms;
@@ -41,6 +42,32 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.Size = new System.Drawing.Size(670, 450);
+			return window;
+		}
+
+		// Convert (issue 17).
+
+		/// <summary>
+		/// Convert wizard is resizable but has no maximize box; the parent form is handed to the
+		/// data after the window is fully set up.
+		/// </summary>
+		public static Form CreateConvertWizard(ConvertWizardData data)
+		{
+			var wizardModel = new ConvertWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Convert to a native SQL Server backup";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 550);
+			
+			// Must run after the window exists, since the data needs the real host form as its
+			// parent.
+			data.SetParentForm(window);
+
 			return window;
 		}
 

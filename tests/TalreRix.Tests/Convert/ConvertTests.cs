@@ -2,7 +2,9 @@ using System;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
-using TalreRix.GuiTool.Engine;
+using System.Windows.Forms;
+using TalreRix.GuiTool.Wizards.Converter;
+using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Restoring;
@@ -55,15 +57,21 @@ namespace TalreRix.Tests.Convert
 		}
 
 		/// <summary>
-		/// Both revisions become .bak files named by the template; one restores on the stand-in
-		/// under a new name.
+		/// Both revisions become .bak files named by the template, through the wizard's data and
+		/// ConsoleFsAdapterForRestore as the convert wizards run them; one restores on the
+		/// stand-in under a new name.
 		/// </summary>
 		[Fact]
 		public void RevisionsBecomeBackupsTheServerRestores()
 		{
 			string folder = Path.Combine(_Registered._Setup._Folder, "native");
-			Directory.CreateDirectory(folder);
-			Assert.Empty(new RestoreStarter().Convert(Config(Path.Combine(folder, "%DATABASE%_%TYPE%_%AGENT%_%TIME%"), "pass")));
+			var data = new ConvertWizardData(_File, Guid.Empty, "pass");
+			using (var form = new Form())
+			{
+				data.SetParentForm(form);
+				data.Convert(Config(Path.Combine(folder, "%DATABASE%_%TYPE%_%AGENT%_%TIME%"), "pass"), folder);
+			}
+			Assert.Equal(string.Empty, data.ErrorMessage);
 
 			string[] backups = Directory.GetFiles(folder).OrderBy(f => f).ToArray();
 			Assert.Equal(2, backups.Length);
@@ -80,6 +88,24 @@ namespace TalreRix.Tests.Convert
 				count.Parameters.AddWithValue("@name", "Converted");
 				Assert.Equal("Converted", count.ExecuteScalar());
 			}
+		}
+
+		/// <summary>
+		/// A wrong passphrase, or a folder that can't be written, fails each revision and writes
+		/// nothing; the answer holds the failures, which the adapter shows.
+		/// </summary>
+		[Fact]
+		public void AWrongPassphraseOrAnUnwritableFolderConvertsNothing()
+		{
+			string folder = Path.Combine(_Registered._Setup._Folder, "native");
+			Directory.CreateDirectory(folder);
+			var errors = new RestoreStarter().Convert(Config(Path.Combine(folder, "%TIME%"), "wrong"));
+			Assert.Equal(2, errors.Count);
+			Assert.All(errors, e => Assert.IsType<WrongPassphraseException>(e));
+			Assert.Empty(Directory.GetFiles(folder));
+
+			Assert.Equal(2, new RestoreStarter().Convert(Config(Path.Combine("/proc", "%TIME%"), "pass")).Count);
+			Assert.NotEqual(string.Empty, IoWorker.CanCreateFolder("/proc/talrerix/native", true));
 		}
 	}
 }

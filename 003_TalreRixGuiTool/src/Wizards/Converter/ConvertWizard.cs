@@ -14,7 +14,6 @@ using TalreRix.SharedLocalBLL.BackupDB;
 using TalreRix.SharedLocalBLL.Restoring;
 
 using TalreRix.SharedLocalBLL.Utils; 
-using TalreRix.SharedLocalBLL.SettingsConfiguration;
 
 namespace TalreRix.GuiTool.Wizards.Converter
 {
