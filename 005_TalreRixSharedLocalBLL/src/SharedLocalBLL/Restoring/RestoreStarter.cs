@@ -93,9 +93,11 @@ namespace TalreRix.SharedLocalBLL.Restoring
 					try
 					{
 						StorageFile.ExtractRevision(config.StorageFile, revision.RevisionGuid, config.PassPhrase, target);
+						Log(config, string.Format("Revision {0} of {1} was converted to {2}", revision.RevisionGuid, config.StorageFile, target));
 					}
 					catch (Exception ex)
 					{
+						Log(config, string.Format("Revision {0} of {1} was not converted: {2}", revision.RevisionGuid, config.StorageFile, ex.Message));
 						errors.Add(ex);
 					}
 					var progress = new RestoreEventArgs { ProcessedDataLength = i + 1, TotalDataLength = keys.Length };
@@ -110,6 +112,17 @@ namespace TalreRix.SharedLocalBLL.Restoring
 				errors.Add(ex);
 			}
 			return errors;
+		}
+
+		/// <summary>
+		/// Convert's log (Convert.log in LogsFolder), when the configuration asks for one.
+		/// </summary>
+		private void Log(ConfigurationConvert config, string line)
+		{
+			if (!config.NeedLogging || string.IsNullOrEmpty(LogsFolder))
+				return;
+			Directory.CreateDirectory(LogsFolder);
+			File.AppendAllText(Path.Combine(LogsFolder, "Convert.log"), string.Format("{0:u} {1}{2}", DateTime.UtcNow, line, Environment.NewLine));
 		}
 
 		/// <summary>
