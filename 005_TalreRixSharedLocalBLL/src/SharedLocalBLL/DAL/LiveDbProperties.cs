@@ -17,5 +17,13 @@ namespace TalreRix.SharedLocalBLL.DAL
 		/// The database's recovery model is SIMPLE (its log needs no tail backup before a restore).
 		/// </summary>
 		public bool IsModelSimple;
+
+		/// <summary>
+		/// The name, as the database lists (SqlSourceDbControl's combo) show and read it.
+		/// </summary>
+		public override string ToString()
+		{
+			return Name;
+		}
 	}
 }
