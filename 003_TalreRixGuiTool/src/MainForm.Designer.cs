@@ -7,6 +7,7 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuFile;
         private System.Windows.Forms.ToolStripMenuItem menuFileRegister;
         private System.Windows.Forms.ToolStripMenuItem menuFileBackup;
+        private System.Windows.Forms.ToolStripMenuItem menuFileConvert;
         private System.Windows.Forms.ToolStripMenuItem menuFileExit;
         private System.Windows.Forms.ToolStripMenuItem menuView;
         private System.Windows.Forms.ToolStripMenuItem menuRefresh;
@@ -71,6 +72,7 @@ namespace TalreRix.GuiTool
             this.menuFile = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRegister = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileBackup = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileConvert = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestoreManager = new System.Windows.Forms.ToolStripMenuItem();
@@ -141,6 +143,7 @@ namespace TalreRix.GuiTool
             this.menuFileRestore,
             this.menuFileRestoreManager,
             this.menuFileBackup,
+            this.menuFileConvert,
             this.menuFileExit});
             this.menuFile.Name = "menuFile";
             this.menuFile.Text = "&File";
@@ -168,6 +171,12 @@ namespace TalreRix.GuiTool
             this.menuFileBackup.Name = "menuFileBackup";
             this.menuFileBackup.Text = "&Backup Database...";
             this.menuFileBackup.Click += new System.EventHandler(this.menuFileBackup_Click);
+            // 
+            // menuFileConvert
+            // 
+            this.menuFileConvert.Name = "menuFileConvert";
+            this.menuFileConvert.Text = "Convert to a native SQL Server backup";
+            this.menuFileConvert.Click += new System.EventHandler(this.menuFileConvert_Click);
             // 
             // menuFileExit
             // 

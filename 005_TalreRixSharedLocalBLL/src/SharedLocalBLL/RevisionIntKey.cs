@@ -1,6 +1,6 @@
 using System;
 
-namespace TalreRix.SharedLocalBLL.DALSerializable
+namespace TalreRix.SharedLocalBLL
 {
 	/// <summary>
 	/// A revision by the file it is in and its id there (SmallRevInfo.IdInFile).
