@@ -96,6 +96,53 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetSchedules(sqlServerName);
         }
 
+        // Schedule backups (issue 13)
+
+        public ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords)
+        {
+            return _Remote.GetScheduleById(scheduleGroupId, withPasswords);
+        }
+
+        public ServiceQueryResult<int> SaveSchedule(ScheduleGroup group)
+        {
+            return _Remote.SaveSchedule(group);
+        }
+
+        public ServiceQueryResult EnableSchedule(int scheduleGroupId, bool enabled)
+        {
+            return _Remote.EnableSchedule(scheduleGroupId, enabled);
+        }
+
+        public ServiceQueryResult DeleteSchedule(int scheduleGroupId)
+        {
+            return _Remote.DeleteSchedule(scheduleGroupId);
+        }
+
+        public ServiceQueryResult<TransDriveInfo[]> GetDrives()
+        {
+            return _Remote.GetDrives();
+        }
+
+        public ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType mask, string filter, bool showHidden)
+        {
+            return _Remote.GetFolderContent(path, mask, filter, showHidden);
+        }
+
+        public ServiceQueryResult<string> GetServiceUserName()
+        {
+            return _Remote.GetServiceUserName();
+        }
+
+        public ServiceQueryResult<bool> IsPathExists(string path, bool isFile)
+        {
+            return _Remote.IsPathExists(path, isFile);
+        }
+
+        public ServiceQueryResult CreateFolder(string path)
+        {
+            return _Remote.CreateFolder(path);
+        }
+
         public ServiceQueryResult<TransRevisionInfo[]> GetRevisionHistory(string sqlServerName, string databaseName, HistoryRange range)
         {
             return _Remote.GetRevisionHistory(sqlServerName, databaseName, range);
@@ -126,6 +173,53 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.TryRestoreAgain(taskId, revisionGuid);
         }
 
+        // Restore (issue 14).
+
+        public ServiceQueryResult<int> QueueTasks(string xmlTasks)
+        {
+            return _Remote.QueueTasks(xmlTasks);
+        }
+
+        public ServiceQueryResult<SharedLocalBLL.Downloading.QueuedTaskInfo[]> GetRestoreRevisionStates()
+        {
+            return _Remote.GetRestoreRevisionStates();
+        }
+
+        public ServiceQueryResult ChangeDownloadStatus(int taskId, SharedLocalBLL.Downloading.UniversalTaskStatus status)
+        {
+            return _Remote.ChangeDownloadStatus(taskId, status);
+        }
+
+        public ServiceQueryResult DeleteDownloadFromList(int taskId)
+        {
+            return _Remote.DeleteDownloadFromList(taskId);
+        }
+
+        public ServiceQueryResult<string> GetAllActions(int taskId)
+        {
+            return _Remote.GetAllActions(taskId);
+        }
+
+        public ServiceQueryResult ModifyPostAction(int taskId, string xmlActions)
+        {
+            return _Remote.ModifyPostAction(taskId, xmlActions);
+        }
+
+        public ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(SharedLocalBLL.Configuration.ConfigurationRestore config)
+        {
+            return _Remote.GetDataFilesForRevision(config);
+        }
+
+        public ServiceQueryResult<string> CanRestoreWithOptions(ConnectionSettings connectionSettings, RestoringSettings restoringSettings)
+        {
+            return _Remote.CanRestoreWithOptions(connectionSettings, restoringSettings);
+        }
+
+        public ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings)
+        {
+            return _Remote.GetDbPropertiesForRestoring(connectionSettings);
+        }
+
         public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)
         {
             return _Remote.GetRestoringLogs(targetDatabaseId, revisionId);
@@ -144,6 +238,18 @@ namespace TalreRix.GuiTool.Engine
         public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
         {
             return _Remote.GetUploadLocations();
+        }
+
+        // Backup now (issue 11).
+
+        public ServiceQueryResult RunBackup(RunBackupSettings settings)
+        {
+            return _Remote.RunBackup(settings);
+        }
+
+        public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)
+        {
+            return _Remote.GetRevFileInfo(fileName, revisionId);
         }
 
         public ServiceQueryResult<int> AddSqlServerInfo(SqlServerInfo info)
