@@ -3,6 +3,7 @@ using System.Threading;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
 using TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore;
+using TalreRix.AgentBLL.Uploading;
 using TalreRix.RepositoryBLL.Interfaces;
 using TalreRix.SharedLocalBLL.Downloading;
 
@@ -45,6 +46,8 @@ namespace TalreRix.AgentBLL
 			SettingsStorageSR.Open();
 			TaskQueueStorage = new Restoring.AgentTaskQueue(Restoring.AgentTaskQueue.GetDefaultFileName());
 			TaskQueue = new TaskQueueManager(TaskQueueStorage, new Restoring.AgentTaskManagerEnv(errorManager));
+			// upload: the revisions queued for upload go to their locations
+			_Workers.Add(UploadWorker.CreateThread());
 			Instance = this;
 		}
 

@@ -117,6 +117,8 @@ namespace TalreRix.AgentBLL.DAL
 					while (reader.Read())
 						list.Add(ReadRevision(reader));
 			}
+			foreach (var revision in list)
+				revision.UploadLocations = GetUploads(revision.Guid);
 			return list.ToArray();
 		}
 
@@ -155,8 +157,7 @@ namespace TalreRix.AgentBLL.DAL
 				BackupStatus = ToBackupStatus(reader.GetString(6)),
 				ValidationStatus = (ValidationStatus)reader.GetInt32(7),
 				BackupSize = reader.GetInt64(8),
-				RevisionSize = reader.GetInt64(9),
-				UploadLocations = new Rev2UploadLocation[0]
+				RevisionSize = reader.GetInt64(9)
 			};
 		}
 

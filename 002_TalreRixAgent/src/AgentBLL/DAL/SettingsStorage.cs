@@ -30,6 +30,8 @@ namespace TalreRix.AgentBLL.DAL
 
 		public readonly ScheduleList Schedules;
 
+		public readonly UploadQueue Uploads;
+
 		public static SettingsStorage Inst
 		{
 			get
@@ -63,6 +65,7 @@ namespace TalreRix.AgentBLL.DAL
 			Restores = new RestoreHistory(this);
 			UploadLocations = new UploadLocationList(this);
 			Schedules = new ScheduleList(this);
+			Uploads = new UploadQueue(this);
 			if (WasCreated)
 				Configuration.AgentID.SetValue(Guid.NewGuid());
 		}
