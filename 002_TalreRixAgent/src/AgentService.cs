@@ -338,7 +338,7 @@ namespace TalreRix.Agent
 			// The main settings storage goes first, and a failure there ends the upgrade. The
 			// numbers passed to TryUpgradeLocalStorage are the target schema versions.
 			var settingsFile = SettingsStorageU.GetDefaultFileName();
-			var r1 = TryUpgradeLocalStorage(settingsFile, 67,
+			var r1 = TryUpgradeLocalStorage(settingsFile, 70,
 				new MainUpgradeStorage());
 			var error = r1.Item1;
 			var errorId = r1.Item2;

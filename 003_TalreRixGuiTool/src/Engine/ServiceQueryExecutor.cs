@@ -185,6 +185,11 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetRestoreRevisionStates();
         }
 
+        public ServiceQueryResult<SharedLocalBLL.Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates()
+        {
+            return _Remote.GetDownloadRevisionStates();
+        }
+
         public ServiceQueryResult ChangeDownloadStatus(int taskId, SharedLocalBLL.Downloading.UniversalTaskStatus status)
         {
             return _Remote.ChangeDownloadStatus(taskId, status);

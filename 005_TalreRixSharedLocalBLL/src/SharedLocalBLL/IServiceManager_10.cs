@@ -114,6 +114,9 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetRestoreRevisionStates();
 
+		// download (issue 15): the download tasks of the queue, as the Download Manager lists them
+		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates();
+
 		/// <summary>
 		/// A task set New (Queued) runs again.
 		/// </summary>

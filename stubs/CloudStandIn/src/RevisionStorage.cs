@@ -13,7 +13,11 @@ namespace CloudStandIn
 	///   PUT    /storage/account/agent/server/database/revision/file   keeps the file
 	///   DELETE /storage/account/agent/server/database/revision        removes the revision
 	///   GET    /storage/account/agent/server/database/                one line a revision: id, backup type, start ticks, passphrase hash, compressed, file, size
-	///   GET    /storage/account/agent/server/database/revision/file   the file
+	///   GET    /storage/account/agent/server/database/revision/file   the file (from a Range's first byte)
+	/// A request signed in (HTTP Basic, the login and password of an account of Accounts) reads only
+	/// that account's storage:
+	///   GET    /storage/account                                       (the word) the id of the account signed in to
+	///   GET    /storage/account                                       one line an uploaded database: agent, server, database
 	/// </summary>
 	internal class RevisionStorage
 	{
@@ -35,6 +39,16 @@ namespace CloudStandIn
 			string[] parts = request.Url.AbsolutePath.Substring(Prefix.Length).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries)
 				.Select(x => string.Concat(Uri.UnescapeDataString(x).Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c))).ToArray();
 			string path = Path.Combine(new[] { _Folder }.Concat(parts).ToArray());
+			string refusal;
+			string accountId = Accounts.SignIn(Path.GetDirectoryName(_Folder), request, out refusal);
+			if (refusal != null || (accountId != null && parts.Length > 0 && parts[0] != "account" && parts[0] != accountId))
+				Answer(response, 401, refusal ?? "The account signed in to holds no " + request.Url.AbsolutePath);
+			else if (request.HttpMethod == "GET" && parts.Length == 1 && parts[0] == "account")
+				Answer(response, accountId != null ? 200 : 401, accountId ?? "Sign in with the account's login and password.");
+			else if (request.HttpMethod == "GET" && parts.Length == 1)
+				Answer(response, 200, string.Concat(Directory.Exists(path) ? Directory.GetDirectories(path, "*", SearchOption.AllDirectories)
+					.Select(x => x.Substring(path.Length + 1).Split(Path.DirectorySeparatorChar)).Where(x => x.Length == 3).Select(x => string.Join("\t", x) + "\n") : new string[0]));
+			else
 			if (request.HttpMethod == "PUT" && parts.Length == 6)
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -65,6 +79,12 @@ namespace CloudStandIn
 			else if (request.HttpMethod == "GET" && parts.Length == 6 && File.Exists(path))
 			{
 				byte[] bytes = File.ReadAllBytes(path);
+				int from = Accounts.RangeStart(request);
+				if (from > 0)
+				{
+					response.StatusCode = 206;
+					bytes = bytes.Skip(from).ToArray();
+				}
 				response.ContentType = "application/octet-stream";
 				response.ContentLength64 = bytes.Length;
 				response.OutputStream.Write(bytes, 0, bytes.Length);

@@ -15,7 +15,7 @@ namespace TalreRix.Tests.TaskQueue
 	[Collection("Process environment")]
 	public class TaskQueueTests : IDisposable
 	{
-		static readonly string Folder = Path.Combine(Path.GetTempPath(), "talrerix-taskqueue-" + Guid.NewGuid());
+		internal static readonly string Folder = Path.Combine(Path.GetTempPath(), "talrerix-taskqueue-" + Guid.NewGuid());
 		static readonly string StateFile = Path.Combine(Folder, "GuiTool", "taskQueueStates.xml");
 
 		public TaskQueueTests()

@@ -16,16 +16,16 @@ namespace TalreRix.Tests.Updates
 	/// </summary>
 	public class UpdateCheckTests : IDisposable
 	{
-		readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-update-tests-" + Guid.NewGuid());
+		internal readonly string _Folder = Path.Combine(Path.GetTempPath(), "talrerix-update-tests-" + Guid.NewGuid());
 		readonly int _Port = AgentConnectorTests.FreePort();
 		Process _StandIn;
 
-		string ServiceUrl
+		internal string ServiceUrl
 		{
 			get { return string.Format("http://127.0.0.1:{0}/AuthenticationService.asmx", _Port); }
 		}
 
-		void StartStandIn(params string[] publishedVersions)
+		internal void StartStandIn(params string[] publishedVersions)
 		{
 			Directory.CreateDirectory(Path.Combine(_Folder, "updates"));
 			foreach (var version in publishedVersions)

@@ -22,13 +22,13 @@ namespace TalreRix.Tests.Upload
 	/// </summary>
 	public class UploadTests : IDisposable
 	{
-		const string FtpLogin = "uploader", FtpPassword = "Ftp-Pass1";
+		internal const string FtpLogin = "uploader", FtpPassword = "Ftp-Pass1";
 
-		readonly DashboardTests _Registered = new DashboardTests();
+		internal readonly DashboardTests _Registered = new DashboardTests();
 		readonly RegistrationTests _Setup;
-		readonly IServiceManager_10 _Executor;
+		internal readonly IServiceManager_10 _Executor;
 		readonly int _FtpPort = AgentConnectorTests.FreePort();
-		readonly string _FtpFolder;
+		internal readonly string _FtpFolder;
 		readonly Process _Ftp;
 
 		public UploadTests()
@@ -49,12 +49,12 @@ namespace TalreRix.Tests.Upload
 			_Registered.Dispose();
 		}
 
-		FtpUploadStorage Location(string password)
+		internal FtpUploadStorage Location(string password)
 		{
 			return new FtpUploadStorage { Host = "127.0.0.1", Port = _FtpPort, Folder = "backups", Login = FtpLogin, Password = password };
 		}
 
-		int Save(FtpUploadStorage location)
+		internal int Save(FtpUploadStorage location)
 		{
 			Assert.Null(_Executor.SaveUploadLocation(location.PackInfo()).Error);
 			return _Executor.GetUploadLocations().Value.Max(x => x.Id);

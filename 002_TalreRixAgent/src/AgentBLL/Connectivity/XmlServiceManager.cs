@@ -334,6 +334,11 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetRestoreRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
 		}
 
+		public ServiceQueryResult<QueuedTaskInfo[]> GetDownloadRevisionStates()
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
+		}
+
 		public ServiceQueryResult ChangeDownloadStatus(int taskId, UniversalTaskStatus status)
 		{
 			return Execute(r => ServiceCore.Instance.TaskQueue.ChangeDownloadStatus(taskId, status), new ServiceQueryResult());

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using TalreRix.AgentBLL.Connectivity;
 using TalreRix.AgentBLL.DAL;
+using TalreRix.RepositoryBLL.ErrorListeners;
 using TalreRix.RepositoryBLL.Interfaces;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL.DAL;
@@ -74,6 +75,29 @@ namespace TalreRix.AgentBLL.Restoring
 			storage.Restores.FinishRestore(rowId, result.Status == UniversalTaskStatus.Completed ? RestoredRevisionStatus.Restored : RestoredRevisionStatus.Failed, log.ToString());
 			GuiSessionStates.Raise(EGuiState.RestoreHistory);
 			return result;
+		}
+
+		// download (issue 15): the agent downloads from its FTP locations and its account's cloud storage
+
+		public bool SupportFtpDownload
+		{
+			get { return true; }
+		}
+
+		public BaseDownloader GetFtpDownloader(IErrorManager errorManager, FlatSpyListener errorListener)
+		{
+			return new Downloading.FtpDownloader(SettingsStorage.Inst);
+		}
+
+		/// <summary>
+		/// Only an activated agent has an account whose storage it reads.
+		/// </summary>
+		public CloudDownloader GetCloudDownloader(DownloadTask task)
+		{
+			int accountId = SettingsStorage.Inst.Configuration.AccountId.GetValue();
+			if (accountId == 0)
+				throw new KnownException("The agent is not activated.");
+			return new CloudDownloader(ConfigItems.DF_UMS_SERVICE_URL, accountId, null, null);
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace TalreRix.AgentBLL.Restoring
 	/// The agent's download/restore queue, kept in TaskQueue.xml in its data folder after each
 	/// change. A task that was queued or running when the agent stopped comes back Interrupted.
 	/// </summary>
-	public class AgentTaskQueue : ISdfTaskQueueWorker
+	public class AgentTaskQueue : ISdfTaskQueueWorker, IProgressSaver
 	{
 		private readonly List<BaseTask> _Tasks = new List<BaseTask>();
 		private readonly string _FileName;
@@ -115,6 +115,21 @@ namespace TalreRix.AgentBLL.Restoring
 				task.PostActions = xmlActions;
 				Save();
 			}
+		}
+
+		// download (issue 15): a download's progress, kept with the task
+
+		public void SaveState(int taskId, long current, long total)
+		{
+			var task = GetTaskById(taskId);
+			if (task != null)
+				task.CurrentState = DownloadTask.WriteState(current, total);
+		}
+
+		public long GetCurrentPos(int taskId)
+		{
+			var task = GetTaskById(taskId);
+			return task != null ? DownloadTask.GetCurrentPosFromState(task.CurrentState).CurrentPos : -1;
 		}
 
 		private void Save()

@@ -47,7 +47,7 @@ namespace TalreRix.GuiTool.Engine.Downloading
         /// </summary>
         public static UmsConnectionSettings GetUmsConnectionSettings(string login, string password)
         {
-            return UmsConnectionSettings.Create("https://login.service.example/AuthenticationService.asmx", Guid.Empty, login, password, string.Empty);
+            return UmsConnectionSettings.Create(SharedLocalBLL.DAL.ConfigItems.DF_UMS_SERVICE_URL, Guid.Empty, login, password, string.Empty);
         }
 
         public IErrorManager CreateErrorManager(string fileName)
@@ -74,6 +74,16 @@ namespace TalreRix.GuiTool.Engine.Downloading
             // Returns null, which matches SupportFtpDownload being false, so callers must check
             // that flag first.
             return null;
+        }
+
+        /// <summary>
+        /// Download (issue 15): without an agent the cloud storage is read as the account that the
+        /// task's login (else this queue's) signs in to.
+        /// </summary>
+        public CloudDownloader GetCloudDownloader(DownloadTask task)
+        {
+            var credentials = GetCredentialsForTask(task.Id) ?? new Pair<string, string>(Login, Password);
+            return new CloudDownloader(SharedLocalBLL.DAL.ConfigItems.DF_UMS_SERVICE_URL, 0, credentials.Value1, credentials.Value2);
         }
 
         public bool SupportEmailSending

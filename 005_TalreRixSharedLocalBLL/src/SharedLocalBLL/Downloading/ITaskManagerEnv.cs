@@ -1,3 +1,4 @@
+using TalreRix.RepositoryBLL.ErrorListeners;
 using TalreRix.RepositoryBLL.Interfaces;
 
 namespace TalreRix.SharedLocalBLL.Downloading
@@ -17,5 +18,16 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		/// Restores the task's revision, keeping what the program keeps of a restore.
 		/// </summary>
 		TaskExecutionResult ExecuteRestoreTask(RestoreDbTask task, IErrorManager errorManager);
+
+		// download (issue 15): where a download task's backup comes from
+
+		bool SupportFtpDownload { get; }
+
+		BaseDownloader GetFtpDownloader(IErrorManager errorManager, FlatSpyListener errorListener);
+
+		/// <summary>
+		/// The cloud storage as this program reaches it for the task.
+		/// </summary>
+		CloudDownloader GetCloudDownloader(DownloadTask task);
 	}
 }

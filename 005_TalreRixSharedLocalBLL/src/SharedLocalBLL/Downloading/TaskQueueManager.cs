@@ -85,6 +85,9 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				var restoreTask = task as RestoreDbTask;
 				if (restoreTask != null)
 					return _Env.ExecuteRestoreTask(restoreTask, errorManager);
+				var downloadTask = task as DownloadTask;
+				if (downloadTask != null)
+					return ExecuteDownloadTask(downloadTask, errorManager);
 				var validateTask = task as ValidateIntegrityTask;
 				if (validateTask != null)
 				{
@@ -104,6 +107,28 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				errorManager.AddError(ex);
 				return new TaskExecutionResult(UniversalTaskStatus.Failed, ExceptionProcessing.GetFriendlyMessage(ex).Message);
 			}
+		}
+
+		/// <summary>
+		/// Download (issue 15): the backup comes from its FTP location or the cloud storage; the
+		/// downloader stops when the task is paused or canceled.
+		/// </summary>
+		private TaskExecutionResult ExecuteDownloadTask(DownloadTask task, IErrorManager errorManager)
+		{
+			BaseDownloader downloader;
+			if (task.StorageType == DAL.UploadStorageType.Ftp)
+			{
+				if (!_Env.SupportFtpDownload)
+					return new TaskExecutionResult(UniversalTaskStatus.Failed, "Only an agent downloads from an FTP server.");
+				downloader = _Env.GetFtpDownloader(errorManager, null);
+			}
+			else
+				downloader = _Env.GetCloudDownloader(task);
+			return downloader.Download(task, _Queue as IProgressSaver, () =>
+			{
+				var queued = _Queue.GetTaskById(task.Id);
+				return queued != null ? queued.Status : UniversalTaskStatus.Finished_Canceled;
+			});
 		}
 
 		/// <summary>

@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using CloudBLL.BLL;
+using TalreRix.GuiTool;
+using TalreRix.GuiTool.Engine.Downloading;
+using TalreRix.SharedLocalBLL;
+using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Downloading;
+using TalreRix.Tests.Dashboard;
+using TalreRix.Tests.TaskQueue;
+using TalreRix.Tests.Updates;
+using TalreRix.Tests.Upload;
+using Xunit;
+using RevBackupType = TalreRix.StorageSharedTypes.RevBackupType;
+
+namespace TalreRix.Tests.Download
+{
+	/// <summary>
+	/// A revision uploaded through the agent under mono-service to Debian's pyftpdlib (the upload
+	/// tests' set-up) comes back through the agent's download queue.
+	/// </summary>
+	public class DownloadTests : IDisposable
+	{
+		readonly UploadTests _Uploaded = new UploadTests();
+
+		public void Dispose()
+		{
+			_Uploaded.Dispose();
+		}
+
+		internal static QueuedTaskInfo WaitUntilRun(Func<QueuedTaskInfo[]> states, int taskId)
+		{
+			for (int i = 0; i < 80; i++)
+			{
+				var state = states().Single(t => t.TaskId == taskId);
+				if (state.Status != UniversalTaskStatus.New && state.Status != UniversalTaskStatus.Current)
+					return state;
+				Thread.Sleep(250);
+			}
+			throw new TimeoutException("The download task did not end.");
+		}
+
+		internal static string ToXml(BaseTask task)
+		{
+			return new XmlTaskWorker(null).ToXml(new List<BaseTask> { task }, false);
+		}
+
+		[Fact]
+		public void ARevisionUploadedToFtpIsDownloadedIntoAFolderThroughTheAgentsQueue()
+		{
+			var executor = _Uploaded._Executor;
+			string server = _Uploaded._Registered._Server.SqlServerInfo.Name, folder = _Uploaded._Registered._Setup._Folder;
+			int location = _Uploaded.Save(_Uploaded.Location(UploadTests.FtpPassword));
+			string file = Path.Combine(folder, "master.talrerix");
+			Assert.Null(executor.RunBackup(new RunBackupSettings { SqlServerName = server, DatabaseName = "master", FileName = file,
+				BackupType = RevBackupType.Full, UploadLocationIds = new[] { location } }).Error);
+			var guid = executor.GetRevisionHistory(server, "master", new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow)).Value.Single().Guid;
+			DashboardTests.WaitFor(() => executor.GetInfoForViewDetails(file, guid).Value.Revision.UploadLocations.Single().UploadStatus == UploadStatus.Success);
+
+			string target = Path.Combine(folder, "downloads") + Path.DirectorySeparatorChar;
+			var queued = executor.QueueTasks(ToXml(DownloadTask.CreateFtpTask(location, server, "master", guid, RevBackupType.Full, DateTime.UtcNow, target, RevRetrievingMode.AllNecessary)));
+			Assert.Null(queued.Error);
+
+			var state = WaitUntilRun(() => executor.GetDownloadRevisionStates().Value, queued.Value);
+			Assert.Equal(UniversalTaskStatus.Completed, state.Status);
+			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(target, "master_" + guid.ToString("N") + ".talrerix")));
+		}
+	}
+
+	/// <summary>
+	/// The cloud stand-in (built beside the tests) holding a revision that an upload would keep,
+	/// and the account that the set-up writes into its data folder; the GUI's agent-less queue
+	/// as Program.Main creates it, pointed at the stand-in by the tests' config file.
+	/// </summary>
+	[Collection("Process environment")]
+	public class CloudDownloadTests : IDisposable
+	{
+		const long Account = 7;
+		readonly UpdateCheckTests _Cloud = new UpdateCheckTests();
+		readonly byte[] _Content = Enumerable.Range(0, 200000).Select(x => (byte)(x * 7)).ToArray();
+		readonly DownloadTask _Task;
+
+		public CloudDownloadTests()
+		{
+			Environment.SetEnvironmentVariable(RepositoryBLL.AppInfo.DataFolderVariable, TaskQueueTests.Folder);
+			_Task = DownloadTask.CreateSqlCloudTask(UploadStorageType.SqlCloud, Guid.NewGuid(), "HOST,1433", "sales", Guid.NewGuid(), RevBackupType.Full,
+				DateTime.UtcNow, Path.Combine(_Cloud._Folder, "downloads", "sales.talrerix"), RevRetrievingMode.AllNecessary);
+			string revision = Path.Combine(_Cloud._Folder, "storage", Account.ToString(), _Task.AgentId.ToString(), "HOST,1433", "sales", _Task.RevisionGuid.ToString());
+			Directory.CreateDirectory(revision);
+			File.WriteAllBytes(Path.Combine(revision, "sales.talrerix"), _Content);
+			File.WriteAllText(Path.Combine(revision, "revision.txt"), string.Join("\t", (int)RevBackupType.Full, DateTime.UtcNow.Ticks, string.Empty, "False"));
+			File.WriteAllText(Path.Combine(_Cloud._Folder, "accounts.txt"), "dba@example.com\tCloud-Pass1\t" + Account + "\n");
+			_Cloud.StartStandIn();
+			SetServiceUrl(_Cloud.ServiceUrl);
+		}
+
+		public void Dispose()
+		{
+			SetServiceUrl(null);
+			_Cloud.Dispose();
+			Environment.SetEnvironmentVariable(RepositoryBLL.AppInfo.DataFolderVariable, null);
+			if (Directory.Exists(TaskQueueTests.Folder))
+				Directory.Delete(TaskQueueTests.Folder, true);
+		}
+
+		static void SetServiceUrl(string url)
+		{
+			var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+			var config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+			config.AppSettings.Settings.Remove("DF_UMS_SERVICE_URL");
+			if (url != null)
+				config.AppSettings.Settings.Add("DF_UMS_SERVICE_URL", url);
+			config.Save();
+		}
+
+		BaseTask RunInAgentlessQueue(string login, string password)
+		{
+			var queue = Program.CreateTaskQueue(new TaskQueueWorkerGui());
+			((TaskManagerEnvGui)queue.Env).SetCredentials(login, password);
+			int taskId = queue.QueueManager.AddTasks(DownloadTests.ToXml(_Task));
+			DownloadTests.WaitUntilRun(() => queue.GetDownloadRevisionStates().Value, taskId);
+			return queue.Queue.GetTaskById(taskId);
+		}
+
+		[Fact]
+		public void TheAgentlessQueueDownloadsACloudRevisionAsTheAccountSignedInTo()
+		{
+			var state = RunInAgentlessQueue("dba@example.com", "Cloud-Pass1");
+
+			Assert.Equal(UniversalTaskStatus.Completed, state.Status);
+			Assert.Equal(_Content, File.ReadAllBytes(_Task.TargetPath));
+		}
+
+		[Fact]
+		public void AWrongLoginIsRefusedWithTheServicesMessage()
+		{
+			var state = RunInAgentlessQueue("dba@example.com", "wrong");
+
+			Assert.Equal(UniversalTaskStatus.Failed, state.Status);
+			Assert.Equal("SQL Cloud Backup web storage: The login or password is incorrect.", state.ResultLogMessage);
+			Assert.False(File.Exists(_Task.TargetPath));
+		}
+
+		/// <summary>
+		/// Paused after its first chunk, the download keeps its file and progress; resumed, it asks
+		/// the storage for the rest only.
+		/// </summary>
+		[Fact]
+		public void APausedDownloadStopsAndTheResumedOneGoesOnFromWhereItStopped()
+		{
+			var progress = new TaskQueueWorkerGui();
+			progress.Insert(_Task);
+			var downloader = new CloudDownloader(_Cloud.ServiceUrl, 0, "dba@example.com", "Cloud-Pass1");
+
+			var paused = downloader.Download(_Task, progress, () => UniversalTaskStatus.OnPause);
+			Assert.Equal(UniversalTaskStatus.OnPause, paused.Status);
+			long stoppedAt = new FileInfo(_Task.TargetPath).Length;
+			Assert.InRange(stoppedAt, 1, _Content.Length - 1);
+			Assert.Equal(stoppedAt, progress.GetCurrentPos(_Task.Id));
+
+			File.WriteAllBytes(_Task.TargetPath, _Content.Take((int)stoppedAt).ToArray());
+			var resumed = downloader.Download(_Task, progress, () => UniversalTaskStatus.Current);
+			Assert.Equal(UniversalTaskStatus.Completed, resumed.Status);
+			Assert.Equal(_Content, File.ReadAllBytes(_Task.TargetPath));
+		}
+	}
+}
