@@ -27,6 +27,14 @@ namespace TalreRix.SharedLocalBLL
 			_Connection = connection;
 		}
 
+		/// <summary>
+		/// An empty login is Windows authentication.
+		/// </summary>
+		public SqlAdapter(string instance, string database, string login, string password)
+			: this(new ConnectionSettings { Instance = instance, OwnAuth = string.IsNullOrEmpty(login), Login = login, Password = password }.GetSqlConnectionString(database))
+		{
+		}
+
 		public SqlAdapter(SqlServerInfo info)
 			: this(info.GetConnectionString())
 		{
@@ -123,6 +131,15 @@ namespace TalreRix.SharedLocalBLL
 				command.Parameters.AddWithValue("@file", fileName);
 				command.ExecuteNonQuery();
 			}
+		}
+
+		/// <summary>
+		/// CREATE DATABASE of the name, as a bracketed identifier.
+		/// </summary>
+		public void CreateDatabase(string database)
+		{
+			using (var command = new SqlCommand("CREATE DATABASE [" + database.Replace("]", "]]") + "]", _Connection))
+				command.ExecuteNonQuery();
 		}
 
 		/// <summary>

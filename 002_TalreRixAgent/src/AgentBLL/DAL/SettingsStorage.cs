@@ -29,7 +29,6 @@ namespace TalreRix.AgentBLL.DAL
 		public readonly UploadLocationList UploadLocations;
 
 		public readonly ScheduleList Schedules;
-
 		public readonly UploadQueue Uploads;
 
 		public static SettingsStorage Inst
