@@ -190,6 +190,41 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetDownloadRevisionStates();
         }
 
+        public ServiceQueryResult ValidateRevision(string filename, string passphrase)
+        {
+            return _Remote.ValidateRevision(filename, passphrase);
+        }
+
+        public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
+        {
+            return _Remote.GetUploadedSqlServers();
+        }
+
+        public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
+        {
+            return _Remote.GetUploadedSqlServers_OnPassiveLocation(locationId);
+        }
+
+        public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+        {
+            return _Remote.GetUploadedRevisions(databaseId, revCount, dtStart, dtEnd, backupTypeFilter);
+        }
+
+        public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+        {
+            return _Remote.GetUploadedRevisions_OnPassiveLocation(locationId, databaseId, revCount, dtStart, dtEnd, backupTypeFilter);
+        }
+
+        public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
+        {
+            return _Remote.ValidateRevisionPassphrase(locationId, revisionId, passphraseHash);
+        }
+
+        public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+        {
+            return _Remote.CanDownloadRevisionSetFromFtp(revisionId, locationId);
+        }
+
         public ServiceQueryResult ChangeDownloadStatus(int taskId, SharedLocalBLL.Downloading.UniversalTaskStatus status)
         {
             return _Remote.ChangeDownloadStatus(taskId, status);

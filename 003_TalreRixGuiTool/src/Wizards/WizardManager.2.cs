@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using TalreRix.GuiTool.Wizards.VerifyAfterDownload;
 
 namespace TalreRix.GuiTool.Wizards
 {
@@ -39,6 +40,28 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.Size = new System.Drawing.Size(670, 450);
+			return window;
+		}
+
+		public static Form CreateVerifyAfterDownloadForm(VerifyAfterDownloadData data)
+		{
+			// Returns null when the embedded icon resource is absent; the window then gets no icon
+			// instead of throwing.
+			var icoStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("TalreRix.GuiTool.Images.verify_wizard.ico");
+
+			var wizardModel = new VerifyAfterDownloadModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Verify Integrity";
+			window.ColorSchema = WizardColorSchema.WhiteWithNavyHeader;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.DialogMode = false;
+			window.ShowInTaskbar = true;
+			window.ShowIcon = true;
+			window.Icon = icoStream == null ? null : new System.Drawing.Icon(icoStream);
+			window.MaximizeBox = false;
+			window.MinimizeBox = true;
+			window.Size = new System.Drawing.Size(550, 300);
 			return window;
 		}
 	}

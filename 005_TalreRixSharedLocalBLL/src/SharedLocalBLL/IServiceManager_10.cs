@@ -118,6 +118,29 @@ namespace TalreRix.SharedLocalBLL
 		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates();
 
 		/// <summary>
+		/// Download (issue 15), Verify Integrity: the downloaded file on the agent's machine reads
+		/// back whole with the passphrase.
+		/// </summary>
+		ServiceQueryResult ValidateRevision(string filename, string passphrase);
+
+		// The revisions uploaded to the cloud storage, and to an FTP location (passive location)
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers();
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		/// <summary>
+		/// Whether the passphrase's hash (Base64) opens the revision uploaded to the location.
+		/// </summary>
+		ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash);
+
+		ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId);
+
+		/// <summary>
 		/// A task set New (Queued) runs again.
 		/// </summary>
 		ServiceQueryResult ChangeDownloadStatus(int taskId, Downloading.UniversalTaskStatus status);

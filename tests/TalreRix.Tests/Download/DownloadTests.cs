@@ -7,6 +7,7 @@ using System.Threading;
 using CloudBLL.BLL;
 using TalreRix.GuiTool;
 using TalreRix.GuiTool.Engine.Downloading;
+using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;
@@ -49,17 +50,30 @@ namespace TalreRix.Tests.Download
 			return new XmlTaskWorker(null).ToXml(new List<BaseTask> { task }, false);
 		}
 
+		/// <summary>
+		/// The agent lists the FTP location's copy under its server and database, refuses a wrong
+		/// passphrase, and downloads it into a folder, where Verify Integrity finds it valid.
+		/// </summary>
 		[Fact]
-		public void ARevisionUploadedToFtpIsDownloadedIntoAFolderThroughTheAgentsQueue()
+		public void ARevisionUploadedToFtpIsListedCheckedAndDownloadedIntoAFolderThroughTheAgentsQueue()
 		{
 			var executor = _Uploaded._Executor;
 			string server = _Uploaded._Registered._Server.SqlServerInfo.Name, folder = _Uploaded._Registered._Setup._Folder;
 			int location = _Uploaded.Save(_Uploaded.Location(UploadTests.FtpPassword));
 			string file = Path.Combine(folder, "master.talrerix");
 			Assert.Null(executor.RunBackup(new RunBackupSettings { SqlServerName = server, DatabaseName = "master", FileName = file,
-				BackupType = RevBackupType.Full, UploadLocationIds = new[] { location } }).Error);
+				BackupType = RevBackupType.Full, Encrypt = true, Passphrase = "pass", UploadLocationIds = new[] { location } }).Error);
 			var guid = executor.GetRevisionHistory(server, "master", new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow)).Value.Single().Guid;
 			DashboardTests.WaitFor(() => executor.GetInfoForViewDetails(file, guid).Value.Revision.UploadLocations.Single().UploadStatus == UploadStatus.Success);
+
+			var database = executor.GetUploadedSqlServers_OnPassiveLocation(location).Value.Single().Databases.Single();
+			Assert.Equal("master", database.Name);
+			var revision = executor.GetUploadedRevisions_OnPassiveLocation(location, database.Id, 10, DateTime.UtcNow.AddDays(-1), DateTime.UtcNow, BackupTypeFilter.All).Value.Single();
+			Assert.Equal(guid, revision.RevisionGuid);
+			Assert.True(revision.IsEncrypted);
+			Func<string, bool> opens = x => executor.ValidateRevisionPassphrase(location, guid, Convert.ToBase64String(StorageInfo.GetHashOfPassphrase(x))).Value;
+			Assert.False(opens("wrong"));
+			Assert.True(opens("pass"));
 
 			string target = Path.Combine(folder, "downloads") + Path.DirectorySeparatorChar;
 			var queued = executor.QueueTasks(ToXml(DownloadTask.CreateFtpTask(location, server, "master", guid, RevBackupType.Full, DateTime.UtcNow, target, RevRetrievingMode.AllNecessary)));
@@ -67,7 +81,10 @@ namespace TalreRix.Tests.Download
 
 			var state = WaitUntilRun(() => executor.GetDownloadRevisionStates().Value, queued.Value);
 			Assert.Equal(UniversalTaskStatus.Completed, state.Status);
-			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(target, "master_" + guid.ToString("N") + ".talrerix")));
+			string downloaded = Path.Combine(target, revision.FileName);
+			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(downloaded));
+			Assert.Null(executor.ValidateRevision(downloaded, "pass").Error);
+			Assert.NotNull(executor.ValidateRevision(downloaded, "wrong").Error);
 		}
 	}
 

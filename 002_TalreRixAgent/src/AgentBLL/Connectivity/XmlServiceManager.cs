@@ -340,6 +340,48 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
 		}
 
+		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
+		{
+			return Execute(r => RestoreStarter.CheckRevision(filename, Guid.Empty, passphrase), new ServiceQueryResult());
+		}
+
+		// download (issue 15): the revisions uploaded to the cloud storage and the FTP locations
+
+		private static Downloading.UploadedRevisionBrowser Uploads(int locationId)
+		{
+			return new Downloading.UploadedRevisionBrowser(SettingsStorage.Inst, locationId);
+		}
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
+		{
+			return GetUploadedSqlServers_OnPassiveLocation(Downloading.UploadedRevisionBrowser.CloudLocationId);
+		}
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
+		{
+			return Execute(r => r.Value = Uploads(locationId).GetSqlServers(), new ServiceQueryResult<UmsSqlServerInfo[]>());
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return GetUploadedRevisions_OnPassiveLocation(Downloading.UploadedRevisionBrowser.CloudLocationId, databaseId, revCount, dtStart, dtEnd, backupTypeFilter);
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return Execute(r => r.Value = Uploads(locationId).GetRevisions(databaseId, revCount, dtStart, dtEnd, backupTypeFilter), new ServiceQueryResult<CloudRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
+		{
+			return Execute(r => r.Value = Uploads(locationId).ValidatePassphrase(revisionId, passphraseHash), new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+		{
+			return Execute(r => r.Value = Uploads(locationId).HasRevision(revisionId), new ServiceQueryResult<bool>());
+		}
+
 		public ServiceQueryResult ChangeDownloadStatus(int taskId, UniversalTaskStatus status)
 		{
 			return Execute(r => ServiceCore.Instance.TaskQueue.ChangeDownloadStatus(taskId, status), new ServiceQueryResult());

@@ -73,7 +73,12 @@ namespace TalreRix.AgentBLL.Downloading
 
 		protected override Stream OpenRead(DownloadTask task, string remoteFile, long offset)
 		{
-			var request = CreateRequest(GetLocation(_Storage, task.LocationId), remoteFile, WebRequestMethods.Ftp.DownloadFile);
+			return OpenRead(GetLocation(_Storage, task.LocationId), remoteFile, offset);
+		}
+
+		public static Stream OpenRead(FtpUploadStorage location, string remoteFile, long offset)
+		{
+			var request = CreateRequest(location, remoteFile, WebRequestMethods.Ftp.DownloadFile);
 			request.ContentOffset = offset;
 			return GetResponse(request).GetResponseStream();
 		}

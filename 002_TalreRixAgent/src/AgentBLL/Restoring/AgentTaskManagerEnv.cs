@@ -94,6 +94,11 @@ namespace TalreRix.AgentBLL.Restoring
 		/// </summary>
 		public CloudDownloader GetCloudDownloader(DownloadTask task)
 		{
+			return CreateCloudDownloader();
+		}
+
+		public static CloudDownloader CreateCloudDownloader()
+		{
 			int accountId = SettingsStorage.Inst.Configuration.AccountId.GetValue();
 			if (accountId == 0)
 				throw new KnownException("The agent is not activated.");

@@ -59,16 +59,16 @@ namespace TalreRix.SharedLocalBLL.Downloading
 
 		protected override string FindRemoteFile(DownloadTask task, out long size)
 		{
-			var line = ListRevisions(task.AgentId, task.SqlServerName, task.DatabaseName).FirstOrDefault(x => Guid.Parse(x[0]) == task.RevisionGuid);
+			var line = ListRevisions(task.AgentId, task.SqlServerName, task.DbName).FirstOrDefault(x => Guid.Parse(x[0]) == task.RevisionGuid);
 			if (line == null)
-				throw new KnownException(string.Format("The SQL Cloud Backup web storage holds no revision {0} of the {1} database.", task.RevisionGuid, task.DatabaseName));
+				throw new KnownException(string.Format("The SQL Cloud Backup web storage holds no revision {0} of the {1} database.", task.RevisionGuid, task.DbName));
 			size = long.Parse(line[line.Length - 1], CultureInfo.InvariantCulture);
 			return line[line.Length - 2];
 		}
 
 		protected override Stream OpenRead(DownloadTask task, string remoteFile, long offset)
 		{
-			var request = CreateRequest(DatabaseUri(task.AgentId, task.SqlServerName, task.DatabaseName, task.RevisionGuid + "/" + Uri.EscapeDataString(remoteFile)));
+			var request = CreateRequest(DatabaseUri(task.AgentId, task.SqlServerName, task.DbName, task.RevisionGuid + "/" + Uri.EscapeDataString(remoteFile)));
 			if (offset > 0)
 				request.AddRange(offset);
 			return GetResponse(request).GetResponseStream();

@@ -1,8 +1,4 @@
-using System;
 using System.Globalization;
-using RevRetrievingMode = CloudBLL.BLL.RevRetrievingMode;
-using TalreRix.SharedLocalBLL.DAL;
-using TalreRix.StorageSharedTypes;
 
 namespace TalreRix.SharedLocalBLL.Downloading
 {
@@ -16,67 +12,43 @@ namespace TalreRix.SharedLocalBLL.Downloading
 			get { return UniversalTaskType.DownloadBackup; }
 		}
 
-		public UploadStorageType StorageType { get; set; }
+		// What to download and where (the restore and download wizards' AddDownloadTask).
+
+		public DAL.UploadStorageType LocationType { get; set; }
 
 		/// <summary>
-		/// The FTP location the revision was uploaded to (none for the cloud storage).
+		/// The FTP location; -1 for the cloud storage.
 		/// </summary>
 		public int LocationId { get; set; }
 
-		/// <summary>
-		/// The agent that uploaded the revision to the cloud storage.
-		/// </summary>
-		public Guid AgentId { get; set; }
+		public System.Guid AgentId { get; set; }
 
 		public string SqlServerName { get; set; }
 
-		public string DatabaseName { get; set; }
+		public string DbName { get; set; }
 
-		public Guid RevisionGuid { get; set; }
+		public System.Guid RevisionGuid { get; set; }
 
-		public RevBackupType BackupType { get; set; }
+		public StorageSharedTypes.RevBackupType BackupType { get; set; }
 
-		public DateTime RevisionDateUtc { get; set; }
+		public System.DateTime DateCreatedUtc { get; set; }
 
-		/// <summary>
-		/// The file the backup is saved as; a folder (ending with a separator) keeps the
-		/// storage's name of the file.
-		/// </summary>
 		public string TargetPath { get; set; }
 
-		public RevRetrievingMode DownloadMode { get; set; }
+		public CloudBLL.BLL.RevRetrievingMode DownloadMode { get; set; }
 
-		public static DownloadTask CreateSqlCloudTask(UploadStorageType storageType, Guid agentId, string sqlServerName, string dbName, Guid revisionGuid,
-			RevBackupType backupType, DateTime dateCreatedUtc, string targetPath, RevRetrievingMode downloadMode)
+		public static DownloadTask CreateSqlCloudTask(DAL.UploadStorageType locationType, System.Guid agentId, string sqlServerName, string dbName, System.Guid revisionGuid,
+			StorageSharedTypes.RevBackupType backupType, System.DateTime dateCreatedUtc, string targetPath, CloudBLL.BLL.RevRetrievingMode downloadMode)
 		{
-			var task = Create(sqlServerName, dbName, revisionGuid, backupType, dateCreatedUtc, targetPath, downloadMode);
-			task.StorageType = storageType;
-			task.AgentId = agentId;
-			return task;
+			return new DownloadTask { LocationType = locationType, LocationId = -1, AgentId = agentId, SqlServerName = sqlServerName, DbName = dbName, RevisionGuid = revisionGuid,
+				BackupType = backupType, DateCreatedUtc = dateCreatedUtc, TargetPath = targetPath, DownloadMode = downloadMode };
 		}
 
-		public static DownloadTask CreateFtpTask(int locationId, string sqlServerName, string dbName, Guid revisionGuid,
-			RevBackupType backupType, DateTime dateCreatedUtc, string targetPath, RevRetrievingMode downloadMode)
+		public static DownloadTask CreateFtpTask(int locationId, string sqlServerName, string dbName, System.Guid revisionGuid,
+			StorageSharedTypes.RevBackupType backupType, System.DateTime dateCreatedUtc, string targetPath, CloudBLL.BLL.RevRetrievingMode downloadMode)
 		{
-			var task = Create(sqlServerName, dbName, revisionGuid, backupType, dateCreatedUtc, targetPath, downloadMode);
-			task.StorageType = UploadStorageType.Ftp;
-			task.LocationId = locationId;
-			return task;
-		}
-
-		private static DownloadTask Create(string sqlServerName, string dbName, Guid revisionGuid, RevBackupType backupType,
-			DateTime dateCreatedUtc, string targetPath, RevRetrievingMode downloadMode)
-		{
-			return new DownloadTask
-			{
-				SqlServerName = sqlServerName,
-				DatabaseName = dbName,
-				RevisionGuid = revisionGuid,
-				BackupType = backupType,
-				RevisionDateUtc = dateCreatedUtc,
-				TargetPath = targetPath,
-				DownloadMode = downloadMode
-			};
+			return new DownloadTask { LocationType = DAL.UploadStorageType.Ftp, LocationId = locationId, SqlServerName = sqlServerName, DbName = dbName, RevisionGuid = revisionGuid,
+				BackupType = backupType, DateCreatedUtc = dateCreatedUtc, TargetPath = targetPath, DownloadMode = downloadMode };
 		}
 
 		/// <summary>

@@ -116,7 +116,7 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		private TaskExecutionResult ExecuteDownloadTask(DownloadTask task, IErrorManager errorManager)
 		{
 			BaseDownloader downloader;
-			if (task.StorageType == DAL.UploadStorageType.Ftp)
+			if (task.LocationType == DAL.UploadStorageType.Ftp)
 			{
 				if (!_Env.SupportFtpDownload)
 					return new TaskExecutionResult(UniversalTaskStatus.Failed, "Only an agent downloads from an FTP server.");
