@@ -185,9 +185,59 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetRestoreRevisionStates();
         }
 
+        public ServiceQueryResult ChangeDownloadStatus(int taskId, SharedLocalBLL.Downloading.UniversalTaskStatus status)
+        {
+            return _Remote.ChangeDownloadStatus(taskId, status);
+        }
+
+        public ServiceQueryResult DeleteDownloadFromList(int taskId)
+        {
+            return _Remote.DeleteDownloadFromList(taskId);
+        }
+
+        public ServiceQueryResult<string> GetAllActions(int taskId)
+        {
+            return _Remote.GetAllActions(taskId);
+        }
+
+        public ServiceQueryResult ModifyPostAction(int taskId, string xmlActions)
+        {
+            return _Remote.ModifyPostAction(taskId, xmlActions);
+        }
+
+        public ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(SharedLocalBLL.ConfigurationRestore config)
+        {
+            return _Remote.GetDataFilesForRevision(config);
+        }
+
+        public ServiceQueryResult<string> CanRestoreWithOptions(ConnectionSettings connectionSettings, RestoringSettings restoringSettings)
+        {
+            return _Remote.CanRestoreWithOptions(connectionSettings, restoringSettings);
+        }
+
+        public ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings)
+        {
+            return _Remote.GetDbPropertiesForRestoring(connectionSettings);
+        }
+
         public ServiceQueryResult<SharedLocalBLL.Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates()
         {
             return _Remote.GetDownloadRevisionStates();
+        }
+
+        public ServiceQueryResult<TransEmailSettings> GetEmailSettings()
+        {
+            return _Remote.GetEmailSettings();
+        }
+
+        public ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder)
+        {
+            return _Remote.CanSaveDownloadedFilesToFolder(folder);
+        }
+
+        public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+        {
+            return _Remote.CanDownloadRevisionSetFromFtp(revisionId, locationId);
         }
 
         public ServiceQueryResult ValidateRevision(string filename, string passphrase)
@@ -220,44 +270,14 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.ValidateRevisionPassphrase(locationId, revisionId, passphraseHash);
         }
 
-        public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+        public ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
         {
-            return _Remote.CanDownloadRevisionSetFromFtp(revisionId, locationId);
+            return _Remote.GetRevisionFileList(locationType, revisionId);
         }
 
-        public ServiceQueryResult ChangeDownloadStatus(int taskId, SharedLocalBLL.Downloading.UniversalTaskStatus status)
+        public ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task)
         {
-            return _Remote.ChangeDownloadStatus(taskId, status);
-        }
-
-        public ServiceQueryResult DeleteDownloadFromList(int taskId)
-        {
-            return _Remote.DeleteDownloadFromList(taskId);
-        }
-
-        public ServiceQueryResult<string> GetAllActions(int taskId)
-        {
-            return _Remote.GetAllActions(taskId);
-        }
-
-        public ServiceQueryResult ModifyPostAction(int taskId, string xmlActions)
-        {
-            return _Remote.ModifyPostAction(taskId, xmlActions);
-        }
-
-        public ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetDataFilesForRevision(SharedLocalBLL.Configuration.ConfigurationRestore config)
-        {
-            return _Remote.GetDataFilesForRevision(config);
-        }
-
-        public ServiceQueryResult<string> CanRestoreWithOptions(ConnectionSettings connectionSettings, RestoringSettings restoringSettings)
-        {
-            return _Remote.CanRestoreWithOptions(connectionSettings, restoringSettings);
-        }
-
-        public ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings)
-        {
-            return _Remote.GetDbPropertiesForRestoring(connectionSettings);
+            return _Remote.GetDataFilesForDbs(task);
         }
 
         public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)

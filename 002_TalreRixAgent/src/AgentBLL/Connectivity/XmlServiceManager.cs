@@ -15,9 +15,9 @@ using TalreRix.SharedLocalBLL.Azure.SpeedTest;
 using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.Notifications;
 using TalreRix.SharedLocalBLL.Utils;
-using TalreRix.SharedLocalBLL.Configuration;
 using TalreRix.SharedLocalBLL.Downloading;
 using TalreRix.SharedLocalBLL.Restoring;
+using TalreRix.SharedLocalBLL.Verification;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL.Ums.UmsLight;
 using TalreRix.SharedLocalBLL.UmsLight;
@@ -340,11 +340,6 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
 		}
 
-		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
-		{
-			return Execute(r => RestoreStarter.CheckRevision(filename, Guid.Empty, passphrase), new ServiceQueryResult());
-		}
-
 		// download (issue 15): the revisions uploaded to the cloud storage and the FTP locations
 
 		private static Downloading.UploadedRevisionBrowser Uploads(int locationId)
@@ -430,6 +425,42 @@ namespace TalreRix.AgentBLL.Connectivity
 		public ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings)
 		{
 			return Execute(r => r.Value = new DownloadRestoreWizardHelper().GetDbPropertiesForRestoring(connectionSettings).Value, new ServiceQueryResult<LiveDbProperties>());
+		}
+
+		public ServiceQueryResult<TransEmailSettings> GetEmailSettings()
+		{
+			return Execute(r =>
+			{
+				var settings = GetNotificationSettings();
+				r.Error = settings.Error;
+				r.Value = settings.Value != null ? settings.Value.EmailSettings : null;
+			}, new ServiceQueryResult<TransEmailSettings>());
+		}
+
+		public ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().CanSaveDownloadedFilesToFolder(folder).Value, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
+		{
+			return Execute(r => new InlineVerificationExecutor(ServiceCore.Instance.CoreErrorManager).CheckAllRevisions(filename, passphrase), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The database files of an uploaded revision (a restore straight from the storage) are not
+		/// read: the wizard asks to download the backup first.
+		/// </summary>
+		private static readonly string NoUploadBrowsing = "The agent does not read the database files of the revisions uploaded to the cloud or FTP storages.";
+
+		public ServiceQueryResult<BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<BackupFileInfo[]>());
+		}
+
+		public ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]>());
 		}
 
 		public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)

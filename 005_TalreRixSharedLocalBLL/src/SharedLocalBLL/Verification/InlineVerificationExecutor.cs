@@ -4,7 +4,6 @@ using TalreRix.RepositoryBLL.Interfaces;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.DALSerializable;
-using TalreRix.SharedLocalBLL.Restoring;
 
 namespace TalreRix.SharedLocalBLL.Verification
 {
@@ -23,22 +22,9 @@ namespace TalreRix.SharedLocalBLL.Verification
 		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
 		{
 			var result = new ServiceQueryResult();
-			Run(result, () => RestoreStarter.CheckRevision(filename, Guid.Empty, passphrase));
-			return result;
-		}
-
-		public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string path, Guid revisionId)
-		{
-			var result = new ServiceQueryResult<VerifyAfterDownloadRevInfo>();
-			Run(result, () => result.Value = new VerifyAfterDownloadRevInfo { RevInfo = StorageFile.ReadInfo(path) });
-			return result;
-		}
-
-		private void Run(ServiceQueryResult result, Action action)
-		{
 			try
 			{
-				action();
+				CheckAllRevisions(filename, passphrase);
 			}
 			catch (Exception ex)
 			{
@@ -46,6 +32,38 @@ namespace TalreRix.SharedLocalBLL.Verification
 				result.Error = ExceptionProcessing.GetFriendlyMessage(ex).Message;
 				result.FailReason = ServiceFailReason.Other;
 			}
+			return result;
+		}
+
+		/// <summary>
+		/// Throws where the file or one of its revisions can't be read with the passphrase.
+		/// </summary>
+		public void CheckAllRevisions(string filename, string passphrase)
+		{
+			var info = StorageFile.ReadInfo(filename);
+			if (!info.FileExists)
+				throw new KnownException(string.Format("The {0} file was not found.", filename));
+			foreach (var revision in info.Revisions)
+				StorageFile.ExtractRevision(filename, revision.RevisionGuid, passphrase);
+		}
+
+		/// <summary>
+		/// The file's header and revisions; a missing file answers FileExists false.
+		/// </summary>
+		public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string path, Guid revisionId)
+		{
+			var result = new ServiceQueryResult<VerifyAfterDownloadRevInfo>();
+			try
+			{
+				result.Value = new VerifyAfterDownloadRevInfo { RevInfo = StorageFile.ReadInfo(path) };
+			}
+			catch (Exception ex)
+			{
+				_ErrorManager.AddError(ex);
+				result.Error = ExceptionProcessing.GetFriendlyMessage(ex).Message;
+				result.FailReason = ServiceFailReason.Other;
+			}
+			return result;
 		}
 	}
 }
