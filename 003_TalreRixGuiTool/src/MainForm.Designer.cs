@@ -35,6 +35,7 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
         private System.Windows.Forms.ToolStripMenuItem menuFileRestore;
         private System.Windows.Forms.ToolStripMenuItem menuFileRestoreManager;
+        private System.Windows.Forms.ToolStripMenuItem menuFileDownloadManager;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRestore;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbRestore;
         public TalreRix.GuiTool.UserControls.MainArea MA;
@@ -57,6 +58,7 @@ namespace TalreRix.GuiTool
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestoreManager = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileDownloadManager = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDbRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuView = new System.Windows.Forms.ToolStripMenuItem();
@@ -106,6 +108,7 @@ namespace TalreRix.GuiTool
             this.menuFileRegister,
             this.menuFileRestore,
             this.menuFileRestoreManager,
+            this.menuFileDownloadManager,
             this.menuFileBackup,
             this.menuFileExit});
             this.menuFile.Name = "menuFile";
@@ -128,6 +131,12 @@ namespace TalreRix.GuiTool
             this.menuFileRestoreManager.Name = "menuFileRestoreManager";
             this.menuFileRestoreManager.Text = "Restore Manager";
             this.menuFileRestoreManager.Click += new System.EventHandler(this.menuFileRestoreManager_Click);
+            // 
+            // menuFileDownloadManager (download job)
+            // 
+            this.menuFileDownloadManager.Name = "menuFileDownloadManager";
+            this.menuFileDownloadManager.Text = "Download Manager";
+            this.menuFileDownloadManager.Click += new System.EventHandler(this.menuFileDownloadManager_Click);
             // 
             // menuFileBackup
             // 

@@ -146,6 +146,11 @@ namespace TalreRix.GuiTool
             Env.ShowRestoreManager();
         }
 
+        private void menuFileDownloadManager_Click(object sender, EventArgs e)
+        {
+            Env.ShowDownloadManager();
+        }
+
         private void sectionBackupHistory_DetailsClick(object sender, EventArgs e)
         {
             var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;

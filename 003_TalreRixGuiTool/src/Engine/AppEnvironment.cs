@@ -60,6 +60,28 @@ namespace TalreRix.GuiTool.Engine
                 RestoreManager.Activate();
         }
 
+        // Download (issue 15): the Download Manager, on this machine's agent when it is active,
+        // else on this program's queue
+
+        internal Form DownloadManager { get; private set; }
+
+        internal IDownloadAgentAdapter CreateDownloadAdapter()
+        {
+            var agent = AgentStore.LocalAgent;
+            return agent != null && agent.Status == AgentStatus.Active ? new DownloadAgentAdapter(agent) : CreateTaskQueueAdapter();
+        }
+
+        internal void ShowDownloadManager()
+        {
+            if (DownloadManager == null || DownloadManager.IsDisposed)
+            {
+                DownloadManager = new DownloadManagerForm(this);
+                DownloadManager.Show(P);
+            }
+            else
+                DownloadManager.Activate();
+        }
+
         /// <summary>
         /// A restore queued by the wizard is followed in the Restore Manager.
         /// </summary>

@@ -72,7 +72,18 @@ namespace TalreRix.GuiTool.Forms
 				return false;
 			var status = item.Info.Status;
 			bool running = status == UniversalTaskStatus.New || status == UniversalTaskStatus.Current;
-			if (running)
+			bool download = item.Info.Type == UniversalTaskType.DownloadBackup;
+			// download (issue 15): a download is paused and resumed; a finished one is verified or restored
+			if (download && running)
+				AddAction("Pause", DownloadListAction.Pause, item.Info);
+			if (download && status == UniversalTaskStatus.OnPause)
+				AddAction("Resume", DownloadListAction.Resume, item.Info);
+			if (download && status == UniversalTaskStatus.Completed)
+			{
+				AddAction("Verify", DownloadListAction.Verify, item.Info);
+				AddAction("Restore", DownloadListAction.Restore, item.Info);
+			}
+			if (running || (download && status == UniversalTaskStatus.OnPause))
 				AddAction("Cancel", DownloadListAction.Cancel, item.Info);
 			else
 			{
@@ -99,9 +110,11 @@ namespace TalreRix.GuiTool.Forms
 		protected override void Draw(ExtendedListBoxItem item, Graphics g, Rectangle bounds, DrawItemState state)
 		{
 			var info = ((TaskItem)item).Info;
-			var title = string.Format("Restore {0} on {1}", info.DatabaseName, info.SqlServerName);
-			var line2 = string.Format("from {0}", info.TargetFileName);
-			var line3 = string.Format("{0}{1}", info.Status,
+			bool download = info.Type == UniversalTaskType.DownloadBackup;
+			var title = string.Format(download ? "Download {0} of {1}" : "Restore {0} on {1}", info.DatabaseName, info.SqlServerName);
+			var line2 = string.Format(download ? "to {0}" : "from {0}", info.TargetFileName);
+			var line3 = string.Format("{0}{1}{2}", info.Status,
+				download && info.Progress != null && info.Progress.Total > 0 ? string.Format(" {0}%", info.Progress.CurrentPos * 100 / info.Progress.Total) : string.Empty,
 				info.DateStartedUtc > DateTime.MinValue ? string.Format(" (started {0})", info.DateStartedUtc.ToLocalTime()) : string.Empty);
 			var brush = (state & DrawItemState.Selected) != 0 ? Brushes.Navy : Brushes.Black;
 			int height = GetTextHeight();

@@ -12,7 +12,6 @@ using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.Download;
 using TalreRix.GuiTool.Wizards.VerifyAfterDownload;
 using TalreRix.GuiTool.Wizards.Restore;
-using TalreRix.RepositoryBLL.DB;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;
 using TalreRix.SharedLocalBLL.Verification;

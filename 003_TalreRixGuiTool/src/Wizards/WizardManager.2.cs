@@ -3,6 +3,8 @@ using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.VerifyAfterDownload;
+using TalreRix.GuiTool.Wizards.Download;
+using TalreRix.GuiTool.Forms.DownloadManager;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Wizards.Restore;
 
@@ -95,6 +97,21 @@ namespace TalreRix.GuiTool.Wizards
 		}
 
 		// Download (issue 15).
+
+		public static Form CreatePostDownloadActionsForm(DownloadWizardData data, SharedLocalBLL.Downloading.QueuedTaskInfo revisionInfo)
+		{
+			var wizardModel = new DownloadPostActionsFormModel(data, revisionInfo);
+			var window = new WindowHost( wizardModel );
+			window.Text = "Download";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 550);
+			return window;
+		}
 
 		public static Form CreateVerifyAfterDownloadForm(VerifyAfterDownloadData data)
 		{

@@ -28,6 +28,12 @@ namespace TalreRix.GuiTool.Wizards.Restore
 		public bool SavePassword { get; set; }
 
 		/// <summary>
+		/// Download (issue 15): the Download Manager's Restore of a downloaded file, whose wizard
+		/// is opened on that revision (Immutable) and so starts at the target.
+		/// </summary>
+		public bool SkipSelectSourceType { get; set; }
+
+		/// <summary>
 		/// The target database as its server reported it when the options were loaded; null when
 		/// there is none.
 		/// </summary>

@@ -17,6 +17,14 @@ namespace TalreRix.RepositoryBLL.Utils
 		}
 
 		/// <summary>
+		/// A rooted path of valid characters (the Download Manager walks up a target's folders).
+		/// </summary>
+		public static bool IsValidFolderPath(string path)
+		{
+			return !string.IsNullOrEmpty(path) && path.IndexOfAny(Path.GetInvalidPathChars()) < 0 && Path.IsPathRooted(path);
+		}
+
+		/// <summary>
 		/// A folder of a Windows path and a name below it, joined by one backslash.
 		/// </summary>
 		public static string CombinePath(string folder, string name)

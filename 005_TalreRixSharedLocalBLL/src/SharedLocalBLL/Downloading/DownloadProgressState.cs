@@ -1,8 +1,11 @@
+using System;
+
 namespace TalreRix.SharedLocalBLL.Downloading
 {
 	/// <summary>
 	/// How far a download has come, in bytes.
 	/// </summary>
+	[Serializable]
 	public class DownloadProgressState
 	{
 		public long CurrentPos { get; set; }

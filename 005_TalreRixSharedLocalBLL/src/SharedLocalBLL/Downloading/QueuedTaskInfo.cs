@@ -34,6 +34,30 @@ namespace TalreRix.SharedLocalBLL.Downloading
 
 		public DateTime DateFinishedUtc { get; set; }
 
+		// Download (issue 15): where a download comes from, how far it has come, and the task of its
+		// set that runs now (a post action)
+
+		public int LocationId { get; set; }
+
+		public DAL.UploadStorageType LocationType { get; set; }
+
+		public DownloadProgressState Progress { get; set; }
+
+		public QueuedTaskInfo ActiveItem { get; set; }
+
+		public Guid RevisionId
+		{
+			get { return RevisionGuid; }
+		}
+
+		/// <summary>
+		/// The task of the set that runs now, other than this one; null when there is none.
+		/// </summary>
+		public QueuedTaskInfo GetActiveItem()
+		{
+			return ActiveItem;
+		}
+
 		public static QueuedTaskInfo CreateForTask(BaseTask task)
 		{
 			var info = new QueuedTaskInfo
@@ -54,6 +78,18 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				info.TargetFileName = restore.BackupFile;
 				info.RevisionGuid = restore.RevisionGuid;
 				info.RevisionDateUtc = restore.RevisionDateUtc;
+			}
+			var download = task as DownloadTask;
+			if (download != null)
+			{
+				info.SqlServerName = download.SqlServerName;
+				info.DatabaseName = download.DbName;
+				info.TargetFileName = download.TargetPath;
+				info.RevisionGuid = download.RevisionGuid;
+				info.RevisionDateUtc = download.DateCreatedUtc;
+				info.LocationId = download.LocationId;
+				info.LocationType = download.LocationType;
+				info.Progress = DownloadTask.GetCurrentPosFromState(download.CurrentState);
 			}
 			return info;
 		}

@@ -176,9 +176,17 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				_Queue.DeleteTask(setTask.Id);
 		}
 
+		/// <summary>
+		/// Each download with the post action of its set that runs now.
+		/// </summary>
 		public QueuedTaskInfo[] GetDownloadRevisionStates()
 		{
-			return _Queue.GetAllTasksOfType(UniversalTaskType.DownloadBackup).ToArray();
+			var downloads = _Queue.GetAllTasksOfType(UniversalTaskType.DownloadBackup);
+			foreach (var download in downloads)
+				foreach (var task in _Queue.GetAllTasksInSet(download.RootTaskId))
+					if (task.Id != download.TaskId && task.Status == UniversalTaskStatus.Current)
+						download.ActiveItem = QueuedTaskInfo.CreateForTask(task);
+			return downloads.ToArray();
 		}
 
 		public QueuedTaskInfo[] GetRestoreRevisionStates()

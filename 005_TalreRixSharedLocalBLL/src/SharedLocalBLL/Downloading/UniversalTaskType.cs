@@ -11,6 +11,8 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		ShowMsgBox,
 		ValidateIntegrity,
 		RunSqlScript,
-		DeleteFile
+		DeleteFile,
+		// download (issue 15): the Download Manager's name of the verification
+		VerifyBackup = ValidateIntegrity
 	}
 }
