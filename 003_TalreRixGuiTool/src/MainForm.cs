@@ -55,6 +55,17 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionBackupHistory.buttonDetails.Click += sectionBackupHistory_DetailsClick;
             MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
             MA.Dashboard.sectionBackupHistory.buttonRestore.Click += sectionBackupHistory_RestoreClick;
+            MA.Dashboard.sectionBackupHistory.DownloadRequested += sectionBackupHistory_DownloadRequested;
+        }
+
+        /// <summary>
+        /// Download (issue 15): the Download wizard of a revision uploaded to an FTP server or the web storage.
+        /// </summary>
+        private void sectionBackupHistory_DownloadRequested(object sender, Args<LocalRevisionInfo> e)
+        {
+            var server = _Model.SelectedObj == null ? null : _Model.SelectedObj.Instance;
+            if (server != null)
+                Env.RunDownloadWizard(Wizards.Download.DownloadWizardData.ForUploadedRevision(Env, server, e.Value));
         }
 
         /// <summary>

@@ -71,6 +71,23 @@ namespace TalreRix.GuiTool.Engine
             return agent != null && agent.Status == AgentStatus.Active ? new DownloadAgentAdapter(agent) : CreateTaskQueueAdapter();
         }
 
+        /// <summary>
+        /// A download queued by the wizard is followed in the Download Manager.
+        /// </summary>
+        internal void RunDownloadWizard(Wizards.Download.DownloadWizardData data)
+        {
+            using (var wizard = Wizards.WizardManager.CreateDownloadWizard(data))
+            {
+                if (wizard.ShowDialog(P) != DialogResult.OK)
+                    return;
+                var error = data.Queue();
+                if (!string.IsNullOrEmpty(error))
+                    MsgBox.ShowError(P, error);
+                else
+                    ShowDownloadManager();
+            }
+        }
+
         internal void ShowDownloadManager()
         {
             if (DownloadManager == null || DownloadManager.IsDisposed)

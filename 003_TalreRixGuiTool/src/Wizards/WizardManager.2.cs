@@ -98,6 +98,21 @@ namespace TalreRix.GuiTool.Wizards
 
 		// Download (issue 15).
 
+		public static Form CreateDownloadWizard(DownloadWizardData data)
+		{
+			var wizardModel = new DownloadWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Download";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 550);
+			return window;
+		}
+
 		public static Form CreatePostDownloadActionsForm(DownloadWizardData data, SharedLocalBLL.Downloading.QueuedTaskInfo revisionInfo)
 		{
 			var wizardModel = new DownloadPostActionsFormModel(data, revisionInfo);

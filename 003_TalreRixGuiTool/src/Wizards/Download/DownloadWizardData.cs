@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.SharedLocalBLL.DAL;
@@ -22,6 +24,50 @@ namespace TalreRix.GuiTool.Wizards.Download
 			CanDownloadFrom = canDownloadFrom;
 			DownloadParameters = new DownloadSettings();
 			ChangeAgent(agent);
+		}
+
+		/// <summary>
+		/// An uploaded revision of the backup history, taken from an FTP server it went to, else
+		/// from the web storage.
+		/// </summary>
+		public static DownloadWizardData ForUploadedRevision(AppEnvironment env, SqlServerItem server, LocalRevisionInfo revision)
+		{
+			var locations = Load_CanDownloadFrom(revision);
+			var data = new DownloadWizardData(env, server.Agent, server.SqlServerInfo, locations, new RestoringRevisionInfo());
+			// a location of the agent's FTP servers, else the web storage
+			data.GetFtpServers();
+			var ftp = locations.FirstOrDefault(x => data.FtpServers.Any(f => f.LocationId == x.LocationId));
+			var type = ftp != null ? UploadStorageType.Ftp : UploadStorageType.SqlCloud;
+			int locationId = ftp != null ? ftp.LocationId : -1;
+			// a revision that an empty passphrase doesn't open is encrypted
+			var executor = data.GetQueryExecutor();
+			var open = executor != null ? executor.ValidateRevisionPassphrase(locationId, revision.Guid, string.Empty) : null;
+			data.SelectCloudRevision(server.Agent.Features != null ? server.Agent.Features.AgentId : Guid.Empty, server.SqlServerInfo.Name, revision.Database, new CloudRevisionInfo
+			{
+				RevisionGuid = revision.Guid,
+				BackupType = revision.RevBackupType,
+				DateCreatedUtc = revision.StartCreateTS.Utc,
+				IsEncrypted = open != null && string.IsNullOrEmpty(open.Error) && !open.Value,
+				LocationId = locationId,
+				LocationType = type
+			});
+			return data;
+		}
+
+		/// <summary>
+		/// Queues the download and its post actions with the agent, or with this program's queue
+		/// when no agent is active. Answers the error, or an empty string.
+		/// </summary>
+		public string Queue()
+		{
+			var tasks = GetAllSerializedTasks();
+			var executor = Actor.ConnectedToAgent ? GetQueryExecutor() : null;
+			if (executor != null)
+				return executor.QueueTasks(tasks).Error;
+			if (_Env.TaskQueue == null)
+				return "This program's download queue is not running.";
+			_Env.TaskQueue.QueueManager.AddTasks(tasks);
+			return string.Empty;
 		}
 
 		public void SetParentForm(Form form)

@@ -557,8 +557,18 @@ namespace TalreRix.GuiTool.UserControls.MA.Dashboard
             // upload: Skip Upload, and the Download button while an upload is queued, give the
             // revision's uploads up
             menuItemSkip.Click += (s, e) => RaiseSkipUpload();
-            buttonDownload.Click += (s, e) => RaiseSkipUpload();
+            // download (issue 15): a revision uploaded somewhere is downloaded
+            buttonDownload.Click += (s, e) =>
+            {
+                var revision = SelectedRevision;
+                if (revision != null && DownloadRequested != null && Wizards.BaseDownloadRestoreWizardData.Load_CanDownloadFrom(revision).Length > 0)
+                    DownloadRequested(this, new Args<LocalRevisionInfo>(revision));
+                else
+                    RaiseSkipUpload();
+            };
         }
+
+        public event EventHandler<Args<LocalRevisionInfo>> DownloadRequested;
 
         public event EventHandler<Args<LocalRevisionInfo>> SkipUploadRequested;
 
@@ -923,7 +933,9 @@ namespace TalreRix.GuiTool.UserControls.MA.Dashboard
                 }
             }
 
-            buttonDownload.Enabled = menuItemDownload.Enabled = hasUploadsToCancel;
+            // download (issue 15): a revision uploaded somewhere can be downloaded
+            buttonDownload.Enabled = menuItemDownload.Enabled = hasUploadsToCancel ||
+                (revision != null && Wizards.BaseDownloadRestoreWizardData.Load_CanDownloadFrom(revision).Length > 0);
             // Skip Upload is hidden, not disabled, when nothing can be skipped.
             menuItemSkip.Visible = hasUploadsToSkip ;
         }

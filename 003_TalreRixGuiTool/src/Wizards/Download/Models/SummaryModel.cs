@@ -1,5 +1,5 @@
 using System;
-using TalreRix.GuiTool.Wizards.Download.Views;
+using TalreRix.GuiTool.Wizards.Views;
 using TalreRix.GuiTool.UserControls;
 
 namespace TalreRix.GuiTool.Wizards.Download.Models

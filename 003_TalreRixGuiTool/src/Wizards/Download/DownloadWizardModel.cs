@@ -1,0 +1,32 @@
+using TalreRix.GuiTool.Wizards.Download.Models;
+using TalreRix.GuiTool.Wizards.Download.Pages;
+using TalreRix.GuiTool.Wizards.Views;
+
+namespace TalreRix.GuiTool.Wizards.Download
+{
+	/// <summary>
+	/// The Download wizard of an uploaded revision (the backup history's Download): where it is
+	/// saved, what follows the download, and the summary, after which the download is queued.
+	/// </summary>
+	internal class DownloadWizardModel : WizardModelBase
+	{
+		private readonly DownloadWizardData _Data;
+
+		public DownloadWizardModel(DownloadWizardData data)
+		{
+			_Data = data;
+		}
+
+		protected override void FillPages()
+		{
+			WizardPageBaseModel page = new DestinationModel(_Data, new DestinationView(_Data));
+			Pages.Add(page.Key, page);
+
+			page = new PostActionsModel(_Data, new PostActionsView(_Data));
+			Pages.Add(page.Key, page);
+
+			page = new SummaryModel(_Data, new ConfirmStepControl());
+			Pages.Add(page.Key, page);
+		}
+	}
+}
