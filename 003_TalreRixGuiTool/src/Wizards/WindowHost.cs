@@ -126,6 +126,12 @@ namespace TalreRix.GuiTool.Wizards
                         {
                             HideInformer();
                             UpdateNavigations();
+                            // a long load's page is shown once loaded, unless it moved on
+                            ThreadGuiWorker.Invoke(this, () =>
+                            {
+                                if (WizardModel.CurrentPage == page)
+                                    page.Content.Visible = true;
+                            });
                         }
                     });
                 }
