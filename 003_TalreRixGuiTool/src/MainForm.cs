@@ -16,6 +16,9 @@ using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.Restore;
+using TalreRix.GuiTool.Wizards.RunScheduledBackup;
+using TalreRix.GuiTool.Wizards.Scheduler;
+using TalreRix.GuiTool.UserControls.MA.Dashboard;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Utils;
@@ -52,6 +55,7 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionRestoreHistory.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveRestoreHistory);
             MA.Dashboard.sectionLastErrors.DismissWasClicked += sectionLastErrors_DismissWasClicked;
             MA.Dashboard.sectionRestoreHistory.DetailsRequested += sectionRestoreHistory_DetailsRequested;
+            MA.Dashboard.scheduleSection.ActionRequested += scheduleSection_ActionRequested;
             MA.Dashboard.sectionBackupHistory.buttonDetails.Click += sectionBackupHistory_DetailsClick;
             MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
             MA.Dashboard.sectionBackupHistory.buttonRestore.Click += sectionBackupHistory_RestoreClick;
@@ -259,6 +263,8 @@ namespace TalreRix.GuiTool
             var server = e.Node.Tag as SqlServerItem;
             if (e.Button != MouseButtons.Right || server == null) return;
             MA.instancesControl.treeInstances.SelectedNode = e.Node;
+            menuTreeServerSchedule.Enabled = server.Agent != null && server.Agent.Status == AgentStatus.Active;
+            menuTreeServerRunSchedule.Enabled = menuTreeServerSchedule.Enabled && server.ScheduledBackupTasks != null && server.ScheduledBackupTasks.Length > 0;
             bool local = server.Agent != null && server.Agent.IsLocalServer;
             menuTreeServerStart.Enabled = local && server.Agent.Status == AgentStatus.Stopped;
             menuTreeServerStop.Enabled = local && (server.Agent.Status == AgentStatus.Active || server.Agent.Status == AgentStatus.NotActivated);
@@ -270,6 +276,8 @@ namespace TalreRix.GuiTool
 
         private void menuTreeServer_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
+            // Under Mono a menu whose item opens a dialog stays on the screen until it is closed.
+            menuTreeServer.Close();
             TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
             menuTreeServer.Close();
             switch (e.ClickedItem.Tag is DashboardTreeServerAction ? (DashboardTreeServerAction)e.ClickedItem.Tag : DashboardTreeServerAction.Unknown)
@@ -297,12 +305,82 @@ namespace TalreRix.GuiTool
                 case DashboardTreeServerAction.Restore:
                     Env.RunRestoreWizard(new RestoreWizardData(Env, (SqlServerItem)node.Tag, string.Empty, null));
                     break;
+                case DashboardTreeServerAction.AddSchedule:
+                    ScheduleBackup((SqlServerItem)node.Tag, 0, null);
+                    break;
+                case DashboardTreeServerAction.RunScheduledBackup:
+                    var server = (SqlServerItem)node.Tag;
+                    var group = MA.Dashboard.scheduleSection.GetCurrentGroup() ?? server.ScheduledBackupTasks[0];
+                    RunScheduledBackup(server, group.Id, -1);
+                    break;
             }
+        }
+
+        // Schedule backups (issue 13)
+
+        /// <summary>
+        /// The Schedule Backup wizard for a new schedule (groupId 0) or the agent's; afterwards
+        /// the notification options or a full backup of its databases, where the last page asked.
+        /// </summary>
+        private void ScheduleBackup(SqlServerItem server, int groupId, string database)
+        {
+            var data = new ScheduleWizardData(server, groupId, database);
+            using (var wizard = WizardManager.CreateScheduleWizard(data))
+                if (wizard.ShowDialog(this) != DialogResult.OK)
+                    return;
+            if (data.RunFullBackupNow)
+            {
+                var group = data.QueryExecutor.GetScheduleById(data.ScheduleGroupId, false);
+                var result = string.IsNullOrEmpty(group.Error) ? data.QueryExecutor.RunScheduledBackup(new RunBackupNowData(server, group.Value).CreateSettings()) : group;
+                if (!string.IsNullOrEmpty(result.Error))
+                    MsgBox.ShowError(this, result.Error);
+            }
+            if (data.ModifyNotificationSettings)
+                Env.ShowOptions(server, AgentOptionTab.Notifications);
+            ShowServers(server);
+        }
+
+        private void RunScheduledBackup(SqlServerItem server, int groupId, int databaseId)
+        {
+            using (var wizard = WizardManager.CreateRunScheduleBackupWizard(new RunBackupNowData(server, groupId, databaseId)))
+                wizard.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The scheduled-backups section's actions on its selected schedule.
+        /// </summary>
+        private void scheduleSection_ActionRequested(object sender, Args<ScheduleGroup> e)
+        {
+            var server = _Model.SelectedObj == null ? null : _Model.SelectedObj.Instance;
+            if (server == null || server.Agent == null || server.Agent.Status != AgentStatus.Active) return;
+            var executor = server.Agent.QueryExecutor;
+            ServiceQueryResult result = null;
+            switch (MA.Dashboard.scheduleSection.RequestedAction)
+            {
+                case ScheduleSection.ScheduleAction.Edit:
+                    ScheduleBackup(server, e.Value.Id, null);
+                    return;
+                case ScheduleSection.ScheduleAction.Run:
+                    RunScheduledBackup(server, e.Value.Id, -1);
+                    return;
+                case ScheduleSection.ScheduleAction.Enable:
+                case ScheduleSection.ScheduleAction.Disable:
+                    result = executor.EnableSchedule(e.Value.Id, MA.Dashboard.scheduleSection.RequestedAction == ScheduleSection.ScheduleAction.Enable);
+                    break;
+                case ScheduleSection.ScheduleAction.Delete:
+                    if (MsgBox.ShowYesNo(this, "Do you want to delete the backup schedule of " + string.Join(", ", System.Linq.Enumerable.Select(e.Value.Databases, x => x.DatabaseName)) + "?") != DialogResult.Yes)
+                        return;
+                    result = executor.DeleteSchedule(e.Value.Id);
+                    break;
+            }
+            if (!string.IsNullOrEmpty(result.Error))
+                MsgBox.ShowError(this, result.Error);
+            ShowServers(server);
         }
 
         /// <summary>
         /// A database the agent has history of and the server no longer lists can be forgotten or
-        /// created anew.
+        /// created anew; a database is scheduled, or its schedule edited or run.
         /// </summary>
         private void ShowDatabaseMenu(TreeNode node, System.Drawing.Point location)
         {
@@ -313,11 +391,15 @@ namespace TalreRix.GuiTool
             menuTreeDbDeleteFromHistory.Enabled = menuTreeDbMakeActive.Enabled = canQuery && database.IsNotExists;
             menuTreeDbRestore.Enabled = canQuery;
             menuTreeDbBackup.Enabled = canQuery && !database.IsNotExists;
+            // Schedule backups (issue 13): the agent must be activated.
+            menuTreeDbSchedule.Enabled = server != null && server.Agent != null && server.Agent.Status == AgentStatus.Active;
+            menuTreeDbRunSchedule.Enabled = menuTreeDbSchedule.Enabled && database.HasSchedule;
             menuTreeDb.Show(MA.instancesControl.treeInstances, location);
         }
 
         private void menuTreeDb_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
+            menuTreeDb.Close();
             TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
             var database = node == null ? null : node.Tag as DatabaseItem;
             if (database == null) return;
@@ -339,6 +421,12 @@ namespace TalreRix.GuiTool
                     break;
                 case DashboardTreeDbAction.Restore:
                     Env.RunRestoreWizard(new RestoreWizardData(Env, server, database.Name, null));
+                    return;
+                case DashboardTreeDbAction.AddEditSchedule:
+                    ScheduleBackup(server, database.ScheduleGroupId, database.Name);
+                    return;
+                case DashboardTreeDbAction.RunScheduledBackup:
+                    RunScheduledBackup(server, database.ScheduleGroupId, database.BackupDatabaseId);
                     return;
                 default:
                     return;
@@ -387,12 +475,16 @@ namespace TalreRix.GuiTool
 
         private void EditRegistration(SqlServerItem server)
         {
+            bool runScheduleWizard;
             using (var form = new EditRegistrationForm(server.SqlServerInfo, server.Agent))
             {
                 if (form.ShowDialog(this) != DialogResult.OK) return;
+                runScheduleWizard = form.NeedRunScheduleWizard;
             }
             Env.AgentStore.Save();
             ShowServers(server);
+            if (runScheduleWizard)
+                ScheduleBackup(server, 0, null);
         }
 
         private void DeleteRegistration(SqlServerItem server)

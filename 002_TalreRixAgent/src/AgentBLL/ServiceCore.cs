@@ -49,6 +49,7 @@ namespace TalreRix.AgentBLL
 			// upload: the revisions queued for upload go to their locations
 			_Workers.Add(UploadWorker.CreateThread());
 			Instance = this;
+			_Workers.Add(new Scheduling.BackupScheduler(Settings).CreateThread(errorManager));
 		}
 
 		public void StartAllThreads()

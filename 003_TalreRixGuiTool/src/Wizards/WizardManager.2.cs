@@ -1,12 +1,16 @@
+using TalreRix.GuiTool.Wizards.Scheduler;
+using TalreRix.GuiTool.Wizards.RunScheduledBackup;
 using System.Windows.Forms;
-using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.VerifyAfterDownload;
 using TalreRix.GuiTool.Wizards.Download;
 using TalreRix.GuiTool.Forms.DownloadManager;
+using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Wizards.Restore;
+using TalreRix.GuiTool.TabbedDialogs;
+using TalreRix.GuiTool.TabbedDialogs.RestoreOptionsDialog;
 
 namespace TalreRix.GuiTool.Wizards
 {
@@ -80,6 +84,21 @@ namespace TalreRix.GuiTool.Wizards
 			return window;
 		}
 
+		public static Form CreateRestoringOptionsDialog(RestoreOptionsData data)
+		{
+			var wizardModel = new RestoreOptionsModel(data);
+			var window = new TabbedDialogHost(wizardModel);
+			window.Text = "Restore Options";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(500, 560);
+			return window;
+		}
+
 		// Backup now (issue 11).
 		public static Form CreateBackupWizard(BackupWizardData data)
 		{
@@ -93,6 +112,40 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.MinimumSize = new System.Drawing.Size(700, 500);
+			return window;
+		}
+
+		// Schedule backups (issue 13)
+
+		public static Form CreateScheduleWizard(ScheduleWizardData data)
+		{
+
+			var wizardModel = new ScheduleWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Schedule Backup";
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 600);
+			return window;
+		}
+
+		public static Form CreateRunScheduleBackupWizard(RunBackupNowData data)
+		{
+			var wizardModel = new RunScheduledBackupModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Run Scheduled Backup";
+			window.ColorSchema = WizardColorSchema.Normal;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.Size = new System.Drawing.Size(500, 400);
 			return window;
 		}
 

@@ -11,7 +11,7 @@ namespace TalreRix.AgentBLL.DAL
 	/// </summary>
 	public class SettingsStorage : SqliteStorage
 	{
-		public const int CurrentVersion = 70;
+		public const int CurrentVersion = 67;
 
 		private static readonly object _Lock = new object();
 		private static SettingsStorage _Inst;
@@ -28,8 +28,8 @@ namespace TalreRix.AgentBLL.DAL
 
 		public readonly UploadLocationList UploadLocations;
 
-		public readonly ScheduleList Schedules;
 		public readonly UploadQueue Uploads;
+		public readonly ScheduleList Schedules;
 
 		public static SettingsStorage Inst
 		{
@@ -63,8 +63,8 @@ namespace TalreRix.AgentBLL.DAL
 			Errors = new ErrorList(this);
 			Restores = new RestoreHistory(this);
 			UploadLocations = new UploadLocationList(this);
-			Schedules = new ScheduleList(this);
 			Uploads = new UploadQueue(this);
+			Schedules = new ScheduleList(this);
 			if (WasCreated)
 				Configuration.AgentID.SetValue(Guid.NewGuid());
 		}

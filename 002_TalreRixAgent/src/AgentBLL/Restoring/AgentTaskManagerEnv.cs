@@ -8,6 +8,8 @@ using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;
 using TalreRix.SharedLocalBLL.Restoring;
+using TalreRix.SharedLocalBLL.Utils;
+using TalreRix.AgentBLL.Services.Notifications.Email;
 using TalreRix.StorageSharedTypes;
 
 namespace TalreRix.AgentBLL.Restoring
@@ -30,9 +32,18 @@ namespace TalreRix.AgentBLL.Restoring
 			return _ErrorManager;
 		}
 
+		/// <summary>
+		/// Mails the task's addresses through the agent's notification e-mail settings.
+		/// </summary>
 		public TaskExecutionResult ExecuteSendEmailTask(EmailNotifyTask task, IErrorManager errorManager)
 		{
-			return new TaskExecutionResult(UniversalTaskStatus.Failed, "The agent's queue sends no e-mail.");
+			var xml = SettingsStorage.Inst.Configuration.NotificationSettings.GetValue();
+			var settings = string.IsNullOrEmpty(xml) ? null : XmlText.FromXml<TransNotificationSettings>(xml);
+			if (settings == null || settings.EmailSettings == null)
+				return new TaskExecutionResult(UniversalTaskStatus.Failed, "The agent's e-mail notifications are not configured.");
+			new SmtpClient(settings.EmailSettings).Send(SmtpClient.SplitEmails(task.Emails), "SQL Cloud Backup restore task",
+				string.Format("The restore task {0} on {1} has completed.", task.RootTaskId, Environment.MachineName));
+			return new TaskExecutionResult(UniversalTaskStatus.Completed, string.Empty);
 		}
 
 		/// <summary>
@@ -61,7 +72,7 @@ namespace TalreRix.AgentBLL.Restoring
 			var rowId = storage.Restores.StartRestore(task.Id, server != null ? server.Id : 0, revision);
 			GuiSessionStates.Raise(EGuiState.RestoreHistory);
 			var log = new StringBuilder();
-			var result = new TaskExecutionResult(UniversalTaskStatus.Completed, string.Empty);
+			var status = UniversalTaskStatus.Completed;
 			try
 			{
 				new RestoreStarter().Restore(task, log);
@@ -70,11 +81,11 @@ namespace TalreRix.AgentBLL.Restoring
 			{
 				errorManager.AddError(ex);
 				log.AppendLine(ExceptionProcessing.GetFriendlyMessage(ex).Message);
-				result = new TaskExecutionResult(UniversalTaskStatus.Failed, ExceptionProcessing.GetFriendlyMessage(ex).Message);
+				status = UniversalTaskStatus.Failed;
 			}
-			storage.Restores.FinishRestore(rowId, result.Status == UniversalTaskStatus.Completed ? RestoredRevisionStatus.Restored : RestoredRevisionStatus.Failed, log.ToString());
+			storage.Restores.FinishRestore(rowId, status == UniversalTaskStatus.Completed ? RestoredRevisionStatus.Restored : RestoredRevisionStatus.Failed, log.ToString());
 			GuiSessionStates.Raise(EGuiState.RestoreHistory);
-			return result;
+			return new TaskExecutionResult(status, log.ToString());
 		}
 
 		// download (issue 15): the agent downloads from its FTP locations and its account's cloud storage
