@@ -82,11 +82,11 @@ namespace TalreRix.Tests.Upload
 			Assert.True(Directory.Exists(Path.Combine(_FtpFolder, "backups")));
 
 			int id = Save(Location(FtpPassword));
-			var listed = (FtpUploadStorage)BaseUploadStorage.CreateFrom(id, UploadStorageType.Ftp, _Executor.GetUploadLocations().Value.Single().XmlParameters);
+			var listed = (FtpUploadStorage)BaseUploadStorage.CreateFrom(id, UploadStorageType.Ftp, _Executor.GetUploadLocations().Value.Single(x => x.Type == UploadStorageType.Ftp).XmlParameters);
 			Assert.Equal(_FtpPort, listed.Port);
 
 			Assert.Null(_Executor.RemoveUploadLocation(id).Error);
-			Assert.Empty(_Executor.GetUploadLocations().Value);
+			Assert.Equal(UploadStorageType.SqlCloud, _Executor.GetUploadLocations().Value.Single().Type);
 		}
 
 		[Fact]
@@ -101,6 +101,9 @@ namespace TalreRix.Tests.Upload
 			Func<UploadStatus[]> states = () => _Executor.GetInfoForViewDetails(file, guid).Value.Revision.UploadLocations.Select(x => x.UploadStatus).ToArray();
 			DashboardTests.WaitFor(() => states().SequenceEqual(new[] { UploadStatus.Success, UploadStatus.Failed, UploadStatus.Failed }));
 			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(_FtpFolder, "backups", "master_" + guid.ToString("N") + ".talrerix")));
+
+			var errors = _Executor.GetErrors(_Registered._Server.SqlServerInfo.Name, "master", new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow.AddMinutes(1))).Value;
+			Assert.Contains(errors, e => e.Area == UploadWorker.ErrorArea && e.Severity == EventsType.Warning && e.Message.Contains("530"));
 
 			Assert.Null(_Executor.SkipRevisionUpload(guid).Error);
 			Assert.Equal(new[] { UploadStatus.Success, UploadStatus.Skipped, UploadStatus.Skipped }, states());
