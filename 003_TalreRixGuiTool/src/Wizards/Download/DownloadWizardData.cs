@@ -66,6 +66,9 @@ namespace TalreRix.GuiTool.Wizards.Download
 				return executor.QueueTasks(tasks).Error;
 			if (_Env.TaskQueue == null)
 				return "This program's download queue is not running.";
+			// without an agent the web storage is read as the account signed in to
+			if (!string.IsNullOrEmpty(UmsCredentials_Login))
+				_Env.QueueManagerEnv.SetCredentials(UmsCredentials_Login, UmsCredentials_Password);
 			_Env.TaskQueue.QueueManager.AddTasks(tasks);
 			return string.Empty;
 		}
