@@ -148,6 +148,10 @@ namespace SqlServerStandIn
 					throw NotRun(s);
 				case "DROP":
 					if (s.Count > 2 && (s[1].Is("PROC") || s[1].Is("PROCEDURE"))) return One(DropProcedure(s));
+					if (s.Count == 3 && s[1].Is("DATABASE")) return One(DropDatabase(s));
+					throw NotRun(s);
+				case "DBCC":
+					if (s.Count >= 5 && s[1].Is("CHECKDB") && s[2].IsSymbol("(") && s[4].IsSymbol(")")) return One(CheckDb(s, parameters));
 					throw NotRun(s);
 				case "BACKUP":
 					return One(Backup(s, parameters));
@@ -226,7 +230,7 @@ namespace SqlServerStandIn
 			return new StatementResult();
 		}
 
-		/// <summary>BACKUP DATABASE|LOG name TO DISK = path [WITH ...]: writes a backup file of the database's files (LOG refused in the SIMPLE recovery model).</summary>
+		/// <summary>BACKUP DATABASE|LOG name TO DISK = path [WITH ...]: writes a backup file of the database's files (LOG refused in the SIMPLE recovery model; DIFFERENTIAL and LOG need a full backup taken before, not COPY_ONLY).</summary>
 		private StatementResult Backup(List<SqlToken> s, Dictionary<string, object> parameters)
 		{
 			string name, path;
@@ -238,6 +242,11 @@ namespace SqlServerStandIn
 				throw new SqlError(927, 14, 2, s[0].Line, string.Format("Database '{0}' cannot be opened. It is in the middle of a restore.", name));
 			if (s[1].Is("LOG") && database.RecoveryModel == "SIMPLE")
 				throw new SqlError(4208, 16, 1, s[0].Line, "The statement BACKUP LOG is not allowed while the recovery model is SIMPLE. Use BACKUP DATABASE or change the recovery model using ALTER DATABASE.");
+			bool differential = s.Skip(7).Any(t => t.Is("DIFFERENTIAL")), full = s[1].Is("DATABASE") && !differential;
+			if (!full && !database.HasFullBackup)
+				throw s[1].Is("LOG")
+					? new SqlError(4214, 16, 1, s[0].Line, "BACKUP LOG cannot be performed because there is no current database backup.")
+					: new SqlError(3035, 16, 1, s[0].Line, string.Format("Cannot perform a differential backup for database \"{0}\", because a current database backup does not exist.", database.Name));
 			var backup = new BackupFile
 			{
 				DatabaseName = database.Name,
@@ -254,6 +263,11 @@ namespace SqlServerStandIn
 			catch (Exception exc) when (exc is IOException || exc is UnauthorizedAccessException)
 			{
 				throw CannotOpenDevice(s, path, exc);
+			}
+			if (full && !database.HasFullBackup && !s.Skip(7).Any(t => t.Is("COPY_ONLY")))
+			{
+				database.HasFullBackup = true;
+				_Instance.SaveCatalogue();
 			}
 			return Processed("BACKUP", database);
 		}
@@ -350,6 +364,32 @@ namespace SqlServerStandIn
 					options[s[i].Text] = true;
 			}
 			return options;
+		}
+
+		/// <summary>DROP DATABASE [x]: the database and its files are gone (3701 when there is none).</summary>
+		private StatementResult DropDatabase(List<SqlToken> s)
+		{
+			string name = s[2].Value ?? s[2].Text;
+			DatabaseEntry database = _Instance.FindDatabase(name);
+			if (database == null)
+				throw new SqlError(3701, 11, 1, s[0].Line, string.Format("Cannot drop the database '{0}', because it does not exist or you do not have permission.", name));
+			_Instance.DropDatabase(database);
+			return new StatementResult();
+		}
+
+		/// <summary>DBCC CHECKDB (@db | N'db') [WITH ...]: the stand-in's files hold no pages to check, so an
+		/// online database has no errors; one that is not online can't be opened (922).</summary>
+		private StatementResult CheckDb(List<SqlToken> s, Dictionary<string, object> parameters)
+		{
+			string name = Convert.ToString(new SelectEvaluator(_Instance, _Session, _Spid, parameters).Value(s[3]));
+			DatabaseEntry database = _Instance.FindDatabase(name);
+			if (database == null)
+				throw new SqlError(2520, 16, 11, s[0].Line, string.Format("Could not find database '{0}'. The database either does not exist, or was dropped before a statement tried to use it.", name));
+			if (database.State == "RESTORING")
+				throw new SqlError(922, 14, 1, s[0].Line, string.Format("Database '{0}' is being recovered. Waiting until recovery is finished.", name));
+			var result = new StatementResult();
+			result.Messages.Add(new KeyValuePair<int, string>(8989, string.Format("CHECKDB found 0 allocation errors and 0 consistency errors in database '{0}'.", name)));
+			return result;
 		}
 
 		/// <summary>The database and the disk path of BACKUP DATABASE x TO DISK = ... or RESTORE DATABASE x FROM DISK = ...</summary>

@@ -19,7 +19,7 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public bool IsModelSimple;
 
 		/// <summary>
-		/// The database's name, as the database lists (a combo box of these) show and read it.
+		/// A database list (the backup wizard's combo) shows its name.
 		/// </summary>
 		public override string ToString()
 		{
