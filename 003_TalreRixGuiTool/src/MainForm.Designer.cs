@@ -46,6 +46,7 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbBackup;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbDeleteFromHistory;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
+        private System.Windows.Forms.ToolStripMenuItem menuFileDownloadManager;
         // Schedule backups (issue 13)
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerSchedule;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRunSchedule;
@@ -76,6 +77,7 @@ namespace TalreRix.GuiTool
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestoreManager = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileDownloadManager = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDbRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuView = new System.Windows.Forms.ToolStripMenuItem();
@@ -142,6 +144,7 @@ namespace TalreRix.GuiTool
             this.menuFileRegister,
             this.menuFileRestore,
             this.menuFileRestoreManager,
+            this.menuFileDownloadManager,
             this.menuFileBackup,
             this.menuFileConvert,
             this.menuFileExit});
@@ -165,6 +168,12 @@ namespace TalreRix.GuiTool
             this.menuFileRestoreManager.Name = "menuFileRestoreManager";
             this.menuFileRestoreManager.Text = "Restore Manager";
             this.menuFileRestoreManager.Click += new System.EventHandler(this.menuFileRestoreManager_Click);
+            // 
+            // menuFileDownloadManager (download job)
+            // 
+            this.menuFileDownloadManager.Name = "menuFileDownloadManager";
+            this.menuFileDownloadManager.Text = "Download Manager";
+            this.menuFileDownloadManager.Click += new System.EventHandler(this.menuFileDownloadManager_Click);
             // 
             // menuFileBackup
             // 

@@ -70,6 +70,17 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
             MA.Dashboard.sectionBackupHistory.buttonRestore.Click += sectionBackupHistory_RestoreClick;
             MA.Dashboard.sectionBackupHistory.buttonConvert.Click += sectionBackupHistory_ConvertClick;
+            MA.Dashboard.sectionBackupHistory.DownloadRequested += sectionBackupHistory_DownloadRequested;
+        }
+
+        /// <summary>
+        /// Download (issue 15): the Download wizard of a revision uploaded to an FTP server or the web storage.
+        /// </summary>
+        private void sectionBackupHistory_DownloadRequested(object sender, Args<LocalRevisionInfo> e)
+        {
+            var server = _Model.SelectedObj == null ? null : _Model.SelectedObj.Instance;
+            if (server != null)
+                Env.RunDownloadWizard(Wizards.Download.DownloadWizardData.ForUploadedRevision(Env, server, e.Value));
         }
 
         /// <summary>
@@ -159,6 +170,11 @@ namespace TalreRix.GuiTool
         private void menuFileRestoreManager_Click(object sender, EventArgs e)
         {
             Env.ShowRestoreManager();
+        }
+
+        private void menuFileDownloadManager_Click(object sender, EventArgs e)
+        {
+            Env.ShowDownloadManager();
         }
 
         private void sectionBackupHistory_DetailsClick(object sender, EventArgs e)

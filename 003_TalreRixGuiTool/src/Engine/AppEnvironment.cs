@@ -65,6 +65,45 @@ namespace TalreRix.GuiTool.Engine
                 RestoreManager.Activate();
         }
 
+        // Download (issue 15): the Download Manager, on this machine's agent when it is active,
+        // else on this program's queue
+
+        internal Form DownloadManager { get; private set; }
+
+        internal IDownloadAgentAdapter CreateDownloadAdapter()
+        {
+            var agent = AgentStore.LocalAgent;
+            return agent != null && agent.Status == AgentStatus.Active ? new DownloadAgentAdapter(agent) : CreateTaskQueueAdapter();
+        }
+
+        /// <summary>
+        /// A download queued by the wizard is followed in the Download Manager.
+        /// </summary>
+        internal void RunDownloadWizard(Wizards.Download.DownloadWizardData data)
+        {
+            using (var wizard = Wizards.WizardManager.CreateDownloadWizard(data))
+            {
+                if (wizard.ShowDialog(P) != DialogResult.OK)
+                    return;
+                var error = data.Queue();
+                if (!string.IsNullOrEmpty(error))
+                    MsgBox.ShowError(P, error);
+                else
+                    ShowDownloadManager();
+            }
+        }
+
+        internal void ShowDownloadManager()
+        {
+            if (DownloadManager == null || DownloadManager.IsDisposed)
+            {
+                DownloadManager = new DownloadManagerForm(this);
+                DownloadManager.Show(P);
+            }
+            else
+                DownloadManager.Activate();
+        }
+
         /// <summary>
         /// A restore queued by the wizard is followed in the Restore Manager.
         /// </summary>

@@ -132,6 +132,12 @@ namespace TalreRix.GuiTool.Wizards
                             // until their Load; the long ones' Load runs off this thread).
                             ThreadGuiWorker.Invoke(this, () => page.Content.Visible = true);
                             UpdateNavigations();
+                            // a long load's page is shown once loaded, unless it moved on
+                            ThreadGuiWorker.Invoke(this, () =>
+                            {
+                                if (WizardModel.CurrentPage == page)
+                                    page.Content.Visible = true;
+                            });
                         }
                     });
                 }

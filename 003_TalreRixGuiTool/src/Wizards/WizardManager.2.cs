@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool.Forms.DownloadManager;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.TabbedDialogs.RestoreOptionsDialog;
 using TalreRix.GuiTool.TabbedDialogs;
@@ -8,6 +9,7 @@ using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.GuiTool.Wizards.Converter;
 using TalreRix.GuiTool.Wizards.Deactivation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
+using TalreRix.GuiTool.Wizards.Download;
 using TalreRix.GuiTool.Wizards.DownloadFiles;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.Restore;
@@ -15,6 +17,7 @@ using TalreRix.GuiTool.Wizards.RunScheduledBackup;
 using TalreRix.GuiTool.Wizards.Scheduler;
 using TalreRix.GuiTool.Wizards.SetupFilesBackup;
 using TalreRix.GuiTool.Wizards.UpgradeToAzure;
+using TalreRix.GuiTool.Wizards.VerifyAfterDownload;
 
 namespace TalreRix.GuiTool.Wizards
 {
@@ -164,6 +167,40 @@ namespace TalreRix.GuiTool.Wizards
 			return window;
 		}
 
+		public static Form CreateDownloadWizard(DownloadWizardData data)
+		{
+			var wizardModel = new DownloadWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Download";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 550);
+			return window;
+		}
+
+		/// <summary>
+		/// Post-download and post-restore forms reuse the wizard data of the flow that started them
+		/// and add the queued task info for the one revision they act on.
+		/// </summary>
+		public static Form CreatePostDownloadActionsForm(DownloadWizardData data, SharedLocalBLL.Downloading.QueuedTaskInfo revisionInfo)
+		{
+			var wizardModel = new DownloadPostActionsFormModel(data, revisionInfo);
+			var window = new WindowHost( wizardModel );
+			window.Text = "Download";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 550);
+			return window;
+		}
+
 		public static Form CreatePostRestoreActionsForm(RestoreWizardData data, SharedLocalBLL.Downloading.QueuedTaskInfo revisionInfo)
 		{
 			var wizardModel = new RestorePostActionsFormModel(data, revisionInfo);
@@ -195,6 +232,32 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = false;
 			window.MinimumSize = new System.Drawing.Size(500, 560);
+			return window;
+		}
+
+		/// <summary>
+		/// Verify window is the only one that is non-modal, shows in the taskbar and can be
+		/// minimized, so it can stay open beside the main window.
+		/// </summary>
+		public static Form CreateVerifyAfterDownloadForm(VerifyAfterDownloadData data)
+		{
+			// Returns null when the embedded icon resource is absent; the window then gets no icon
+			// instead of throwing.
+			var icoStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("TalreRix.GuiTool.Images.verify_wizard.ico");
+
+			var wizardModel = new VerifyAfterDownloadModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Verify Integrity";
+			window.ColorSchema = WizardColorSchema.WhiteWithNavyHeader;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.DialogMode = false;
+			window.ShowInTaskbar = true;
+			window.ShowIcon = true;
+			window.Icon = icoStream == null ? null : new System.Drawing.Icon(icoStream);
+			window.MaximizeBox = false;
+			window.MinimizeBox = true;
+			window.Size = new System.Drawing.Size(550, 300);
 			return window;
 		}
 

@@ -9,5 +9,10 @@ namespace TalreRix.SharedLocalBLL.DAL
 	public class UmsSqlServerInfo
 	{
 		public string Name;
+
+		/// <summary>
+		/// Download (issue 15): its databases with uploaded revisions.
+		/// </summary>
+		public CloudDatabaseInfo[] Databases;
 	}
 }

@@ -85,6 +85,9 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				var restoreTask = task as RestoreDbTask;
 				if (restoreTask != null)
 					return _Env.ExecuteRestoreTask(restoreTask, errorManager);
+				var downloadTask = task as DownloadTask;
+				if (downloadTask != null)
+					return ExecuteDownloadTask(downloadTask, errorManager);
 				var validateTask = task as ValidateIntegrityTask;
 				if (validateTask != null)
 				{
@@ -110,6 +113,28 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				errorManager.AddError(ex);
 				return new TaskExecutionResult(UniversalTaskStatus.Failed, ExceptionProcessing.GetFriendlyMessage(ex).Message);
 			}
+		}
+
+		/// <summary>
+		/// Download (issue 15): the backup comes from its FTP location or the cloud storage; the
+		/// downloader stops when the task is paused or canceled.
+		/// </summary>
+		private TaskExecutionResult ExecuteDownloadTask(DownloadTask task, IErrorManager errorManager)
+		{
+			BaseDownloader downloader;
+			if (task.LocationType == DAL.UploadStorageType.Ftp)
+			{
+				if (!_Env.SupportFtpDownload)
+					return new TaskExecutionResult(UniversalTaskStatus.Failed, "Only an agent downloads from an FTP server.");
+				downloader = _Env.GetFtpDownloader(errorManager, null);
+			}
+			else
+				downloader = _Env.GetCloudDownloader(task);
+			return downloader.Download(task, _Queue as IProgressSaver, () =>
+			{
+				var queued = _Queue.GetTaskById(task.Id);
+				return queued != null ? queued.Status : UniversalTaskStatus.Finished_Canceled;
+			});
 		}
 
 		/// <summary>
@@ -157,9 +182,17 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				_Queue.DeleteTask(setTask.Id);
 		}
 
+		/// <summary>
+		/// Each download with the post action of its set that runs now.
+		/// </summary>
 		public QueuedTaskInfo[] GetDownloadRevisionStates()
 		{
-			return _Queue.GetAllTasksOfType(UniversalTaskType.DownloadBackup).ToArray();
+			var downloads = _Queue.GetAllTasksOfType(UniversalTaskType.DownloadBackup);
+			foreach (var download in downloads)
+				foreach (var task in _Queue.GetAllTasksInSet(download.RootTaskId))
+					if (task.Id != download.TaskId && task.Status == UniversalTaskStatus.Current)
+						download.ActiveItem = QueuedTaskInfo.CreateForTask(task);
+			return downloads.ToArray();
 		}
 
 		public QueuedTaskInfo[] GetRestoreRevisionStates()
