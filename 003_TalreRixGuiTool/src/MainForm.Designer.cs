@@ -32,6 +32,13 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRefresh;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerEdit;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerDelete;
+        private System.Windows.Forms.ContextMenuStrip menuTreeDb;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbDeleteFromHistory;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
+        private System.Windows.Forms.ToolStripMenuItem menuFileRestore;
+        private System.Windows.Forms.ToolStripMenuItem menuFileRestoreManager;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeServerRestore;
+        private System.Windows.Forms.ToolStripMenuItem menuTreeDbRestore;
         public TalreRix.GuiTool.UserControls.MainArea MA;
 
         protected override void Dispose(bool disposing)
@@ -49,6 +56,10 @@ namespace TalreRix.GuiTool
             this.menuFile = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRegister = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileRestore = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileRestoreManager = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeServerRestore = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuView = new System.Windows.Forms.ToolStripMenuItem();
             this.menuRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAgent = new System.Windows.Forms.ToolStripMenuItem();
@@ -73,6 +84,9 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRefresh = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerEdit = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerDelete = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDb = new System.Windows.Forms.ContextMenuStrip();
+            this.menuTreeDbDeleteFromHistory = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuTreeDbMakeActive = new System.Windows.Forms.ToolStripMenuItem();
             this.MA = new TalreRix.GuiTool.UserControls.MainArea();
             this.menuMain.SuspendLayout();
             this.toolMain.SuspendLayout();
@@ -95,6 +109,8 @@ namespace TalreRix.GuiTool
             // 
             this.menuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuFileRegister,
+            this.menuFileRestore,
+            this.menuFileRestoreManager,
             this.menuFileExit});
             this.menuFile.Name = "menuFile";
             this.menuFile.Text = "&File";
@@ -104,6 +120,18 @@ namespace TalreRix.GuiTool
             this.menuFileRegister.Name = "menuFileRegister";
             this.menuFileRegister.Text = "&Register SQL Server...";
             this.menuFileRegister.Click += new System.EventHandler(this.menuFileRegister_Click);
+            // 
+            // menuFileRestore (restore job)
+            // 
+            this.menuFileRestore.Name = "menuFileRestore";
+            this.menuFileRestore.Text = "Restore Database";
+            this.menuFileRestore.Click += new System.EventHandler(this.menuFileRestore_Click);
+            // 
+            // menuFileRestoreManager
+            // 
+            this.menuFileRestoreManager.Name = "menuFileRestoreManager";
+            this.menuFileRestoreManager.Text = "Restore Manager";
+            this.menuFileRestoreManager.Click += new System.EventHandler(this.menuFileRestoreManager_Click);
             // 
             // menuFileExit
             // 
@@ -240,7 +268,8 @@ namespace TalreRix.GuiTool
             this.menuTreeServerRefresh,
             this.menuTreeServerEdit,
             this.menuTreeServerDelete,
-            this.menuTreeServerReactivate});
+            this.menuTreeServerReactivate,
+            this.menuTreeServerRestore});
             this.menuTreeServer.Name = "menuTreeServer";
             this.menuTreeServer.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeServer_ItemClicked);
             // 
@@ -279,6 +308,39 @@ namespace TalreRix.GuiTool
             this.menuTreeServerReactivate.Name = "menuTreeServerReactivate";
             this.menuTreeServerReactivate.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Reactivate;
             this.menuTreeServerReactivate.Text = "Re&activate...";
+            // 
+            // menuTreeServerRestore
+            // 
+            this.menuTreeServerRestore.Name = "menuTreeServerRestore";
+            this.menuTreeServerRestore.Tag = TalreRix.GuiTool.UserControls.DashboardTreeServerAction.Restore;
+            this.menuTreeServerRestore.Text = "Re&store...";
+            // 
+            // menuTreeDb
+            // 
+            this.menuTreeDb.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuTreeDbDeleteFromHistory,
+            this.menuTreeDbMakeActive,
+            this.menuTreeDbRestore});
+            this.menuTreeDb.Name = "menuTreeDb";
+            this.menuTreeDb.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuTreeDb_ItemClicked);
+            // 
+            // menuTreeDbDeleteFromHistory
+            // 
+            this.menuTreeDbDeleteFromHistory.Name = "menuTreeDbDeleteFromHistory";
+            this.menuTreeDbDeleteFromHistory.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.DeleteFromHistory;
+            this.menuTreeDbDeleteFromHistory.Text = "&Delete from History";
+            // 
+            // menuTreeDbMakeActive
+            // 
+            this.menuTreeDbMakeActive.Name = "menuTreeDbMakeActive";
+            this.menuTreeDbMakeActive.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.MakeActive;
+            this.menuTreeDbMakeActive.Text = "&Make Active";
+            // 
+            // menuTreeDbRestore
+            // 
+            this.menuTreeDbRestore.Name = "menuTreeDbRestore";
+            this.menuTreeDbRestore.Tag = TalreRix.GuiTool.UserControls.DashboardTreeDbAction.Restore;
+            this.menuTreeDbRestore.Text = "Re&store...";
             // 
             // MA
             // 

@@ -17,6 +17,7 @@ using TalreRix.GuiTool.Wizards.Activation;
 using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.UpgradeToAzure;
+using TalreRix.GuiTool.Wizards.Restore;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Features;
@@ -54,6 +55,29 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionRestoreHistory.ParamsChanged += (s, e) => WithSelection(_AsyncUpdater.RetrieveRestoreHistory);
             MA.Dashboard.sectionLastErrors.DismissWasClicked += sectionLastErrors_DismissWasClicked;
             MA.Dashboard.sectionRestoreHistory.DetailsRequested += sectionRestoreHistory_DetailsRequested;
+            MA.Dashboard.sectionBackupHistory.buttonDetails.Click += sectionBackupHistory_DetailsClick;
+            MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
+            MA.Dashboard.sectionBackupHistory.buttonRestore.Click += sectionBackupHistory_RestoreClick;
+        }
+
+        /// <summary>
+        /// upload: the agent gives up the revision's uploads not done yet; the history is fetched again.
+        /// </summary>
+        private void sectionBackupHistory_SkipUploadRequested(object sender, Args<LocalRevisionInfo> e)
+        {
+            var executor = _Model.SelectedObj == null ? null : _Model.SelectedObj.GetExecutor();
+            if (executor == null || MsgBox.ShowYesNo(this, "Are you sure you want to skip the upload of this backup?", 1) != DialogResult.Yes)
+                return;
+            ThreadWorker.CreateBackgroundThread(() =>
+            {
+                var result = executor.SkipRevisionUpload(e.Value.Guid);
+                ThreadGuiWorker.Invoke(this, () =>
+                {
+                    if (!string.IsNullOrEmpty(result.Error))
+                        MsgBox.ShowError(this, result.Error);
+                    WithSelection(_AsyncUpdater.RetrieveBackupHistory);
+                });
+            }).Start();
         }
 
         /// <summary>
@@ -98,6 +122,44 @@ namespace TalreRix.GuiTool
             var data = new RevRestoringLogData(executor, e.Value.TaskId, e.Value.Filename, e.Value.Guid);
             using (var dialog = new TabbedDialogHost(new RevRestoringDetailsModel(data)))
                 dialog.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The backed-up revision's details: its summary and its backup file's revisions.
+        /// </summary>
+        /// <summary>
+        /// restore: the backup history's selected revision, restored over its database by default.
+        /// </summary>
+        private void sectionBackupHistory_RestoreClick(object sender, EventArgs e)
+        {
+            var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;
+            var server = _Model.SelectedObj == null ? null : _Model.SelectedObj.Instance;
+            if (revision == null || server == null) return;
+            Env.RunRestoreWizard(new RestoreWizardData(Env, server, revision.Database, new RestoringRevisionInfo(revision)));
+        }
+
+        private void menuFileRestore_Click(object sender, EventArgs e)
+        {
+            var selected = Env.GetSelectedObject();
+            Env.RunRestoreWizard(new RestoreWizardData(Env, selected.Instance, selected.Db != null ? selected.Db.Name : string.Empty, null));
+        }
+
+        private void menuFileRestoreManager_Click(object sender, EventArgs e)
+        {
+            Env.ShowRestoreManager();
+        }
+
+        private void sectionBackupHistory_DetailsClick(object sender, EventArgs e)
+        {
+            var revision = MA.Dashboard.sectionBackupHistory.SelectedRevision;
+            var executor = _Model.SelectedObj == null ? null : _Model.SelectedObj.GetExecutor();
+            if (revision == null || executor == null) return;
+            var data = new RevRestoringLogData(executor, 0, revision.FileName, revision.Guid);
+            using (var dialog = new TabbedDialogHost(new RevBackupDetailsModel(data)))
+            {
+                dialog.Text = "Backup Details";
+                dialog.ShowDialog(this);
+            }
         }
 
         /// <summary>
@@ -228,6 +290,11 @@ namespace TalreRix.GuiTool
         /// </summary>
         private void treeInstances_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
+            if (e.Button == MouseButtons.Right && e.Node.Tag is DatabaseItem)
+            {
+                ShowDatabaseMenu(e.Node, e.Location);
+                return;
+            }
             var server = e.Node.Tag as SqlServerItem;
             if (e.Button != MouseButtons.Right || server == null) return;
             MA.instancesControl.treeInstances.SelectedNode = e.Node;
@@ -236,6 +303,7 @@ namespace TalreRix.GuiTool
             menuTreeServerStop.Enabled = local && (server.Agent.Status == AgentStatus.Active || server.Agent.Status == AgentStatus.NotActivated);
             menuTreeServerEdit.Enabled = server.CanExecuteQueries();
             menuTreeServerReactivate.Enabled = server.CanExecuteQueries();
+            menuTreeServerRestore.Enabled = server.CanExecuteQueries();
             menuTreeServer.Show(MA.instancesControl.treeInstances, e.Location);
         }
 
@@ -265,7 +333,54 @@ namespace TalreRix.GuiTool
                 case DashboardTreeServerAction.Reactivate:
                     Activate(((SqlServerItem)node.Tag).Agent);
                     break;
+                case DashboardTreeServerAction.Restore:
+                    Env.RunRestoreWizard(new RestoreWizardData(Env, (SqlServerItem)node.Tag, string.Empty, null));
+                    break;
             }
+        }
+
+        /// <summary>
+        /// A database the agent has history of and the server no longer lists can be forgotten or
+        /// created anew.
+        /// </summary>
+        private void ShowDatabaseMenu(TreeNode node, System.Drawing.Point location)
+        {
+            var database = (DatabaseItem)node.Tag;
+            var server = node.Parent.Tag as SqlServerItem;
+            MA.instancesControl.treeInstances.SelectedNode = node;
+            bool canQuery = server != null && server.CanExecuteQueries();
+            menuTreeDbDeleteFromHistory.Enabled = menuTreeDbMakeActive.Enabled = canQuery && database.IsNotExists;
+            menuTreeDbRestore.Enabled = canQuery;
+            menuTreeDb.Show(MA.instancesControl.treeInstances, location);
+        }
+
+        private void menuTreeDb_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            TreeNode node = MA.instancesControl.treeInstances.SelectedNode;
+            var database = node == null ? null : node.Tag as DatabaseItem;
+            if (database == null) return;
+            var server = (SqlServerItem)node.Parent.Tag;
+            var executor = server.Agent.QueryExecutor;
+            ServiceQueryResult result;
+            switch (e.ClickedItem.Tag is DashboardTreeDbAction ? (DashboardTreeDbAction)e.ClickedItem.Tag : DashboardTreeDbAction.Unknown)
+            {
+                case DashboardTreeDbAction.DeleteFromHistory:
+                    menuTreeDb.Hide();
+                    if (MsgBox.ShowYesNo(this, string.Format("Delete the backup history of database {0}?", database.Name)) != DialogResult.Yes) return;
+                    result = executor.DeleteFromHistory(server.SqlServerInfo.Name, database.Name);
+                    break;
+                case DashboardTreeDbAction.MakeActive:
+                    result = executor.MakeActive(server.SqlServerInfo.Name, database.Name);
+                    break;
+                case DashboardTreeDbAction.Restore:
+                    Env.RunRestoreWizard(new RestoreWizardData(Env, server, database.Name, null));
+                    return;
+                default:
+                    return;
+            }
+            if (!string.IsNullOrEmpty(result.Error))
+                MsgBox.ShowError(this, result.Error);
+            Env.RetrieveDatabases(node.Parent, database.Name);
         }
 
         /// <summary>

@@ -6,7 +6,8 @@
 //  - the published setup archives themselves (GET /updates/<version>.zip);
 //  - the error-report service (POST /ErrorReportService.asmx): each report, form or XML, is kept
 //    as a file in <data>/reports;
-//  - the user-management service's account operations (AccountService.cs).
+//  - the user-management service's account operations (AccountService.cs);
+//  - the cloud storage of revisions (/storage/..., RevisionStorage).
 // Anything else is answered 404.
 using System;
 using System.IO;
@@ -37,6 +38,7 @@ namespace CloudStandIn
 			var accounts = new AccountService(options.DataFolder);
 			string reports = Path.Combine(options.DataFolder, "reports");
 			Directory.CreateDirectory(reports);
+			var storage = new RevisionStorage(options.DataFolder);
 
 			var listener = new HttpListener();
 			string baseUrl = string.Format("http://{0}:{1}/", options.Host, options.Port);
@@ -48,17 +50,22 @@ namespace CloudStandIn
 			while (true)
 			{
 				HttpListenerContext context = listener.GetContext();
-				new Thread(() => Serve(context, baseUrl, versions, updates, accounts, reports)) { IsBackground = true }.Start();
+				new Thread(() => Serve(context, baseUrl, versions, updates, accounts, reports, storage)) { IsBackground = true }.Start();
 			}
 		}
 
-		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, AccountService accounts, string reports)
+		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, AccountService accounts, string reports, RevisionStorage storage)
 		{
 			HttpListenerRequest request = context.Request;
 			HttpListenerResponse response = context.Response;
 			try
 			{
 				string path = request.Url.AbsolutePath;
+				if (RevisionStorage.Answers(request))
+				{
+					storage.Serve(request, response);
+					return;
+				}
 				string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
 				if (request.HttpMethod == "POST" && path.Equals("/AuthenticationService.asmx", StringComparison.OrdinalIgnoreCase))
 				{

@@ -76,8 +76,19 @@ namespace SqlServerStandIn
 			return StoreDatabase(name, recoveryModel, "ONLINE", data, log);
 		}
 
+		/// <summary>Where a new database's data file goes: the data folder, under its name.</summary>
+		public string DefaultDataFile(string name)
+		{
+			return Path.Combine(DataFolder, name + ".mdf");
+		}
+
+		public string DefaultLogFile(string name)
+		{
+			return Path.Combine(DataFolder, name + "_log.ldf");
+		}
+
 		/// <summary>Writes a database's files and puts it into the catalogue, replacing one of that name.</summary>
-		public DatabaseEntry StoreDatabase(string name, string recoveryModel, string state, byte[] data, byte[] log)
+		public DatabaseEntry StoreDatabase(string name, string recoveryModel, string state, byte[] data, byte[] log, string dataFile = null, string logFile = null)
 		{
 			var entry = FindDatabase(name);
 			if (entry == null)
@@ -85,11 +96,13 @@ namespace SqlServerStandIn
 				entry = new DatabaseEntry
 				{
 					Name = name,
-					DataFile = Path.Combine(DataFolder, name + ".mdf"),
-					LogFile = Path.Combine(DataFolder, name + "_log.ldf")
+					DataFile = DefaultDataFile(name),
+					LogFile = DefaultLogFile(name)
 				};
 				Databases.Add(entry);
 			}
+			if (!string.IsNullOrEmpty(dataFile)) entry.DataFile = dataFile;
+			if (!string.IsNullOrEmpty(logFile)) entry.LogFile = logFile;
 			File.WriteAllBytes(entry.DataFile, data);
 			File.WriteAllBytes(entry.LogFile, log);
 			entry.RecoveryModel = recoveryModel;

@@ -1,7 +1,11 @@
 using System;
-using System.Net;
-using System.Net.Mail;
+using System.Collections.Generic;
+using System.IO;
 using TalreRix.AgentBLL.DAL;
+using TalreRix.AgentBLL.Scheduling;
+using TalreRix.AgentBLL.Services.Notifications.Email;
+using System.Linq;
+using TalreRix.AgentBLL.Uploading;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL;
@@ -11,6 +15,10 @@ using TalreRix.SharedLocalBLL.Azure.SpeedTest;
 using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.Notifications;
 using TalreRix.SharedLocalBLL.Utils;
+using TalreRix.SharedLocalBLL.Downloading;
+using TalreRix.SharedLocalBLL.Restoring;
+using TalreRix.SharedLocalBLL.Verification;
+using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL.Ums.UmsLight;
 using TalreRix.SharedLocalBLL.UmsLight;
 using CloudBLL.BLL;
@@ -99,12 +107,110 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent keeps no backup schedules yet, so a server has none; the registration asks
-		/// before the server is registered.
+		/// The registration asks before the server is registered: an unknown server has none.
 		/// </summary>
 		public ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName)
 		{
-			return Execute(r => r.Value = new ScheduleGroup[0], new ServiceQueryResult<ScheduleGroup[]>());
+			return Execute(r =>
+			{
+				var server = SettingsStorage.Inst.SqlServers.Find(sqlServerName);
+				var groups = server == null ? new List<ScheduleGroup>() : SettingsStorage.Inst.Schedules.GetForSqlServer(server.Id);
+				groups.ForEach(HidePasswords);
+				r.Value = groups.ToArray();
+			}, new ServiceQueryResult<ScheduleGroup[]>());
+		}
+
+		// Schedule backups (issue 13)
+
+		public ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords)
+		{
+			return Execute(r =>
+			{
+				r.Value = SettingsStorage.Inst.Schedules.Get(scheduleGroupId);
+				if (!withPasswords)
+					HidePasswords(r.Value);
+			}, new ServiceQueryResult<ScheduleGroup>());
+		}
+
+		public ServiceQueryResult<int> SaveSchedule(ScheduleGroup group)
+		{
+			return Execute(r =>
+			{
+				ScheduleTimeRule.SetNextRuns(group, DateTime.UtcNow);
+				r.Value = SettingsStorage.Inst.Schedules.Save(RequireRegistered(group.SqlServerName), group);
+				GuiSessionStates.Raise(EGuiState.ScheduledTasks | EGuiState.Tree);
+			}, new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult EnableSchedule(int scheduleGroupId, bool enabled)
+		{
+			return Execute(r =>
+			{
+				var group = SettingsStorage.Inst.Schedules.Get(scheduleGroupId);
+				group.Enabled = enabled;
+				ScheduleTimeRule.SetNextRuns(group, DateTime.UtcNow);
+				SettingsStorage.Inst.Schedules.Save(RequireRegistered(group.SqlServerName), group);
+				GuiSessionStates.Raise(EGuiState.ScheduledTasks);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteSchedule(int scheduleGroupId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Schedules.Delete(scheduleGroupId);
+				GuiSessionStates.Raise(EGuiState.ScheduledTasks | EGuiState.Tree);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// Drives that are not ready are left out.
+		/// </summary>
+		public ServiceQueryResult<TransDriveInfo[]> GetDrives()
+		{
+			return Execute(r => r.Value = Array.ConvertAll(Array.FindAll(DriveInfo.GetDrives(), d => d.IsReady),
+				d => new TransDriveInfo { Name = d.Name, Type = d.DriveType }), new ServiceQueryResult<TransDriveInfo[]>());
+		}
+
+		public ServiceQueryResult<TransFolderContent> GetFolderContent(string path, TransFileSystemItemType mask, string filter, bool showHidden)
+		{
+			return Execute(r =>
+			{
+				var folder = new DirectoryInfo(AgentPath.Normalize(path));
+				var items = new List<TransFileSystemItem>();
+				string pattern = string.IsNullOrEmpty(filter) ? "*" : filter;
+				if ((mask & TransFileSystemItemType.Folder) != 0)
+					foreach (var dir in folder.GetDirectories(pattern))
+						if (showHidden || (dir.Attributes & FileAttributes.Hidden) == 0)
+							items.Add(new TransFileSystemItem { Name = dir.Name, Type = TransFileSystemItemType.Folder });
+				if ((mask & TransFileSystemItemType.File) != 0)
+					foreach (var file in folder.GetFiles(pattern))
+						if (showHidden || (file.Attributes & FileAttributes.Hidden) == 0)
+							items.Add(new TransFileSystemItem { Name = file.Name, Type = TransFileSystemItemType.File });
+				r.Value = new TransFolderContent { Items = items.ToArray() };
+			}, new ServiceQueryResult<TransFolderContent>());
+		}
+
+		public ServiceQueryResult<string> GetServiceUserName()
+		{
+			return GetAgentServiceUserName(null);
+		}
+
+		public ServiceQueryResult<bool> IsPathExists(string path, bool isFile)
+		{
+			return Execute(r => r.Value = isFile ? File.Exists(AgentPath.Normalize(path)) : Directory.Exists(AgentPath.Normalize(path)),
+				new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult CreateFolder(string path)
+		{
+			return Execute(r => Directory.CreateDirectory(AgentPath.Normalize(path)), new ServiceQueryResult());
+		}
+
+		private static void HidePasswords(ScheduleGroup group)
+		{
+			foreach (var schedule in group.Schedules)
+				schedule.BackupPwd = schedule.Passphrase = string.Empty;
 		}
 
 		/// <summary>
@@ -128,14 +234,14 @@ namespace TalreRix.AgentBLL.Connectivity
 		}
 
 		/// <summary>
-		/// The agent keeps no restore records yet, so the list of a registered server is empty.
+		/// The databases the agent has backed up (the restore records are not kept yet).
 		/// </summary>
 		public ServiceQueryResult<DatabaseItemInfo[]> GetDatabasesForSqlServer(int sqlServerId)
 		{
 			return Execute(r =>
 			{
 				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
-				r.Value = new DatabaseItemInfo[0];
+				r.Value = SettingsStorage.Inst.RevRegistrator.GetDatabases(sqlServerId).Select(x => new DatabaseItemInfo { Name = x }).ToArray();
 			}, new ServiceQueryResult<DatabaseItemInfo[]>());
 		}
 
@@ -211,8 +317,144 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r =>
 			{
 				SettingsStorage.Inst.Restores.TryAgain(taskId, revisionGuid);
+				var queued = ServiceCore.Instance.TaskQueueStorage.GetTaskById(taskId) as RestoreDbTask;
+				if (queued != null && queued.RevisionGuid == revisionGuid)
+					ServiceCore.Instance.TaskQueue.ChangeDownloadStatus(taskId, UniversalTaskStatus.New);
 				GuiSessionStates.Raise(EGuiState.RestoreHistory);
 			}, new ServiceQueryResult());
+		}
+
+		// Restore (issue 14): the agent's download/restore queue and the restore wizard's checks.
+
+		public ServiceQueryResult<int> QueueTasks(string xmlTasks)
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.AddTasks(xmlTasks), new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult<QueuedTaskInfo[]> GetRestoreRevisionStates()
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetRestoreRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
+		}
+
+		public ServiceQueryResult ChangeDownloadStatus(int taskId, UniversalTaskStatus status)
+		{
+			return Execute(r => ServiceCore.Instance.TaskQueue.ChangeDownloadStatus(taskId, status), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteDownloadFromList(int taskId)
+		{
+			return Execute(r => ServiceCore.Instance.TaskQueue.DeleteTask(taskId), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<string> GetAllActions(int taskId)
+		{
+			return Execute(r =>
+			{
+				var task = ServiceCore.Instance.TaskQueueStorage.GetTaskById(taskId);
+				if (task == null)
+					throw new KnownException(string.Format("Task with Id={0} was not found", taskId));
+				var worker = new XmlTaskWorker(null);
+				var tasks = worker.ReadTasks(task.PostActions);
+				tasks.Insert(0, task);
+				r.Value = worker.ToXml(tasks, false);
+			}, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult ModifyPostAction(int taskId, string xmlActions)
+		{
+			return Execute(r => ServiceCore.Instance.TaskQueueStorage.ModifyPostActions(taskId, xmlActions), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<BackupFileInfo[]> GetDataFilesForRevision(ConfigurationRestore config)
+		{
+			return Execute(r =>
+			{
+				var files = new RestoreStarter().GetDataFilesForRevision(config);
+				r.Value = files.Value;
+				r.Error = files.Error;
+				r.FailReason = files.FailReason;
+			}, new ServiceQueryResult<BackupFileInfo[]>());
+		}
+
+		public ServiceQueryResult<string> CanRestoreWithOptions(ConnectionSettings connectionSettings, RestoringSettings restoringSettings)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().CanRestoreWithOptions(connectionSettings, restoringSettings).Value, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().GetDbPropertiesForRestoring(connectionSettings).Value, new ServiceQueryResult<LiveDbProperties>());
+		}
+
+		public ServiceQueryResult<QueuedTaskInfo[]> GetDownloadRevisionStates()
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
+		}
+
+		public ServiceQueryResult<TransEmailSettings> GetEmailSettings()
+		{
+			return Execute(r =>
+			{
+				var settings = GetNotificationSettings();
+				r.Error = settings.Error;
+				r.Value = settings.Value != null ? settings.Value.EmailSettings : null;
+			}, new ServiceQueryResult<TransEmailSettings>());
+		}
+
+		public ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder)
+		{
+			return Execute(r => r.Value = new DownloadRestoreWizardHelper().CanSaveDownloadedFilesToFolder(folder).Value, new ServiceQueryResult<string>());
+		}
+
+		public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
+		{
+			return Execute(r => new InlineVerificationExecutor(ServiceCore.Instance.CoreErrorManager).CheckAllRevisions(filename, passphrase), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The revisions uploaded to a cloud or FTP location are browsed with the download job;
+		/// until then these calls answer that they can't.
+		/// </summary>
+		private static readonly string NoUploadBrowsing = "The agent does not browse the revisions uploaded to the cloud or FTP storages.";
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsSqlServerInfo[]>());
+		}
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsSqlServerInfo[]>());
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<CloudRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<CloudRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult<BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<BackupFileInfo[]>());
+		}
+
+		public ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]>());
 		}
 
 		public ServiceQueryResult<RestoringLogInfo[]> GetRestoringLogs(int targetDatabaseId, Guid revisionId)
@@ -231,9 +473,100 @@ namespace TalreRix.AgentBLL.Connectivity
 				new ServiceQueryResult<RevViewDetailsInfo>());
 		}
 
+		// Backup now (issue 11).
+
+		public ServiceQueryResult RunBackup(RunBackupSettings settings)
+		{
+			return Execute(r => new BackupWorker(SettingsStorage.Inst).Run(settings), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.RevRegistrator.DeleteDatabase(RequireRegistered(sqlServerName), databaseName);
+				GuiSessionStates.Raise(EGuiState.Tree | EGuiState.History | EGuiState.Errors);
+			}, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The server lists the database again: it is created anew, empty, for its backups to be
+		/// restored into.
+		/// </summary>
+		public ServiceQueryResult MakeActive(string sqlServerName, string databaseName)
+		{
+			return Execute(r =>
+			{
+				using (var adapter = new SqlAdapter(SettingsStorage.Inst.SqlServers.Get(RequireRegistered(sqlServerName))))
+				{
+					adapter.Open();
+					adapter.CreateDatabase(databaseName);
+				}
+				GuiSessionStates.Raise(EGuiState.Tree);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult<VerifyAfterDownloadRevInfo> GetRevFileInfo(string fileName, Guid revisionId)
+		{
+			return Execute(r =>
+			{
+				if (string.IsNullOrEmpty(fileName) && revisionId != Guid.Empty)
+				{
+					var revision = SettingsStorage.Inst.RevRegistrator.Get(revisionId);
+					fileName = revision != null ? revision.FileName : fileName;
+				}
+				r.Value = new VerifyAfterDownloadRevInfo { RevInfo = StorageFile.ReadInfo(fileName) };
+			}, new ServiceQueryResult<VerifyAfterDownloadRevInfo>());
+		}
+
 		public ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations()
 		{
 			return Execute(r => r.Value = SettingsStorage.Inst.UploadLocations.GetAll(), new ServiceQueryResult<UploadLocationInfo[]>());
+		}
+
+		// upload: the upload locations, and the revisions' uploads
+
+		public ServiceQueryResult SaveUploadLocation(UploadLocationInfo info)
+		{
+			return Execute(r => SettingsStorage.Inst.UploadLocations.Save(info), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult RemoveUploadLocation(int locationId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.UploadLocations.Remove(locationId);
+				SettingsStorage.Inst.Uploads.SkipForLocation(locationId);
+				GuiSessionStates.Raise(EGuiState.History);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult TestUploadLocation(UploadLocationInfo info)
+		{
+			return Execute(r => RevisionUploader.Create(info).Test(), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The web storage keeps no passphrase or compression of the revisions it holds, so any
+		/// database's backups can go there once the agent may upload to it.
+		/// </summary>
+		public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
+		{
+			return Execute(r =>
+			{
+				RequireRegistered(sqlServerName);
+				new CloudUploader(SettingsStorage.Inst.Configuration).Test();
+				r.Value = true;
+			}, new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult SkipRevisionUpload(Guid revisionId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorage.Inst.Uploads.Skip(revisionId);
+				GuiSessionStates.Raise(EGuiState.History);
+			}, new ServiceQueryResult());
 		}
 
 		/// <summary>
@@ -290,25 +623,8 @@ namespace TalreRix.AgentBLL.Connectivity
 		/// </summary>
 		public ServiceQueryResult SendTestMessage(TransEmailSettings settings, string emails)
 		{
-			return Execute(r =>
-			{
-				if (settings.DeliveryMode != (int)NotificationDeliveryMode.SmtpServer || string.IsNullOrEmpty(settings.SmtpSettings))
-					throw new KnownException("The SQL Cloud Backup notification service cannot be reached.");
-				var smtp = SmtpServerSettings.LoadFromXml(settings.SmtpSettings);
-				using (var message = new MailMessage())
-				using (var client = new SmtpClient(smtp.Host, smtp.Port > 0 ? smtp.Port : 25))
-				{
-					message.From = new MailAddress(smtp.FromEmail, smtp.DisplayName);
-					foreach (string email in emails.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-						message.To.Add(email.Trim());
-					message.Subject = "SQL Cloud Backup test message";
-					message.Body = string.Format("This is a test message from the SQL Cloud Backup agent on {0}.", Environment.MachineName);
-					client.EnableSsl = smtp.UseSsl;
-					if (smtp.AuthenticationRequired)
-						client.Credentials = new NetworkCredential(smtp.Login, smtp.Password);
-					client.Send(message);
-				}
-			}, new ServiceQueryResult());
+			return Execute(r => new SmtpClient(settings).Send(SmtpClient.SplitEmails(emails), "SQL Cloud Backup test message",
+				string.Format("This is a test message from the SQL Cloud Backup agent on {0}.", Environment.MachineName)), new ServiceQueryResult());
 		}
 
 		public ServiceQueryResult<long> GetTimeZoneOffset()

@@ -17,6 +17,11 @@ namespace TalreRix.SharedLocalBLL.Features
 		private readonly HashSet<QuotaCanDo> _Allowed;
 
 		/// <summary>
+		/// The plan's limits by QuotaLimit: value and measure; a limit not known is 0 (none).
+		/// </summary>
+		private readonly Dictionary<QuotaLimit, KeyValuePair<long, CloudBLL.BLL.QuotaSizeType>> _Limits = new Dictionary<QuotaLimit, KeyValuePair<long, CloudBLL.BLL.QuotaSizeType>>();
+
+		/// <summary>
 		/// The account's state, as the agent's handshake gives it.
 		/// </summary>
 		public readonly AccountStateInfo Info = new AccountStateInfo();
@@ -61,14 +66,23 @@ namespace TalreRix.SharedLocalBLL.Features
 
 		/// <summary>
 		/// The current plan's limit; 0 without a plan. The account's state keeps one limit, the
-		/// cloud storage (the plan's DiskUsage quota).
+		/// cloud storage (the plan's DiskUsage quota); the others are 0 until a plan gives them.
 		/// </summary>
 		public long GetQuotaValue(QuotaLimit limit)
 		{
-			if (Info.CurrentPlan == null)
+			KeyValuePair<long, CloudBLL.BLL.QuotaSizeType> value;
+			if (_Limits.TryGetValue(limit, out value))
+				return value.Key;
+			if (limit != QuotaLimit.CloudStorage || Info.CurrentPlan == null)
 				return 0;
 			var quota = Info.CurrentPlan.Quotas.FirstOrDefault(x => x.QuotaCode == QuotaCode.DiskUsage);
 			return quota == null ? 0 : quota.QuotaSize;
+		}
+
+		public CloudBLL.BLL.QuotaSizeType GetQuotaMeasure(QuotaLimit limit)
+		{
+			KeyValuePair<long, CloudBLL.BLL.QuotaSizeType> value;
+			return _Limits.TryGetValue(limit, out value) ? value.Value : CloudBLL.BLL.QuotaSizeType.Unknown;
 		}
 	}
 }
