@@ -374,7 +374,7 @@ namespace TalreRix.Agent
 
 			// Upgrade Scheduled Restore Settings
 			var settingsFile3 = SettingsStorageSR.GetDefaultFileName();
-			var r3 = TryUpgradeLocalStorage(settingsFile3, 5,
+			var r3 = TryUpgradeLocalStorage(settingsFile3, SettingsStorageSR.CurrentVersion,
 				new SrUpgradeStorage());
 			var error3 = r3.Item1;
 

@@ -48,6 +48,8 @@ namespace TalreRix.AgentBLL
 			TaskQueue = new TaskQueueManager(TaskQueueStorage, new Restoring.AgentTaskManagerEnv(errorManager));
 			// upload: the revisions queued for upload go to their locations
 			_Workers.Add(UploadWorker.CreateThread());
+			// scheduled restore: each task's new revisions are queued for restore at its times
+			_Workers.Add(Restoring.ScheduledRestoreWorker.CreateThread());
 			Instance = this;
 		}
 

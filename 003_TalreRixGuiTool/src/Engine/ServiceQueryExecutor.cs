@@ -163,6 +163,28 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetScheduledRestoreTasks(sqlServerName);
         }
 
+        // Scheduled restore (issue 16)
+
+        public ServiceQueryResult<int> SaveScheduledRestoreTask(ScheduledRestoreTask task)
+        {
+            return _Remote.SaveScheduledRestoreTask(task);
+        }
+
+        public ServiceQueryResult DeleteScheduledRestoreTask(int taskId)
+        {
+            return _Remote.DeleteScheduledRestoreTask(taskId);
+        }
+
+        public ServiceQueryResult RunScheduledRestoreTask(int taskId)
+        {
+            return _Remote.RunScheduledRestoreTask(taskId);
+        }
+
+        public ServiceQueryResult ValidateDbPassphrases(int[] databaseIds, string passphraseHash)
+        {
+            return _Remote.ValidateDbPassphrases(databaseIds, passphraseHash);
+        }
+
         public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)
         {
             return _Remote.GetRestoreHistory(sqlServerName, databaseName, range, backupTypes, onlyFailed);

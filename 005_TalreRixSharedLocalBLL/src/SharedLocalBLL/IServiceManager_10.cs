@@ -100,6 +100,26 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName);
 
+		// Scheduled restore (issue 16)
+
+		/// <summary>
+		/// Keeps a new task (Id 0) or replaces the one with its Id; Value is the task's id.
+		/// </summary>
+		ServiceQueryResult<int> SaveScheduledRestoreTask(ScheduledRestoreTask task);
+
+		ServiceQueryResult DeleteScheduledRestoreTask(int taskId);
+
+		/// <summary>
+		/// Runs the task now, as at one of its times.
+		/// </summary>
+		ServiceQueryResult RunScheduledRestoreTask(int taskId);
+
+		/// <summary>
+		/// Checks the passphrase (its hash, Base64) against the revisions of the cloud databases;
+		/// Error names the databases it does not open.
+		/// </summary>
+		ServiceQueryResult ValidateDbPassphrases(int[] databaseIds, string passphraseHash);
+
 		ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed);
 
 		ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid);

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using TalreRix.AgentBLL.DAL;
+using TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore;
+using TalreRix.AgentBLL.Restoring;
 using TalreRix.AgentBLL.Scheduling;
 using TalreRix.AgentBLL.Services.Notifications.Email;
 using System.Linq;
@@ -295,16 +297,42 @@ namespace TalreRix.AgentBLL.Connectivity
 			}, new ServiceQueryResult());
 		}
 
-		/// <summary>
-		/// The agent keeps no scheduled restore tasks yet, so a registered server has none.
-		/// </summary>
 		public ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName)
 		{
 			return Execute(r =>
 			{
-				RequireRegistered(sqlServerName);
-				r.Value = new RestoreSummarySectionContent { Tasks = new ScheduledRestoreTaskWithDetails[0] };
+				r.Value = new RestoreSummarySectionContent { Tasks = SettingsStorageSR.Inst.Tasks.GetForSqlServer(RequireRegistered(sqlServerName)).ToArray() };
 			}, new ServiceQueryResult<RestoreSummarySectionContent>());
+		}
+
+		// Scheduled restore (issue 16)
+
+		public ServiceQueryResult<int> SaveScheduledRestoreTask(ScheduledRestoreTask task)
+		{
+			return Execute(r =>
+			{
+				r.Value = SettingsStorageSR.Inst.Tasks.Save(RequireRegistered(task.Target.Instance), task, ScheduledRestoreWorker.GetNextRunUtc(task, DateTime.UtcNow));
+				GuiSessionStates.Raise(EGuiState.ScheduledRestoringTasks);
+			}, new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult DeleteScheduledRestoreTask(int taskId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorageSR.Inst.Tasks.Delete(taskId);
+				GuiSessionStates.Raise(EGuiState.ScheduledRestoringTasks);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult RunScheduledRestoreTask(int taskId)
+		{
+			return Execute(r => ScheduledRestoreWorker.RunTask(SettingsStorageSR.Inst.Tasks.Get(taskId).Task), new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult ValidateDbPassphrases(int[] databaseIds, string passphraseHash)
+		{
+			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult());
 		}
 
 		public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)

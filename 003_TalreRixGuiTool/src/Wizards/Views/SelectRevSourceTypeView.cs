@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using TalreRix.SharedLocalBLL.DAL;
 
 namespace TalreRix.GuiTool.Wizards.Views
 {

@@ -9,7 +9,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore
 	/// </summary>
 	public class SettingsStorageSR : SqliteStorage
 	{
-		public const int CurrentVersion = 5;
+		public const int CurrentVersion = 6;
 
 		private static readonly object _Lock = new object();
 		private static SettingsStorageSR _Inst;
@@ -37,9 +37,15 @@ namespace TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore
 			return Path.Combine(AppInfo.AppDataLocal, "AgentSettingsSR.sqlite");
 		}
 
+		/// <summary>
+		/// The scheduled restore tasks.
+		/// </summary>
+		public readonly ScheduledRestoreList Tasks;
+
 		private SettingsStorageSR(string fileName)
 			: base(fileName, new SrUpgradeStorage(), CurrentVersion)
 		{
+			Tasks = new ScheduledRestoreList(this);
 		}
 	}
 }
