@@ -20,6 +20,8 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuHelp;
         private System.Windows.Forms.ToolStripMenuItem menuHelpCheckUpdates;
         private System.Windows.Forms.ToolStripMenuItem menuHelpAbout;
+        // upload
+        internal System.Windows.Forms.ToolStripMenuItem menuAgentUploadLocations;
         private System.Windows.Forms.ToolStrip toolMain;
         private System.Windows.Forms.ToolStripButton toolRefresh;
         internal System.Windows.Forms.ToolStripButton toolAgentStart;
@@ -72,6 +74,7 @@ namespace TalreRix.GuiTool
             this.menuHelp = new System.Windows.Forms.ToolStripMenuItem();
             this.menuHelpCheckUpdates = new System.Windows.Forms.ToolStripMenuItem();
             this.menuHelpAbout = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAgentUploadLocations = new System.Windows.Forms.ToolStripMenuItem();
             this.toolMain = new System.Windows.Forms.ToolStrip();
             this.toolRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolAgentStart = new System.Windows.Forms.ToolStripButton();
@@ -160,7 +163,8 @@ namespace TalreRix.GuiTool
             this.menuAgentStop,
             this.menuAgentOptions,
             this.menuAgentActivate,
-            this.menuAgentDeactivate});
+            this.menuAgentDeactivate,
+            this.menuAgentUploadLocations});
             this.menuAgent.Name = "menuAgent";
             this.menuAgent.Text = "&Agent";
             // 
@@ -213,6 +217,12 @@ namespace TalreRix.GuiTool
             this.menuHelpAbout.Name = "menuHelpAbout";
             this.menuHelpAbout.Text = "&About...";
             this.menuHelpAbout.Click += new System.EventHandler(this.menuHelpAbout_Click);
+            // 
+            // menuAgentUploadLocations
+            // 
+            this.menuAgentUploadLocations.Name = "menuAgentUploadLocations";
+            this.menuAgentUploadLocations.Text = "&FTP Servers...";
+            this.menuAgentUploadLocations.Click += new System.EventHandler(this.menuAgentUploadLocations_Click);
             // 
             // toolMain
             // 

@@ -134,6 +134,32 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetRestoreRevisionStates();
 
+		// download (issue 15): the download tasks of the queue, as the Download Manager lists them
+		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates();
+
+		/// <summary>
+		/// Download (issue 15), Verify Integrity: the downloaded file on the agent's machine reads
+		/// back whole with the passphrase.
+		/// </summary>
+		ServiceQueryResult ValidateRevision(string filename, string passphrase);
+
+		// The revisions uploaded to the cloud storage, and to an FTP location (passive location)
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers();
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		/// <summary>
+		/// Whether the passphrase's hash (Base64) opens the revision uploaded to the location.
+		/// </summary>
+		ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash);
+
+		ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId);
+
 		/// <summary>
 		/// A task set New (Queued) runs again.
 		/// </summary>
@@ -166,8 +192,6 @@ namespace TalreRix.SharedLocalBLL
 		/// </summary>
 		ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings);
 
-		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates();
-
 		/// <summary>
 		/// The e-mail settings of the agent's notifications; Value is null while none are set.
 		/// </summary>
@@ -177,29 +201,6 @@ namespace TalreRix.SharedLocalBLL
 		/// Value is why files can't be saved to the folder on the agent's machine, or empty.
 		/// </summary>
 		ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder);
-
-		ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId);
-
-		/// <summary>
-		/// Reads every revision of the backup file on the agent's machine with the passphrase.
-		/// </summary>
-		ServiceQueryResult ValidateRevision(string filename, string passphrase);
-
-		// The revision browsers of the cloud and FTP sources (the restore wizard builds them; their
-		// job is the download's).
-
-		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers();
-
-		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId);
-
-		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
-
-		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
-
-		/// <summary>
-		/// Whether the passphrase's hash (Base64) opens the revision uploaded to the location.
-		/// </summary>
-		ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash);
 
 		ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId);
 

@@ -364,6 +364,53 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetRestoreRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
 		}
 
+		public ServiceQueryResult<QueuedTaskInfo[]> GetDownloadRevisionStates()
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
+		}
+
+		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
+		{
+			return Execute(r => RestoreStarter.CheckRevision(filename, Guid.Empty, passphrase), new ServiceQueryResult());
+		}
+
+		// download (issue 15): the revisions uploaded to the cloud storage and the FTP locations
+
+		private static Downloading.UploadedRevisionBrowser Uploads(int locationId)
+		{
+			return new Downloading.UploadedRevisionBrowser(SettingsStorage.Inst, locationId);
+		}
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
+		{
+			return GetUploadedSqlServers_OnPassiveLocation(Downloading.UploadedRevisionBrowser.CloudLocationId);
+		}
+
+		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
+		{
+			return Execute(r => r.Value = Uploads(locationId).GetSqlServers(), new ServiceQueryResult<UmsSqlServerInfo[]>());
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return GetUploadedRevisions_OnPassiveLocation(Downloading.UploadedRevisionBrowser.CloudLocationId, databaseId, revCount, dtStart, dtEnd, backupTypeFilter);
+		}
+
+		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+		{
+			return Execute(r => r.Value = Uploads(locationId).GetRevisions(databaseId, revCount, dtStart, dtEnd, backupTypeFilter), new ServiceQueryResult<CloudRevisionInfo[]>());
+		}
+
+		public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
+		{
+			return Execute(r => r.Value = Uploads(locationId).ValidatePassphrase(revisionId, passphraseHash), new ServiceQueryResult<bool>());
+		}
+
+		public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+		{
+			return Execute(r => r.Value = Uploads(locationId).HasRevision(revisionId), new ServiceQueryResult<bool>());
+		}
+
 		public ServiceQueryResult ChangeDownloadStatus(int taskId, UniversalTaskStatus status)
 		{
 			return Execute(r => ServiceCore.Instance.TaskQueue.ChangeDownloadStatus(taskId, status), new ServiceQueryResult());
@@ -414,11 +461,6 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = new DownloadRestoreWizardHelper().GetDbPropertiesForRestoring(connectionSettings).Value, new ServiceQueryResult<LiveDbProperties>());
 		}
 
-		public ServiceQueryResult<QueuedTaskInfo[]> GetDownloadRevisionStates()
-		{
-			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
-		}
-
 		public ServiceQueryResult<TransEmailSettings> GetEmailSettings()
 		{
 			return Execute(r =>
@@ -434,46 +476,11 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = new DownloadRestoreWizardHelper().CanSaveDownloadedFilesToFolder(folder).Value, new ServiceQueryResult<string>());
 		}
 
-		public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
-		{
-			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<bool>());
-		}
-
-		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
-		{
-			return Execute(r => new InlineVerificationExecutor(ServiceCore.Instance.CoreErrorManager).CheckAllRevisions(filename, passphrase), new ServiceQueryResult());
-		}
-
 		/// <summary>
 		/// The revisions uploaded to a cloud or FTP location are browsed with the download job;
 		/// until then these calls answer that they can't.
 		/// </summary>
 		private static readonly string NoUploadBrowsing = "The agent does not browse the revisions uploaded to the cloud or FTP storages.";
-
-		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
-		{
-			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsSqlServerInfo[]>());
-		}
-
-		public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
-		{
-			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<UmsSqlServerInfo[]>());
-		}
-
-		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
-		{
-			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<CloudRevisionInfo[]>());
-		}
-
-		public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
-		{
-			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<CloudRevisionInfo[]>());
-		}
-
-		public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
-		{
-			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<bool>());
-		}
 
 		public ServiceQueryResult<BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
 		{
@@ -574,17 +581,12 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => RevisionUploader.Create(info).Test(), new ServiceQueryResult());
 		}
 
-		/// <summary>
-		/// The web storage keeps no passphrase or compression of the revisions it holds, so any
-		/// database's backups can go there once the agent may upload to it.
-		/// </summary>
 		public ServiceQueryResult<bool> TestDbUploadPossibility(string sqlServerName, string databaseName, string passphraseHash, bool compress)
 		{
 			return Execute(r =>
 			{
 				RequireRegistered(sqlServerName);
-				new CloudUploader(SettingsStorage.Inst.Configuration).Test();
-				r.Value = true;
+				r.Value = new CloudUploader(SettingsStorage.Inst.Configuration).CanAddRevisions(sqlServerName, databaseName, passphraseHash, compress);
 			}, new ServiceQueryResult<bool>());
 		}
 

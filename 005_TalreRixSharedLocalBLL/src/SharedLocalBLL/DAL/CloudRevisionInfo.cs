@@ -15,5 +15,16 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public bool IsEncrypted;
 		public int LocationId;
 		public UploadStorageType LocationType;
+
+		// Download (issue 15): the copy on the location
+
+		public string FileName;
+		public long Size;
+
+		/// <summary>
+		/// Base64 of the passphrase's hash (of an empty passphrase where not encrypted).
+		/// </summary>
+		[NonSerialized]
+		public string PassphraseHash;
 	}
 }

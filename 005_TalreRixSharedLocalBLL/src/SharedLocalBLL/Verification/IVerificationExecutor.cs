@@ -5,12 +5,12 @@ using TalreRix.SharedLocalBLL.DALSerializable;
 namespace TalreRix.SharedLocalBLL.Verification
 {
 	/// <summary>
-	/// Checks a downloaded backup file.
+	/// Checks a downloaded backup file: on the agent's machine, or in this process.
 	/// </summary>
 	public interface IVerificationExecutor
 	{
 		/// <summary>
-		/// Error says why a revision of the file can't be read with the passphrase.
+		/// An empty Error: the file's revisions read back whole with the passphrase.
 		/// </summary>
 		ServiceQueryResult ValidateRevision(string filename, string passphrase);
 
