@@ -19,6 +19,7 @@ using TalreRix.GuiTool.Wizards.DeleteSqlServer;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.UpgradeToAzure;
 using TalreRix.GuiTool.Wizards.Restore;
+using TalreRix.GuiTool.Wizards.ScheduleRestore;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Features;
@@ -59,6 +60,7 @@ namespace TalreRix.GuiTool
             MA.Dashboard.sectionBackupHistory.buttonDetails.Click += sectionBackupHistory_DetailsClick;
             MA.Dashboard.sectionBackupHistory.SkipUploadRequested += sectionBackupHistory_SkipUploadRequested;
             MA.Dashboard.sectionBackupHistory.buttonRestore.Click += sectionBackupHistory_RestoreClick;
+            MA.Dashboard.sectionScheduledRestoringTasks.ActionRequested += sectionScheduledRestoringTasks_ActionRequested;
         }
 
         /// <summary>
@@ -137,6 +139,36 @@ namespace TalreRix.GuiTool
             var server = _Model.SelectedObj == null ? null : _Model.SelectedObj.Instance;
             if (revision == null || server == null) return;
             Env.RunRestoreWizard(new RestoreWizardData(Env, server, revision.Database, new RestoringRevisionInfo(revision)));
+        }
+
+        /// <summary>
+        /// Scheduled restore (issue 16): the selected server's task is added or edited in the
+        /// schedule restore wizard, deleted or run now by its agent; the list is fetched again.
+        /// </summary>
+        private void sectionScheduledRestoringTasks_ActionRequested(object sender, Args<ScheduledRestoreTaskWithDetails> e)
+        {
+            var server = _Model.SelectedObj == null ? null : _Model.SelectedObj.Instance;
+            if (server == null) return;
+            var executor = server.Agent.QueryExecutor;
+            ServiceQueryResult result = new ServiceQueryResult();
+            switch (MA.Dashboard.sectionScheduledRestoringTasks.RequestedAction)
+            {
+                case UserControls.MA.Dashboard.RestoreScheduleSection.RestoreTaskAction.Add:
+                case UserControls.MA.Dashboard.RestoreScheduleSection.RestoreTaskAction.Edit:
+                    using (var wizard = WizardManager.CreateScheduleRestoreWizard(new ScheduleRestoreWizardData(server, e.Value == null ? null : e.Value.Task)))
+                        wizard.ShowDialog(this);
+                    break;
+                case UserControls.MA.Dashboard.RestoreScheduleSection.RestoreTaskAction.Delete:
+                    if (MsgBox.ShowYesNo(this, "Delete the scheduled restore task " + e.Value.Task.GetSourceText() + "?") != DialogResult.Yes) return;
+                    result = executor.DeleteScheduledRestoreTask(e.Value.Task.Id);
+                    break;
+                case UserControls.MA.Dashboard.RestoreScheduleSection.RestoreTaskAction.Run:
+                    result = executor.RunScheduledRestoreTask(e.Value.Task.Id);
+                    break;
+            }
+            if (!string.IsNullOrEmpty(result.Error))
+                MsgBox.ShowError(this, result.Error);
+            WithSelection(_AsyncUpdater.RetrieveScheduledRestoreTasks);
         }
 
         private void menuFileRestore_Click(object sender, EventArgs e)

@@ -7,6 +7,7 @@ using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.UpgradeToAzure;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Wizards.Restore;
+using TalreRix.GuiTool.Wizards.ScheduleRestore;
 using TalreRix.GuiTool.Wizards.VerifyAfterDownload;
 
 namespace TalreRix.GuiTool.Wizards
@@ -166,6 +167,23 @@ namespace TalreRix.GuiTool.Wizards
 			window.MaximizeBox = false;
 			window.MinimizeBox = true;
 			window.Size = new System.Drawing.Size(550, 300);
+			return window;
+		}
+
+		// Scheduled restore (issue 16).
+
+		public static Form CreateScheduleRestoreWizard(ScheduleRestoreWizardData data)
+		{
+			var wizardModel = new ScheduleRestoreWizardModel(data);
+			WindowHost window = new WindowHost( wizardModel );
+			window.Text = "<Schedule Restore Wizard>";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 600);
 			return window;
 		}
 	}

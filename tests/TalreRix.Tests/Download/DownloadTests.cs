@@ -67,7 +67,7 @@ namespace TalreRix.Tests.Download
 			DashboardTests.WaitFor(() => executor.GetInfoForViewDetails(file, guid).Value.Revision.UploadLocations.Single().UploadStatus == UploadStatus.Success);
 
 			var database = executor.GetUploadedSqlServers_OnPassiveLocation(location).Value.Single().Databases.Single();
-			Assert.Equal("master", database.Name);
+			Assert.Equal("master", database.DatabaseName);
 			var revision = executor.GetUploadedRevisions_OnPassiveLocation(location, database.Id, 10, DateTime.UtcNow.AddDays(-1), DateTime.UtcNow, BackupTypeFilter.All).Value.Single();
 			Assert.Equal(guid, revision.RevisionGuid);
 			Assert.True(revision.IsEncrypted);

@@ -44,7 +44,7 @@ namespace TalreRix.AgentBLL.Downloading
 		public UmsSqlServerInfo[] GetSqlServers()
 		{
 			return ListAll().Select(x => x.Database).Distinct().GroupBy(x => x.SqlServerName, StringComparer.OrdinalIgnoreCase)
-				.Select(x => new UmsSqlServerInfo { Name = x.Key, Databases = x.ToArray() }).ToArray();
+				.Select(x => new UmsSqlServerInfo { Name = x.Key, AgentId = x.First().AgentId, Databases = x.ToArray() }).ToArray();
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace TalreRix.AgentBLL.Downloading
 		{
 			var entries = _LocationId == CloudLocationId ? ListCloud() : ListFtp();
 			int id = 0;
-			foreach (var database in entries.GroupBy(x => Tuple.Create(x.Database.AgentId, x.Database.SqlServerName.ToUpperInvariant(), x.Database.Name.ToUpperInvariant()))
+			foreach (var database in entries.GroupBy(x => Tuple.Create(x.Database.AgentId, x.Database.SqlServerName.ToUpperInvariant(), x.Database.DatabaseName.ToUpperInvariant()))
 				.OrderBy(x => x.Key.Item2).ThenBy(x => x.Key.Item3).ThenBy(x => x.Key.Item1))
 			{
 				var shared = database.First().Database;
@@ -119,8 +119,8 @@ namespace TalreRix.AgentBLL.Downloading
 			var entries = new List<Entry>();
 			foreach (var line in cloud.ListDatabases())
 			{
-				var database = new CloudDatabaseInfo { AgentId = Guid.Parse(line[0]), SqlServerName = line[1], Name = line[2] };
-				foreach (var revision in cloud.ListRevisions(database.AgentId, database.SqlServerName, database.Name))
+				var database = new CloudDatabaseInfo { AgentId = Guid.Parse(line[0]), SqlServerName = line[1], DatabaseName = line[2] };
+				foreach (var revision in cloud.ListRevisions(database.AgentId, database.SqlServerName, database.DatabaseName))
 					entries.Add(new Entry
 					{
 						Database = database,
@@ -167,7 +167,7 @@ namespace TalreRix.AgentBLL.Downloading
 					var header = (StorageInfo)info.StorageInfo;
 					entries.Add(new Entry
 					{
-						Database = new CloudDatabaseInfo { SqlServerName = header.Instance, Name = header.Database },
+						Database = new CloudDatabaseInfo { SqlServerName = header.Instance, DatabaseName = header.Database },
 						Revision = new CloudRevisionInfo
 						{
 							RevisionGuid = revisionGuid,

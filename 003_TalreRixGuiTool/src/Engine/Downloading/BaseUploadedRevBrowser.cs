@@ -1,6 +1,7 @@
 using System;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Downloading;
 
 namespace TalreRix.GuiTool.Engine.Downloading
 {

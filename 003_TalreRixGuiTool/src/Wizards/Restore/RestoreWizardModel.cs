@@ -1,3 +1,4 @@
+using TalreRix.GuiTool.UserControls;
 using TalreRix.GuiTool.Wizards.Restore.Models;
 using TalreRix.GuiTool.Wizards.Restore.Views;
 using TalreRix.GuiTool.Wizards.Views;

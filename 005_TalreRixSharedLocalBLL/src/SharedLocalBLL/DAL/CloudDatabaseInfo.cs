@@ -11,7 +11,7 @@ namespace TalreRix.SharedLocalBLL.DAL
 	public class CloudDatabaseInfo
 	{
 		public int Id;
-		public string Name;
+		public string DatabaseName;
 		public string SqlServerName;
 		public Guid AgentId;
 	}

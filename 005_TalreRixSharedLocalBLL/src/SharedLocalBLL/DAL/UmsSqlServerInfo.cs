@@ -14,5 +14,18 @@ namespace TalreRix.SharedLocalBLL.DAL
 		/// Download (issue 15): its databases with uploaded revisions.
 		/// </summary>
 		public CloudDatabaseInfo[] Databases;
+
+		// Scheduled restore (issue 16): the cloud page's tree names the server and tells this
+		// agent's servers from the others'.
+
+		/// <summary>
+		/// The agent that uploaded the server's revisions (of its first database).
+		/// </summary>
+		public Guid AgentId;
+
+		public string DisplayName
+		{
+			get { return Name; }
+		}
 	}
 }

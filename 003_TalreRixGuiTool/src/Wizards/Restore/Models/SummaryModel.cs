@@ -1,4 +1,4 @@
-using TalreRix.GuiTool.Wizards.Views;
+using TalreRix.GuiTool.UserControls;
 
 namespace TalreRix.GuiTool.Wizards.Restore.Models
 {

@@ -2,7 +2,7 @@ using System;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL.DAL;
 
-namespace TalreRix.GuiTool.Engine.Downloading
+namespace TalreRix.SharedLocalBLL.Downloading
 {
 	/// <summary>
 	/// Lists the revisions uploaded to a storage location and checks them.

@@ -1,4 +1,4 @@
-namespace TalreRix.GuiTool.Wizards.Views
+namespace TalreRix.GuiTool.UserControls
 {
 	partial class ConfirmStepControl
 	{

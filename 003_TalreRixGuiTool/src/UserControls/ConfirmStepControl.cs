@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace TalreRix.GuiTool.Wizards.Views
+namespace TalreRix.GuiTool.UserControls
 {
 	/// <summary>
 	/// The last step before a wizard acts: a summary of what it is about to do.
