@@ -243,7 +243,8 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r =>
 			{
 				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
-				r.Value = SettingsStorage.Inst.RevRegistrator.GetDatabases(sqlServerId).Select(x => new DatabaseItemInfo { Name = x }).ToArray();
+				r.Value = SettingsStorage.Inst.RevRegistrator.GetDatabases(sqlServerId).Union(SettingsStorage.Inst.Restores.GetTargetDatabases(sqlServerId), StringComparer.OrdinalIgnoreCase)
+					.Select(x => new DatabaseItemInfo { Name = x }).ToArray();
 			}, new ServiceQueryResult<DatabaseItemInfo[]>());
 		}
 
@@ -330,9 +331,24 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => ScheduledRestoreWorker.RunTask(SettingsStorageSR.Inst.Tasks.Get(taskId).Task), new ServiceQueryResult());
 		}
 
+		/// <summary>
+		/// The newest revision of each cloud database must take the passphrase.
+		/// </summary>
 		public ServiceQueryResult ValidateDbPassphrases(int[] databaseIds, string passphraseHash)
 		{
-			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult());
+			return Execute(r =>
+			{
+				var browser = Uploads(Downloading.UploadedRevisionBrowser.CloudLocationId);
+				var refused = new List<string>();
+				foreach (var database in browser.GetSqlServers().SelectMany(x => x.Databases).Where(x => databaseIds.Contains(x.Id)))
+				{
+					var newest = browser.GetRevisions(database.Id, 1, DateTime.MinValue, DateTime.MaxValue, BackupTypeFilter.All).FirstOrDefault();
+					if (newest != null && !browser.ValidatePassphrase(newest.RevisionGuid, passphraseHash))
+						refused.Add(database.SqlServerName + "\\" + database.DatabaseName);
+				}
+				if (refused.Count > 0)
+					throw new KnownException(string.Format("The passphrase does not open the backups of {0}.", string.Join(", ", refused.ToArray())));
+			}, new ServiceQueryResult());
 		}
 
 		public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)

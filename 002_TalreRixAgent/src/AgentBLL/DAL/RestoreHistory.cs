@@ -21,6 +21,24 @@ namespace TalreRix.AgentBLL.DAL
 		}
 
 		/// <summary>
+		/// Scheduled restore (issue 16): the databases of the server restored into, which the tree
+		/// lists with their restore history.
+		/// </summary>
+		public string[] GetTargetDatabases(int sqlServerId)
+		{
+			var list = new List<string>();
+			using (var connection = _Storage.OpenConnection())
+			using (var command = new SqliteCommand("SELECT DISTINCT TargetDbName FROM RestoredRevisions WHERE SqlServerId = @server AND TargetDbName IS NOT NULL", connection))
+			{
+				command.Parameters.AddWithValue("@server", sqlServerId);
+				using (var reader = command.ExecuteReader())
+					while (reader.Read())
+						list.Add(reader.GetString(0));
+			}
+			return list.ToArray();
+		}
+
+		/// <summary>
 		/// The restores into the server (into one database unless databaseName is empty) of
 		/// revisions backed up within the range, of the given backup types, newest first.
 		/// </summary>

@@ -6,6 +6,7 @@ using System.Threading;
 using TalreRix.AgentBLL.Connectivity;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore;
+using TalreRix.AgentBLL.Downloading;
 using TalreRix.AgentBLL.Scheduling;
 using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.Utils;
@@ -20,8 +21,10 @@ namespace TalreRix.AgentBLL.Restoring
 {
 	/// <summary>
 	/// The agent's scheduled-restore worker: every few seconds each task whose time has come looks
-	/// for the newest full revision of each of its databases in its source and queues, in the
-	/// download/restore queue, the restore of each one it has not queued before into its target.
+	/// for the newest full revision of each of its databases in its source (a folder of revision
+	/// files; an FTP location or the cloud storage, from which it is downloaded first) and queues,
+	/// in the download/restore queue, the restore of each one it has not queued before into its
+	/// target.
 	/// </summary>
 	public static class ScheduledRestoreWorker
 	{
@@ -97,18 +100,68 @@ namespace TalreRix.AgentBLL.Restoring
 			if (server == null)
 				throw new KnownException(string.Format("SQL Server {0} is not registered in this agent.", task.Target.Instance));
 			int queued = 0;
-			foreach (var newest in FindNewestRevisions(task))
+			if (task.SourceType == RevSourceType.Folder)
 			{
-				var revision = newest.Value;
-				if (list.WasQueued(task.Id, revision.RevisionGuid))
+				foreach (var newest in FindNewestRevisions(task))
+					if (!list.WasQueued(task.Id, newest.Value.RevisionGuid))
+						queued += Queue(task, list, server, newest.Key, newest.Value, false);
+				return queued;
+			}
+			int locationId = task.SourceType == RevSourceType.Ftp ? task.FtpLocationId : UploadedRevisionBrowser.CloudLocationId;
+			var browser = new UploadedRevisionBrowser(SettingsStorage.Inst, locationId);
+			var cloudIds = task.GetAllCloudDatabaseIds();
+			foreach (var database in browser.GetSqlServers().SelectMany(x => x.Databases))
+			{
+				bool chosen = task.SourceType == RevSourceType.SqlCloud ? cloudIds.Contains(database.Id)
+					: task.Databases == null || task.Databases.Length == 0 || task.Databases.Contains(database.DatabaseName, StringComparer.OrdinalIgnoreCase);
+				var newest = chosen ? browser.GetRevisions(database.Id, 1, DateTime.MinValue, DateTime.MaxValue, BackupTypeFilter.Full).FirstOrDefault() : null;
+				if (newest == null || list.WasQueued(task.Id, newest.RevisionGuid))
 					continue;
-				var restore = CreateRestoreTask(task, server, newest.Key, revision);
-				var tasks = new List<BaseTask> { restore };
-				ServiceCore.Instance.TaskQueue.AddTasks(new XmlTaskWorker(null).ToXml(tasks, false));
-				list.AddQueued(task.Id, revision.RevisionGuid);
-				queued++;
+				queued += Queue(task, list, server, database.DatabaseName, Download(task, locationId, database, newest), task.DeleteDownloadedFile);
 			}
 			return queued;
+		}
+
+		private static int Queue(ScheduledRestoreTask task, ScheduledRestoreList list, SqlServerInfo server, string database, SmallRevInfo revision, bool deleteFile)
+		{
+			var tasks = new List<BaseTask> { CreateRestoreTask(task, server, database, revision) };
+			if (deleteFile)
+				tasks.Add(new DeleteFileTask(revision.FileName, false));
+			ServiceCore.Instance.TaskQueue.AddTasks(new XmlTaskWorker(null).ToXml(tasks, false));
+			list.AddQueued(task.Id, revision.RevisionGuid);
+			return 1;
+		}
+
+		/// <summary>
+		/// Downloads the revision's copy from the FTP location or the cloud storage into the task's
+		/// download folder; answers the revision as the downloaded file holds it.
+		/// </summary>
+		private static SmallRevInfo Download(ScheduledRestoreTask task, int locationId, CloudDatabaseInfo database, CloudRevisionInfo revision)
+		{
+			string folder = string.IsNullOrEmpty(task.DownloadTargetFolder) ? DirLocator.GetScheduledRestoreRootFolder() : task.DownloadTargetFolder;
+			folder = folder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+			DownloadTask download;
+			BaseDownloader downloader;
+			if (locationId == UploadedRevisionBrowser.CloudLocationId)
+			{
+				download = DownloadTask.CreateSqlCloudTask(UploadStorageType.SqlCloud, database.AgentId, database.SqlServerName, database.DatabaseName, revision.RevisionGuid,
+					revision.BackupType, revision.DateCreatedUtc, folder, CloudBLL.BLL.RevRetrievingMode.OnlyCurrent);
+				downloader = AgentTaskManagerEnv.CreateCloudDownloader();
+			}
+			else
+			{
+				download = DownloadTask.CreateFtpTask(locationId, database.SqlServerName, database.DatabaseName, revision.RevisionGuid,
+					revision.BackupType, revision.DateCreatedUtc, folder, CloudBLL.BLL.RevRetrievingMode.OnlyCurrent);
+				downloader = new FtpDownloader(SettingsStorage.Inst);
+			}
+			var result = downloader.Download(download, null, () => UniversalTaskStatus.Current);
+			if (result.Status != UniversalTaskStatus.Completed)
+				throw new KnownException(result.Message);
+			var downloaded = StorageFile.ReadInfo(download.TargetPath).Revisions.FirstOrDefault(x => x.RevisionGuid == revision.RevisionGuid);
+			if (downloaded == null)
+				throw new KnownException(string.Format("The downloaded file {0} holds no revision {1}.", download.TargetPath, revision.RevisionGuid));
+			downloaded.FileName = download.TargetPath;
+			return downloaded;
 		}
 
 		/// <summary>
@@ -147,15 +200,9 @@ namespace TalreRix.AgentBLL.Restoring
 
 		private static IEnumerable<string> GetSourceFiles(ScheduledRestoreTask task)
 		{
-			switch (task.SourceType)
-			{
-				case RevSourceType.Folder:
-					if (!Directory.Exists(task.SourceFolder))
-						throw new KnownException(string.Format("The folder {0} was not found.", task.SourceFolder));
-					return Directory.GetFiles(task.SourceFolder, "*." + StorageFile.Extension);
-				default:
-					throw new KnownException(string.Format("Scheduled restores from the {0} source are not run by this agent.", task.SourceType));
-			}
+			if (!Directory.Exists(task.SourceFolder))
+				throw new KnownException(string.Format("The folder {0} was not found.", task.SourceFolder));
+			return Directory.GetFiles(task.SourceFolder, "*." + StorageFile.Extension);
 		}
 
 		/// <summary>

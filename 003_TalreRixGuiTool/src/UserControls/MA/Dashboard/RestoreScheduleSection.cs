@@ -36,7 +36,12 @@ namespace TalreRix.GuiTool.UserControls.MA.Dashboard
                 for (int i = 1; i < menu.Items.Count; i++)
                     menu.Items[i].Enabled = GetCurrentTask() != null;
             };
-            menu.ItemClicked += (s, e) => RequestAction((RestoreTaskAction)e.ClickedItem.Tag);
+            menu.ItemClicked += (s, e) =>
+            {
+                // The menu closes before the action's window opens (Mono leaves it drawn otherwise).
+                menu.Hide();
+                RequestAction((RestoreTaskAction)e.ClickedItem.Tag);
+            };
             listTasks.ContextMenuStrip = menu;
             listTasks.DoubleClick += (s, e) => RequestAction(RestoreTaskAction.Edit);
         }

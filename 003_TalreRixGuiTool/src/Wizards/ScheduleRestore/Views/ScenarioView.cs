@@ -44,19 +44,20 @@ namespace TalreRix.GuiTool.Wizards.ScheduleRestore.Views
             timeStart.Format = DateTimePickerFormat.Custom;
             timeStart.CustomFormat = "HH:mm";
             timeStart.ShowUpDown = true;
-            timeStart.Location = new Point(130, 32);
+            timeStart.Location = new Point(170, 32);
             timeStart.Name = "timeStart";
             timeStart.Size = new Size(80, 21);
             labelFrequency.AutoSize = true;
             labelFrequency.Location = new Point(0, 68);
             labelFrequency.Name = "labelFrequency";
             labelFrequency.Text = "Then every (0: once a day):";
-            numericFrequency.Location = new Point(150, 65);
+            labelFrequency.Size = new Size(160, 13);
+            numericFrequency.Location = new Point(170, 65);
             numericFrequency.Maximum = 1000;
             numericFrequency.Name = "numericFrequency";
             numericFrequency.Size = new Size(60, 21);
             comboMeasure.DropDownStyle = ComboBoxStyle.DropDownList;
-            comboMeasure.Location = new Point(216, 65);
+            comboMeasure.Location = new Point(236, 65);
             comboMeasure.Name = "comboMeasure";
             comboMeasure.Size = new Size(90, 21);
             Controls.Add(checkEnabled);
@@ -86,7 +87,9 @@ namespace TalreRix.GuiTool.Wizards.ScheduleRestore.Views
             var task = _Data.Parameters;
             task.Enabled = checkEnabled.Checked;
             task.StartTimeTicks = timeStart.Value.TimeOfDay.Ticks - timeStart.Value.TimeOfDay.Ticks % TimeSpan.TicksPerMinute;
-            task.Frequency = (int)numericFrequency.Value;
+            // Mono's NumericUpDown keeps typed text out of Value until it validates it.
+            int frequency;
+            task.Frequency = int.TryParse(numericFrequency.Text, out frequency) ? Math.Max(0, frequency) : (int)numericFrequency.Value;
             task.Measure = comboMeasure.SelectedIndex;
         }
     }
