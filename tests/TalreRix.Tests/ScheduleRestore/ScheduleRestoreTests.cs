@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using TalreRix.GuiTool.Engine;
@@ -9,6 +10,8 @@ using TalreRix.SharedLocalBLL.Features;
 using TalreRix.StorageSharedTypes;
 using TalreRix.Tests.Dashboard;
 using TalreRix.Tests.Register;
+using TalreRix.Tests.Updates;
+using TalreRix.Tests.Upload;
 using Xunit;
 
 namespace TalreRix.Tests.ScheduleRestore
@@ -89,9 +92,128 @@ namespace TalreRix.Tests.ScheduleRestore
 			Assert.Empty(Executor.GetScheduledRestoreTasks(_Server.SqlServerInfo.Name).Value.Tasks);
 		}
 
-		static HistoryRange Today()
+		internal static HistoryRange Today()
 		{
 			return new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow.AddMinutes(1));
+		}
+	}
+
+	/// <summary>
+	/// A scheduled restore from the FTP location a backup was uploaded to (the upload tests'
+	/// pyftpdlib): the agent downloads the copy, restores it and deletes the downloaded file.
+	/// </summary>
+	public class ScheduleRestoreFromFtpTests : IDisposable
+	{
+		readonly UploadTests _Uploaded = new UploadTests();
+
+		public void Dispose()
+		{
+			_Uploaded.Dispose();
+		}
+
+		[Fact]
+		public void TheNewestCopyOnTheFtpLocationIsDownloadedAndRestored()
+		{
+			var executor = _Uploaded._Executor;
+			var server = _Uploaded._Registered._Server;
+			string folder = _Uploaded._Registered._Setup._Folder;
+			int location = _Uploaded.Save(_Uploaded.Location(UploadTests.FtpPassword));
+			string file = Path.Combine(folder, "master.talrerix");
+			Assert.Null(executor.RunBackup(new RunBackupSettings { SqlServerName = server.SqlServerInfo.Name, DatabaseName = "master", FileName = file,
+				BackupType = RevBackupType.Full, Encrypt = true, Passphrase = "pass", UploadLocationIds = new[] { location } }).Error);
+			var guid = executor.GetRevisionHistory(server.SqlServerInfo.Name, "master", ScheduleRestoreTests.Today()).Value.Single().Guid;
+			DashboardTests.WaitFor(() => executor.GetInfoForViewDetails(file, guid).Value.Revision.UploadLocations.Single().UploadStatus == UploadStatus.Success);
+
+			var data = new ScheduleRestoreWizardData(server, null);
+			data.Parameters.SourceType = RevSourceType.Ftp;
+			data.Parameters.FtpLocationId = location;
+			data.Parameters.Passphrase = "pass";
+			data.Parameters.DownloadTargetFolder = Path.Combine(folder, "downloads");
+			data.Parameters.DeleteDownloadedFile = true;
+			data.Parameters.Target.Database = "%DB_ftp";
+			Assert.Null(data.Save());
+			Assert.Null(executor.RunScheduledRestoreTask(data.Parameters.Id).Error);
+
+			DashboardTests.WaitFor(() => executor.GetRestoreHistory(server.SqlServerInfo.Name, "master_ftp", ScheduleRestoreTests.Today(), RevBackupTypeFlags.Full, false).Value
+				.Any(r => r.RestoreStatus == RestoredRevisionStatus.Restored && r.Guid == guid));
+			DashboardTests.WaitFor(() => Directory.GetFiles(data.Parameters.DownloadTargetFolder).Length == 0);
+		}
+	}
+
+	/// <summary>
+	/// A scheduled restore from the account's cloud storage (the cloud stand-in, which the agent
+	/// under test reads at its DF_UMS_SERVICE_URL), holding a revision as an upload keeps it.
+	/// </summary>
+	public class ScheduleRestoreFromCloudTests : IDisposable
+	{
+		readonly UpdateCheckTests _Cloud = new UpdateCheckTests();
+		readonly string _AgentServiceUrl;
+		readonly DashboardTests _Registered;
+
+		public ScheduleRestoreFromCloudTests()
+		{
+			_Cloud.StartStandIn();
+			_AgentServiceUrl = SetAgentServiceUrl(_Cloud.ServiceUrl);
+			_Registered = new DashboardTests();
+		}
+
+		public void Dispose()
+		{
+			_Registered.Dispose();
+			SetAgentServiceUrl(_AgentServiceUrl);
+			_Cloud.Dispose();
+		}
+
+		static string SetAgentServiceUrl(string url)
+		{
+			var map = new ExeConfigurationFileMap { ExeConfigFilename = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TalreRix.Agent.exe.config") };
+			var config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+			string old = config.AppSettings.Settings["DF_UMS_SERVICE_URL"].Value;
+			config.AppSettings.Settings["DF_UMS_SERVICE_URL"].Value = url;
+			config.Save();
+			return old;
+		}
+
+		static string Hash(string passphrase)
+		{
+			return Convert.ToBase64String(RepositoryBLL.RepoSections.StorageInfo.GetHashOfPassphrase(passphrase));
+		}
+
+		/// <summary>
+		/// The cloud page's passphrase check refuses a passphrase that does not open the newest
+		/// revision of a chosen database; the task then restores that revision, downloaded first.
+		/// </summary>
+		[Fact]
+		public void AWrongPassphraseIsRefusedAndTheCloudRevisionIsDownloadedAndRestored()
+		{
+			var server = _Registered._Server;
+			var agent = _Registered._Store.LocalAgent;
+			var executor = agent.QueryExecutor;
+			DashboardTests.SetAccountState(101, "7");
+			RegistrationTests.WaitUntilAnswered(agent);
+			string file = Path.Combine(_Registered._Setup._Folder, "master.talrerix");
+			Assert.Null(executor.RunBackup(new RunBackupSettings { SqlServerName = server.SqlServerInfo.Name, DatabaseName = "master", FileName = file,
+				BackupType = RevBackupType.Full, Encrypt = true, Passphrase = "pass" }).Error);
+			var revision = executor.GetRevFileInfo(file, Guid.Empty).Value.RevInfo.Revisions.Single();
+			string kept = Path.Combine(_Cloud._Folder, "storage", "7", agent.Features.AgentId.ToString(), server.SqlServerInfo.Name, "master", revision.RevisionGuid.ToString());
+			Directory.CreateDirectory(kept);
+			File.Copy(file, Path.Combine(kept, "master.talrerix"));
+			File.WriteAllText(Path.Combine(kept, "revision.txt"), string.Join("\t", (int)RevBackupType.Full, revision.DateCreatedUtc.Ticks, Hash("pass"), "False"));
+
+			var database = executor.GetUploadedSqlServers().Value.Single().Databases.Single();
+			Assert.Equal("The passphrase does not open the backups of " + server.SqlServerInfo.Name + "\\master.", executor.ValidateDbPassphrases(new[] { database.Id }, Hash("wrong")).Error);
+			Assert.Null(executor.ValidateDbPassphrases(new[] { database.Id }, Hash("pass")).Error);
+
+			var data = new ScheduleRestoreWizardData(server, null);
+			data.Parameters.SourceType = RevSourceType.SqlCloud;
+			data.Parameters.CurrentAgentCloudDatabaseIds = new[] { database.Id };
+			data.Parameters.Passphrase = "pass";
+			data.Parameters.DownloadTargetFolder = Path.Combine(_Registered._Setup._Folder, "downloads");
+			data.Parameters.Target.Database = "%DB_cloud";
+			Assert.Null(data.Save());
+			Assert.Null(executor.RunScheduledRestoreTask(data.Parameters.Id).Error);
+			DashboardTests.WaitFor(() => executor.GetRestoreHistory(server.SqlServerInfo.Name, "master_cloud", ScheduleRestoreTests.Today(), RevBackupTypeFlags.Full, false).Value
+				.Any(r => r.RestoreStatus == RestoredRevisionStatus.Restored && r.Guid == revision.RevisionGuid));
 		}
 	}
 }
