@@ -3,7 +3,8 @@ using System.Windows.Forms;
 namespace TalreRix.GuiTool.UserControls
 {
     /// <summary>
-    /// A node of a ThreeStateTreeView.
+    /// A node of the cloud page's tri-state tree (TriStateTreeView, which the first commit also
+    /// names ThreeStateTreeView there).
     /// </summary>
     public class ThreeStateTreeNode : TreeNode
     {

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using TalreRix.GuiTool.UserControls;
+using TalreRix.GuiTool.UserControls.General;
 using TalreRix.RepositoryBLL;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
@@ -22,7 +23,7 @@ namespace TalreRix.GuiTool.Wizards.ScheduleRestore.Views
         private const int IMG_DATABASE = 1;
         private readonly ScheduleRestoreWizardData _Data;
 
-        private ThreeStateTreeView treeDatabases;
+        private TriStateTreeView treeDatabases;
         private ImageList imageList;
         private Label labelTree;
         private ToolStrip toolStrip;
@@ -68,7 +69,7 @@ namespace TalreRix.GuiTool.Wizards.ScheduleRestore.Views
             textDownloadTargetFolder = new TextBox();
             labelPassphrase = new Label();
             textPassphrase = new TextBox();
-            treeDatabases = new ThreeStateTreeView();
+            treeDatabases = new TriStateTreeView();
             toolStrip.SuspendLayout();
             SuspendLayout();
             // 
@@ -164,6 +165,7 @@ namespace TalreRix.GuiTool.Wizards.ScheduleRestore.Views
             treeDatabases.SelectedImageIndex = 0;
             treeDatabases.Size = new Size(398, 199);
             treeDatabases.TabIndex = 3;
+            treeDatabases.TriStateStyleProperty = TriStateTreeView.TriStateStyles.Installer;
             // 
             // SelectCloudDbsView
             // 
