@@ -58,6 +58,8 @@ namespace TalreRix.AgentBLL
 			_Workers.Add(UploadWorker.CreateThread());
 			FilesUploader = new FilesUploader(ConfigItems.DF_UMS_SERVICE_URL, errorManager);
 			_Workers.Add(ThreadWorker.CreateBackgroundThread(FilesUploader.Run));
+			// scheduled restore: each task's new revisions are queued for restore at its times
+			_Workers.Add(Restoring.ScheduledRestoreWorker.CreateThread());
 			Instance = this;
 			_Workers.Add(new Scheduling.BackupScheduler(Settings).CreateThread(errorManager));
 		}

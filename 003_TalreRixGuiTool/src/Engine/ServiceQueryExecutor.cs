@@ -168,6 +168,28 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetScheduledRestoreTasks(sqlServerName);
         }
 
+        // Scheduled restore (issue 16)
+
+        public ServiceQueryResult<int> SaveScheduledRestoreTask(ScheduledRestoreTask task)
+        {
+            return _Remote.SaveScheduledRestoreTask(task);
+        }
+
+        public ServiceQueryResult DeleteScheduledRestoreTask(int taskId)
+        {
+            return _Remote.DeleteScheduledRestoreTask(taskId);
+        }
+
+        public ServiceQueryResult RunScheduledRestoreTask(int taskId)
+        {
+            return _Remote.RunScheduledRestoreTask(taskId);
+        }
+
+        public ServiceQueryResult ValidateDbPassphrases(int[] databaseIds, string passphraseHash)
+        {
+            return _Remote.ValidateDbPassphrases(databaseIds, passphraseHash);
+        }
+
         public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)
         {
             return _Remote.GetRestoreHistory(sqlServerName, databaseName, range, backupTypes, onlyFailed);
@@ -238,41 +260,6 @@ namespace TalreRix.GuiTool.Engine
         public ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder)
         {
             return _Remote.CanSaveDownloadedFilesToFolder(folder);
-        }
-
-        public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
-        {
-            return _Remote.CanDownloadRevisionSetFromFtp(revisionId, locationId);
-        }
-
-        public ServiceQueryResult ValidateRevision(string filename, string passphrase)
-        {
-            return _Remote.ValidateRevision(filename, passphrase);
-        }
-
-        public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
-        {
-            return _Remote.GetUploadedSqlServers();
-        }
-
-        public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
-        {
-            return _Remote.GetUploadedSqlServers_OnPassiveLocation(locationId);
-        }
-
-        public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
-        {
-            return _Remote.GetUploadedRevisions(databaseId, revCount, dtStart, dtEnd, backupTypeFilter);
-        }
-
-        public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
-        {
-            return _Remote.GetUploadedRevisions_OnPassiveLocation(locationId, databaseId, revCount, dtStart, dtEnd, backupTypeFilter);
-        }
-
-        public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
-        {
-            return _Remote.ValidateRevisionPassphrase(locationId, revisionId, passphraseHash);
         }
 
         public ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
@@ -502,5 +489,40 @@ namespace TalreRix.GuiTool.Engine
         {
             return _Remote.UpgradeToAzurePlan(storageId);
         }
-}
+
+        public ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId)
+        {
+            return _Remote.CanDownloadRevisionSetFromFtp(revisionId, locationId);
+        }
+
+        public ServiceQueryResult ValidateRevision(string filename, string passphrase)
+        {
+            return _Remote.ValidateRevision(filename, passphrase);
+        }
+
+        public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()
+        {
+            return _Remote.GetUploadedSqlServers();
+        }
+
+        public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId)
+        {
+            return _Remote.GetUploadedSqlServers_OnPassiveLocation(locationId);
+        }
+
+        public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+        {
+            return _Remote.GetUploadedRevisions(databaseId, revCount, dtStart, dtEnd, backupTypeFilter);
+        }
+
+        public ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
+        {
+            return _Remote.GetUploadedRevisions_OnPassiveLocation(locationId, databaseId, revCount, dtStart, dtEnd, backupTypeFilter);
+        }
+
+        public ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash)
+        {
+            return _Remote.ValidateRevisionPassphrase(locationId, revisionId, passphraseHash);
+        }
+    }
 }

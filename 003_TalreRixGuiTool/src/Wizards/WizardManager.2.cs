@@ -14,6 +14,7 @@ using TalreRix.GuiTool.Wizards.DownloadFiles;
 using TalreRix.GuiTool.Wizards.RegisterSqlServer;
 using TalreRix.GuiTool.Wizards.Restore;
 using TalreRix.GuiTool.Wizards.RunScheduledBackup;
+using TalreRix.GuiTool.Wizards.ScheduleRestore;
 using TalreRix.GuiTool.Wizards.Scheduler;
 using TalreRix.GuiTool.Wizards.SetupFilesBackup;
 using TalreRix.GuiTool.Wizards.UpgradeToAzure;
@@ -266,6 +267,21 @@ namespace TalreRix.GuiTool.Wizards
 			var wizardModel = new RestoreWizardModel(data);
 			WindowHost window = new WindowHost( wizardModel );
 			window.Text = "Restore Database";
+			window.FormBorderStyle = FormBorderStyle.Sizable;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(700, 600);
+			return window;
+		}
+
+		public static Form CreateScheduleRestoreWizard(ScheduleRestoreWizardData data)
+		{
+			var wizardModel = new ScheduleRestoreWizardModel(data);
+			WindowHost window = new WindowHost( wizardModel );
+			window.Text = "<Schedule Restore Wizard>";
 			window.FormBorderStyle = FormBorderStyle.Sizable;
 			window.StartPosition = FormStartPosition.CenterParent;
 			window.ShowInTaskbar = false;

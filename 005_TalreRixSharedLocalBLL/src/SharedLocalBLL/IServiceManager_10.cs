@@ -105,6 +105,26 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName);
 
+		// Scheduled restore (issue 16)
+
+		/// <summary>
+		/// Keeps a new task (Id 0) or replaces the one with its Id; Value is the task's id.
+		/// </summary>
+		ServiceQueryResult<int> SaveScheduledRestoreTask(ScheduledRestoreTask task);
+
+		ServiceQueryResult DeleteScheduledRestoreTask(int taskId);
+
+		/// <summary>
+		/// Runs the task now, as at one of its times.
+		/// </summary>
+		ServiceQueryResult RunScheduledRestoreTask(int taskId);
+
+		/// <summary>
+		/// Checks the passphrase (its hash, Base64) against the revisions of the cloud databases;
+		/// Error names the databases it does not open.
+		/// </summary>
+		ServiceQueryResult ValidateDbPassphrases(int[] databaseIds, string passphraseHash);
+
 		ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed);
 
 		ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid);
@@ -151,8 +171,6 @@ namespace TalreRix.SharedLocalBLL
 		/// </summary>
 		ServiceQueryResult<LiveDbProperties> GetDbPropertiesForRestoring(ConnectionSettings connectionSettings);
 
-		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates();
-
 		/// <summary>
 		/// The e-mail settings of the agent's notifications; Value is null while none are set.
 		/// </summary>
@@ -162,29 +180,6 @@ namespace TalreRix.SharedLocalBLL
 		/// Value is why files can't be saved to the folder on the agent's machine, or empty.
 		/// </summary>
 		ServiceQueryResult<string> CanSaveDownloadedFilesToFolder(string folder);
-
-		ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId);
-
-		/// <summary>
-		/// Reads every revision of the backup file on the agent's machine with the passphrase.
-		/// </summary>
-		ServiceQueryResult ValidateRevision(string filename, string passphrase);
-
-		// The revision browsers of the cloud and FTP sources (the restore wizard builds them; their
-		// job is the download's).
-
-		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers();
-
-		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId);
-
-		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
-
-		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
-
-		/// <summary>
-		/// Whether the passphrase's hash (Base64) opens the revision uploaded to the location.
-		/// </summary>
-		ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash);
 
 		ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId);
 
@@ -384,5 +379,29 @@ namespace TalreRix.SharedLocalBLL
 		/// Moves the account's plan to the new storage servers, in the storage region given.
 		/// </summary>
 		ServiceQueryResult UpgradeToAzurePlan(int storageId);
-}
+
+		// Download (issue 15): browsing the uploaded revisions, checking a download
+
+		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates();
+
+		ServiceQueryResult<bool> CanDownloadRevisionSetFromFtp(Guid revisionId, int locationId);
+
+		/// <summary>
+		/// Reads every revision of the backup file on the agent's machine with the passphrase.
+		/// </summary>
+		ServiceQueryResult ValidateRevision(string filename, string passphrase);
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers();
+
+		ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers_OnPassiveLocation(int locationId);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		ServiceQueryResult<CloudRevisionInfo[]> GetUploadedRevisions_OnPassiveLocation(int locationId, int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter);
+
+		/// <summary>
+		/// Whether the passphrase's hash (Base64) opens the revision uploaded to the location.
+		/// </summary>
+		ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash);
+	}
 }

@@ -6,6 +6,8 @@ using System.Net;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.DalServiceObjects.FileUpload;
 using TalreRix.AgentBLL.FilesBackup;
+using TalreRix.AgentBLL.DalServiceObjects.ScheduledRestore;
+using TalreRix.AgentBLL.Restoring;
 using TalreRix.AgentBLL.Scheduling;
 using TalreRix.AgentBLL.Services.Notifications.Email;
 using TalreRix.AgentBLL.Uploading;
@@ -246,6 +248,9 @@ namespace TalreRix.AgentBLL.Connectivity
 				foreach (var name in SettingsStorage.Inst.RevRegistrator.GetDatabases(sqlServerId))
 					if (!databases.Any(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase)))
 						databases.Add(new DatabaseItemInfo { Name = name });
+				foreach (var name in SettingsStorage.Inst.Restores.GetTargetDatabases(sqlServerId))
+					if (!databases.Any(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase)))
+						databases.Add(new DatabaseItemInfo { Name = name });
 				r.Value = databases.ToArray();
 			}, new ServiceQueryResult<DatabaseItemInfo[]>());
 		}
@@ -300,16 +305,57 @@ namespace TalreRix.AgentBLL.Connectivity
 			}, new ServiceQueryResult());
 		}
 
-		/// <summary>
-		/// The agent keeps no scheduled restore tasks yet, so a registered server has none.
-		/// </summary>
 		public ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName)
 		{
 			return Execute(r =>
 			{
-				RequireRegistered(sqlServerName);
-				r.Value = new RestoreSummarySectionContent { Tasks = new ScheduledRestoreTaskWithDetails[0] };
+				r.Value = new RestoreSummarySectionContent { Tasks = SettingsStorageSR.Inst.Tasks.GetForSqlServer(RequireRegistered(sqlServerName)).ToArray() };
 			}, new ServiceQueryResult<RestoreSummarySectionContent>());
+		}
+
+		// Scheduled restore (issue 16)
+
+		public ServiceQueryResult<int> SaveScheduledRestoreTask(ScheduledRestoreTask task)
+		{
+			return Execute(r =>
+			{
+				r.Value = SettingsStorageSR.Inst.Tasks.Save(RequireRegistered(task.Target.Instance), task, ScheduledRestoreWorker.GetNextRunUtc(task, DateTime.UtcNow));
+				GuiSessionStates.Raise(EGuiState.ScheduledRestoringTasks);
+			}, new ServiceQueryResult<int>());
+		}
+
+		public ServiceQueryResult DeleteScheduledRestoreTask(int taskId)
+		{
+			return Execute(r =>
+			{
+				SettingsStorageSR.Inst.Tasks.Delete(taskId);
+				GuiSessionStates.Raise(EGuiState.ScheduledRestoringTasks);
+			}, new ServiceQueryResult());
+		}
+
+		public ServiceQueryResult RunScheduledRestoreTask(int taskId)
+		{
+			return Execute(r => ScheduledRestoreWorker.RunTask(SettingsStorageSR.Inst.Tasks.Get(taskId).Task), new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// The newest revision of each cloud database must take the passphrase.
+		/// </summary>
+		public ServiceQueryResult ValidateDbPassphrases(int[] databaseIds, string passphraseHash)
+		{
+			return Execute(r =>
+			{
+				var browser = Uploads(Downloading.UploadedRevisionBrowser.CloudLocationId);
+				var refused = new List<string>();
+				foreach (var database in browser.GetSqlServers().SelectMany(x => x.Databases).Where(x => databaseIds.Contains(x.Id)))
+				{
+					var newest = browser.GetRevisions(database.Id, 1, DateTime.MinValue, DateTime.MaxValue, BackupTypeFilter.All).FirstOrDefault();
+					if (newest != null && !browser.ValidatePassphrase(newest.RevisionGuid, passphraseHash))
+						refused.Add(database.SqlServerName + "\\" + database.DatabaseName);
+				}
+				if (refused.Count > 0)
+					throw new KnownException(string.Format("The passphrase does not open the backups of {0}.", string.Join(", ", refused.ToArray())));
+			}, new ServiceQueryResult());
 		}
 
 		public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(string sqlServerName, string databaseName, HistoryRange range, RevBackupTypeFlags backupTypes, bool onlyFailed)

@@ -1,10 +1,22 @@
+using System;
+
 namespace TalreRix.GuiTool.UserControls.General
 {
 	/// <summary>
-	/// An item of ExtendedListBox; equal items (CompareTo 0) keep the selection across a refill.
+	/// A row of an ExtendedListBox. After the list is filled again the row that compares equal
+	/// (CompareTo 0) to the one selected before stays selected; a row equals only itself unless
+	/// its kind compares otherwise.
 	/// </summary>
-	public abstract class ExtendedListBoxItem
+	public class ExtendedListBoxItem : IComparable
 	{
-		public abstract int CompareTo(ExtendedListBoxItem other);
+		public virtual int CompareTo(object other)
+		{
+			return ReferenceEquals(this, other) ? 0 : 1;
+		}
+
+		public virtual int CompareTo(ExtendedListBoxItem other)
+		{
+			return CompareTo((object)other);
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using TalreRix.GuiTool.UserControls;
 using TalreRix.GuiTool.Wizards.Download.Models;
 using TalreRix.GuiTool.Wizards.Download.Pages;
 using TalreRix.GuiTool.Wizards.Views;
