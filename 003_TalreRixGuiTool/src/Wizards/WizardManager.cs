@@ -19,12 +19,8 @@ using TalreRix.GuiTool.Wizards.VerifyAfterDownload;
 using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.Forms.DownloadManager;
 using TalreRix.GuiTool.TabbedDialogs;
-using TalreRix.GuiTool.TabbedDialogs.DatabaseConvertOptionsDialog;
-using TalreRix.GuiTool.TabbedDialogs.ImportOptions;
-using TalreRix.GuiTool.TabbedDialogs.PublishOptionDialog;
 using TalreRix.GuiTool.TabbedDialogs.RestoreOptionsDialog;
 using TalreRix.GuiTool.TabbedDialogs.RevDetails;
-using TalreRix.GuiTool.TabbedWindows;
 using TalreRix.GuiTool.Wizards.Backup;
 using TalreRix.SharedLocalBLL.DAL;
 
@@ -34,6 +30,38 @@ namespace TalreRix.GuiTool.Wizards
 {
 	partial class WizardManager
 	{
+		public static Form CreateRegisterSqlServerWizard(RegisterSqlServerWizardData data)
+		{
+			var wizardModel = new RegisterSqlServerWizardModel(data);
+			WindowHost window = new WindowHost(wizardModel);
+			window.Text = "Register SQL Server";
+			window.ColorSchema = WizardColorSchema.Normal;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.Size = new System.Drawing.Size(670, 450);
+			return window;
+		}
+
+		public static Form CreateDeleteSqlServerWizard(DeleteSqlServerWizardData data)
+		{
+			var wizardModel = new DeleteSqlServerWizardModel(data);
+			WindowHost window = new WindowHost( wizardModel );
+			window.Text = "Delete Registration";
+			window.ColorSchema = WizardColorSchema.White;
+			window.FormBorderStyle = FormBorderStyle.FixedDialog;
+			window.StartPosition = FormStartPosition.CenterParent;
+			window.ShowInTaskbar = false;
+			window.ShowIcon = false;
+			window.MaximizeBox = false;
+			window.MinimizeBox = false;
+			window.MinimumSize = new System.Drawing.Size(500, 350);
+			return window;
+		}
+
 		/// <summary>
 		/// Builds the activation wizard as a fixed 600x460 white dialog; the master email is copied
 		/// from the agent list store into the data before the model is created, so the model sees
