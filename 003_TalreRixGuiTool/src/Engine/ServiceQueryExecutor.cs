@@ -262,6 +262,16 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.CanSaveDownloadedFilesToFolder(folder);
         }
 
+        public ServiceQueryResult SetUmsLoginAndPassword(string login, string password)
+        {
+            return _Remote.SetUmsLoginAndPassword(login, password);
+        }
+
+        public ServiceQueryResult<EventMessage> HasActiveTasksForThisFile(string fileName)
+        {
+            return _Remote.HasActiveTasksForThisFile(fileName);
+        }
+
         public ServiceQueryResult<RepositoryBLL.RepoSections.BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
         {
             return _Remote.GetRevisionFileList(locationType, revisionId);

@@ -132,6 +132,18 @@ namespace TalreRix.GuiTool.Wizards
 		}
 
 		/// <summary>
+		/// The storage the revision is to be chosen from (the source type page); the revision
+		/// chosen before is dropped.
+		/// </summary>
+		public void SetSource(RevSourceType sourceType, SmallLocationInfo source)
+		{
+			Reset();
+			SourceType = sourceType;
+			Source = source;
+			LocalRevisionSet = null;
+		}
+
+		/// <summary>
 		/// Only a differential or log backup taken from a storage may be downloaded alone.
 		/// </summary>
 		public bool CanChooseDownloadMode(bool isRestoreWizard)

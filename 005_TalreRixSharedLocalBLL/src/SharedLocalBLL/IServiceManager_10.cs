@@ -403,5 +403,17 @@ namespace TalreRix.SharedLocalBLL
 		/// Whether the passphrase's hash (Base64) opens the revision uploaded to the location.
 		/// </summary>
 		ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash);
+
+		// download (issue 15): the wizards' login and download destination pages
+
+		/// <summary>
+		/// Error is the web storage's refusal of the account's login and password.
+		/// </summary>
+		ServiceQueryResult SetUmsLoginAndPassword(string login, string password);
+
+		/// <summary>
+		/// Value, where not null, is what the agent's queued tasks say of a download into the file.
+		/// </summary>
+		ServiceQueryResult<EventMessage> HasActiveTasksForThisFile(string fileName);
 	}
 }

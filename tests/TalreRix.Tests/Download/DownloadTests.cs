@@ -11,7 +11,10 @@ using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;
+using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.Restore;
 using TalreRix.Tests.Dashboard;
+using TalreRix.Tests.Register;
 using TalreRix.Tests.TaskQueue;
 using TalreRix.Tests.Updates;
 using TalreRix.Tests.Upload;
@@ -54,17 +57,30 @@ namespace TalreRix.Tests.Download
 		/// The agent lists the FTP location's copy under its server and database, refuses a wrong
 		/// passphrase, and downloads it into a folder, where Verify Integrity finds it valid.
 		/// </summary>
+		/// <summary>
+		/// An encrypted backup of master ("pass") uploaded to a new FTP location; answers its revision.
+		/// </summary>
+		Guid UploadMaster(out int location, out string file)
+		{
+			var executor = _Uploaded._Executor;
+			string server = _Uploaded._Registered._Server.SqlServerInfo.Name;
+			location = _Uploaded.Save(_Uploaded.Location(UploadTests.FtpPassword));
+			file = Path.Combine(_Uploaded._Registered._Setup._Folder, "master.talrerix");
+			Assert.Null(executor.RunBackup(new RunBackupSettings { SqlServerName = server, DatabaseName = "master", FileName = file,
+				BackupType = RevBackupType.Full, Encrypt = true, Passphrase = "pass", UploadLocationIds = new[] { location } }).Error);
+			var guid = executor.GetRevisionHistory(server, "master", new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow)).Value.Single().Guid;
+			string backup = file;
+			DashboardTests.WaitFor(() => executor.GetInfoForViewDetails(backup, guid).Value.Revision.UploadLocations.Single().UploadStatus == UploadStatus.Success);
+			return guid;
+		}
+
 		[Fact]
 		public void ARevisionUploadedToFtpIsListedCheckedAndDownloadedIntoAFolderThroughTheAgentsQueue()
 		{
 			var executor = _Uploaded._Executor;
-			string server = _Uploaded._Registered._Server.SqlServerInfo.Name, folder = _Uploaded._Registered._Setup._Folder;
-			int location = _Uploaded.Save(_Uploaded.Location(UploadTests.FtpPassword));
-			string file = Path.Combine(folder, "master.talrerix");
-			Assert.Null(executor.RunBackup(new RunBackupSettings { SqlServerName = server, DatabaseName = "master", FileName = file,
-				BackupType = RevBackupType.Full, Encrypt = true, Passphrase = "pass", UploadLocationIds = new[] { location } }).Error);
-			var guid = executor.GetRevisionHistory(server, "master", new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow)).Value.Single().Guid;
-			DashboardTests.WaitFor(() => executor.GetInfoForViewDetails(file, guid).Value.Revision.UploadLocations.Single().UploadStatus == UploadStatus.Success);
+			string server = _Uploaded._Registered._Server.SqlServerInfo.Name, folder = _Uploaded._Registered._Setup._Folder, file;
+			int location;
+			var guid = UploadMaster(out location, out file);
 
 			var database = executor.GetUploadedSqlServers_OnPassiveLocation(location).Value.Single().Databases.Single();
 			Assert.Equal("master", database.DatabaseName);
@@ -85,6 +101,47 @@ namespace TalreRix.Tests.Download
 			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(downloaded));
 			Assert.Null(executor.ValidateRevision(downloaded, "pass").Error);
 			Assert.NotNull(executor.ValidateRevision(downloaded, "wrong").Error);
+		}
+
+		/// <summary>
+		/// The Restore wizard's FTP source, against the activated agent: the location's servers and
+		/// revisions through the wizard's browser, the revision chosen with its passphrase, the file
+		/// it is downloaded into; Start queues the download and the restore, after which the
+		/// stand-in lists the new database.
+		/// </summary>
+		[Fact]
+		public void TheRestoreWizardsFtpSourceDownloadsTheRevisionAndRestoresIt()
+		{
+			string file;
+			int location;
+			var guid = UploadMaster(out location, out file);
+			DashboardTests.SetAccountState(101, "7");
+			var store = _Uploaded._Registered._Store;
+			RegistrationTests.WaitUntilAnswered(store.LocalAgent);
+			using (var form = new MainForm(store))
+			{
+				var data = new RestoreWizardData(form.Env, _Uploaded._Registered._Server, "fromftp", null);
+				data.RevisionInfo.SetSource(RevSourceType.FtpRev, new SmallLocationInfo { LocationId = location, LocationType = UploadStorageType.Ftp });
+				data.InitActors(form);
+				var browser = data.CreateRevBrowser();
+				var server = browser.GetAvailableSqlServers().Value.Single();
+				data.DownloadParameters.Uploads_SqlServers = new[] { server };
+				var database = data.DownloadParameters.FindCloudDatabase(server.Name, "master");
+				var revision = browser.GetAvailableRevisions(database.Id, 0, DateTime.MinValue, BackupTypeFilter.All).Value.Single();
+				data.SelectCloudRevision(server.AgentId, server.Name, "master", revision);
+				Assert.Equal(guid, data.RevisionInfo.RevisionGuid);
+				Assert.True(data.RevisionInfo.NeedDecrypt);
+				data.PassPhrase = "pass";
+				data.TargetPath = Path.Combine(_Uploaded._Registered._Setup._Folder, "fromftp.talrerix");
+				data.SetDownloadMode(RevRetrievingMode.DownloadSingleFile);
+				Assert.Null(data.LoadRestoreOptions());
+				Assert.Equal(string.Empty, data.Queue());
+				Assert.Equal(UniversalTaskStatus.Completed, WaitUntilRun(() => _Uploaded._Executor.GetDownloadRevisionStates().Value, data.QueuedTaskId).Status);
+			}
+			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(_Uploaded._Registered._Setup._Folder, "fromftp.talrerix")));
+			var target = _Uploaded._Registered._Server.SqlServerInfo.GetConnectionSettings(false);
+			target.Database = "fromftp";
+			DashboardTests.WaitFor(() => _Uploaded._Executor.GetDbPropertiesForRestoring(target).Value != null);
 		}
 	}
 

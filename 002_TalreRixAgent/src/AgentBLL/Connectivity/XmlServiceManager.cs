@@ -494,6 +494,28 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = new DownloadRestoreWizardHelper().CanSaveDownloadedFilesToFolder(folder).Value, new ServiceQueryResult<string>());
 		}
 
+		/// <summary>
+		/// The login and password are checked with the web storage; the agent downloads as the
+		/// account it is activated for.
+		/// </summary>
+		public ServiceQueryResult SetUmsLoginAndPassword(string login, string password)
+		{
+			var result = AuthServiceAdapter.TestUmsConnection(ServiceCore.Instance.CoreErrorManager,
+				UmsConnectionSettings.Create(ConfigItems.DF_UMS_SERVICE_URL, Guid.Empty, login, password, null));
+			return Execute(r => { if (!string.IsNullOrEmpty(result.Error)) throw new KnownException(result.Error); }, new ServiceQueryResult());
+		}
+
+		/// <summary>
+		/// A download or restore of the queue not finished yet that writes the file refuses it.
+		/// </summary>
+		public ServiceQueryResult<EventMessage> HasActiveTasksForThisFile(string fileName)
+		{
+			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates()
+				.Where(x => x.TargetFileName == fileName && (x.Status == UniversalTaskStatus.New || x.Status == UniversalTaskStatus.Current || x.Status == UniversalTaskStatus.OnPause))
+				.Select(x => new EventMessage { Type = EventsType.Error, Message = string.Format("The file {0} is written by a task of the download queue.", fileName) })
+				.FirstOrDefault(), new ServiceQueryResult<EventMessage>());
+		}
+
 		public ServiceQueryResult ValidateRevision(string filename, string passphrase)
 		{
 			return Execute(r => new InlineVerificationExecutor(ServiceCore.Instance.CoreErrorManager).CheckAllRevisions(filename, passphrase), new ServiceQueryResult());

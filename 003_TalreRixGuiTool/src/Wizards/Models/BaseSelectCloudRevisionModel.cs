@@ -10,7 +10,6 @@ namespace TalreRix.GuiTool.Wizards.Models
     using TalreRix.GuiTool.Wizards.Views;
     using TalreRix.SharedLocalBLL.DAL;
     using TalreRix.SharedLocalBLL.Downloading;
-    using TalreRix.SharedLocalBLL.Management;
     using TalreRix.SharedLocalBLL.Utils;
 
     using CloudBLL.BLL;

@@ -107,7 +107,9 @@ namespace TalreRix.GuiTool.Wizards.Restore
 			var error = ExtractDefaultSqlServerFolders();
 			if (!string.IsNullOrEmpty(error))
 				return new MessageBoxContent(System.Windows.Forms.MessageBoxIcon.Error, error);
-			var message = ExtractDataFiles();
+			// an uploaded revision's files are not read before it is downloaded: it is restored with
+			// the backup's own file paths
+			var message = RevisionInfo.SourceType == RevSourceType.LocalFile ? ExtractDataFiles() : null;
 			if (message != null)
 				return message;
 			if (RestoringSettings.ChangeFilenamesWithDbName)

@@ -7,8 +7,9 @@ namespace TalreRix.GuiTool.Wizards.Restore
 {
 	/// <summary>
 	/// The Restore Database wizard of a backup file: the target database, the source, the file's
-	/// revision, the restore options, the post actions and the summary, whose Start queues the
-	/// restore. A wizard opened on a revision (the backup history's Restore) starts at the target.
+	/// revision (or an uploaded revision, after the web storage's sign-in, and the file it is
+	/// downloaded into first), the restore options, the post actions and the summary, whose Start
+	/// queues the restore. A wizard opened on a revision (the backup history's Restore) starts at the target.
 	/// </summary>
 	internal class RestoreWizardModel : WizardModelBase
 	{
@@ -28,6 +29,15 @@ namespace TalreRix.GuiTool.Wizards.Restore
 			Pages.Add(page.Key, page);
 
 			page = new SelectLocalRevisionModel(_Data, new SelectBackupFileView(_Data));
+			Pages.Add(page.Key, page);
+
+			page = new LoginModel(_Data, new LoginPageView(_Data));
+			Pages.Add(page.Key, page);
+
+			page = new SelectUploadedRevisionModel(_Data, new SelectCloudRevisionView(_Data));
+			Pages.Add(page.Key, page);
+
+			page = new DownloadDestinationModel(_Data, new DownloadDestinationView(_Data));
 			Pages.Add(page.Key, page);
 
 			page = new BasicRestoreOptionsModel(_Data, new UserControls.RestoreOptionsControl());

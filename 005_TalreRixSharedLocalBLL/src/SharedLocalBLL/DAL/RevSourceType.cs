@@ -12,6 +12,10 @@ namespace TalreRix.SharedLocalBLL.DAL
 		FtpRev,
 		Folder,
 		Ftp,
-		SqlCloud
+		SqlCloud,
+		/// <summary>
+		/// The wizards' pages name an FTP revision so (download job).
+		/// </summary>
+		FtpLocation = FtpRev
 	}
 }

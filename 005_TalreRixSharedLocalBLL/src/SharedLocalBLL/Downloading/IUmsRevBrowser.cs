@@ -20,4 +20,16 @@ namespace TalreRix.SharedLocalBLL.Downloading
 
 		ServiceQueryResult<BackupFileInfo[]> GetRevisionDataFiles(UploadStorageType locationType, Guid revisionId);
 	}
+
+	/// <summary>
+	/// The revisions a wizard's filters choose: at most revCount of them (all where it is not
+	/// positive), created since the date given, of the backup types given.
+	/// </summary>
+	public static class UmsRevBrowserFilters
+	{
+		public static ServiceQueryResult<CloudRevisionInfo[]> GetAvailableRevisions(this IUmsRevBrowser browser, int databaseId, int revCount, DateTime since, BackupTypeFilter backupTypeFilter)
+		{
+			return browser.GetUploadedRevisions(databaseId, revCount, since, DateTime.MaxValue, backupTypeFilter);
+		}
+	}
 }

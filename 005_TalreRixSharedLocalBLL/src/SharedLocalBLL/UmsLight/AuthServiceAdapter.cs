@@ -36,5 +36,23 @@ namespace TalreRix.SharedLocalBLL.UmsLight
 				return CheckUpdateResponse.GetFailed(UmsFailReason.ConnectionProblem, 0);
 			}
 		}
+
+		/// <summary>
+		/// Signs in to the web storage with the settings' login and password; Error is the
+		/// service's refusal.
+		/// </summary>
+		public static TalreRix.SharedLocalBLL.DAL.ServiceQueryResult TestUmsConnection(RepositoryBLL.Interfaces.IErrorManager errorManager, UmsConnectionSettings settings)
+		{
+			var result = new TalreRix.SharedLocalBLL.DAL.ServiceQueryResult();
+			try
+			{
+				new Downloading.CloudDownloader(settings.ServiceUrl, 0, settings.Login, settings.Password).SignIn();
+			}
+			catch (Exception ex)
+			{
+				result.Error = ex.Message;
+			}
+			return result;
+		}
 	}
 }

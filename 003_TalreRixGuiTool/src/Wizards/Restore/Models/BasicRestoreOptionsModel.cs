@@ -23,7 +23,7 @@ namespace TalreRix.GuiTool.Wizards.Restore.Models
 		public override string Title { get { return "Restore options"; } }
 		public override string Description { get { return "Specify where the database files are restored."; } }
 		public override int Key { get { return (int)WizardPage.BasicRestoreOptions; } }
-		public override int PrevPageKey { get { return (int)WizardPage.SelectLocalRevision; } }
+		public override int PrevPageKey { get { return (int)(_Data.RevisionInfo.SourceType == SharedLocalBLL.DAL.RevSourceType.LocalFile ? WizardPage.SelectLocalRevision : WizardPage.DownloadDestination); } }
 		public override int NextPageKey { get { return (int)WizardPage.AdvancedRestoreOptions; } }
 		public override bool LongLoad { get { return true; } }
 

@@ -1,5 +1,6 @@
 using TalreRix.GuiTool.Wizards.Models;
 using TalreRix.GuiTool.Wizards.Views;
+using TalreRix.SharedLocalBLL.DAL;
 
 namespace TalreRix.GuiTool.Wizards.Restore.Models
 {
@@ -12,6 +13,17 @@ namespace TalreRix.GuiTool.Wizards.Restore.Models
 
 		public override int Key { get { return (int)WizardPage.SelectSourceType; } }
 		public override int PrevPageKey { get { return (int)WizardPage.SelectDb; } }
-		public override int NextPageKey { get { return (int)WizardPage.SelectLocalRevision; } }
+		public override int NextPageKey
+		{
+			get
+			{
+				switch (_Data.RevisionInfo.SourceType)
+				{
+					case RevSourceType.SqlCloudRev: return (int)WizardPage.Login;
+					case RevSourceType.FtpRev: return (int)WizardPage.SelectUploadedRevision;
+					default: return (int)WizardPage.SelectLocalRevision;
+				}
+			}
+		}
 	}
 }

@@ -12,7 +12,6 @@ namespace TalreRix.GuiTool.Wizards._Common.Models
 
     using CloudBLL.BLL;
 
-    using TalreRix.SharedLocalBLL.DAL.AgentClientService;
 
     /// <summary>
     /// Download destination page: checks the passphrase and target path, then checks the FTP

@@ -5,7 +5,6 @@ using TalreRix.GuiTool.Engine.Downloading;
 using TalreRix.SharedLocalBLL.UmsLight;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.RepositoryBLL.Interfaces;
-using TalreRix.RepositoryBLL.Interfaces.DAL;
 
 namespace TalreRix.GuiTool.Wizards._Common.Models
 {
