@@ -47,6 +47,7 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbDeleteFromHistory;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
         private System.Windows.Forms.ToolStripMenuItem menuFileDownloadManager;
+        private System.Windows.Forms.ToolStripMenuItem menuFileDownload;
         // Schedule backups (issue 13)
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerSchedule;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRunSchedule;
@@ -78,6 +79,7 @@ namespace TalreRix.GuiTool
             this.menuFileRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileRestoreManager = new System.Windows.Forms.ToolStripMenuItem();
             this.menuFileDownloadManager = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileDownload = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeServerRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuTreeDbRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.menuView = new System.Windows.Forms.ToolStripMenuItem();
@@ -144,6 +146,7 @@ namespace TalreRix.GuiTool
             this.menuFileRegister,
             this.menuFileRestore,
             this.menuFileRestoreManager,
+            this.menuFileDownload,
             this.menuFileDownloadManager,
             this.menuFileBackup,
             this.menuFileConvert,
@@ -168,6 +171,12 @@ namespace TalreRix.GuiTool
             this.menuFileRestoreManager.Name = "menuFileRestoreManager";
             this.menuFileRestoreManager.Text = "Restore Manager";
             this.menuFileRestoreManager.Click += new System.EventHandler(this.menuFileRestoreManager_Click);
+            // 
+            // menuFileDownload (download job)
+            // 
+            this.menuFileDownload.Name = "menuFileDownload";
+            this.menuFileDownload.Text = "Download";
+            this.menuFileDownload.Click += new System.EventHandler(this.menuFileDownload_Click);
             // 
             // menuFileDownloadManager (download job)
             // 

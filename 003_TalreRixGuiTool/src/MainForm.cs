@@ -204,6 +204,11 @@ namespace TalreRix.GuiTool
             Env.ShowRestoreManager();
         }
 
+        private void menuFileDownload_Click(object sender, EventArgs e)
+        {
+            Env.RunDownloadWizard(Wizards.Download.DownloadWizardData.ForChosenRevision(Env));
+        }
+
         private void menuFileDownloadManager_Click(object sender, EventArgs e)
         {
             Env.ShowDownloadManager();

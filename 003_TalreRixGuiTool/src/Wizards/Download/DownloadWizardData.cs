@@ -55,6 +55,15 @@ namespace TalreRix.GuiTool.Wizards.Download
 		}
 
 		/// <summary>
+		/// A revision to be chosen in a storage, downloaded by this machine's agent (the main menu's
+		/// Download).
+		/// </summary>
+		public static DownloadWizardData ForChosenRevision(AppEnvironment env)
+		{
+			return new DownloadWizardData(env, env.AgentStore.LocalAgent, null, null, null);
+		}
+
+		/// <summary>
 		/// Queues the download and its post actions with the agent, or with this program's queue
 		/// when no agent is active. Answers the error, or an empty string.
 		/// </summary>

@@ -6,7 +6,8 @@ using TalreRix.GuiTool.Wizards.Views;
 namespace TalreRix.GuiTool.Wizards.Download
 {
 	/// <summary>
-	/// The Download wizard of an uploaded revision (the backup history's Download): where it is
+	/// The Download wizard of an uploaded revision (the backup history's Download), or of one chosen
+	/// in a storage (the main menu's Download: the storage, its sign-in, the revision): where it is
 	/// saved, what follows the download, and the summary, after which the download is queued.
 	/// </summary>
 	internal class DownloadWizardModel : WizardModelBase
@@ -20,7 +21,21 @@ namespace TalreRix.GuiTool.Wizards.Download
 
 		protected override void FillPages()
 		{
-			WizardPageBaseModel page = new DestinationModel(_Data, new DestinationView(_Data));
+			WizardPageBaseModel page;
+			// a wizard not opened on a revision (the main menu's Download) starts with its choice
+			if (!_Data.Immutable)
+			{
+				page = new SelectSourceTypeModel(_Data, new SelectRevSourceTypeView(_Data));
+				Pages.Add(page.Key, page);
+
+				page = new LoginModel(_Data, new LoginPageView(_Data));
+				Pages.Add(page.Key, page);
+
+				page = new SelectRevisionModel(_Data, new SelectCloudRevisionView(_Data));
+				Pages.Add(page.Key, page);
+			}
+
+			page = new DestinationModel(_Data, new DestinationView(_Data));
 			Pages.Add(page.Key, page);
 
 			page = new PostActionsModel(_Data, new PostActionsView(_Data));

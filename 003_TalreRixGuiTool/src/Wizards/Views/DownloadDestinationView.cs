@@ -39,12 +39,19 @@ namespace TalreRix.GuiTool.Wizards.Views
 		}
 
 		/// <summary>
-		/// An empty target takes the downloading actor's file template.
+		/// An empty target takes the downloading actor's file template, filled with the revision's
+		/// server, database, time and type.
 		/// </summary>
 		public void UpdateTemplate()
 		{
-			if (string.IsNullOrEmpty(_TextTarget.Text))
-				_TextTarget.Text = _Data.TargetFilePathTemplate ?? string.Empty;
+			if (!string.IsNullOrEmpty(_TextTarget.Text) || string.IsNullOrEmpty(_Data.TargetFilePathTemplate))
+				return;
+			var revision = _Data.RevisionInfo;
+			var time = revision.DateCreatedUtc.ToLocalTime();
+			_TextTarget.Text = _Data.TargetFilePathTemplate.Replace('\\', System.IO.Path.DirectorySeparatorChar)
+				.Replace("%instance", revision.SqlServerName).Replace("%db", revision.DbName).Replace("%type", revision.BackupType.ToString())
+				.Replace("%YYYY", time.ToString("yyyy")).Replace("%MM", time.ToString("MM")).Replace("%DD", time.ToString("dd"))
+				.Replace("%HH", time.ToString("HH")).Replace("%mm", time.ToString("mm"));
 		}
 	}
 }

@@ -47,6 +47,8 @@ namespace TalreRix.GuiTool.Wizards.Views
 		private void SourceChanged(object sender, EventArgs e)
 		{
 			comboFtpServers.Enabled = radioFtp.Checked;
+			if (radioFtp.Checked && comboFtpServers.SelectedIndex < 0 && comboFtpServers.Items.Count > 0)
+				comboFtpServers.SelectedIndex = 0;
 			_Data.DownloadParameters.Uploads_SqlServers = null;
 			_Data.DownloadParameters.Uploads_Revisions = null;
 			if (radioCloud.Checked)

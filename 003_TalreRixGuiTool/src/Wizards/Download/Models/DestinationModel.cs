@@ -22,7 +22,7 @@ namespace TalreRix.GuiTool.Wizards.Download.Models
 
 		public override int Key { get { return (int)WizardPage.Destination; } }
 
-		public override int PrevPageKey { get { return -1; } }
+		public override int PrevPageKey { get { return _Data.Immutable ? -1 : (int)WizardPage.SelectRevision; } }
 
 		public override int NextPageKey { get { return (int)WizardPage.PostActions; } }
 
