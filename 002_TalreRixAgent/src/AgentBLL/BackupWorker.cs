@@ -83,7 +83,10 @@ namespace TalreRix.AgentBLL
 				revision.BackupSize = backup.Length;
 				revision.BackupStatus = BackupStatus.Success;
 				_Storage.RevRegistrator.SetResult(revision.Guid, RevRegistrator.StatusSuccess, revision.BackupSize, revision.RevisionSize);
-				if (settings.UploadLocationIds != null && settings.UploadLocationIds.Length > 0)
+				if (settings.UploadLocations != null)
+					foreach (var upload in settings.UploadLocations)
+						_Storage.Uploads.Queue(revision.Guid, upload.LocationId, upload.ExpireInDays, upload.ExpireLength);
+				else if (settings.UploadLocationIds != null && settings.UploadLocationIds.Length > 0)
 					_Storage.RevRegistrator.QueueUploads(revision.Guid, settings.UploadLocationIds);
 			}
 			catch (Exception ex)

@@ -6,6 +6,9 @@ using System.Net.Sockets;
 using System.Threading;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.Uploading;
+using TalreRix.GuiTool.Wizards.Backup;
+using TalreRix.GuiTool.Wizards.Views;
+using Mono.Data.Sqlite;
 using TalreRix.SharedLocalBLL;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.StorageSharedTypes;
@@ -107,6 +110,34 @@ namespace TalreRix.Tests.Upload
 
 			Assert.Null(_Executor.SkipRevisionUpload(guid).Error);
 			Assert.Equal(new[] { UploadStatus.Success, UploadStatus.Skipped, UploadStatus.Skipped }, states());
+		}
+
+		/// <summary>
+		/// The period chosen for a location on the backup wizard's upload page (its location item)
+		/// is queued with the revision's upload, where the upload worker reads it.
+		/// </summary>
+		[Fact]
+		public void TheExpirationPeriodChosenInTheBackupWizardReachesTheAgentsUploadQueue()
+		{
+			int id = Save(Location(FtpPassword));
+			var data = new BackupWizardData(null, _Registered._Store, _Registered._Server, "master") { RevisionFileName = Path.Combine(_Setup._Folder, "wizard.talrerix"), ConnectionSettings = new ConnectionSettings { Database = "master" } };
+			data.GetUploadSettings();
+			var item = new UploadLocationItem(data.UploadLocationData.Single(x => x.LocationId == id)) { CheckedState = true };
+			item.InitExpirationControl(true, 7, 1);
+			Assert.Null(data.RunBackup().Error);
+
+			var guid = _Executor.GetRevisionHistory(_Registered._Server.SqlServerInfo.Name, "master", new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow)).Value.Single().Guid;
+			using (var connection = SqliteStorage.OpenConnection(SettingsStorage.GetDefaultFileName()))
+			using (var command = new SqliteCommand("SELECT LocationId, ExpireInDays, ExpireLength FROM Rev2UploadLocations WHERE RevisionGuid = @guid", connection))
+			{
+				command.Parameters.AddWithValue("@guid", guid.ToString());
+				using (var reader = command.ExecuteReader())
+				{
+					Assert.True(reader.Read());
+					Assert.Equal(new object[] { id, true, 7 }, new object[] { reader.GetInt32(0), reader.GetBoolean(1), reader.GetInt32(2) });
+					Assert.False(reader.Read());
+				}
+			}
 		}
 
 		[Fact]

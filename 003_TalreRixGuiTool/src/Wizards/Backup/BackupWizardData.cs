@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TalreRix.GuiTool.Engine;
+using TalreRix.GuiTool.Wizards.Views;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.SharedLocalBLL.Downloading;
@@ -120,7 +121,8 @@ namespace TalreRix.GuiTool.Wizards.Backup
                 Compress = Compress,
                 Encrypt = Encrypt,
                 Passphrase = Encrypt ? Passphrase : null,
-                UploadLocationIds = UploadLocationData.Where(x => x.Status == CommonStatus.Active).Select(x => x.LocationId).ToArray()
+                UploadLocations = UploadLocationData.Where(x => x.Status == CommonStatus.Active)
+                    .Select(x => new UploadLocationItem(x).GetPackInfo()).ToArray()
             };
         }
 

@@ -25,14 +25,18 @@ namespace TalreRix.GuiTool.Wizards.Views
 
         public Schedule2UploadLocationInfo GetPackInfo()
         {
-            return new Schedule2UploadLocationInfo { LocationId = Task.LocationId };
+            return new Schedule2UploadLocationInfo { LocationId = Task.LocationId, ExpireInDays = Task.ExpireInDays, ExpireLength = Task.ExpireLength };
         }
 
         /// <summary>
-        /// A backup run now keeps its uploaded copies: it has no expiration to show.
+        /// The expiration period of the copies on the location, as the page's ExpirationPeriodControl
+        /// gives it: count days (displayDays), or count full-backup sets; 0 keeps the copies. A
+        /// backup run now has no backup set length.
         /// </summary>
         public void InitExpirationControl(bool displayDays, int count, int length)
         {
+            Task.ExpireInDays = displayDays;
+            Task.ExpireLength = count;
         }
 
         /// <summary>

@@ -28,6 +28,44 @@ namespace TalreRix.GuiTool.Wizards.Views
             _Data = data;
             InitializeComponent();
             listLocations.ItemCheck += (s, e) => ((ILocationItem)listLocations.Items[e.Index]).CheckedState = e.NewValue == CheckState.Checked;
+            listLocations.SelectedIndexChanged += (s, e) => ShowExpiration();
+            checkExpire.CheckedChanged += (s, e) => ApplyExpiration();
+            expirationPeriod.ValueChanged += (s, e) => ApplyExpiration();
+        }
+
+        /// <summary>
+        /// Set while the selected location's period is being shown, so that showing it doesn't
+        /// write it back.
+        /// </summary>
+        private bool _ShowingExpiration;
+
+        /// <summary>
+        /// The selected location's expiration period (a month where it keeps its copies).
+        /// </summary>
+        private void ShowExpiration()
+        {
+            var item = listLocations.SelectedItem as UploadLocationItem;
+            panelExpiration.Enabled = item != null;
+            if (item == null)
+                return;
+            _ShowingExpiration = true;
+            checkExpire.Checked = expirationPeriod.Enabled = item.Task.ExpireLength > 0;
+            expirationPeriod.Init(true, item.Task.ExpireLength > 0 ? item.Task.ExpireLength : 30, 1);
+            _ShowingExpiration = false;
+        }
+
+        /// <summary>
+        /// The period shown becomes the selected location's: its days, or its full-backup sets
+        /// where the control counts sets; unchecked, 0 (keep).
+        /// </summary>
+        private void ApplyExpiration()
+        {
+            expirationPeriod.Enabled = checkExpire.Checked;
+            var item = listLocations.SelectedItem as ILocationItem;
+            if (_ShowingExpiration || item == null)
+                return;
+            int sets = expirationPeriod.GetStoredBackupsetCount();
+            item.InitExpirationControl(sets == 0, !checkExpire.Checked ? 0 : sets == 0 ? expirationPeriod.GetDays() : sets, 1);
         }
 
         public void LoadContent()

@@ -22,5 +22,11 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public bool Encrypt;
 		public string Passphrase;
 		public int[] UploadLocationIds;
+
+		/// <summary>
+		/// The upload locations with the expiration period of their copies; where given, the
+		/// revision is queued for these instead of UploadLocationIds.
+		/// </summary>
+		public Schedule2UploadLocationInfo[] UploadLocations;
 	}
 }

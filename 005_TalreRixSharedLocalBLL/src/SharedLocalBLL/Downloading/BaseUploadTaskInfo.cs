@@ -14,6 +14,13 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		public CommonStatus Status;
 
 		/// <summary>
+		/// The expiration period chosen for the copies on the location (as Schedule2UploadLocationInfo
+		/// holds it); 0 keeps them.
+		/// </summary>
+		public bool ExpireInDays = true;
+		public int ExpireLength;
+
+		/// <summary>
 		/// The location as the agent keeps it (its XmlParameters).
 		/// </summary>
 		public UploadLocationInfo StorageInfo;
