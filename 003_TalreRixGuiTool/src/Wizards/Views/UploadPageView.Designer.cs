@@ -51,7 +51,7 @@ namespace TalreRix.GuiTool.Wizards.Views
             // expirationPeriod
             //
             this.expirationPeriod.Enabled = false;
-            this.expirationPeriod.Location = new System.Drawing.Point(260, 5);
+            this.expirationPeriod.Location = new System.Drawing.Point(270, 5);
             this.expirationPeriod.Name = "expirationPeriod";
             this.expirationPeriod.TabIndex = 2;
             //

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Forms.UploadProviders;
 using TalreRix.SharedLocalBLL.DAL;
@@ -31,6 +32,11 @@ namespace TalreRix.GuiTool.Wizards.Views
             listLocations.SelectedIndexChanged += (s, e) => ShowExpiration();
             checkExpire.CheckedChanged += (s, e) => ApplyExpiration();
             expirationPeriod.ValueChanged += (s, e) => ApplyExpiration();
+            expirationPeriod.Init(true, 30, 1);
+            // Mono draws no text in a NumericUpDown aligned right (the control's designer aligns them so).
+            foreach (Control panel in expirationPeriod.Controls)
+                foreach (var upDown in panel.Controls.OfType<NumericUpDown>())
+                    upDown.TextAlign = HorizontalAlignment.Left;
         }
 
         /// <summary>
