@@ -60,7 +60,16 @@ namespace TalreRix.Tests.FilesBackup
 			_StandIn.WaitForExit();
 			_StandIn.Dispose();
 			Environment.SetEnvironmentVariable(AppInfo.DataFolderVariable, null);
-			Directory.Delete(_Folder, true);
+			try
+			{
+				Directory.Delete(_Folder, true);
+			}
+			catch (IOException)
+			{
+				// The storages' SQLite files of this process may still be closing.
+				Thread.Sleep(1000);
+				Directory.Delete(_Folder, true);
+			}
 		}
 
 		static string TreePath(string localPath)
