@@ -55,8 +55,8 @@ namespace TalreRix.AgentBLL
 				BackupType = settings.BackupType,
 				StorageType = RevStorageType.Fs,
 				StartCreateUtc = startUtc,
-				FileName = StorageFileNameGenerator.GetFileNameWithTemplate(server.Name, settings.DatabaseName,
-					StorageFileNameGenerator.BackupTypeToShortString(settings.BackupType, RevStorageType.Fs), settings.FileName, startUtc.ToLocalTime(), false)
+				FileName = AgentPath.Normalize(StorageFileNameGenerator.GetFileNameWithTemplate(server.Name, settings.DatabaseName,
+					StorageFileNameGenerator.BackupTypeToShortString(settings.BackupType, RevStorageType.Fs), settings.FileName, startUtc.ToLocalTime(), false))
 			};
 			_Storage.RevRegistrator.Add(server.Id, revision);
 			GuiSessionStates.Raise(EGuiState.Tree | EGuiState.History);

@@ -28,7 +28,16 @@ namespace TalreRix.GuiTool.Engine
             var executor = obj.GetExecutor();
             if (executor == null) return EGuiState.None;
             var agent = obj.Instance.Agent;
-            var changed = executor.GetGuiState(agent.SessionId);
+            ServiceQueryResult<EGuiState> changed;
+            try
+            {
+                changed = executor.GetGuiState(agent.SessionId);
+            }
+            catch (System.Net.WebException)
+            {
+                // The agent stopped under the poll (a thread-pool thread): nothing has changed.
+                return EGuiState.None;
+            }
             if (!string.IsNullOrEmpty(changed.Error)) return EGuiState.None;
 
             EGuiState parts = changed.Value | state;
