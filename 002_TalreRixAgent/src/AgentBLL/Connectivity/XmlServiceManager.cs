@@ -797,7 +797,7 @@ namespace TalreRix.AgentBLL.Connectivity
 						return new FSItemInfo
 						{
 							Path = path, TotalFiles = files.Length, TotalSize = files.Sum(x => x.Value.Size),
-							Type = File.Exists(FilesUploader.ToLocalPath(path)) ? FileSystemObjectType.File : FileSystemObjectType.Directory
+							Type = File.Exists(AgentPath.Normalize(path)) ? FileSystemObjectType.File : FileSystemObjectType.Directory
 						};
 					});
 			}, new ServiceQueryResult<FileBackupStatusInfo>());
@@ -816,7 +816,7 @@ namespace TalreRix.AgentBLL.Connectivity
 		{
 			return Execute(r =>
 			{
-				var folder = new DirectoryInfo(FilesUploader.ToLocalPath(path.EndsWith(":") ? path + "\\" : path));
+				var folder = new DirectoryInfo(AgentPath.Normalize(path.EndsWith(":") ? path + "\\" : path));
 				var items = new List<TransFileSystemItem>();
 				if ((type & TransFileSystemItemType.Folder) != 0)
 					items.AddRange(folder.GetDirectories().Select(x => Item(x, TransFileSystemItemType.Folder)));

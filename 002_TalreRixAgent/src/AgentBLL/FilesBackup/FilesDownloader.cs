@@ -154,11 +154,11 @@ namespace TalreRix.AgentBLL.FilesBackup
 		internal static string GetTargetPath(DownloadFileSetTask task, string fullName)
 		{
 			if (task.RestoreToOriginalPaths || string.IsNullOrEmpty(task.TargetFolder))
-				return FilesUploader.ToLocalPath(fullName);
+				return AgentPath.Normalize(fullName);
 			string relative = fullName;
 			if (!string.IsNullOrEmpty(task.TruncatedPath) && fullName.StartsWith(task.TruncatedPath + "\\", StringComparison.OrdinalIgnoreCase))
 				relative = fullName.Substring(task.TruncatedPath.Length + 1);
-			return Path.Combine(FilesUploader.ToLocalPath(task.TargetFolder), FilesUploader.ToLocalPath(relative).TrimStart(Path.DirectorySeparatorChar));
+			return Path.Combine(AgentPath.Normalize(task.TargetFolder), AgentPath.Normalize(relative).TrimStart(Path.DirectorySeparatorChar));
 		}
 
 		private static byte[] Unpack(byte[] content, string passphrase, bool compressed)

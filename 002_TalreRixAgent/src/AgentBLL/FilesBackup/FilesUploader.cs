@@ -139,7 +139,7 @@ namespace TalreRix.AgentBLL.FilesBackup
 		{
 			foreach (var entry in (template ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
 			{
-				string local = ToLocalPath(entry);
+				string local = AgentPath.Normalize(entry);
 				if (File.Exists(local))
 					yield return new KeyValuePair<string, FileInfo>(entry, new FileInfo(local));
 				else if (Directory.Exists(local))
@@ -149,20 +149,6 @@ namespace TalreRix.AgentBLL.FilesBackup
 						yield return new KeyValuePair<string, FileInfo>(entry.TrimEnd('\\') + "\\" + file.FullName.Substring(root.Length).Replace(Path.DirectorySeparatorChar, '\\'), file);
 				}
 			}
-		}
-
-		/// <summary>
-		/// A path of the file tree ('\\'-separated; a root such as "/" under Mono) as this
-		/// machine writes it.
-		/// </summary>
-		public static string ToLocalPath(string path)
-		{
-			if (Path.DirectorySeparatorChar == '\\')
-				return path;
-			string local = path.Replace('\\', Path.DirectorySeparatorChar);
-			while (local.Contains("//"))
-				local = local.Replace("//", "/");
-			return local;
 		}
 
 		internal static byte[] Pack(byte[] content, FileSetTask task)
