@@ -245,10 +245,7 @@ namespace TalreRix.AgentBLL.Connectivity
 				SettingsStorage.Inst.SqlServers.Get(sqlServerId);
 				var databases = SettingsStorage.Inst.Schedules.GetForSqlServer(sqlServerId).SelectMany(x => x.Databases)
 					.Select(x => new DatabaseItemInfo { Name = x.DatabaseName, BackedUpDb = x }).ToList();
-				foreach (var name in SettingsStorage.Inst.RevRegistrator.GetDatabases(sqlServerId))
-					if (!databases.Any(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase)))
-						databases.Add(new DatabaseItemInfo { Name = name });
-				foreach (var name in SettingsStorage.Inst.Restores.GetTargetDatabases(sqlServerId))
+				foreach (var name in SettingsStorage.Inst.RevRegistrator.GetDatabases(sqlServerId).Concat(SettingsStorage.Inst.Restores.GetTargetDatabases(sqlServerId)))
 					if (!databases.Any(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase)))
 						databases.Add(new DatabaseItemInfo { Name = name });
 				r.Value = databases.ToArray();
