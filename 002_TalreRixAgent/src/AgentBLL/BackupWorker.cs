@@ -65,10 +65,12 @@ namespace TalreRix.AgentBLL
 			try
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(bakFile));
+				BackupFileInfo[] dataFiles;
 				using (var adapter = new SqlAdapter(login ?? server))
 				{
 					adapter.Open();
 					adapter.Backup(settings.DatabaseName, bakFile, settings.BackupType, settings.CopyOnly);
+					dataFiles = adapter.GetBackupFileList(bakFile);
 				}
 				byte[] backup = File.ReadAllBytes(bakFile);
 				var header = new StorageInfo
@@ -78,7 +80,7 @@ namespace TalreRix.AgentBLL
 					ChainNodes = (settings.Compress ? StorageChainNodes.Compression : StorageChainNodes.None)
 						| (settings.Encrypt ? StorageChainNodes.Encryption : StorageChainNodes.None)
 				};
-				var fileRevision = new SmallRevInfo { RevisionGuid = revision.Guid, DateCreatedUtc = startUtc, BackupType = revision.BackupType, StorageType = revision.StorageType };
+				var fileRevision = new SmallRevInfo { RevisionGuid = revision.Guid, DateCreatedUtc = startUtc, BackupType = revision.BackupType, StorageType = revision.StorageType, DataFiles = dataFiles };
 				revision.RevisionSize = StorageFile.AddRevision(revision.FileName, settings.Overwrite, header, settings.Passphrase, fileRevision, backup);
 				revision.BackupSize = backup.Length;
 				revision.BackupStatus = BackupStatus.Success;

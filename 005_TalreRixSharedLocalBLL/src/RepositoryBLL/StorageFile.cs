@@ -14,8 +14,8 @@ namespace TalreRix.RepositoryBLL
 {
 	/// <summary>
 	/// The backup file (.talrerix): a mark, the header (StorageInfo) and the revisions one after
-	/// another, each its record (guid, date, backup and storage type, backup size, length in the
-	/// file) and the SQL Server backup, compressed (zlib) and then encrypted with the passphrase
+	/// another, each its record (guid, date, backup and storage type, backup size, the database
+	/// files the backup holds, length in the file) and the SQL Server backup, compressed (zlib) and then encrypted with the passphrase
 	/// (Cryptography) where the header's chain nodes say so. All revisions of a file are stored the
 	/// same way; an appended revision follows the header, whatever the backup asked.
 	/// </summary>
@@ -23,7 +23,7 @@ namespace TalreRix.RepositoryBLL
 	{
 		public const string Extension = "talrerix";
 
-		private const string Mark = "TalreRix backup file 1";
+		private const string Mark = "TalreRix backup file 2";
 
 		/// <summary>
 		/// The file's header and revisions, oldest first; FileExists is false for a missing file.
@@ -155,6 +155,9 @@ namespace TalreRix.RepositoryBLL
 					StorageType = (RevStorageType)reader.ReadInt32(),
 					BackupSize = reader.ReadInt64()
 				};
+				revision.DataFiles = new BackupFileInfo[reader.ReadInt32()];
+				for (int i = 0; i < revision.DataFiles.Length; i++)
+					revision.DataFiles[i] = new BackupFileInfo { LogicalName = reader.ReadString(), PhysicalName = reader.ReadString(), IsLog = reader.ReadBoolean(), Size = reader.ReadInt64() };
 				length = reader.ReadInt64();
 				if (length < 0 || reader.BaseStream.Position + length > reader.BaseStream.Length)
 					throw NotBackupFile(fileName);
@@ -177,6 +180,15 @@ namespace TalreRix.RepositoryBLL
 			writer.Write((int)revision.BackupType);
 			writer.Write((int)revision.StorageType);
 			writer.Write(revision.BackupSize);
+			var files = revision.DataFiles ?? new BackupFileInfo[0];
+			writer.Write(files.Length);
+			foreach (var file in files)
+			{
+				writer.Write(file.LogicalName ?? string.Empty);
+				writer.Write(file.PhysicalName ?? string.Empty);
+				writer.Write(file.IsLog);
+				writer.Write(file.Size);
+			}
 			writer.Write(length);
 		}
 

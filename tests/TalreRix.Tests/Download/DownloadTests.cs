@@ -134,7 +134,11 @@ namespace TalreRix.Tests.Download
 				data.PassPhrase = "pass";
 				data.TargetPath = Path.Combine(_Uploaded._Registered._Setup._Folder, "fromftp.talrerix");
 				data.SetDownloadMode(RevRetrievingMode.DownloadSingleFile);
+				data.RestoringSettings.ChangeFilenamesWithDbName = true;
 				Assert.Null(data.LoadRestoreOptions());
+				// the upload's database files, read by the agent from the copy, moved to the target's folders
+				Assert.Equal(new[] { false, true }, data.RestoringSettings.DataFiles.Select(x => x.IsLog).OrderBy(x => x).ToArray());
+				Assert.All(data.RestoringSettings.DataFiles, x => Assert.Contains("fromftp", Path.GetFileName(x.TargetPath)));
 				Assert.Equal(string.Empty, data.Queue());
 				Assert.Equal(UniversalTaskStatus.Completed, WaitUntilRun(() => _Uploaded._Executor.GetDownloadRevisionStates().Value, data.QueuedTaskId).Status);
 			}
@@ -191,6 +195,14 @@ namespace TalreRix.Tests.Download
 			config.Save();
 		}
 
+		/// <summary>
+		/// The wizards' browser of the storage without an agent, signed in with the login.
+		/// </summary>
+		static UmsRevBrowser Browser(string login, string password)
+		{
+			return new UmsRevBrowser(new RepositoryBLL.Interfaces.ErrorManager(), TaskManagerEnvGui.GetUmsConnectionSettings(login, password));
+		}
+
 		BaseTask RunInAgentlessQueue(string login, string password)
 		{
 			var queue = Program.CreateTaskQueue(new TaskQueueWorkerGui());
@@ -203,6 +215,10 @@ namespace TalreRix.Tests.Download
 		[Fact]
 		public void TheAgentlessQueueDownloadsACloudRevisionAsTheAccountSignedInTo()
 		{
+			var browser = Browser("dba@example.com", "Cloud-Pass1");
+			var database = browser.GetAvailableSqlServers().Value.Single(x => x.Name == _Task.SqlServerName).Databases.Single();
+			Assert.Equal(_Task.RevisionGuid, browser.GetUploadedRevisions(database.Id, 0, DateTime.MinValue, DateTime.MaxValue, BackupTypeFilter.All).Value.Single().RevisionGuid);
+
 			var state = RunInAgentlessQueue("dba@example.com", "Cloud-Pass1");
 
 			Assert.Equal(UniversalTaskStatus.Completed, state.Status);
@@ -212,6 +228,7 @@ namespace TalreRix.Tests.Download
 		[Fact]
 		public void AWrongLoginIsRefusedWithTheServicesMessage()
 		{
+			Assert.Equal("SQL Cloud Backup web storage: The login or password is incorrect.", Browser("dba@example.com", "wrong").GetAvailableSqlServers().Error);
 			var state = RunInAgentlessQueue("dba@example.com", "wrong");
 
 			Assert.Equal(UniversalTaskStatus.Failed, state.Status);

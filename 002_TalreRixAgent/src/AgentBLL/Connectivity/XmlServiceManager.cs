@@ -518,15 +518,22 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => new InlineVerificationExecutor(ServiceCore.Instance.CoreErrorManager).CheckAllRevisions(filename, passphrase), new ServiceQueryResult());
 		}
 
-		/// <summary>
-		/// The database files of an uploaded revision (a restore straight from the storage) are not
-		/// read: the wizard asks to download the backup first.
-		/// </summary>
 		private static readonly string NoUploadBrowsing = "The agent does not read the database files of the revisions uploaded to the cloud or FTP storages.";
 
+		/// <summary>
+		/// The database files of an uploaded revision (a restore straight from the storage), from
+		/// the web storage or the first of the agent's FTP locations that holds it.
+		/// </summary>
 		public ServiceQueryResult<BackupFileInfo[]> GetRevisionFileList(UploadStorageType locationType, Guid revisionId)
 		{
-			return Execute(r => { throw new KnownException(NoUploadBrowsing); }, new ServiceQueryResult<BackupFileInfo[]>());
+			return Execute(r =>
+			{
+				var browser = locationType != UploadStorageType.Ftp ? Uploads(Downloading.UploadedRevisionBrowser.CloudLocationId)
+					: SettingsStorage.Inst.UploadLocations.GetAll().Where(x => x.Type == UploadStorageType.Ftp).Select(x => Uploads(x.Id)).FirstOrDefault(x => x.HasRevision(revisionId));
+				if (browser == null)
+					throw new KnownException(string.Format("No FTP location of the agent holds revision {0}.", revisionId));
+				r.Value = browser.GetDataFiles(revisionId);
+			}, new ServiceQueryResult<BackupFileInfo[]>());
 		}
 
 		public ServiceQueryResult<UmsForAgent.DbDataFilesInfo[]> GetDataFilesForDbs(ScheduledRestoreTask task)

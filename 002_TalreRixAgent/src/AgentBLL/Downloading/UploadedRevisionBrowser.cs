@@ -15,130 +15,29 @@ namespace TalreRix.AgentBLL.Downloading
 {
 	/// <summary>
 	/// The revisions uploaded to a location, as the download and restore wizards browse them: the
-	/// account's cloud storage (every agent's uploads there), or an FTP location, whose copies are
-	/// read for their database and revision (the file's header). A database's Id is its place in
-	/// the location's listing.
+	/// account's cloud storage as the agent's account reads it, or an FTP location, whose copies are
+	/// read for their database and revision (the file's header).
 	/// </summary>
-	public class UploadedRevisionBrowser
+	public class UploadedRevisionBrowser : CloudRevisionBrowser
 	{
-		/// <summary>
-		/// The cloud storage, as a download task names it.
-		/// </summary>
-		public const int CloudLocationId = -1;
-
 		private readonly SettingsStorage _Storage;
 		private readonly int _LocationId;
 
 		public UploadedRevisionBrowser(SettingsStorage storage, int locationId)
+			: base(Restoring.AgentTaskManagerEnv.CreateCloudDownloader)
 		{
 			_Storage = storage;
 			_LocationId = locationId;
 		}
 
-		private class Entry
+		protected override List<Entry> ListEntries()
 		{
-			public CloudDatabaseInfo Database;
-			public CloudRevisionInfo Revision;
+			return _LocationId == CloudLocationId ? base.ListEntries() : ListFtp();
 		}
 
-		public UmsSqlServerInfo[] GetSqlServers()
+		protected override BaseDownloader CreateDownloader()
 		{
-			return ListAll().Select(x => x.Database).Distinct().GroupBy(x => x.SqlServerName, StringComparer.OrdinalIgnoreCase)
-				.Select(x => new UmsSqlServerInfo { Name = x.Key, AgentId = x.First().AgentId, Databases = x.ToArray() }).ToArray();
-		}
-
-		/// <summary>
-		/// The database's revisions made between the dates and of the filter's types, newest first;
-		/// at most revCount of them where it is positive.
-		/// </summary>
-		public CloudRevisionInfo[] GetRevisions(int databaseId, int revCount, DateTime dtStart, DateTime dtEnd, BackupTypeFilter backupTypeFilter)
-		{
-			var revisions = ListAll().Where(x => x.Database.Id == databaseId).Select(x => x.Revision)
-				.Where(x => x.DateCreatedUtc >= dtStart && x.DateCreatedUtc <= dtEnd && (ToFilter(x.BackupType) & backupTypeFilter) != 0)
-				.OrderByDescending(x => x.DateCreatedUtc);
-			return (revCount > 0 ? revisions.Take(revCount) : revisions).ToArray();
-		}
-
-		/// <summary>
-		/// passphraseHash: Base64 of the passphrase's hash; empty for no passphrase.
-		/// </summary>
-		public bool ValidatePassphrase(Guid revisionId, string passphraseHash)
-		{
-			var revision = Find(revisionId);
-			if (string.IsNullOrEmpty(passphraseHash))
-				passphraseHash = Convert.ToBase64String(StorageInfo.GetHashOfPassphrase(string.Empty));
-			return revision.PassphraseHash == passphraseHash;
-		}
-
-		public bool HasRevision(Guid revisionId)
-		{
-			return ListAll().Any(x => x.Revision.RevisionGuid == revisionId);
-		}
-
-		private CloudRevisionInfo Find(Guid revisionId)
-		{
-			var entry = ListAll().FirstOrDefault(x => x.Revision.RevisionGuid == revisionId);
-			if (entry == null)
-				throw new KnownException(string.Format("The storage holds no revision {0}.", revisionId));
-			return entry.Revision;
-		}
-
-		private static BackupTypeFilter ToFilter(RevBackupType type)
-		{
-			switch (type)
-			{
-				case RevBackupType.Full: return BackupTypeFilter.Full;
-				case RevBackupType.Differential: return BackupTypeFilter.Differential;
-				case RevBackupType.TransactionLog: return BackupTypeFilter.TransactionLog;
-				default: return BackupTypeFilter.None;
-			}
-		}
-
-		private List<Entry> ListAll()
-		{
-			var entries = _LocationId == CloudLocationId ? ListCloud() : ListFtp();
-			int id = 0;
-			foreach (var database in entries.GroupBy(x => Tuple.Create(x.Database.AgentId, x.Database.SqlServerName.ToUpperInvariant(), x.Database.DatabaseName.ToUpperInvariant()))
-				.OrderBy(x => x.Key.Item2).ThenBy(x => x.Key.Item3).ThenBy(x => x.Key.Item1))
-			{
-				var shared = database.First().Database;
-				shared.Id = ++id;
-				foreach (var entry in database)
-					entry.Database = shared;
-			}
-			return entries;
-		}
-
-		/// <summary>
-		/// Each line of the account's listing is a database (agent, server, database), and each line
-		/// of a database's a revision (id, type, start ticks, passphrase hash, compressed, file, size).
-		/// </summary>
-		private List<Entry> ListCloud()
-		{
-			var cloud = Restoring.AgentTaskManagerEnv.CreateCloudDownloader();
-			var entries = new List<Entry>();
-			foreach (var line in cloud.ListDatabases())
-			{
-				var database = new CloudDatabaseInfo { AgentId = Guid.Parse(line[0]), SqlServerName = line[1], DatabaseName = line[2] };
-				foreach (var revision in cloud.ListRevisions(database.AgentId, database.SqlServerName, database.DatabaseName))
-					entries.Add(new Entry
-					{
-						Database = database,
-						Revision = new CloudRevisionInfo
-						{
-							RevisionGuid = Guid.Parse(revision[0]),
-							BackupType = (RevBackupType)int.Parse(revision[1], CultureInfo.InvariantCulture),
-							DateCreatedUtc = new DateTime(long.Parse(revision[2], CultureInfo.InvariantCulture), DateTimeKind.Utc),
-							PassphraseHash = revision[3],
-							IsEncrypted = revision[3] != Convert.ToBase64String(StorageInfo.GetHashOfPassphrase(string.Empty)),
-							LocationId = CloudLocationId,
-							LocationType = UploadStorageType.SqlCloud,
-							FileName = revision[revision.Length - 2],
-							Size = long.Parse(revision[revision.Length - 1], CultureInfo.InvariantCulture)
-						}
-					});
-			}
-			return entries;
+			return _LocationId == CloudLocationId ? base.CreateDownloader() : new FtpDownloader(_Storage);
 		}
 
 		/// <summary>

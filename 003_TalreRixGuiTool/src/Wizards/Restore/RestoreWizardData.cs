@@ -80,7 +80,6 @@ namespace TalreRix.GuiTool.Wizards.Restore
 		{
 			var wanted = RevisionInfo.RevisionGuid;
 			RevisionInfo.LoadFromFile(file);
-			RestoringSettings.OriginalDatabaseName = RevisionInfo.DbName;
 			foreach (var revision in RevisionInfo.LocalRevisionSet.Revisions)
 				if (revision.RevisionGuid == wanted || RevisionInfo.LocalRevisionSet.Revisions.Count == 1)
 					RevisionInfo.SelectLocalRevisionFromList(revision);
@@ -107,9 +106,8 @@ namespace TalreRix.GuiTool.Wizards.Restore
 			var error = ExtractDefaultSqlServerFolders();
 			if (!string.IsNullOrEmpty(error))
 				return new MessageBoxContent(System.Windows.Forms.MessageBoxIcon.Error, error);
-			// an uploaded revision's files are not read before it is downloaded: it is restored with
-			// the backup's own file paths
-			var message = RevisionInfo.SourceType == RevSourceType.LocalFile ? ExtractDataFiles() : null;
+			RestoringSettings.OriginalDatabaseName = RevisionInfo.DbName;
+			var message = ExtractDataFiles();
 			if (message != null)
 				return message;
 			if (RestoringSettings.ChangeFilenamesWithDbName)

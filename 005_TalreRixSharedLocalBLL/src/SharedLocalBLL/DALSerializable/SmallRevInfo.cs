@@ -20,5 +20,10 @@ namespace TalreRix.SharedLocalBLL.DALSerializable
 		public RevBackupType BackupType;
 		public RevStorageType StorageType;
 		public long BackupSize;
+		/// <summary>
+		/// The database files that the SQL Server backup holds (RESTORE FILELISTONLY when it was
+		/// made), for a restore of its upload before the download.
+		/// </summary>
+		public RepositoryBLL.RepoSections.BackupFileInfo[] DataFiles;
 	}
 }
