@@ -180,11 +180,10 @@ namespace TalreRix.Tests.ScheduleRestore
 		}
 
 		/// <summary>
-		/// The cloud page's passphrase check refuses a passphrase that does not open the newest
-		/// revision of a chosen database; the task then restores that revision, downloaded first.
+		/// An encrypted backup of master ("pass") by the activated agent, kept in the stand-in's
+		/// storage as its upload would keep it; answers its revision.
 		/// </summary>
-		[Fact]
-		public void AWrongPassphraseIsRefusedAndTheCloudRevisionIsDownloadedAndRestored()
+		SharedLocalBLL.DALSerializable.SmallRevInfo UploadMaster()
 		{
 			var server = _Registered._Server;
 			var agent = _Registered._Store.LocalAgent;
@@ -199,6 +198,19 @@ namespace TalreRix.Tests.ScheduleRestore
 			Directory.CreateDirectory(kept);
 			File.Copy(file, Path.Combine(kept, "master.talrerix"));
 			File.WriteAllText(Path.Combine(kept, "revision.txt"), string.Join("\t", (int)RevBackupType.Full, revision.DateCreatedUtc.Ticks, Hash("pass"), "False"));
+			return revision;
+		}
+
+		/// <summary>
+		/// The cloud page's passphrase check refuses a passphrase that does not open the newest
+		/// revision of a chosen database; the task then restores that revision, downloaded first.
+		/// </summary>
+		[Fact]
+		public void AWrongPassphraseIsRefusedAndTheCloudRevisionIsDownloadedAndRestored()
+		{
+			var server = _Registered._Server;
+			var executor = _Registered._Store.LocalAgent.QueryExecutor;
+			var revision = UploadMaster();
 
 			var database = executor.GetUploadedSqlServers().Value.Single().Databases.Single();
 			Assert.Equal("The passphrase does not open the backups of " + server.SqlServerInfo.Name + "\\master.", executor.ValidateDbPassphrases(new[] { database.Id }, Hash("wrong")).Error);
@@ -214,6 +226,32 @@ namespace TalreRix.Tests.ScheduleRestore
 			Assert.Null(executor.RunScheduledRestoreTask(data.Parameters.Id).Error);
 			DashboardTests.WaitFor(() => executor.GetRestoreHistory(server.SqlServerInfo.Name, "master_cloud", ScheduleRestoreTests.Today(), RevBackupTypeFlags.Full, false).Value
 				.Any(r => r.RestoreStatus == RestoredRevisionStatus.Restored && r.Guid == revision.RevisionGuid));
+		}
+
+		/// <summary>
+		/// The Restore wizard's web-storage source through the activated agent: the revision's
+		/// passphrase is checked against its upload, and the restore options list the database
+		/// files that the upload's copy keeps.
+		/// </summary>
+		[Fact]
+		public void TheRestoreWizardsCloudSourceChecksThePassphraseAndListsTheUploadsFiles()
+		{
+			UploadMaster();
+			using (var form = new GuiTool.MainForm(_Registered._Store))
+			{
+				var data = new GuiTool.Wizards.Restore.RestoreWizardData(form.Env, _Registered._Server, "fromcloud", null);
+				data.RevisionInfo.SetSource(RevSourceType.SqlCloudRev, null);
+				data.InitActors(form);
+				var browser = data.CreateRevBrowser();
+				var server = browser.GetAvailableSqlServers().Value.Single();
+				var uploaded = browser.GetUploadedRevisions(server.Databases.Single().Id, 0, DateTime.MinValue, DateTime.MaxValue, BackupTypeFilter.All).Value.Single();
+				Assert.False(browser.ValidateRevisionPassphrase(uploaded.RevisionGuid, Hash("wrong")).Value);
+				Assert.True(browser.ValidateRevisionPassphrase(uploaded.RevisionGuid, Hash("pass")).Value);
+
+				data.SelectCloudRevision(server.AgentId, server.Name, "master", uploaded);
+				Assert.Null(data.LoadRestoreOptions());
+				Assert.Equal(new[] { "master", "master_log" }, data.RestoringSettings.DataFiles.Select(x => x.LogicalName).OrderBy(x => x).ToArray());
+			}
 		}
 	}
 }

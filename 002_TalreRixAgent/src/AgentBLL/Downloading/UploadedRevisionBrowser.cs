@@ -27,7 +27,8 @@ namespace TalreRix.AgentBLL.Downloading
 			: base(Restoring.AgentTaskManagerEnv.CreateCloudDownloader)
 		{
 			_Storage = storage;
-			_LocationId = locationId;
+			// the uploads name the cloud 0, as the wizards' cloud browser passes it
+			_LocationId = locationId == Uploading.RevisionUploader.CloudLocationId ? CloudLocationId : locationId;
 		}
 
 		protected override List<Entry> ListEntries()
