@@ -237,7 +237,7 @@ namespace TalreRix.Tests.Account
 			Assert.True(SharedLocalBLL.Utils.ToAzureUpgrading.NeedUpgrade(agent.Features.Info.CurrentPlan.PlanId));
 		}
 
-		class RecordingInformer : IWizardInformer
+		internal class RecordingInformer : IWizardInformer
 		{
 			public string Shown;
 			public void ShowInformation(string text) { Shown = text; }

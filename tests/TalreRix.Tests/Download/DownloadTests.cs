@@ -13,6 +13,10 @@ using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;
 using TalreRix.GuiTool.Wizards;
 using TalreRix.GuiTool.Wizards.Restore;
+using TalreRix.GuiTool.Wizards.Download;
+using TalreRix.GuiTool.Engine;
+using System.Windows.Forms;
+using DownloadPage = TalreRix.GuiTool.Wizards.Download.WizardPage;
 using TalreRix.Tests.Dashboard;
 using TalreRix.Tests.Register;
 using TalreRix.Tests.TaskQueue;
@@ -146,6 +150,46 @@ namespace TalreRix.Tests.Download
 			var target = _Uploaded._Registered._Server.SqlServerInfo.GetConnectionSettings(false);
 			target.Database = "fromftp";
 			DashboardTests.WaitFor(() => _Uploaded._Executor.GetDbPropertiesForRestoring(target).Value != null);
+		}
+		/// <summary>
+		/// File > Download asks which SQL Server's agent downloads only where more than one agent
+		/// has SQL Servers; a server whose agent is not active is refused, the one chosen is where
+		/// the backup goes.
+		/// </summary>
+		[Fact]
+		public void TheMainMenusDownloadAsksForTheServerWhereTwoAgentsHaveSqlServers()
+		{
+			Func<DownloadWizardData, DownloadWizardModel> start = data => { var started = new DownloadWizardModel(data); started.Start(); return started; };
+			Func<DownloadWizardModel, int> first = model => ((WizardPageBaseModel)model.CurrentPage).Key;
+			var registered = _Uploaded._Registered;
+			using (var form = new MainForm(registered._Store))
+				Assert.Equal((int)DownloadPage.SelectSourceType, first(start(DownloadWizardData.ForChosenRevision(form.Env))));
+
+			var stored = new AgentListStore.StoredList();
+			stored.Agents.Add(new AgentListStore.StoredAgent { Host = System.Net.Dns.GetHostName(), SqlServers = { registered._Server.SqlServerInfo } });
+			stored.Agents.Add(new AgentListStore.StoredAgent { Host = "otherhost", Port = 18095, SqlServers = { new SqlServerInfo { Name = "OTHERHOST,1433" } } });
+			string file = Path.Combine(registered._Setup._Folder, "two-agents.xml");
+			using (var stream = File.Create(file))
+				new System.Xml.Serialization.XmlSerializer(typeof(AgentListStore.StoredList)).Serialize(stream, stored);
+			DashboardTests.SetAccountState(101, "7");
+			var agents = new AgentListStore(file);
+			RegistrationTests.WaitUntilAnswered(agents.LocalAgent);
+			using (var form = new MainForm(agents))
+			{
+				var data = DownloadWizardData.ForChosenRevision(form.Env);
+				var model = start(data);
+				Assert.Equal((int)DownloadPage.SelectDestinationServer, first(model));
+				var list = (ListBox)model.CurrentPage.Content.Controls.Find("listServers", true)[0];
+				var informer = new Account.AccountTests.RecordingInformer();
+				list.SelectedItem = list.Items.Cast<SqlServerItem>().Single(x => x.SqlServerInfo.Name == "OTHERHOST,1433");
+				Assert.False(model.CurrentPage.Validate(informer));
+				Assert.Equal("Please select an active SQL Server", informer.Shown);
+
+				list.SelectedItem = list.Items.Cast<SqlServerItem>().Single(x => x.Agent == agents.LocalAgent);
+				Assert.True(model.CurrentPage.Validate(informer));
+				Assert.Equal(registered._Server.SqlServerInfo.Name, data.SqlServerInfo.Name);
+				Assert.True(data.Actor.ConnectedToAgent);
+			}
 		}
 	}
 

@@ -64,6 +64,26 @@ namespace TalreRix.GuiTool.Wizards.Download
 		}
 
 		/// <summary>
+		/// The main menu's Download asks which SQL Server's agent downloads where more than one
+		/// agent has SQL Servers.
+		/// </summary>
+		public bool ShowSelectServer
+		{
+			get { return !Immutable && _Env.AgentStore.RegisteredAgents.Count > 1; }
+		}
+
+		public AgentListStore Agents
+		{
+			get { return _Env.AgentStore; }
+		}
+
+		public void SelectServer(SqlServerItem server)
+		{
+			SqlServerInfo = server.SqlServerInfo;
+			ChangeAgent(server.Agent);
+		}
+
+		/// <summary>
 		/// Queues the download and its post actions with the agent, or with this program's queue
 		/// when no agent is active. Answers the error, or an empty string.
 		/// </summary>

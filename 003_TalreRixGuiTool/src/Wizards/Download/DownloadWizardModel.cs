@@ -7,7 +7,8 @@ namespace TalreRix.GuiTool.Wizards.Download
 {
 	/// <summary>
 	/// The Download wizard of an uploaded revision (the backup history's Download), or of one chosen
-	/// in a storage (the main menu's Download: the storage, its sign-in, the revision): where it is
+	/// in a storage (the main menu's Download: the SQL Server whose agent downloads it where several
+	/// agents have SQL Servers, the storage, its sign-in, the revision): where it is
 	/// saved, what follows the download, and the summary, after which the download is queued.
 	/// </summary>
 	internal class DownloadWizardModel : WizardModelBase
@@ -23,6 +24,11 @@ namespace TalreRix.GuiTool.Wizards.Download
 		{
 			WizardPageBaseModel page;
 			// a wizard not opened on a revision (the main menu's Download) starts with its choice
+			if (_Data.ShowSelectServer)
+			{
+				page = new SelectDestinationServerModel(_Data, new SelectDestinationServerView(_Data, _Data.Agents));
+				Pages.Add(page.Key, page);
+			}
 			if (!_Data.Immutable)
 			{
 				page = new SelectSourceTypeModel(_Data, new SelectRevSourceTypeView(_Data));

@@ -10,13 +10,16 @@ namespace TalreRix.GuiTool.Wizards.Download.Models
 	/// </summary>
 	internal class SelectSourceTypeModel : BaseSelectRevSourceTypeModel
 	{
+		private readonly DownloadWizardData _Download;
+
 		public SelectSourceTypeModel(DownloadWizardData data, SelectRevSourceTypeView content)
 			: base(data, content)
 		{
+			_Download = data;
 		}
 
 		public override int Key { get { return (int)WizardPage.SelectSourceType; } }
-		public override int PrevPageKey { get { return -1; } }
+		public override int PrevPageKey { get { return _Download.ShowSelectServer ? (int)WizardPage.SelectDestinationServer : -1; } }
 		public override int NextPageKey { get { return (int)(_Data.RevisionInfo.SourceType == RevSourceType.SqlCloudRev ? WizardPage.Login : WizardPage.SelectRevision); } }
 
 		public override bool Validate(IWizardInformer informer)
