@@ -203,7 +203,7 @@ namespace TalreRix.Tests.Download
 	{
 		const long Account = 7;
 		readonly UpdateCheckTests _Cloud = new UpdateCheckTests();
-		readonly byte[] _Content = Enumerable.Range(0, 200000).Select(x => (byte)(x * 7)).ToArray();
+		readonly byte[] _Content;
 		readonly DownloadTask _Task;
 
 		public CloudDownloadTests()
@@ -213,7 +213,10 @@ namespace TalreRix.Tests.Download
 				DateTime.UtcNow, Path.Combine(_Cloud._Folder, "downloads", "sales.talrerix"), RevRetrievingMode.AllNecessary);
 			string revision = Path.Combine(_Cloud._Folder, "storage", Account.ToString(), _Task.AgentId.ToString(), "HOST,1433", "sales", _Task.RevisionGuid.ToString());
 			Directory.CreateDirectory(revision);
-			File.WriteAllBytes(Path.Combine(revision, "sales.talrerix"), _Content);
+			// a backup file of the revision (an unpacked SQL Server backup of some chunks)
+			RepositoryBLL.StorageFile.AddRevision(Path.Combine(revision, "sales.talrerix"), true, new StorageInfo { Instance = "HOST,1433", Database = "sales" }, string.Empty,
+				new SharedLocalBLL.DALSerializable.SmallRevInfo { RevisionGuid = _Task.RevisionGuid, BackupType = RevBackupType.Full }, Enumerable.Range(0, 200000).Select(x => (byte)(x * 7)).ToArray());
+			_Content = File.ReadAllBytes(Path.Combine(revision, "sales.talrerix"));
 			File.WriteAllText(Path.Combine(revision, "revision.txt"), string.Join("\t", (int)RevBackupType.Full, DateTime.UtcNow.Ticks, string.Empty, "False"));
 			File.WriteAllText(Path.Combine(_Cloud._Folder, "accounts.txt"), "dba@example.com\tCloud-Pass1\t" + Account + "\n");
 			_Cloud.StartStandIn();
@@ -247,13 +250,18 @@ namespace TalreRix.Tests.Download
 			return new UmsRevBrowser(new RepositoryBLL.Interfaces.ErrorManager(), TaskManagerEnvGui.GetUmsConnectionSettings(login, password));
 		}
 
-		BaseTask RunInAgentlessQueue(string login, string password)
+		/// <summary>
+		/// The download's set: the download, then its post actions.
+		/// </summary>
+		List<BaseTask> RunInAgentlessQueue(string login, string password, params BaseTask[] postActions)
 		{
 			var queue = Program.CreateTaskQueue(new TaskQueueWorkerGui());
 			((TaskManagerEnvGui)queue.Env).SetCredentials(login, password);
-			int taskId = queue.QueueManager.AddTasks(DownloadTests.ToXml(_Task));
-			DownloadTests.WaitUntilRun(() => queue.GetDownloadRevisionStates().Value, taskId);
-			return queue.Queue.GetTaskById(taskId);
+			int taskId = queue.QueueManager.AddTasks(new XmlTaskWorker(null).ToXml(new List<BaseTask> { _Task }.Concat(postActions).ToList(), false));
+			Func<List<BaseTask>> set = () => queue.Queue.GetAllTasksInSet(taskId);
+			if (DownloadTests.WaitUntilRun(() => queue.GetDownloadRevisionStates().Value, taskId).Status == UniversalTaskStatus.Completed)
+				DashboardTests.WaitFor(() => set().Count == 1 + postActions.Length && set().All(x => x.Status != UniversalTaskStatus.New && x.Status != UniversalTaskStatus.Current));
+			return set();
 		}
 
 		[Fact]
@@ -263,17 +271,21 @@ namespace TalreRix.Tests.Download
 			var database = browser.GetAvailableSqlServers().Value.Single(x => x.Name == _Task.SqlServerName).Databases.Single();
 			Assert.Equal(_Task.RevisionGuid, browser.GetUploadedRevisions(database.Id, 0, DateTime.MinValue, DateTime.MaxValue, BackupTypeFilter.All).Value.Single().RevisionGuid);
 
-			var state = RunInAgentlessQueue("dba@example.com", "Cloud-Pass1");
+			// into a folder, under the storage's name, and verified there
+			string folder = Path.GetDirectoryName(_Task.TargetPath) + Path.DirectorySeparatorChar;
+			_Task.TargetPath = folder;
+			var set = RunInAgentlessQueue("dba@example.com", "Cloud-Pass1", new ValidateIntegrityTask(folder, string.Empty));
 
-			Assert.Equal(UniversalTaskStatus.Completed, state.Status);
-			Assert.Equal(_Content, File.ReadAllBytes(_Task.TargetPath));
+			Assert.Equal(new[] { UniversalTaskStatus.Completed, UniversalTaskStatus.Completed }, set.Select(x => x.Status).ToArray());
+			Assert.Equal("The backup file is valid.", set[1].ResultLogMessage);
+			Assert.Equal(_Content, File.ReadAllBytes(Path.Combine(folder, "sales.talrerix")));
 		}
 
 		[Fact]
 		public void AWrongLoginIsRefusedWithTheServicesMessage()
 		{
 			Assert.Equal("SQL Cloud Backup web storage: The login or password is incorrect.", Browser("dba@example.com", "wrong").GetAvailableSqlServers().Error);
-			var state = RunInAgentlessQueue("dba@example.com", "wrong");
+			var state = RunInAgentlessQueue("dba@example.com", "wrong").Single();
 
 			Assert.Equal(UniversalTaskStatus.Failed, state.Status);
 			Assert.Equal("SQL Cloud Backup web storage: The login or password is incorrect.", state.ResultLogMessage);

@@ -62,6 +62,10 @@ namespace TalreRix.SharedLocalBLL.Downloading
 					foreach (var postTask in new XmlTaskWorker(errorManager).ReadTasks(task.PostActions))
 					{
 						postTask.RootTaskId = task.RootTaskId;
+						// a download into a folder is verified in the file that it saved
+						var validate = postTask as ValidateIntegrityTask;
+						if (validate != null && task is DownloadTask && string.IsNullOrEmpty(System.IO.Path.GetFileName(validate.BackupFile)))
+							validate.BackupFile = ((DownloadTask)task).TargetPath;
 						_Queue.Insert(postTask);
 					}
 				}
