@@ -36,13 +36,9 @@ namespace TalreRix.AgentBLL.Downloading
 			return _LocationId == CloudLocationId ? base.ListEntries() : ListFtp();
 		}
 
-		protected override BaseDownloader CreateDownloader()
-		{
-			return _LocationId == CloudLocationId ? base.CreateDownloader() : new FtpDownloader(_Storage);
-		}
-
 		/// <summary>
-		/// Each copy (name_revision.ext) is read into a temporary file for its header.
+		/// Each copy (name_revision.ext) is read into a temporary file for its header and its
+		/// record of the revision.
 		/// </summary>
 		private List<Entry> ListFtp()
 		{
@@ -79,7 +75,8 @@ namespace TalreRix.AgentBLL.Downloading
 							LocationType = UploadStorageType.Ftp,
 							FileName = file.Key,
 							Size = file.Value
-						}
+						},
+						DataFiles = ReadDataFiles(revision)
 					});
 				}
 				finally

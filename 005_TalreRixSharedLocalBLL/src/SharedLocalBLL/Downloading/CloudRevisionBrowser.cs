@@ -8,6 +8,7 @@ using TalreRix.RepositoryBLL;
 using TalreRix.RepositoryBLL.RepoSections;
 using TalreRix.RepositoryBLL.Utils;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.StorageSharedTypes;
 
 namespace TalreRix.SharedLocalBLL.Downloading
@@ -36,6 +37,10 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		{
 			public CloudDatabaseInfo Database;
 			public CloudRevisionInfo Revision;
+			/// <summary>
+			/// The database files that the copy's record keeps, where the listing read the copy.
+			/// </summary>
+			public BackupFileInfo[] DataFiles;
 		}
 
 		public UmsSqlServerInfo[] GetSqlServers()
@@ -74,21 +79,21 @@ namespace TalreRix.SharedLocalBLL.Downloading
 
 		/// <summary>
 		/// The database files that the revision's SQL Server backup holds, as the record of its copy
-		/// keeps them (the copy is downloaded into a temporary file); none where the record has none.
+		/// keeps them (a cloud copy is downloaded into a temporary file for it); none where the record
+		/// has none.
 		/// </summary>
 		public BackupFileInfo[] GetDataFiles(Guid revisionId)
 		{
 			var entry = FindEntry(revisionId);
+			if (entry.DataFiles != null)
+				return entry.DataFiles;
 			var revision = entry.Revision;
 			string temp = Path.Combine(Path.GetTempPath(), "talrerix-copy-" + Guid.NewGuid().ToString("N"));
 			try
 			{
-				var task = revision.LocationType == UploadStorageType.Ftp
-					? DownloadTask.CreateFtpTask(revision.LocationId, entry.Database.SqlServerName, entry.Database.DatabaseName, revisionId, revision.BackupType, revision.DateCreatedUtc, temp, RevRetrievingMode.OnlyCurrent)
-					: DownloadTask.CreateSqlCloudTask(UploadStorageType.SqlCloud, entry.Database.AgentId, entry.Database.SqlServerName, entry.Database.DatabaseName, revisionId, revision.BackupType, revision.DateCreatedUtc, temp, RevRetrievingMode.OnlyCurrent);
-				CreateDownloader().Download(task, null, () => UniversalTaskStatus.Current);
-				var copy = StorageFile.ReadInfo(temp).Revisions.FirstOrDefault(x => x.RevisionGuid == revisionId);
-				return copy != null && copy.DataFiles != null ? copy.DataFiles : new BackupFileInfo[0];
+				_Cloud().Download(DownloadTask.CreateSqlCloudTask(UploadStorageType.SqlCloud, entry.Database.AgentId, entry.Database.SqlServerName, entry.Database.DatabaseName,
+					revisionId, revision.BackupType, revision.DateCreatedUtc, temp, RevRetrievingMode.OnlyCurrent), null, () => UniversalTaskStatus.Current);
+				return ReadDataFiles(StorageFile.ReadInfo(temp).Revisions.FirstOrDefault(x => x.RevisionGuid == revisionId));
 			}
 			finally
 			{
@@ -96,9 +101,12 @@ namespace TalreRix.SharedLocalBLL.Downloading
 			}
 		}
 
-		protected virtual BaseDownloader CreateDownloader()
+		/// <summary>
+		/// The files that a copy's record of the revision keeps; none for no record.
+		/// </summary>
+		protected static BackupFileInfo[] ReadDataFiles(SmallRevInfo copy)
 		{
-			return _Cloud();
+			return copy != null && copy.DataFiles != null ? copy.DataFiles : new BackupFileInfo[0];
 		}
 
 		private CloudRevisionInfo Find(Guid revisionId)
