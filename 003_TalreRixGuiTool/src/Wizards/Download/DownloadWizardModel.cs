@@ -26,7 +26,7 @@ namespace TalreRix.GuiTool.Wizards.Download
 			// a wizard not opened on a revision (the main menu's Download) starts with its choice
 			if (_Data.ShowSelectServer)
 			{
-				page = new SelectDestinationServerModel(_Data, new SelectDestinationServerView(_Data, _Data.Agents));
+				page = new SelectDestinationServerModel(_Data, new SelectDestinationServerView(_Data));
 				Pages.Add(page.Key, page);
 			}
 			if (!_Data.Immutable)

@@ -9,10 +9,10 @@ namespace TalreRix.GuiTool.Wizards.Download.Pages
 	/// </summary>
 	public partial class SelectDestinationServerView : UserControl
 	{
-		public SelectDestinationServerView(DownloadWizardData data, AgentListStore agents)
+		public SelectDestinationServerView(DownloadWizardData data)
 		{
 			InitializeComponent();
-			var servers = agents.GetSqlServers().ToArray();
+			var servers = data.Agents.GetSqlServers().ToArray();
 			listServers.Items.AddRange(servers.Cast<object>().ToArray());
 			listServers.SelectedItem = servers.FirstOrDefault(x => x.Agent == data.SelectedAgent);
 		}
