@@ -88,8 +88,9 @@ namespace TalreRix.AgentBLL
 				if (settings.UploadLocations != null)
 					foreach (var upload in settings.UploadLocations)
 						_Storage.Uploads.Queue(revision.Guid, upload.LocationId, upload.ExpireInDays, upload.ExpireLength);
-				else if (settings.UploadLocationIds != null && settings.UploadLocationIds.Length > 0)
-					_Storage.RevRegistrator.QueueUploads(revision.Guid, settings.UploadLocationIds);
+				else if (settings.UploadLocationIds != null)
+					foreach (int locationId in settings.UploadLocationIds)
+						_Storage.Uploads.Queue(revision.Guid, locationId, true, 0);
 			}
 			catch (Exception ex)
 			{

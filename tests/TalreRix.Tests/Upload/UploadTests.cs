@@ -198,8 +198,7 @@ namespace TalreRix.Tests.Upload
 				File.WriteAllText(file, "backup " + i);
 				storage.RevRegistrator.Add(server, new TransRevisionInfo { Guid = revisions[i], Database = "db", FileName = file, BackupType = RevBackupType.Full, StartCreateUtc = DateTime.UtcNow.AddDays(i - 3) });
 				storage.RevRegistrator.SetResult(revisions[i], RevRegistrator.StatusSuccess, 0, 0);
-				storage.RevRegistrator.QueueUploads(revisions[i], new[] { location });
-				DashboardTests.Write("UPDATE Rev2UploadLocations SET ExpireInDays = 0, ExpireLength = 2 WHERE RevisionGuid = @guid", revisions[i], DateTime.UtcNow);
+				storage.Uploads.Queue(revisions[i], location, false, 2);
 				UploadWorker.UploadQueued(storage);
 			}
 

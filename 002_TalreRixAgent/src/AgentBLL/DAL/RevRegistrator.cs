@@ -71,22 +71,6 @@ namespace TalreRix.AgentBLL.DAL
 			}
 		}
 
-		/// <summary>
-		/// The revision waits for its upload to each location.
-		/// </summary>
-		public void QueueUploads(Guid revisionGuid, int[] locationIds)
-		{
-			using (var connection = _Storage.OpenConnection())
-				foreach (int locationId in locationIds)
-					using (var command = new SqliteCommand("INSERT INTO Rev2UploadLocations (RevisionGuid, LocationId, UploadStatus) VALUES (@guid, @location, @status)", connection))
-					{
-						command.Parameters.AddWithValue("@guid", revisionGuid.ToString());
-						command.Parameters.AddWithValue("@location", locationId);
-						command.Parameters.AddWithValue("@status", (int)UploadStatus.Queued);
-						command.ExecuteNonQuery();
-					}
-		}
-
 		public Rev2UploadLocation[] GetUploads(Guid revisionGuid)
 		{
 			var list = new List<Rev2UploadLocation>();

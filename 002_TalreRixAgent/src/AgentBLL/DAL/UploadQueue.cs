@@ -58,20 +58,6 @@ namespace TalreRix.AgentBLL.DAL
 				"@location", locationId, "@status", (int)UploadStatus.Success, "@server", sqlServerId, "@db", databaseName);
 		}
 
-		public Rev2UploadLocation[] GetForRevision(Guid revisionGuid)
-		{
-			var list = new List<Rev2UploadLocation>();
-			using (var connection = _Storage.OpenConnection())
-			using (var command = new SqliteCommand("SELECT LocationId, UploadStatus FROM Rev2UploadLocations WHERE RevisionGuid = @guid ORDER BY Id", connection))
-			{
-				command.Parameters.AddWithValue("@guid", revisionGuid.ToString());
-				using (var reader = command.ExecuteReader())
-					while (reader.Read())
-						list.Add(new Rev2UploadLocation { LocationId = reader.GetInt32(0), UploadStatus = (UploadStatus)reader.GetInt32(1) });
-			}
-			return list.ToArray();
-		}
-
 		/// <summary>
 		/// The time of a successful upload is kept with it.
 		/// </summary>
