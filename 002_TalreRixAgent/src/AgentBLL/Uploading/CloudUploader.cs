@@ -134,18 +134,7 @@ namespace TalreRix.AgentBLL.Uploading
 
 		private static void Run(HttpWebRequest request)
 		{
-			try
-			{
-				request.GetResponse().Close();
-			}
-			catch (WebException ex)
-			{
-				string message = ex.Message;
-				if (ex.Response != null)
-					using (var reader = new StreamReader(ex.Response.GetResponseStream()))
-						message = reader.ReadToEnd();
-				throw new KnownException("SQL Cloud Backup web storage: " + message);
-			}
+			SharedLocalBLL.Downloading.CloudDownloader.GetResponse(request).Close();
 		}
 	}
 }

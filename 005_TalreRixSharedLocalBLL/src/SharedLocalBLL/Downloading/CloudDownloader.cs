@@ -102,9 +102,9 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		}
 
 		/// <summary>
-		/// A refusal is told in the service's words.
+		/// A refusal is told in the service's words (the uploads' too).
 		/// </summary>
-		private static WebResponse GetResponse(HttpWebRequest request)
+		public static WebResponse GetResponse(HttpWebRequest request)
 		{
 			try
 			{
