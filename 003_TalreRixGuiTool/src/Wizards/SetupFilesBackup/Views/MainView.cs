@@ -170,7 +170,7 @@ namespace TalreRix.GuiTool.Wizards.SetupFilesBackup.Views
             this.textExpire.Name = "textExpire";
             this.textExpire.Size = new System.Drawing.Size(50, 21);
             this.textExpire.TabIndex = 5;
-            this.textExpire.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.textExpire.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             this.textExpire.Value = new decimal(new int[] {
             1,
             0,
