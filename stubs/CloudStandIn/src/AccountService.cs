@@ -5,7 +5,7 @@
 // Deactivation is answered done; the upgrade to the new storage servers is billing and answers
 // unpaid; the storage regions are those listed in <data>/storages.txt (a line a region: id, tab,
 // name), the one an agent chose (SetCurrentStorage, kept in <data>/chosen-storages.txt: agent, tab,
-// id) or else the first selected.
+// id) or else the first selected, each with a test container of its own on this host (Program.cs).
 using System;
 using System.IO;
 using System.Linq;
@@ -42,7 +42,7 @@ namespace CloudStandIn
 		/// <summary>
 		/// A refused operation is a SOAP fault carrying the service's message.
 		/// </summary>
-		public string Answer(string soapAction, string body, out bool fault)
+		public string Answer(string soapAction, string body, string baseUrl, out bool fault)
 		{
 			string operation = Operation(soapAction);
 			XElement request = XDocument.Parse(body).Root.Element(Soap + "Body").Element(Tns + operation);
@@ -65,11 +65,11 @@ namespace CloudStandIn
 							.Select(x => string.Join("\t", x)).Concat(new[] { (string)request.Element(Tns + "componentId") + "\t" + (string)request.Element(Tns + "storageId") }));
 					return Envelope(new XElement(Tns + "SetCurrentStorageResponse"));
 				default:
-					return Envelope(new XElement(Tns + "GetAvailableStoragesResponse", new XElement(Tns + "GetAvailableStoragesResult", Storages((string)request.Element(Tns + "componentId")))));
+					return Envelope(new XElement(Tns + "GetAvailableStoragesResponse", new XElement(Tns + "GetAvailableStoragesResult", Storages((string)request.Element(Tns + "componentId"), baseUrl))));
 			}
 		}
 
-		XElement[] Storages(string agent)
+		XElement[] Storages(string agent, string baseUrl)
 		{
 			if (!File.Exists(_StoragesFile))
 				return new XElement[0];
@@ -77,7 +77,8 @@ namespace CloudStandIn
 			var choice = Choices().FirstOrDefault(x => x[0] == agent);
 			string selected = choice != null ? choice[1] : regions.Select(x => x[0].Trim()).FirstOrDefault();
 			return regions.Select(x => new XElement(Tns + "StorageInfo", new XElement(Tns + "Id", x[0].Trim()), new XElement(Tns + "Name", x[1].Trim()),
-					new XElement(Tns + "UploadSpeed", 0), new XElement(Tns + "DownloadSpeed", 0), new XElement(Tns + "IsSelected", x[0].Trim() == selected)))
+					new XElement(Tns + "UploadSpeed", 0), new XElement(Tns + "DownloadSpeed", 0), new XElement(Tns + "IsSelected", x[0].Trim() == selected),
+					new XElement(Tns + "ServiceContainerUrl", baseUrl + "speedtest/" + x[0].Trim()), new XElement(Tns + "TestBlobName", "speedtest.bin")))
 				.ToArray();
 		}
 

@@ -6,7 +6,9 @@
 //  - the published setup archives themselves (GET /updates/<version>.zip);
 //  - the error-report service (POST /ErrorReportService.asmx): each report, form or XML, is kept
 //    as a file in <data>/reports;
-//  - the user-management service's account operations (AccountService.cs);
+//  - the user-management service's account operations (AccountService.cs), and the test
+//    container of each storage region (/speedtest/<region>/<blob>: a PUT blob is kept in
+//    <data>/speedtest/<region>, a GET answers it) for the speed test;
 //  - the cloud storage of revisions (/storage/..., RevisionStorage);
 //  - the file storage of the agents' file backup (FileStorageService.cs).
 // Anything else is answered 404.
@@ -40,6 +42,7 @@ namespace CloudStandIn
 			var files = new FileStorageService(options.DataFolder);
 			string reports = Path.Combine(options.DataFolder, "reports");
 			Directory.CreateDirectory(reports);
+			string speedTests = Path.Combine(options.DataFolder, "speedtest");
 			var storage = new RevisionStorage(options.DataFolder);
 
 			var listener = new HttpListener();
@@ -52,11 +55,11 @@ namespace CloudStandIn
 			while (true)
 			{
 				HttpListenerContext context = listener.GetContext();
-				new Thread(() => Serve(context, baseUrl, versions, updates, accounts, files, reports, storage)) { IsBackground = true }.Start();
+				new Thread(() => Serve(context, baseUrl, versions, updates, accounts, files, reports, speedTests, storage)) { IsBackground = true }.Start();
 			}
 		}
 
-		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, AccountService accounts, FileStorageService files, string reports, RevisionStorage storage)
+		private static void Serve(HttpListenerContext context, string baseUrl, PublishedVersions versions, UpdateService updates, AccountService accounts, FileStorageService files, string reports, string speedTests, RevisionStorage storage)
 		{
 			HttpListenerRequest request = context.Request;
 			HttpListenerResponse response = context.Response;
@@ -68,12 +71,28 @@ namespace CloudStandIn
 					storage.Serve(request, response);
 					return;
 				}
+				if (path.StartsWith("/speedtest/"))
+				{
+					string blob = Path.Combine(speedTests, Path.GetFileName(Path.GetDirectoryName(path)), Path.GetFileName(path));
+					if (request.HttpMethod == "PUT")
+					{
+						Directory.CreateDirectory(Path.GetDirectoryName(blob));
+						using (var file = File.Create(blob))
+							request.InputStream.CopyTo(file);
+						Console.WriteLine("Speed test blob kept: {0}", blob);
+					}
+					else if (request.HttpMethod == "GET" && File.Exists(blob))
+						Write(response, "application/octet-stream", File.ReadAllBytes(blob));
+					else
+						response.StatusCode = 404;
+					return;
+				}
 				string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
 				if (request.HttpMethod == "POST" && path.Equals("/AuthenticationService.asmx", StringComparison.OrdinalIgnoreCase))
 				{
 					bool fault;
 					string action = request.Headers["SOAPAction"] ?? string.Empty;
-					string answer = AccountService.Handles(action) ? accounts.Answer(action, body, out fault)
+					string answer = AccountService.Handles(action) ? accounts.Answer(action, body, baseUrl, out fault)
 						: files.AnswerSoap(action, body, out fault) ?? updates.Answer(action, body, baseUrl, out fault);
 					response.StatusCode = fault ? 500 : 200;
 					Write(response, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(answer));
