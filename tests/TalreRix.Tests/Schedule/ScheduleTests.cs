@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using TalreRix.AgentBLL;
 using TalreRix.AgentBLL.DAL;
 using TalreRix.AgentBLL.Scheduling;
 using TalreRix.GuiTool.Engine;
@@ -102,6 +103,21 @@ namespace TalreRix.Tests.Schedule
 			Assert.Equal(2, Executor.GetRevisionHistory(_Server.SqlServerInfo.Name, string.Empty, range).Value.Length);
 			Assert.Null(Executor.DeleteSchedule(data.ScheduleGroupId).Error);
 			Assert.Empty(Executor.GetSchedules(_Server.SqlServerInfo.Name).Value);
+		}
+
+		/// <summary>
+		/// A run that can't make its destination folder (a path under a file) fails before the
+		/// backup starts; the failure is in the errors, as a backup's is.
+		/// </summary>
+		[Fact]
+		public void ARunThatCannotMakeItsFolderIsInTheErrors()
+		{
+			string notAFolder = Path.Combine(_Folder, "file");
+			File.WriteAllText(notAFolder, string.Empty);
+			var data = SaveSchedule(x => x.BackupRootFolder = Path.Combine(notAFolder, "sub"), "master");
+			new BackupScheduler(SettingsStorage.Open()).RunDue(Executor.GetScheduleById(data.ScheduleGroupId, true).Value.GetNextRunUtc());
+			var error = Assert.Single(Executor.GetErrors(_Server.SqlServerInfo.Name, "master", new HistoryRange(DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddMinutes(1))).Value);
+			Assert.Equal(BackupWorker.ErrorArea, error.Area);
 		}
 
 		/// <summary>

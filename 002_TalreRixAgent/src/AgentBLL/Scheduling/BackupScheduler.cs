@@ -83,7 +83,7 @@ namespace TalreRix.AgentBLL.Scheduling
 
 		/// <summary>
 		/// Backs up the databases with the schedule's settings; a database that fails does not
-		/// stop the others (the backup work records it in the errors). Answers the failures.
+		/// stop the others (each failure is recorded in the errors). Answers the failures.
 		/// </summary>
 		public List<string> Run(ScheduleGroup group, ScheduleInfo schedule, DatabaseToScheduleInfo[] databases, bool execScript, bool startNewBackupset)
 		{
@@ -114,15 +114,21 @@ namespace TalreRix.AgentBLL.Scheduling
 			var startLocal = DateTime.Now;
 			foreach (var database in databases)
 			{
+				RunBackupSettings settings = null;
 				try
 				{
-					var settings = CreateBackupSettings(group, schedule, database.DatabaseName, startNewBackupset ? startLocal : GetBackupsetStart(schedule, startLocal));
+					settings = CreateBackupSettings(group, schedule, database.DatabaseName, startNewBackupset ? startLocal : GetBackupsetStart(schedule, startLocal));
 					new BackupWorker(_Storage).Run(settings, login);
 					if (schedule.NeedAutoDeleteStorageFile && schedule.BackupType == RevBackupType.Full)
 						DeleteOldBackupsets(server.Id, database.DatabaseName, Path.GetDirectoryName(settings.FileName), Math.Max(1, schedule.StoredBackupsetCount));
 				}
 				catch (Exception ex)
 				{
+					if (settings == null)
+					{
+						_Storage.Errors.Add(server.Id, database.DatabaseName, EventsType.Error, BackupWorker.ErrorArea, ex.Message);
+						GuiSessionStates.Raise(EGuiState.Errors);
+					}
 					failures.Add(database.DatabaseName + ": " + ex.Message);
 				}
 			}
