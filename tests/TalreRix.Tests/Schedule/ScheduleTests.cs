@@ -121,6 +121,21 @@ namespace TalreRix.Tests.Schedule
 		}
 
 		/// <summary>
+		/// A schedule edited through the wizard keeps the last run the scheduler gave it.
+		/// </summary>
+		[Fact]
+		public void AnEditedScheduleKeepsItsLastRun()
+		{
+			var data = SaveSchedule("model");
+			var next = Executor.GetScheduleById(data.ScheduleGroupId, true).Value.GetNextRunUtc();
+			new BackupScheduler(SettingsStorage.Open()).RunDue(next);
+			var edit = new ScheduleWizardData(_Server, data.ScheduleGroupId, null);
+			edit.Load();
+			edit.Save();
+			Assert.Equal(next, Executor.GetScheduleById(data.ScheduleGroupId, true).Value.Schedules[0].LastRunUtc);
+		}
+
+		/// <summary>
 		/// Where old backupsets are deleted, a third full backup removes the first one's file;
 		/// its history stays.
 		/// </summary>

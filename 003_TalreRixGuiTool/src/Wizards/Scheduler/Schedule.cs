@@ -19,6 +19,8 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 
 		public byte DaysFrequency;
 
+		public DateTime LastRunUtc;
+
 		public static string FrequencyMeasureToString(FrequencyMeasure measure)
 		{
 			return measure == FrequencyMeasure.NoSet ? string.Empty : measure.ToString().ToLowerInvariant();

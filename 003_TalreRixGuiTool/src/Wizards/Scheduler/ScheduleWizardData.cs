@@ -118,6 +118,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 				schedule.Measure = (FrequencyMeasure)info.Measure;
 				schedule.StartTime = new TimeSpan(info.StartTimeTicks);
 				schedule.DaysFrequency = info.DaysOfWeek;
+				schedule.LastRunUtc = info.LastRunUtc;
 			}
 			BackupRootFolder = full.BackupRootFolder;
 			CreateSubFolder = full.CreateSubFolder;
@@ -179,6 +180,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler
 				info.BackupType = type;
 				info.Frequency = schedule.Enabled ? schedule.Frequency ?? 0 : 0;
 				info.Measure = (int)schedule.Measure;
+				info.LastRunUtc = schedule.LastRunUtc;
 				schedules.Add(info);
 			}
 			return new ScheduleGroup
