@@ -84,7 +84,7 @@ namespace TalreRix.AgentBLL.Restoring
 				status = UniversalTaskStatus.Failed;
 			}
 			storage.Restores.FinishRestore(rowId, status == UniversalTaskStatus.Completed ? RestoredRevisionStatus.Restored : RestoredRevisionStatus.Failed, log.ToString());
-			GuiSessionStates.Raise(EGuiState.RestoreHistory);
+			GuiSessionStates.Raise(EGuiState.RestoreHistory | EGuiState.Tree);
 			return new TaskExecutionResult(status, log.ToString());
 		}
 
