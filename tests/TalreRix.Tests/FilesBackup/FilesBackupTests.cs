@@ -122,6 +122,19 @@ namespace TalreRix.Tests.FilesBackup
 			Assert.Equal(new FileInfo(Path.Combine(_Data, "b.txt")).Length, uploaded[TreePath(Path.Combine(_Data, "b.txt"))].Size);
 		}
 
+		/// <summary>
+		/// Files downloaded over themselves (their original location, Overwrite) are the versions
+		/// kept: the next scan uploads none of them again.
+		/// </summary>
+		[Fact]
+		public void FilesDownloadedOverTheOriginalsAreNotUploadedAgain()
+		{
+			DashboardTests.SetAccountState(101, "7");
+			Assert.Equal(3, Uploader().Upload(_Task));
+			Assert.Equal(DownloadFileSetTaskStatus.Completed, Download(null, OverwriteFilesVariant.Overwrite, _Task.Passphrase).Task.Status);
+			Assert.Equal(0, Uploader().Upload(_Task));
+		}
+
 		[Fact]
 		public void TheDownloadKeepsOrOverwritesAnExistingFileAsItsRuleSays()
 		{

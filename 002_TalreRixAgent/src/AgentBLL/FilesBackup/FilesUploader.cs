@@ -89,7 +89,8 @@ namespace TalreRix.AgentBLL.FilesBackup
 				foreach (var file in ListFiles(task.Template))
 				{
 					FileBackupStorage.UploadedFile last;
-					if (!uploaded.TryGetValue(file.Key, out last) || last.Size != file.Value.Length || last.LastModifiedUtc != file.Value.LastWriteTimeUtc)
+					// Times to the microsecond: a download sets a file's time no finer.
+					if (!uploaded.TryGetValue(file.Key, out last) || last.Size != file.Value.Length || last.LastModifiedUtc.Ticks / 10 != file.Value.LastWriteTimeUtc.Ticks / 10)
 						changed.Add(file);
 				}
 				if (changed.Count == 0)
