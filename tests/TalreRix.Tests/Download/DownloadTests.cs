@@ -152,6 +152,47 @@ namespace TalreRix.Tests.Download
 			DashboardTests.WaitFor(() => _Uploaded._Executor.GetDbPropertiesForRestoring(target).Value != null);
 		}
 		/// <summary>
+		/// The Download wizard of the backup history's uploaded revision, against the activated
+		/// agent: into a folder, then restored as a new database (the options as the Restore
+		/// Options dialog hands them over) and the downloaded file deleted, in the agent's queue.
+		/// </summary>
+		[Fact]
+		public void TheDownloadWizardsRestoreAndDeletionFollowTheDownloadInTheAgentsQueue()
+		{
+			string file;
+			int location;
+			UploadMaster(out location, out file);
+			DashboardTests.SetAccountState(101, "7");
+			var registered = _Uploaded._Registered;
+			var executor = _Uploaded._Executor;
+			RegistrationTests.WaitUntilAnswered(registered._Store.LocalAgent);
+			string folder = Path.Combine(registered._Setup._Folder, "downloads") + Path.DirectorySeparatorChar;
+			var target = registered._Server.SqlServerInfo.GetConnectionSettings(false);
+			target.Database = "fromdownload";
+			using (var form = new MainForm(registered._Store))
+			{
+				var revision = executor.GetRevisionHistory(registered._Server.SqlServerInfo.Name, "master", new HistoryRange(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow)).Value.Single();
+				var data = DownloadWizardData.ForUploadedRevision(form.Env, registered._Server, new LocalRevisionInfo(revision));
+				data.TargetPath = folder;
+				data.SetDownloadMode(true);
+				data.PassPhrase = "pass";
+				data.RestoreDb = data.DeleteTargetFile = true;
+				data.RestoringSettings.OriginalDatabaseName = "master";
+				Assert.Null(data.ExtractDataFiles());
+				data.RestoringSettings.UpdateFilenames(false, target.Database);
+				data.ConnectionSettings = target;
+				Assert.Null(data.Queue());
+			}
+			var download = executor.GetDownloadRevisionStates().Value.Single();
+			Assert.Equal(UniversalTaskStatus.Completed, WaitUntilRun(() => executor.GetDownloadRevisionStates().Value, download.TaskId).Status);
+			DashboardTests.WaitFor(() => executor.GetRestoreRevisionStates().Value.Any());
+			var restore = executor.GetRestoreRevisionStates().Value.Single();
+			Assert.Equal(UniversalTaskStatus.Completed, WaitUntilRun(() => executor.GetRestoreRevisionStates().Value, restore.TaskId).Status);
+			Assert.NotNull(executor.GetDbPropertiesForRestoring(target).Value);
+			DashboardTests.WaitFor(() => !Directory.GetFiles(folder).Any());
+		}
+
+		/// <summary>
 		/// File > Download asks which SQL Server's agent downloads only where more than one agent
 		/// has SQL Servers; a server whose agent is not active is refused, the one chosen is where
 		/// the backup goes.

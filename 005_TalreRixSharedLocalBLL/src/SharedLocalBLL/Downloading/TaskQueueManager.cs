@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using TalreRix.RepositoryBLL.Interfaces;
 using TalreRix.RepositoryBLL.Utils;
@@ -62,14 +63,28 @@ namespace TalreRix.SharedLocalBLL.Downloading
 					foreach (var postTask in new XmlTaskWorker(errorManager).ReadTasks(task.PostActions))
 					{
 						postTask.RootTaskId = task.RootTaskId;
-						// a download into a folder is verified in the file that it saved
+						// a download into a folder is verified, restored and deleted in the file that it saved
 						var validate = postTask as ValidateIntegrityTask;
-						if (validate != null && task is DownloadTask && string.IsNullOrEmpty(System.IO.Path.GetFileName(validate.BackupFile)))
-							validate.BackupFile = ((DownloadTask)task).TargetPath;
+						if (validate != null)
+							validate.BackupFile = SavedFile(task, validate.BackupFile);
+						var restore = postTask as RestoreDbTask;
+						if (restore != null)
+							restore.BackupFile = SavedFile(task, restore.BackupFile);
+						var delete = postTask as DeleteFileTask;
+						if (delete != null)
+							delete.FileName = SavedFile(task, delete.FileName);
 						_Queue.Insert(postTask);
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// A path that names no file (a folder, or none) after a download is the file it saved.
+		/// </summary>
+		private static string SavedFile(BaseTask task, string path)
+		{
+			return task is DownloadTask && string.IsNullOrEmpty(System.IO.Path.GetFileName(path)) ? ((DownloadTask)task).TargetPath : path;
 		}
 
 		/// <summary>
@@ -107,6 +122,9 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				var deleteTask = task as DeleteFileTask;
 				if (deleteTask != null)
 				{
+					// after a failed restore of its set the file is kept, unless it goes anyway
+					if (!deleteTask.Anyway && _Queue.GetAllTasksInSet(task.RootTaskId).Any(t => t is RestoreDbTask && t.Status == UniversalTaskStatus.Failed))
+						return new TaskExecutionResult(UniversalTaskStatus.Completed, "The restore failed: the file is kept.");
 					IoWorker.DeleteFile(deleteTask.FileName);
 					return new TaskExecutionResult(UniversalTaskStatus.Completed, string.Empty);
 				}

@@ -16,6 +16,13 @@ namespace TalreRix.GuiTool.Wizards.Download.Pages
 			this.checkVerify = new System.Windows.Forms.CheckBox();
 			this.labelPassphrase = new System.Windows.Forms.Label();
 			this.textPassphrase = new System.Windows.Forms.TextBox();
+			this.checkRestore = new System.Windows.Forms.CheckBox();
+			this.buttonRestoreOptions = new System.Windows.Forms.Button();
+			this.checkCheckDb = new System.Windows.Forms.CheckBox();
+			this.checkDropDb = new System.Windows.Forms.CheckBox();
+			this.checkDeleteFile = new System.Windows.Forms.CheckBox();
+			this.checkDeleteAnyway = new System.Windows.Forms.CheckBox();
+			this.checkConfiguredEmails = new System.Windows.Forms.CheckBox();
 			this.checkEmail = new System.Windows.Forms.CheckBox();
 			this.textEmails = new System.Windows.Forms.TextBox();
 			this.checkNotify = new System.Windows.Forms.CheckBox();
@@ -47,29 +54,92 @@ namespace TalreRix.GuiTool.Wizards.Download.Pages
 			this.textPassphrase.UseSystemPasswordChar = true;
 			this.textPassphrase.TextChanged += new System.EventHandler(this.Changed);
 			// 
+			// checkRestore
+			// 
+			this.checkRestore.AutoSize = true;
+			this.checkRestore.Location = new System.Drawing.Point(3, 60);
+			this.checkRestore.Name = "checkRestore";
+			this.checkRestore.TabIndex = 3;
+			this.checkRestore.Text = "Restore the downloaded backup";
+			this.checkRestore.CheckedChanged += new System.EventHandler(this.Changed);
+			// 
+			// buttonRestoreOptions
+			// 
+			this.buttonRestoreOptions.Location = new System.Drawing.Point(250, 56);
+			this.buttonRestoreOptions.Name = "buttonRestoreOptions";
+			this.buttonRestoreOptions.Size = new System.Drawing.Size(120, 23);
+			this.buttonRestoreOptions.TabIndex = 4;
+			this.buttonRestoreOptions.Text = "Restore Options...";
+			this.buttonRestoreOptions.Click += new System.EventHandler(this.buttonRestoreOptions_Click);
+			// 
+			// checkCheckDb
+			// 
+			this.checkCheckDb.AutoSize = true;
+			this.checkCheckDb.Location = new System.Drawing.Point(20, 84);
+			this.checkCheckDb.Name = "checkCheckDb";
+			this.checkCheckDb.TabIndex = 5;
+			this.checkCheckDb.Text = "Run DBCC CHECKDB after restore";
+			this.checkCheckDb.CheckedChanged += new System.EventHandler(this.Changed);
+			// 
+			// checkDropDb
+			// 
+			this.checkDropDb.AutoSize = true;
+			this.checkDropDb.Location = new System.Drawing.Point(20, 106);
+			this.checkDropDb.Name = "checkDropDb";
+			this.checkDropDb.TabIndex = 6;
+			this.checkDropDb.Text = "Drop the database after the check";
+			this.checkDropDb.CheckedChanged += new System.EventHandler(this.Changed);
+			// 
+			// checkDeleteFile
+			// 
+			this.checkDeleteFile.AutoSize = true;
+			this.checkDeleteFile.Location = new System.Drawing.Point(20, 128);
+			this.checkDeleteFile.Name = "checkDeleteFile";
+			this.checkDeleteFile.TabIndex = 7;
+			this.checkDeleteFile.Text = "Delete the downloaded file after successful restore";
+			this.checkDeleteFile.CheckedChanged += new System.EventHandler(this.Changed);
+			// 
+			// checkDeleteAnyway
+			// 
+			this.checkDeleteAnyway.AutoSize = true;
+			this.checkDeleteAnyway.Location = new System.Drawing.Point(38, 150);
+			this.checkDeleteAnyway.Name = "checkDeleteAnyway";
+			this.checkDeleteAnyway.TabIndex = 8;
+			this.checkDeleteAnyway.Text = "even if the restore fails";
+			this.checkDeleteAnyway.CheckedChanged += new System.EventHandler(this.Changed);
+			// 
+			// checkConfiguredEmails
+			// 
+			this.checkConfiguredEmails.AutoSize = true;
+			this.checkConfiguredEmails.Location = new System.Drawing.Point(3, 180);
+			this.checkConfiguredEmails.Name = "checkConfiguredEmails";
+			this.checkConfiguredEmails.TabIndex = 9;
+			this.checkConfiguredEmails.Text = "Send an e-mail to the addresses of the agent's notification settings";
+			this.checkConfiguredEmails.CheckedChanged += new System.EventHandler(this.Changed);
+			// 
 			// checkEmail
 			// 
 			this.checkEmail.AutoSize = true;
-			this.checkEmail.Location = new System.Drawing.Point(3, 64);
+			this.checkEmail.Location = new System.Drawing.Point(3, 204);
 			this.checkEmail.Name = "checkEmail";
-			this.checkEmail.TabIndex = 3;
+			this.checkEmail.TabIndex = 10;
 			this.checkEmail.Text = "Send an e-mail to (separate addresses with ';'):";
 			this.checkEmail.CheckedChanged += new System.EventHandler(this.Changed);
 			// 
 			// textEmails
 			// 
-			this.textEmails.Location = new System.Drawing.Point(20, 88);
+			this.textEmails.Location = new System.Drawing.Point(20, 228);
 			this.textEmails.Name = "textEmails";
 			this.textEmails.Size = new System.Drawing.Size(400, 20);
-			this.textEmails.TabIndex = 4;
+			this.textEmails.TabIndex = 11;
 			this.textEmails.TextChanged += new System.EventHandler(this.Changed);
 			// 
 			// checkNotify
 			// 
 			this.checkNotify.AutoSize = true;
-			this.checkNotify.Location = new System.Drawing.Point(3, 120);
+			this.checkNotify.Location = new System.Drawing.Point(3, 260);
 			this.checkNotify.Name = "checkNotify";
-			this.checkNotify.TabIndex = 5;
+			this.checkNotify.TabIndex = 12;
 			this.checkNotify.Text = "Show a message when the task is completed";
 			this.checkNotify.CheckedChanged += new System.EventHandler(this.Changed);
 			// 
@@ -78,11 +148,18 @@ namespace TalreRix.GuiTool.Wizards.Download.Pages
 			this.Controls.Add(this.checkVerify);
 			this.Controls.Add(this.labelPassphrase);
 			this.Controls.Add(this.textPassphrase);
+			this.Controls.Add(this.checkRestore);
+			this.Controls.Add(this.buttonRestoreOptions);
+			this.Controls.Add(this.checkCheckDb);
+			this.Controls.Add(this.checkDropDb);
+			this.Controls.Add(this.checkDeleteFile);
+			this.Controls.Add(this.checkDeleteAnyway);
+			this.Controls.Add(this.checkConfiguredEmails);
 			this.Controls.Add(this.checkEmail);
 			this.Controls.Add(this.textEmails);
 			this.Controls.Add(this.checkNotify);
 			this.Name = "PostActionsView";
-			this.Size = new System.Drawing.Size(450, 150);
+			this.Size = new System.Drawing.Size(450, 285);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}
@@ -90,6 +167,13 @@ namespace TalreRix.GuiTool.Wizards.Download.Pages
 		private System.Windows.Forms.CheckBox checkVerify;
 		private System.Windows.Forms.Label labelPassphrase;
 		private System.Windows.Forms.TextBox textPassphrase;
+		private System.Windows.Forms.CheckBox checkRestore;
+		private System.Windows.Forms.Button buttonRestoreOptions;
+		private System.Windows.Forms.CheckBox checkCheckDb;
+		private System.Windows.Forms.CheckBox checkDropDb;
+		private System.Windows.Forms.CheckBox checkDeleteFile;
+		private System.Windows.Forms.CheckBox checkDeleteAnyway;
+		private System.Windows.Forms.CheckBox checkConfiguredEmails;
 		private System.Windows.Forms.CheckBox checkEmail;
 		private System.Windows.Forms.TextBox textEmails;
 		private System.Windows.Forms.CheckBox checkNotify;

@@ -20,6 +20,8 @@ namespace TalreRix.GuiTool.Wizards.Restore.Views
 			this.checkConfiguredEmails = new System.Windows.Forms.CheckBox();
 			this.checkSpecifiedEmails = new System.Windows.Forms.CheckBox();
 			this.textEmails = new System.Windows.Forms.TextBox();
+			this.checkDeleteFile = new System.Windows.Forms.CheckBox();
+			this.checkDeleteAnyway = new System.Windows.Forms.CheckBox();
 			this.SuspendLayout();
 			// 
 			// checkCheckDb
@@ -77,6 +79,22 @@ namespace TalreRix.GuiTool.Wizards.Restore.Views
 			this.textEmails.Size = new System.Drawing.Size(380, 20);
 			this.textEmails.TabIndex = 6;
 			// 
+			// checkDeleteFile
+			// 
+			this.checkDeleteFile.AutoSize = true;
+			this.checkDeleteFile.Location = new System.Drawing.Point(10, 190);
+			this.checkDeleteFile.Name = "checkDeleteFile";
+			this.checkDeleteFile.TabIndex = 7;
+			this.checkDeleteFile.Text = "Delete the downloaded file after successful restore";
+			// 
+			// checkDeleteAnyway
+			// 
+			this.checkDeleteAnyway.AutoSize = true;
+			this.checkDeleteAnyway.Location = new System.Drawing.Point(30, 215);
+			this.checkDeleteAnyway.Name = "checkDeleteAnyway";
+			this.checkDeleteAnyway.TabIndex = 8;
+			this.checkDeleteAnyway.Text = "even if the restore fails";
+			// 
 			// PostRestoreActionsView
 			// 
 			this.Controls.Add(this.checkCheckDb);
@@ -86,6 +104,8 @@ namespace TalreRix.GuiTool.Wizards.Restore.Views
 			this.Controls.Add(this.checkConfiguredEmails);
 			this.Controls.Add(this.checkSpecifiedEmails);
 			this.Controls.Add(this.textEmails);
+			this.Controls.Add(this.checkDeleteFile);
+			this.Controls.Add(this.checkDeleteAnyway);
 			this.Name = "PostRestoreActionsView";
 			this.Size = new System.Drawing.Size(450, 250);
 			this.ResumeLayout(false);
@@ -99,5 +119,7 @@ namespace TalreRix.GuiTool.Wizards.Restore.Views
 		private System.Windows.Forms.CheckBox checkConfiguredEmails;
 		private System.Windows.Forms.CheckBox checkSpecifiedEmails;
 		private System.Windows.Forms.TextBox textEmails;
+		private System.Windows.Forms.CheckBox checkDeleteFile;
+		private System.Windows.Forms.CheckBox checkDeleteAnyway;
 	}
 }

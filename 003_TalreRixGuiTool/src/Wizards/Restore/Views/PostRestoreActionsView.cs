@@ -1,10 +1,12 @@
 using System.Windows.Forms;
+using TalreRix.SharedLocalBLL.DAL;
 
 namespace TalreRix.GuiTool.Wizards.Restore.Views
 {
 	/// <summary>
-	/// What runs after the restore: DBCC CHECKDB, dropping the database, a notification here and
-	/// an e-mail to the agent's addresses or to the ones given. Each change goes to the data.
+	/// What runs after the restore: DBCC CHECKDB, dropping the database, a notification here,
+	/// an e-mail to the agent's addresses or to the ones given and, for a backup downloaded first,
+	/// deleting the downloaded file. Each change goes to the data.
 	/// </summary>
 	public partial class PostRestoreActionsView : UserControl
 	{
@@ -25,6 +27,12 @@ namespace TalreRix.GuiTool.Wizards.Restore.Views
 			checkConfiguredEmails.CheckedChanged += (sender, e) => _Data.SendToConfiguredEmails = checkConfiguredEmails.Checked;
 			checkSpecifiedEmails.CheckedChanged += (sender, e) => _Data.SendEmailToSpecifiedAdresses = checkSpecifiedEmails.Checked;
 			textEmails.TextChanged += (sender, e) => _Data.SpecifiedEmails = textEmails.Text;
+			checkDeleteFile.CheckedChanged += (sender, e) =>
+			{
+				_Data.DeleteTargetFile = checkDeleteAnyway.Enabled = checkDeleteFile.Checked;
+				_Data.DeleteTargetFileAnyway = checkDeleteFile.Checked && checkDeleteAnyway.Checked;
+			};
+			checkDeleteAnyway.CheckedChanged += (sender, e) => _Data.DeleteTargetFileAnyway = checkDeleteFile.Checked && checkDeleteAnyway.Checked;
 		}
 
 		/// <summary>
@@ -41,6 +49,13 @@ namespace TalreRix.GuiTool.Wizards.Restore.Views
 			checkSpecifiedEmails.Checked = _Data.SendEmailToSpecifiedAdresses;
 			textEmails.Text = _Data.SpecifiedEmails;
 			checkConfiguredEmails.Enabled = checkSpecifiedEmails.Enabled = textEmails.Enabled = checkSendEmail.Checked;
+			// a backup downloaded first (FTP or web storage) may have its file deleted
+			var downloaded = _Data.RevisionInfo.SourceType != RevSourceType.LocalFile;
+			var anyway = _Data.DeleteTargetFileAnyway;
+			checkDeleteFile.Visible = checkDeleteAnyway.Visible = downloaded;
+			checkDeleteFile.Checked = downloaded && _Data.DeleteTargetFile;
+			checkDeleteAnyway.Checked = anyway;
+			checkDeleteAnyway.Enabled = checkDeleteFile.Checked;
 		}
 	}
 }
