@@ -164,8 +164,10 @@ namespace TalreRix.GuiTool.TabbedDialogs
         {
             WizardModel.InitPages();
 
-            // Mono selects (and raises Selected for) the first tab as it is added, which would
-            // start the first page's load before the page to open on is selected.
+            // Mono selects (and raises Selecting and Selected for) the first tab as it is added,
+            // which would validate the page, and start the first page's load, before the page to
+            // open on is selected.
+            tabs.Selecting -= tabs_Selecting;
             tabs.Selected -= tabs_Selected;
             tabs.TabPages.Clear();
             
@@ -184,6 +186,7 @@ namespace TalreRix.GuiTool.TabbedDialogs
                 tabs.TabPages.Add(oTab);
             }
 
+            tabs.Selecting += tabs_Selecting;
             tabs.Selected += tabs_Selected;
             if (tabs.SelectedIndex == WizardModel.GetFirstPageIndex())
                 tabs_Selected(tabs, new TabControlEventArgs(tabs.SelectedTab, tabs.SelectedIndex, TabControlAction.Selected));

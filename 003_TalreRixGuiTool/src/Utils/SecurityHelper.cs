@@ -46,7 +46,8 @@ namespace TalreRix.GuiTool.Utils
             }
             try
             {
-                using (var adapter = new SqlAdapter(backupLogin.GetSqlConnectionString(backupLogin.Database)))
+                // the role is the server's: master is there before the database a restore makes
+                using (var adapter = new SqlAdapter(backupLogin.GetSqlConnectionString("master")))
                 {
                     adapter.Open();
                     if (adapter.CanBackupAndRestore())
