@@ -83,6 +83,9 @@ namespace TalreRix.GuiTool.Forms
 				AddAction("Verify", DownloadListAction.Verify, item.Info);
 				AddAction("Restore", DownloadListAction.Restore, item.Info);
 			}
+			// a download's post actions are changed while it waits or is paused
+			if (download && (status == UniversalTaskStatus.New || status == UniversalTaskStatus.OnPause))
+				AddAction("Options...", DownloadListAction.Options, item.Info);
 			if (running || (download && status == UniversalTaskStatus.OnPause))
 				AddAction("Cancel", DownloadListAction.Cancel, item.Info);
 			else

@@ -78,7 +78,8 @@ namespace TalreRix.GuiTool.Wizards
             if (page.HasAction && !page.ExecuteAction(informer))
                 return;
             page.Save();
-            if (page.NextPageKey < 0)
+            // a page shown alone (a manager's Options...) ends where its next page is not there
+            if (page.NextPageKey < 0 || !Pages.ContainsKey(page.NextPageKey))
             {
                 if (WizardCompleted != null)
                     WizardCompleted(this, EventArgs.Empty);
