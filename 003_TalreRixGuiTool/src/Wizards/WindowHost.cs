@@ -128,9 +128,6 @@ namespace TalreRix.GuiTool.Wizards
                         finally
                         {
                             HideInformer();
-                            // A long-loading page shows its content once loaded (pages hide it
-                            // until their Load; the long ones' Load runs off this thread).
-                            ThreadGuiWorker.Invoke(this, () => page.Content.Visible = true);
                             UpdateNavigations();
                             // a long load's page is shown once loaded, unless it moved on
                             ThreadGuiWorker.Invoke(this, () =>
