@@ -28,7 +28,7 @@ namespace TalreRix.GuiTool.Wizards.Restore.Models
 		{
 			var names = _Data.Agents.GetSqlServers().Select(x => x.SqlServerInfo.Name).ToList();
 			string selected = _Data.SqlServerActor == null ? null : _Data.SqlServerActor.SqlServerInfo.Name;
-			_View.controlSourceDb.FillInstances(names, _Data.Agents, true, true, selected);
+			_View.controlSourceDb.FillInstances(names, _Data.Agents, true, false, selected);
 			_View.controlSourceDb.DatabaseName = _Data.InitialDatabaseName;
 			base.Load(informer);
 		}
