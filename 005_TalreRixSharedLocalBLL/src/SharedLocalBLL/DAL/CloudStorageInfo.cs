@@ -32,5 +32,13 @@ namespace TalreRix.SharedLocalBLL.DAL
 			UploadSpeed = uploadSpeed;
 			DownloadSpeed = downloadSpeed;
 		}
+
+		/// <summary>
+		/// A list of regions (the Options' Cloud Storage combo) shows its name.
+		/// </summary>
+		public override string ToString()
+		{
+			return Name;
+		}
 	}
 }
