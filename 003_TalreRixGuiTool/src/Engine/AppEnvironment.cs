@@ -219,6 +219,11 @@ namespace TalreRix.GuiTool.Engine
                 if (server != null)
                     node.Text = server.GetNodeText();
             }
+            // An open manager follows the agent's state, as a new one would.
+            if (DownloadManager != null && !DownloadManager.IsDisposed)
+                ((DownloadManagerForm)DownloadManager).Model.ChangeAdapter(CreateDownloadAdapter());
+            if (RestoreManager != null && !RestoreManager.IsDisposed)
+                ((RestoreManagerForm)RestoreManager).Model.ChangeAdapter(CreateDownloadAdapter());
             P.UpdateView();
         }
 
