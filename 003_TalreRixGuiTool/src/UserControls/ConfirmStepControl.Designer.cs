@@ -24,7 +24,7 @@ namespace TalreRix.GuiTool.UserControls
 			this.labelSummary.Name = "labelSummary";
 			this.labelSummary.Size = new System.Drawing.Size(200, 13);
 			this.labelSummary.TabIndex = 0;
-			this.labelSummary.Text = "Please check the settings and click Next:";
+			this.labelSummary.Text = "Please check the settings:";
 			// 
 			// textSummary
 			// 
