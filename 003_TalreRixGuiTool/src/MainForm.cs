@@ -144,8 +144,7 @@ namespace TalreRix.GuiTool
         {
             var executor = _Model.SelectedObj == null ? null : _Model.SelectedObj.GetExecutor();
             if (executor == null) return;
-            var data = new RevRestoringLogData(executor, e.Value.TaskId, e.Value.Filename, e.Value.Guid);
-            using (var dialog = new TabbedDialogHost(new RevRestoringDetailsModel(data)))
+            using (var dialog = WizardManager.CreateRestoredRevisionDetailsForm(executor, e.Value.TaskId, e.Value.Filename, e.Value.Guid))
                 dialog.ShowDialog(this);
         }
 
