@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Wizards;
@@ -122,6 +124,9 @@ namespace TalreRix.Tests.Backup
 			{
 				dialog.Show();
 				DashboardTests.WaitFor(() => model.Pages[0].Content.Controls[0].Text.Contains("Backup size"));
+				// The dialog starts no load while another runs: the tab moves once the first page's load has ended.
+				var load = typeof(TabbedDialogModelBase).GetField("_Thread", BindingFlags.NonPublic | BindingFlags.Instance);
+				DashboardTests.WaitFor(() => !((Thread)load.GetValue(model)).IsAlive);
 				model.MoveToPage(dialog, 1);
 				var grid = (iGrid)model.Pages[1].Content.Controls.Find("gridRevisions", true)[0];
 				DashboardTests.WaitFor(() => grid.Rows.Count == 2);
