@@ -6,6 +6,8 @@
 // unpaid; the storage regions are those listed in <data>/storages.txt (a line a region: id, tab,
 // name), the one an agent chose (SetCurrentStorage, kept in <data>/chosen-storages.txt: agent, tab,
 // id) or else the first selected, each with a test container of its own on this host (Program.cs).
+// The public web service (PublicServiceForAgent.PublicService, same namespace) answers only
+// GetAvailableStorages, the same regions.
 using System;
 using System.IO;
 using System.Linq;
@@ -37,6 +39,14 @@ namespace CloudStandIn
 		{
 			string action = soapAction.Trim('"');
 			return action.StartsWith(Tns.NamespaceName) ? action.Substring(Tns.NamespaceName.Length) : action;
+		}
+
+		public string AnswerPublic(string soapAction, string body, string baseUrl, out bool fault)
+		{
+			if (Operation(soapAction) == "GetAvailableStorages")
+				return Answer(soapAction, body, baseUrl, out fault);
+			fault = true;
+			return Fault("The stand-in does not answer " + soapAction);
 		}
 
 		/// <summary>

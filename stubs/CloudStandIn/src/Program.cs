@@ -6,7 +6,8 @@
 //  - the published setup archives themselves (GET /updates/<version>.zip);
 //  - the error-report service (POST /ErrorReportService.asmx): each report, form or XML, is kept
 //    as a file in <data>/reports;
-//  - the user-management service's account operations (AccountService.cs), and the test
+//  - the user-management service's account operations (AccountService.cs), the storage regions of
+//    the public web service (POST /PublicService.asmx, SOAP GetAvailableStorages), and the test
 //    container of each storage region (/speedtest/<region>/<blob>: a PUT blob is kept in
 //    <data>/speedtest/<region>, a GET answers it) for the speed test;
 //  - the cloud storage of revisions (/storage/..., RevisionStorage);
@@ -94,6 +95,13 @@ namespace CloudStandIn
 					string action = request.Headers["SOAPAction"] ?? string.Empty;
 					string answer = AccountService.Handles(action) ? accounts.Answer(action, body, baseUrl, out fault)
 						: files.AnswerSoap(action, body, out fault) ?? updates.Answer(action, body, baseUrl, out fault);
+					response.StatusCode = fault ? 500 : 200;
+					Write(response, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(answer));
+				}
+				else if (request.HttpMethod == "POST" && path.Equals("/PublicService.asmx", StringComparison.OrdinalIgnoreCase))
+				{
+					bool fault;
+					string answer = accounts.AnswerPublic(request.Headers["SOAPAction"] ?? string.Empty, body, baseUrl, out fault);
 					response.StatusCode = fault ? 500 : 200;
 					Write(response, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(answer));
 				}
