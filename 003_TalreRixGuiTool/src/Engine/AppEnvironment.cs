@@ -115,21 +115,25 @@ namespace TalreRix.GuiTool.Engine
         }
 
         /// <summary>
-        /// True where the GUI has no agent to ask and the Options dialog offers only the storage
-        /// speed test; nothing starts the GUI that way yet.
+        /// True while the Options dialog is open for a server whose agent can't be asked: it
+        /// offers only the storage speed test.
         /// </summary>
         internal bool OnlySpeedTestAvailable { get; set; }
 
         /// <summary>
         /// The Options dialog of the server's agent, opened on the tab given: the options as
         /// saved, or null when it was cancelled. A change that the agent takes only at its start
-        /// offers to restart this machine's agent.
+        /// offers to restart this machine's agent. For an agent that can't be asked it offers only
+        /// the storage speed test.
         /// </summary>
         internal OptionsFormData ShowOptions(SqlServerItem server, AgentOptionTab startPage)
         {
+            OnlySpeedTestAvailable = !server.CanExecuteQueries();
             using (var form = new OptionsForm(this, server, startPage, null))
             {
-                if (form.ShowDialog(P) != DialogResult.OK)
+                var result = form.ShowDialog(P);
+                OnlySpeedTestAvailable = false;
+                if (result != DialogResult.OK)
                     return null;
                 if (form.RequiredRestartAgent && server.Agent.IsLocalServer &&
                     MsgBox.ShowYesNo(P, "The agent must be restarted to apply the new settings. Do you want to restart it now?") == DialogResult.Yes)

@@ -22,7 +22,7 @@ namespace TalreRix.GuiTool.Engine
             P.menuAgentStop.Enabled = P.toolAgentStop.Enabled = local && (status == AgentStatus.Active || status == AgentStatus.NotActivated
                 || status == AgentStatus.Deactivated || status == AgentStatus.AccountIsBlocked || status == AgentStatus.Failed);
 
-            P.menuAgentOptions.Enabled = selectedObj.Instance != null && selectedObj.Instance.CanExecuteQueries();
+            P.menuAgentOptions.Enabled = selectedObj.Instance != null;
 
             if (agent != null)
                 P.labelAgentState.Text = string.Format("Agent on {0}: {1}", agent.Host, new SqlServerItem { Agent = agent }.StatusString);

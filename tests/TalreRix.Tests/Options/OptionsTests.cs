@@ -1,5 +1,8 @@
 using System;
+using System.Configuration;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.TabbedDialogs.Options;
@@ -116,6 +119,48 @@ namespace TalreRix.Tests.Options
 				Assert.NotEqual(string.Empty, model.SaveSettings());
 			}
 			Assert.Equal(string.Empty, _Server.Agent.QueryExecutor.GetOption(AgentOption.Login).Value);
+		}
+
+		/// <summary>
+		/// For an agent that can't be asked the dialog holds the Cloud Storage tab alone: the regions
+		/// come from the public service (the cloud stand-in, at the GUI's DF_PUBLIC_SERVICE_URL) and
+		/// this program measures one.
+		/// </summary>
+		[Fact]
+		public void WithoutAnAgentTheCloudStorageTabListsThePublicServicesRegionsAndMeasuresOne()
+		{
+			int port = AgentConnectorTests.FreePort();
+			Directory.CreateDirectory(Path.Combine(_Folder, "cloud"));
+			File.WriteAllLines(Path.Combine(_Folder, "cloud", "storages.txt"), new[] { "1\tWest Europe", "2\tEast US" });
+			var config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile }, ConfigurationUserLevel.None);
+			config.AppSettings.Settings.Add("DF_PUBLIC_SERVICE_URL", string.Format("http://127.0.0.1:{0}/PublicService.asmx", port));
+			config.Save();
+			using (var standIn = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --data \"{2}\"",
+				Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CloudStandIn.exe"), port, Path.Combine(_Folder, "cloud"))) { UseShellExecute = false, RedirectStandardOutput = true }))
+			using (var form = new Form())
+				try
+				{
+					standIn.StandardOutput.ReadLine();
+					var server = new SqlServerItem { Agent = new AgentWrapper("127.0.0.1", AgentConnectorTests.FreePort()), SqlServerInfo = _Server.SqlServerInfo };
+					var model = new OptionsFormModel(new AppEnvironment(null, null) { OnlySpeedTestAvailable = true }, server);
+					model.LoadPages();
+					var page = model.Pages[Assert.Single(model.Pages).Key];
+					Assert.IsType<CloudStorageTabModel>(page);
+					form.Controls.Add(page.Content);
+					model.LoadSettings();
+
+					Assert.True(page.IsLoaded);
+					Assert.Equal(new[] { "West Europe", "East US" }, model.Data.CloudStorageTab.StorageList.Select(x => x.Name));
+					var region = model.Data.CloudStorageTab.StorageList[1];
+					Assert.Equal(string.Empty, model.Data.CloudStorageTab.SpeedTestWrapper.RunSpeedTest(region));
+					Assert.True(region.WasTested && region.UploadSpeed > 0 && region.DownloadSpeed > 0);
+				}
+				finally
+				{
+					standIn.Kill();
+					config.AppSettings.Settings.Remove("DF_PUBLIC_SERVICE_URL");
+					config.Save();
+				}
 		}
 	}
 }

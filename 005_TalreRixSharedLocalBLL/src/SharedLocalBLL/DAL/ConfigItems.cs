@@ -22,6 +22,14 @@ namespace TalreRix.SharedLocalBLL.DAL
 			get { return Get("DF_UMS_SERVICE_URL", "https://login.service.example/AuthenticationService.asmx"); }
 		}
 
+		/// <summary>
+		/// The public web service, which lists the storage regions where the GUI has no agent to ask.
+		/// </summary>
+		public static string DF_PUBLIC_SERVICE_URL
+		{
+			get { return Get("DF_PUBLIC_SERVICE_URL", "https://ums.example/PublicService.asmx"); }
+		}
+
 		public static string DF_CUSTOMER_PORTAL_DEFAULT_URL
 		{
 			get { return Get("DF_CUSTOMER_PORTAL_DEFAULT_URL", "https://portal.service.example/Login.aspx"); }

@@ -154,8 +154,8 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
             {
                 var linkLabel = (LinkLabel)Content.Controls[S_LOADING_CONTROL];
                 var hrefText = "here";
-                linkLabel.Text = string.Format("An error occurred while loading settings for SQL Cloud Backup agent installed on {0}. "+
-                                 "Click {1} to retry.", Model.Agent.Host, hrefText);
+                linkLabel.Text = string.Format("{2}\r\n\r\nAn error occurred while loading settings for SQL Cloud Backup agent installed on {0}. "+
+                                 "Click {1} to retry.", Model.Agent.Host, hrefText, error);
                 // LastIndexOf places the link on the final "here", the one in the retry sentence.
                 linkLabel.LinkArea = new LinkArea(linkLabel.Text.LastIndexOf(hrefText), hrefText.Length);
                 LinkLabelLinkClickedEventHandler retryHandler = null;

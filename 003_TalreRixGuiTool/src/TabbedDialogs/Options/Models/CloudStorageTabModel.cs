@@ -139,7 +139,7 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
 
         PublicServiceWrapper wr = serviceFactory.CreatePublicService(
           new TalreRix.RepositoryBLL.Interfaces.ErrorManager(new TalreRix.RepositoryBLL.Interfaces.IErrorListener[0]),
-          1, "https://ums.example/PublicService.asmx");
+          1, ConfigItems.DF_PUBLIC_SERVICE_URL);
 
 
         CloudBLL.BLL.OperationResult<StorageInfo[]> bllStorageList = wr.GetAvailableStorages(Guid.Empty);
