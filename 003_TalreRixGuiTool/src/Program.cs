@@ -44,6 +44,7 @@ namespace TalreRix.GuiTool
             using (var mainForm = new MainForm(agentStore))
             {
                 mainForm.Env.TaskQueue = CreateTaskQueue(taskQueueWorker);
+                mainForm.Env.QueueManagerEnv.Owner = mainForm;
                 Application.AddMessageFilter(new MouseWheelDispatcher(mainForm));
                 var updatesManager = new UpdatesManager(mainForm, agentStore, ConfigItems.DF_UMS_SERVICE_URL, Guid.Empty);
                 mainForm.Env.Updates = updatesManager;

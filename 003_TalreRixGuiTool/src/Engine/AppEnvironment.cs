@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using TalreRix.GuiTool.Engine.Downloading;
@@ -6,6 +7,7 @@ using TalreRix.GuiTool.Forms;
 using TalreRix.GuiTool.TabbedDialogs.Options;
 using TalreRix.GuiTool.Utils;
 using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Downloading;
 using TalreRix.SharedLocalBLL.Utils;
 
 namespace TalreRix.GuiTool.Engine
@@ -45,6 +47,23 @@ namespace TalreRix.GuiTool.Engine
         internal IDownloadAgentAdapter CreateTaskQueueAdapter()
         {
             return TaskQueue;
+        }
+
+        private readonly DateTime _Started = DateTime.UtcNow;
+        private readonly System.Collections.Generic.HashSet<int> _ShownMessages = new System.Collections.Generic.HashSet<int>();
+
+        /// <summary>
+        /// The managers' poll of the agent's queue: the message of a set (ShowMsgBoxTask) that has
+        /// run since this program started is shown once. This program's queue shows its own.
+        /// </summary>
+        internal void ShowTaskMessages(IDownloadAgentAdapter adapter, QueuedTaskInfo[] states)
+        {
+            if (adapter.GetAgent() == null)
+                return;
+            foreach (var message in states.Select(x => x.GetActiveItem()).Where(x => x != null && x.Type == UniversalTaskType.ShowMsgBox && x.DateFinishedUtc > _Started))
+                lock (_ShownMessages)
+                    if (_ShownMessages.Add(message.TaskId))
+                        P.BeginInvoke((MethodInvoker)(() => MsgBox.ShowInformation(P, message.ResultLogMessage)));
         }
 
         // Restore (issue 14): the Restore Database wizard and the Restore Manager.

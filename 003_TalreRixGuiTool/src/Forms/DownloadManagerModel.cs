@@ -270,6 +270,7 @@ namespace TalreRix.GuiTool.Forms
 
 			if ( ret.Value != null )
 			{
+				Env.ShowTaskMessages( AgentAdapter, ret.Value );
 				//обновляем детали только для тех тасков, которые нам интересны
 				foreach ( var item in ret.Value )
 				{

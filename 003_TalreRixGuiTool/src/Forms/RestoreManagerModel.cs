@@ -194,6 +194,7 @@ namespace TalreRix.GuiTool.Forms
             var r = Adapter.GetRestoreRevisionStates();
             if (r.Value == null) return;
             _Listbox.InitItems(r.Value, Adapter.IsLocalServer, noItemsText);
+            Env.ShowTaskMessages(Adapter, r.Value);
             if (r.Value != null)
             {
                 foreach (var item in r.Value)

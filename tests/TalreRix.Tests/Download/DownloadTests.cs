@@ -322,6 +322,19 @@ namespace TalreRix.Tests.Download
 			Assert.Equal(_Content, File.ReadAllBytes(Path.Combine(folder, "sales.talrerix")));
 		}
 
+		/// <summary>
+		/// "Show a message": once the set has run, its message tells the set's outcome with the
+		/// database (the program's main window shows it).
+		/// </summary>
+		[Fact]
+		public void TheSetsMessageTellsItsOutcomeWithTheDatabase()
+		{
+			var set = RunInAgentlessQueue("dba@example.com", "Cloud-Pass1", new ValidateIntegrityTask(_Task.TargetPath + ".missing", string.Empty), new ShowMsgBoxTask());
+
+			Assert.Equal(UniversalTaskStatus.Failed, set[1].Status);
+			Assert.Equal("The download of the database sales has failed.", set[2].ResultLogMessage);
+		}
+
 		[Fact]
 		public void AWrongLoginIsRefusedWithTheServicesMessage()
 		{

@@ -47,11 +47,12 @@ namespace TalreRix.AgentBLL.Restoring
 		}
 
 		/// <summary>
-		/// A service shows no message box; the GUI's Restore Manager shows the task's state.
+		/// A service shows no message box: the set's outcome is the task's result, which the GUI's
+		/// Download and Restore Managers show.
 		/// </summary>
 		public TaskExecutionResult ExecuteMsgBoxTask(ShowMsgBoxTask task, IErrorManager errorManager)
 		{
-			return new TaskExecutionResult(UniversalTaskStatus.Completed, string.Empty);
+			return new TaskExecutionResult(UniversalTaskStatus.Completed, task.Message);
 		}
 
 		public TaskExecutionResult ExecuteRestoreTask(RestoreDbTask task, IErrorManager errorManager)

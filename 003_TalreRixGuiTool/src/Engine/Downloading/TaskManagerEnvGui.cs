@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using TalreRix.GuiTool.Utils;
 using TalreRix.RepositoryBLL.ErrorListeners;
 using TalreRix.RepositoryBLL.Interfaces;
@@ -12,7 +13,7 @@ namespace TalreRix.GuiTool.Engine.Downloading
 {
     /// <summary>
     /// The task environment for the GUI. FTP download and email sending are turned off, and email
-    /// and message-box tasks report success without doing anything.
+    /// tasks report success without doing anything; message-box tasks show the set's outcome.
     /// </summary>
     public class TaskManagerEnvGui : ITaskManagerEnv
     {
@@ -96,9 +97,16 @@ namespace TalreRix.GuiTool.Engine.Downloading
             return new TaskExecutionResult(UniversalTaskStatus.Success, string.Empty);
         }
 
+        /// <summary>
+        /// The window that shows the message, on its own thread, while the queue goes on (Program.Main's).
+        /// </summary>
+        internal Form Owner { get; set; }
+
         public TaskExecutionResult ExecuteMsgBoxTask(ShowMsgBoxTask task, IErrorManager errorManager)
         {
-            return new TaskExecutionResult(UniversalTaskStatus.Success, string.Empty);
+            if (Owner != null)
+                Owner.BeginInvoke((MethodInvoker)(() => MsgBox.ShowInformation(Owner, task.Message)));
+            return new TaskExecutionResult(UniversalTaskStatus.Success, task.Message);
         }
 
         /// <summary>

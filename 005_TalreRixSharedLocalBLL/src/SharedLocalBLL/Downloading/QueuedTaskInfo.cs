@@ -51,7 +51,8 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		}
 
 		/// <summary>
-		/// The task of the set that runs now, other than this one; null when there is none.
+		/// The task of the set that runs now, other than this one, or the set's message once it has
+		/// run; null when there is none.
 		/// </summary>
 		public QueuedTaskInfo GetActiveItem()
 		{

@@ -5,6 +5,11 @@ namespace TalreRix.SharedLocalBLL.Downloading
 	/// </summary>
 	public class ShowMsgBoxTask : BaseTask
 	{
+		/// <summary>
+		/// The set's outcome, given by the queue when the task runs.
+		/// </summary>
+		public string Message { get; set; }
+
 		public override UniversalTaskType Type
 		{
 			get { return UniversalTaskType.ShowMsgBox; }

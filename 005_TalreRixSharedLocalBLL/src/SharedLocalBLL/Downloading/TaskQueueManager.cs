@@ -100,7 +100,10 @@ namespace TalreRix.SharedLocalBLL.Downloading
 					return _Env.ExecuteSendEmailTask(emailTask, errorManager);
 				var msgBoxTask = task as ShowMsgBoxTask;
 				if (msgBoxTask != null)
+				{
+					msgBoxTask.Message = Outcome(task.RootTaskId);
 					return _Env.ExecuteMsgBoxTask(msgBoxTask, errorManager);
+				}
 				var restoreTask = task as RestoreDbTask;
 				if (restoreTask != null)
 					return _Env.ExecuteRestoreTask(restoreTask, errorManager);
@@ -135,6 +138,18 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				errorManager.AddError(ex);
 				return new TaskExecutionResult(UniversalTaskStatus.Failed, ExceptionProcessing.GetFriendlyMessage(ex).Message);
 			}
+		}
+
+		/// <summary>
+		/// The set's outcome: its restore's database (else its download's), done or failed.
+		/// </summary>
+		private string Outcome(int rootTaskId)
+		{
+			var set = _Queue.GetAllTasksInSet(rootTaskId);
+			var restore = set.OfType<RestoreDbTask>().FirstOrDefault();
+			return string.Format("The {0} of the database {1} has {2}.", restore != null ? "restore" : "download",
+				restore != null ? restore.TargetDbName : set.OfType<DownloadTask>().First().DbName,
+				set.Any(t => t.Status == UniversalTaskStatus.Failed) ? "failed" : "completed");
 		}
 
 		/// <summary>
@@ -204,22 +219,27 @@ namespace TalreRix.SharedLocalBLL.Downloading
 				_Queue.DeleteTask(setTask.Id);
 		}
 
-		/// <summary>
-		/// Each download with the post action of its set that runs now.
-		/// </summary>
 		public QueuedTaskInfo[] GetDownloadRevisionStates()
 		{
-			var downloads = _Queue.GetAllTasksOfType(UniversalTaskType.DownloadBackup);
-			foreach (var download in downloads)
-				foreach (var task in _Queue.GetAllTasksInSet(download.RootTaskId))
-					if (task.Id != download.TaskId && task.Status == UniversalTaskStatus.Current)
-						download.ActiveItem = QueuedTaskInfo.CreateForTask(task);
-			return downloads.ToArray();
+			return WithActiveItems(_Queue.GetAllTasksOfType(UniversalTaskType.DownloadBackup));
 		}
 
 		public QueuedTaskInfo[] GetRestoreRevisionStates()
 		{
-			return _Queue.GetAllTasksOfType(UniversalTaskType.RestoreBackup).ToArray();
+			return WithActiveItems(_Queue.GetAllTasksOfType(UniversalTaskType.RestoreBackup));
+		}
+
+		/// <summary>
+		/// Each task with the post action of its set that runs now, or the set's message once it has
+		/// run (the GUI shows the agent's).
+		/// </summary>
+		private QueuedTaskInfo[] WithActiveItems(System.Collections.Generic.List<QueuedTaskInfo> states)
+		{
+			foreach (var state in states)
+				foreach (var task in _Queue.GetAllTasksInSet(state.RootTaskId))
+					if (task.Id != state.TaskId && (task.Status == UniversalTaskStatus.Current || task is ShowMsgBoxTask && task.Status == UniversalTaskStatus.Completed))
+						state.ActiveItem = QueuedTaskInfo.CreateForTask(task);
+			return states.ToArray();
 		}
 	}
 }
