@@ -138,9 +138,9 @@ namespace TalreRix.Tests.Download
 				data.PassPhrase = "pass";
 				data.TargetPath = Path.Combine(_Uploaded._Registered._Setup._Folder, "fromftp.talrerix");
 				data.SetDownloadMode(RevRetrievingMode.DownloadSingleFile);
-				data.RestoringSettings.ChangeFilenamesWithDbName = true;
 				Assert.Null(data.LoadRestoreOptions());
 				// the upload's database files, read by the agent from the copy, moved to the target's folders
+				// and named after the new database, as for a backup file, unless unticked
 				Assert.Equal(new[] { false, true }, data.RestoringSettings.DataFiles.Select(x => x.IsLog).OrderBy(x => x).ToArray());
 				Assert.All(data.RestoringSettings.DataFiles, x => Assert.Contains("fromftp", Path.GetFileName(x.TargetPath)));
 				Assert.Equal(string.Empty, data.Queue());

@@ -57,7 +57,7 @@ namespace TalreRix.GuiTool.Wizards.Restore
 			SqlServerActor = sqlServer;
 			InitialDatabaseName = dbName;
 			DownloadParameters = new DownloadSettings();
-			RestoringSettings = new SharedLocalBLL.DAL.RestoringSettings { ChangeFilenamesWithDbName = true };
+			RestoringSettings = new SharedLocalBLL.DAL.RestoringSettings();
 			RestoreDb = true;
 			ChangeAgent(sqlServer != null ? sqlServer.Agent : env.AgentStore.LocalAgent);
 			if (sqlServer != null)

@@ -26,7 +26,7 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public bool RestoreSingleRevision;
 
 		/// <summary>
-		/// The files are renamed after the target database.
+		/// The files are renamed after the target database; on unless unticked, whatever the source.
 		/// </summary>
 		public bool ChangeFilenamesWithDbName;
 
@@ -37,6 +37,7 @@ namespace TalreRix.SharedLocalBLL.DAL
 			DataFiles = new BackupFileInfoForRestore[0];
 			RecoveryMode = RestoreRecoveryType.WithRecovery;
 			StandbyFile = string.Empty;
+			ChangeFilenamesWithDbName = true;
 		}
 
 		public RestoringSettings(RestoringSettings other)
