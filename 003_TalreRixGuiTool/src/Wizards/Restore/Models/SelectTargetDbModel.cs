@@ -28,7 +28,10 @@ namespace TalreRix.GuiTool.Wizards.Restore.Models
 		{
 			var names = _Data.Agents.GetSqlServers().Select(x => x.SqlServerInfo.Name).ToList();
 			string selected = _Data.SqlServerActor == null ? null : _Data.SqlServerActor.SqlServerInfo.Name;
-			_View.controlSourceDb.FillInstances(names, _Data.Agents, true, false, selected);
+			// Filled once: filled again after Back, under Mono the list selects its server without
+			// applying the registration's login, showing the service's account.
+			if (string.IsNullOrEmpty(_View.controlSourceDb.InstanceName))
+				_View.controlSourceDb.FillInstances(names, _Data.Agents, true, false, selected);
 			_View.controlSourceDb.DatabaseName = _Data.InitialDatabaseName;
 			base.Load(informer);
 		}
