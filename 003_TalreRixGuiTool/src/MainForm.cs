@@ -619,6 +619,7 @@ namespace TalreRix.GuiTool
         {
             using (var wizard = WizardManager.CreateDeleteSqlServerWizard(new DeleteSqlServerWizardData(server, Env.AgentStore)))
                 wizard.ShowDialog(this);
+            _AsyncUpdater.ForgetServer(server);
             ShowServers(null);
         }
 

@@ -198,6 +198,14 @@ namespace TalreRix.GuiTool.Engine
 			ThreadPool.QueueUserWorkItem(_ => _InfoRetriever.GetErrors(instanceAndDb, range));
 		}
 
+		/// <summary>
+		/// A deleted server's results are not shown for one registered again under its name.
+		/// </summary>
+		public void ForgetServer(SqlServerItem server)
+		{
+			_Cache.Remove(server);
+		}
+
 		private void PrepareToRetrieveSummary(InstanceAndDb instanceAndDb)
 		{
 			// With no agent data there is nothing to query, so an empty summary clears the panel

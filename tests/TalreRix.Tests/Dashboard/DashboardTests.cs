@@ -2,15 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using TalreRix.AgentBLL.DAL;
+using TalreRix.GuiTool;
 using TalreRix.GuiTool.Engine;
 using TalreRix.GuiTool.Engine.Dashboard;
 using TalreRix.GuiTool.TabbedDialogs;
 using TalreRix.GuiTool.TabbedDialogs.RevDetails;
 using TalreRix.GuiTool.UserControls.MA.Dashboard;
+using TalreRix.GuiTool.Wizards;
+using TalreRix.GuiTool.Wizards.RegisterSqlServer;
+using DeletePage = TalreRix.GuiTool.Wizards.DeleteSqlServer.WizardPage;
 using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.DALSerializable;
 using TalreRix.Tests.Register;
@@ -76,6 +81,49 @@ namespace TalreRix.Tests.Dashboard
 			retriever.GetDashboardInfo(database, DashboardTab.Restore, EGuiState.RestoreHistory);
 			Assert.Null(updater.Restores.Error);
 			Assert.Empty(updater.Restores.Value);
+		}
+
+		/// <summary>
+		/// Delete Registration, then the server registered again: the tree lists its databases and
+		/// the dashboard fetches its schedules, as for a new server (the deleted one's, kept under
+		/// the same name, were shown for it, and the null reference stopped the listing).
+		/// </summary>
+		[Fact]
+		public void AServerRegisteredAgainAfterADeleteShowsItsDatabasesAndSchedules()
+		{
+			using (var form = new MainForm(_Store))
+			using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+			{
+				form.Show();
+				var tree = form.MA.instancesControl.treeInstances;
+				tree.SelectedNode = tree.Nodes[0];
+				WaitFor(() => _Server.ScheduledBackupTasks != null);
+
+				// The wizard's Delete, then its Finish, as the user clicks them.
+				int next = (int)DeletePage.MakeChoise;
+				timer.Tick += (s, e) =>
+				{
+					var wizard = Application.OpenForms.OfType<WindowHost>().FirstOrDefault();
+					if (wizard == null || wizard.WizardModel.CurrentPage == null || wizard.WizardModel.CurrentPage.Key != next) return;
+					next++;
+					wizard.WizardModel.MovePageNext(wizard);
+				};
+				timer.Start();
+				Call(form, "DeleteRegistration", _Server);
+				Assert.Null(_Store.FindSqlServer(_Server.SqlServerInfo.Name));
+
+				using (var data = new RegisterSqlServerWizardData(_Store))
+				{
+					data.Registrator.ConnectAndValidateAndRegister(_Setup.StandInLogin(RegistrationTests.Password), false, false);
+					Call(form, "ShowServers", data.RegisteredServer);
+					WaitFor(() => tree.Nodes[0].Nodes.Count == 4 && data.RegisteredServer.ScheduledBackupTasks != null);
+				}
+			}
+		}
+
+		static void Call(MainForm form, string method, SqlServerItem server)
+		{
+			typeof(MainForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { server });
 		}
 
 		/// <summary>

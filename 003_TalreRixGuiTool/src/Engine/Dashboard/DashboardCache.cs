@@ -104,6 +104,29 @@ namespace TalreRix.GuiTool.Engine.Dashboard
             }
         }
 
+        /// <summary>
+        /// Drops what is kept for the server and its databases (its registration was deleted): a
+        /// server registered again under its name is a new one.
+        /// </summary>
+        public void Remove(SqlServerItem server)
+        {
+            string key = server.SqlServerInfo.InstanceName;
+            Remove(DictSummary, key);
+            Remove(DictHistory, key);
+            Remove(DictErrors, key);
+            Remove(DictSchedules, key);
+            Remove(DictScheduledRestoreTasks, key);
+            Remove(DictScheduledRestoreHistory, key);
+        }
+
+        private static void Remove<T>(Dictionary<string, T> dict, string key)
+        {
+            lock (dict)
+                foreach (var k in new List<string>(dict.Keys))
+                    if (k == key || k.StartsWith(key + "."))
+                        dict.Remove(k);
+        }
+
         public ServiceQueryResult<SummaryInfo> GetSummary(InstanceAndDb instanceAndDb)
         {
             string key = GetKey(instanceAndDb);
