@@ -21,6 +21,7 @@ namespace TalreRix.GuiTool.Engine
             P.menuAgentStart.Enabled = P.toolAgentStart.Enabled = local && status == AgentStatus.Stopped;
             P.menuAgentStop.Enabled = P.toolAgentStop.Enabled = local && (status == AgentStatus.Active || status == AgentStatus.NotActivated
                 || status == AgentStatus.Deactivated || status == AgentStatus.AccountIsBlocked || status == AgentStatus.Failed);
+            P.menuAgentActivate.Enabled = P.menuAgentDeactivate.Enabled = agent != null && agent.CanExecuteQueries();
 
             P.menuAgentOptions.Enabled = selectedObj.Instance != null;
 
