@@ -439,7 +439,7 @@ namespace TalreRix.GuiTool.Wizards.Scheduler.PageView
             this.upDownBackupsetCount.Name = "upDownBackupsetCount";
             this.upDownBackupsetCount.Size = new System.Drawing.Size(39, 21);
             this.upDownBackupsetCount.TabIndex = 19;
-            this.upDownBackupsetCount.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.upDownBackupsetCount.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             this.upDownBackupsetCount.Value = new decimal(new int[] {
             1,
             0,
