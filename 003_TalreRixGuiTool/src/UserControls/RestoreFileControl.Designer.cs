@@ -234,7 +234,8 @@ namespace TalreRix.GuiTool.UserControls
 			// 
 			// RestoreFileControl
 			// 
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Controls.Add(this.groupBoxFileInfo);
 			this.Controls.Add(this.buttonBrowse);
 			this.Controls.Add(this.textFilePath);

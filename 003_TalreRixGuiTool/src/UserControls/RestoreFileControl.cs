@@ -378,6 +378,8 @@ namespace TalreRix.GuiTool.UserControls
 			this.textPassphrase.Enabled = (this._StorageInfo.ChainNodes & TalreRix.SharedTypes.Storage.StorageChainNodes.Encryption) != 0;
 			this.gridRevisions.Enabled = true;
 			
+			// Mono lays out no hidden control: the box takes the control's size, as its anchors ask, before it shows
+			this.groupBoxFileInfo.Size = new System.Drawing.Size(this.ClientSize.Width - this.groupBoxFileInfo.Left, this.ClientSize.Height - this.groupBoxFileInfo.Top);
 			this.groupBoxFileInfo.Visible = true;
 		}
 		
