@@ -264,9 +264,8 @@ namespace TalreRix.GuiTool.Forms
 			string suffix = !string.IsNullOrEmpty( serverName ) ? string.Format( " on {0}", serverName ) : string.Empty;
 			string emptyText = string.Format( "There are no active or recent downloads{0}", suffix );
 			ServiceQueryResult<QueuedTaskInfo[]> ret = AgentAdapter.GetDownloadRevisionStates();
-			// InitItems also receives a null Value together with the error, so the list can show
-			// the failure.
-			_Listbox.InitItems( ret.Value, AgentAdapter.IsLocalServer, ret.Error );
+			// A failed query shows its error in place of the list.
+			_Listbox.InitItems( ret.Value ?? new QueuedTaskInfo[0], AgentAdapter.IsLocalServer, string.IsNullOrEmpty( ret.Error ) ? emptyText : ret.Error );
 
 			if ( ret.Value != null )
 			{
