@@ -187,7 +187,7 @@ namespace TalreRix.GuiTool.UserControls.General
 			this.linkLabelEmpty.Name = "linkLabelEmpty";
 			this.linkLabelEmpty.Size = new System.Drawing.Size(317, 47);
 			this.linkLabelEmpty.TabIndex = 0;
-			this.linkLabelEmpty.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+			this.linkLabelEmpty.TextAlign = System.Drawing.ContentAlignment.TopLeft;
 			this.linkLabelEmpty.UseCompatibleTextRendering = true;
 			// 
 			// ExtendedListBox
