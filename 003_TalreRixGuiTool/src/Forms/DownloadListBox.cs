@@ -83,14 +83,13 @@ namespace TalreRix.GuiTool.Forms
 				AddAction("Verify", DownloadListAction.Verify, item.Info);
 				AddAction("Restore", DownloadListAction.Restore, item.Info);
 			}
-			// a download's post actions are changed while it waits or is paused
-			if (download && (status == UniversalTaskStatus.New || status == UniversalTaskStatus.OnPause))
+			// a task's post actions are changed while it waits, or while a download is paused
+			if (status == UniversalTaskStatus.New || (download && status == UniversalTaskStatus.OnPause))
 				AddAction("Options...", DownloadListAction.Options, item.Info);
 			if (running || (download && status == UniversalTaskStatus.OnPause))
 				AddAction("Cancel", DownloadListAction.Cancel, item.Info);
 			else
 			{
-				AddAction("Options...", DownloadListAction.Options, item.Info);
 				if (status == UniversalTaskStatus.Failed || status == UniversalTaskStatus.Interrupted)
 					AddAction("Try Again", DownloadListAction.TryAgain, item.Info);
 				AddAction("Delete from List", DownloadListAction.DeleteFromList, item.Info);
