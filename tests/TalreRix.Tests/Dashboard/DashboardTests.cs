@@ -94,9 +94,14 @@ namespace TalreRix.Tests.Dashboard
 			using (var form = new MainForm(_Store))
 			using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
 			{
-				form.Show();
+				// Not shown: its load would fix the layout file's path (MainFormSettings) to this
+				// fixture's folder for the rest of the run. What the load and the selection do:
+				Assert.NotEqual(IntPtr.Zero, form.Handle);
+				form.Env.FillServerTree();
+				form.Env.RefreshServiceState();
 				var tree = form.MA.instancesControl.treeInstances;
 				tree.SelectedNode = tree.Nodes[0];
+				form.UpdateView();
 				WaitFor(() => _Server.ScheduledBackupTasks != null);
 
 				// The wizard's Delete, then its Finish, as the user clicks them.
