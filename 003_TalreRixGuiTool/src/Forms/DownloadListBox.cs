@@ -109,13 +109,21 @@ namespace TalreRix.GuiTool.Forms
 			});
 		}
 
+		/// <summary>
+		/// A task's state as the list shows it (and its Show Log window).
+		/// </summary>
+		internal static string StatusText(UniversalTaskStatus status)
+		{
+			return status == UniversalTaskStatus.Finished_Canceled ? "Cancelled" : status.ToString();
+		}
+
 		protected override void Draw(ExtendedListBoxItem item, Graphics g, Rectangle bounds, DrawItemState state)
 		{
 			var info = ((TaskItem)item).Info;
 			bool download = info.Type == UniversalTaskType.DownloadBackup;
 			var title = string.Format(download ? "Download {0} of {1}" : "Restore {0} on {1}", info.DatabaseName, info.SqlServerName);
 			var line2 = string.Format(download ? "to {0}" : "from {0}", info.TargetFileName);
-			var line3 = string.Format("{0}{1}{2}", info.Status == UniversalTaskStatus.Finished_Canceled ? "Cancelled" : info.Status.ToString(),
+			var line3 = string.Format("{0}{1}{2}", StatusText(info.Status),
 				download && info.Progress != null && info.Progress.Total > 0 ? string.Format(" {0}%", info.Progress.CurrentPos * 100 / info.Progress.Total) : string.Empty,
 				info.DateStartedUtc > DateTime.MinValue ? string.Format(" (started {0})", info.DateStartedUtc.ToLocalTime()) : string.Empty);
 			var brush = (state & DrawItemState.Selected) != 0 ? Brushes.Navy : Brushes.Black;

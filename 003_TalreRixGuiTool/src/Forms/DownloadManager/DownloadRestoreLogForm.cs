@@ -27,7 +27,7 @@ namespace TalreRix.GuiTool.Forms.DownloadManager
 			}
 			State = state;
 			Text = string.Format("Log of task {0}: {1}", state.TaskId, state.DatabaseName);
-			labelStatus.Text = string.Format("Status: {0}{1}", state.Status == UniversalTaskStatus.Finished_Canceled ? "Cancelled" : state.Status.ToString(),
+			labelStatus.Text = string.Format("Status: {0}{1}", DownloadListBox.StatusText(state.Status),
 				state.DateStartedUtc > DateTime.MinValue ? ", started " + state.DateStartedUtc.ToLocalTime() : string.Empty);
 			textLog.Text = (state.ResultLogMessage ?? string.Empty).Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
 		}
