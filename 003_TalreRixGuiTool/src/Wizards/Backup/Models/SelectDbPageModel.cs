@@ -34,8 +34,13 @@ namespace TalreRix.GuiTool.Wizards.Backup.Models
         {
             var names = _Data.Agents.GetSqlServers().Select(x => x.SqlServerInfo.Name).ToList();
             string selected = _Data.SqlServerActor == null ? null : _Data.SqlServerActor.SqlServerInfo.Name;
-            _View.controlSourceDb.FillInstances(names, _Data.Agents, true, false, selected);
-            _View.controlSourceDb.DatabaseName = _Data.InitialDatabaseName;
+            // Filled once, so that after Back the page keeps its login and database: filled again,
+            // under Mono the list selects its server without applying the registration's login.
+            if (string.IsNullOrEmpty(_View.controlSourceDb.InstanceName))
+            {
+                _View.controlSourceDb.FillInstances(names, _Data.Agents, true, false, selected);
+                _View.controlSourceDb.DatabaseName = _Data.InitialDatabaseName;
+            }
             base.Load(informer);
         }
 
