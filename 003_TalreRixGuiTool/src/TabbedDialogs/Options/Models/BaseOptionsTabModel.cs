@@ -76,7 +76,7 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
                                                               () =>
                                                                   {
                                                                       // On error the loading label stays and becomes a
-                                                                      // retry link, and the content stays disabled.
+                                                                      // retry link over the content.
                                                                       if (!string.IsNullOrEmpty(sError)) // error
                                                                       {
                                                                           ViewTryAgainMessage(sError);
@@ -158,6 +158,11 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
                                  "Click {1} to retry.", Model.Agent.Host, hrefText, error);
                 // LastIndexOf places the link on the final "here", the one in the retry sentence.
                 linkLabel.LinkArea = new LinkArea(linkLabel.Text.LastIndexOf(hrefText), hrefText.Length);
+                // The label is inside the content, which takes clicks only while enabled; the label
+                // covers the tab's controls, and IsLoaded stays false. Mono draws an enabled link
+                // label's text only aligned top left.
+                Content.Enabled = true;
+                linkLabel.TextAlign = System.Drawing.ContentAlignment.TopLeft;
                 LinkLabelLinkClickedEventHandler retryHandler = null;
                 retryHandler = (s,e) => 
                                               {
@@ -165,6 +170,7 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Models
                                                   // failures never stack handlers and one click starts
                                                   // one retry.
                                                   linkLabel.LinkClicked -= retryHandler;
+                                                  Content.Enabled = false;
                                                   _ViewLoadingMesage();
                                                   LoadSettings();
                                               };
