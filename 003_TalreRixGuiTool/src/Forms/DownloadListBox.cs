@@ -83,8 +83,10 @@ namespace TalreRix.GuiTool.Forms
 				AddAction("Verify", DownloadListAction.Verify, item.Info);
 				AddAction("Restore", DownloadListAction.Restore, item.Info);
 			}
-			// a task's post actions are changed while it waits, or while a download is paused
-			if (status == UniversalTaskStatus.New || (download && status == UniversalTaskStatus.OnPause))
+			// a download's post actions are changed while it waits or is paused, a restore's once it has
+			// ended (a failed one's Try Again runs them)
+			if (download ? status == UniversalTaskStatus.New || status == UniversalTaskStatus.OnPause
+				: status == UniversalTaskStatus.Completed || status == UniversalTaskStatus.Failed)
 				AddAction("Options...", DownloadListAction.Options, item.Info);
 			if (running || (download && status == UniversalTaskStatus.OnPause))
 				AddAction("Cancel", DownloadListAction.Cancel, item.Info);

@@ -452,6 +452,9 @@ namespace TalreRix.GuiTool.Wizards
 			{
 				var tasks = new List<BaseTask>();
 				tasks = AddRestoreAndOtherTasks(tasks);
+				// a restore is not one of its own post actions
+				if (info.Type == UniversalTaskType.RestoreBackup)
+					tasks.RemoveAll(t => t is RestoreDbTask);
 
 				var worker = new XmlTaskWorker(null);
 				var sTasks = worker.ToXml(tasks, false);

@@ -91,7 +91,8 @@ namespace SqlServerStandIn
 		public DatabaseEntry StoreDatabase(string name, string recoveryModel, string state, byte[] data, byte[] log, string dataFile = null, string logFile = null)
 		{
 			var entry = FindDatabase(name);
-			if (entry == null)
+			bool added = entry == null;
+			if (added)
 			{
 				entry = new DatabaseEntry
 				{
@@ -99,12 +100,13 @@ namespace SqlServerStandIn
 					DataFile = DefaultDataFile(name),
 					LogFile = DefaultLogFile(name)
 				};
-				Databases.Add(entry);
 			}
 			if (!string.IsNullOrEmpty(dataFile)) entry.DataFile = dataFile;
 			if (!string.IsNullOrEmpty(logFile)) entry.LogFile = logFile;
 			File.WriteAllBytes(entry.DataFile, data);
 			File.WriteAllBytes(entry.LogFile, log);
+			// a database whose files could not be written is not created
+			if (added) Databases.Add(entry);
 			entry.RecoveryModel = recoveryModel;
 			entry.State = state;
 			entry.SizeKB = (data.Length + log.Length + 1023) / 1024;

@@ -176,7 +176,7 @@ namespace SqlServerStandIn
 			for (int i = 0; i < requests.Count; i++)
 			{
 				RpcRequest request = requests[i];
-				Trace("rpc", request.Name);
+				Trace("rpc", request.Name == "sp_executesql" && request.Parameters.Count > 0 ? request.Name + " " + request.Parameters[0].Value : request.Name);
 				List<StatementResult> results;
 				try
 				{
