@@ -1,8 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using TalreRix.GuiTool;
 using TalreRix.GuiTool.Engine.Downloading;
+using TalreRix.GuiTool.Forms;
 using TalreRix.RepositoryBLL;
+using TalreRix.SharedLocalBLL.DAL;
 using TalreRix.SharedLocalBLL.Downloading;
 using Xunit;
 
@@ -47,6 +52,30 @@ namespace TalreRix.Tests.TaskQueue
 			Assert.Equal(task.Id, state.TaskId);
 			Assert.Equal(UniversalTaskStatus.Interrupted, state.Status);
 			Assert.Equal(500, reloaded.GetCurrentPos(task.Id));
+		}
+
+		/// <summary>
+		/// A restore waiting behind another task, cancelled as the Restore Manager asks it
+		/// (CancelPending), ends canceled at once; the queue then runs the next one and not it.
+		/// </summary>
+		[Fact]
+		public void ACancelledWaitingRestoreEndsCanceledAndIsNotRun()
+		{
+			var worker = new TaskQueueWorkerGui();
+			var env = new TaskManagerEnvGui(string.Empty, string.Empty);
+			var manager = new TaskQueueManager(worker, env);
+			var queue = new ConsoleDownloadAdapter(worker, env, manager);
+			var missing = Path.Combine(Folder, "missing.talrerix");
+			var waiting = new RestoreDbTask(missing, string.Empty, Guid.Empty, DateTime.UtcNow, new ConnectionSettings(), new RestoringSettings());
+			worker.Insert(waiting);
+			Assert.Null(queue.ChangeDownloadStatus(waiting.Id, UniversalTaskStatus.CancelPending).Error);
+
+			var next = manager.AddTasks(new XmlTaskWorker(null).ToXml(new List<BaseTask> { new RestoreDbTask(missing, string.Empty, Guid.Empty, DateTime.UtcNow, new ConnectionSettings(), new RestoringSettings()) }, false));
+			for (int i = 0; i < 40 && queue.GetRestoreRevisionStates().Value.Single(t => t.TaskId == next).Status != UniversalTaskStatus.Failed; i++)
+				Thread.Sleep(250);
+			var states = queue.GetRestoreRevisionStates().Value;
+			Assert.Equal(UniversalTaskStatus.Failed, states.Single(t => t.TaskId == next).Status);
+			Assert.Equal(UniversalTaskStatus.Finished_Canceled, states.Single(t => t.TaskId == waiting.Id).Status);
 		}
 
 		[Fact]

@@ -195,13 +195,16 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		}
 
 		/// <summary>
-		/// A task set New again is run again.
+		/// A task set New again is run again; a cancel asked for a task that is not running ends it
+		/// canceled at once; a running one keeps CancelPending until its run ends.
 		/// </summary>
 		public void ChangeDownloadStatus(int taskId, UniversalTaskStatus status)
 		{
 			var task = _Queue.GetTaskById(taskId);
 			if (task == null)
 				return;
+			if (status == UniversalTaskStatus.CancelPending && task.Status != UniversalTaskStatus.Current)
+				status = UniversalTaskStatus.Finished_Canceled;
 			_Queue.ChangeStatus(task, status, string.Empty, false);
 			if (status == UniversalTaskStatus.New)
 				Start();
