@@ -32,12 +32,12 @@ namespace TalreRix.GuiTool.Wizards.Backup.Models
         /// </summary>
         public override void Load(IWizardInformer informer)
         {
-            var names = _Data.Agents.GetSqlServers().Select(x => x.SqlServerInfo.Name).ToList();
-            string selected = _Data.SqlServerActor == null ? null : _Data.SqlServerActor.SqlServerInfo.Name;
             // Filled once, so that after Back the page keeps its login and database: filled again,
             // under Mono the list selects its server without applying the registration's login.
             if (string.IsNullOrEmpty(_View.controlSourceDb.InstanceName))
             {
+                var names = _Data.Agents.GetSqlServers().Select(x => x.SqlServerInfo.Name).ToList();
+                string selected = _Data.SqlServerActor == null ? null : _Data.SqlServerActor.SqlServerInfo.Name;
                 _View.controlSourceDb.FillInstances(names, _Data.Agents, true, false, selected);
                 _View.controlSourceDb.DatabaseName = _Data.InitialDatabaseName;
             }
