@@ -19,6 +19,7 @@ namespace TalreRix.GuiTool.Engine
         private static bool _ChannelRegistered;
 
         private readonly IServiceManager_10 _Remote;
+        private readonly IServiceManager_10 _LongRemote;
 
         public readonly string Url;
 
@@ -29,6 +30,7 @@ namespace TalreRix.GuiTool.Engine
             RegisterChannel(channelOptions);
             Url = string.Format("http://{0}:{1}/{2}", host, port, RemotingServerHelper.ObjectUri);
             _Remote = (IServiceManager_10)Activator.GetObject(typeof(IServiceManager_10), Url);
+            _LongRemote = (IServiceManager_10)new LongCallProxy(Url).GetTransparentProxy();
         }
 
         private static void RegisterChannel(IDictionary channelOptions)
@@ -306,7 +308,7 @@ namespace TalreRix.GuiTool.Engine
 
         public ServiceQueryResult RunBackup(RunBackupSettings settings)
         {
-            return _Remote.RunBackup(settings);
+            return _LongRemote.RunBackup(settings);
         }
 
         public ServiceQueryResult DeleteFromHistory(string sqlServerName, string databaseName)
@@ -507,7 +509,7 @@ namespace TalreRix.GuiTool.Engine
 
         public ServiceQueryResult ValidateRevision(string filename, string passphrase)
         {
-            return _Remote.ValidateRevision(filename, passphrase);
+            return _LongRemote.ValidateRevision(filename, passphrase);
         }
 
         public ServiceQueryResult<UmsSqlServerInfo[]> GetUploadedSqlServers()

@@ -117,7 +117,8 @@ namespace TalreRix.GuiTool.Wizards
         /// <summary>
         /// A page's Next that takes a while: the work runs off the GUI thread behind the
         /// progress splash, then the page saves and the page that nextPage names follows, on the
-        /// window's thread. A failure is shown and the page stays.
+        /// window's thread; a negative one ends the wizard, and the page's own key keeps it (its
+        /// work failed and said so). A failure is shown and the page stays.
         /// </summary>
         public void ExecuteAndMove(IWizardInformer informer, IWizardPage page, Action work, Func<int> nextPage)
         {
@@ -140,8 +141,17 @@ namespace TalreRix.GuiTool.Wizards
                 informer.HideInformer();
                 ThreadGuiWorker.Invoke((Control)informer, () =>
                 {
+                    int next = nextPage();
+                    if (next == page.Key)
+                        return;
                     page.Save();
-                    MoveToPage(nextPage());
+                    if (next < 0)
+                    {
+                        if (WizardCompleted != null)
+                            WizardCompleted(this, EventArgs.Empty);
+                    }
+                    else
+                        MoveToPage(next);
                 });
             });
         }

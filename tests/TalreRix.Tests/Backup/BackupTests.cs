@@ -86,7 +86,7 @@ namespace TalreRix.Tests.Backup
 				model.MovePageNext(wizard);
 				DashboardTests.WaitFor(() => on(WizardPage.Summary));
 				model.MovePageNext(wizard);
-				Assert.Equal(DialogResult.OK, wizard.DialogResult);
+				DashboardTests.WaitFor(() => wizard.DialogResult == DialogResult.OK);
 			}
 			var revision = Assert.Single(Executor.GetRevisionHistory(_Server.SqlServerInfo.Name, "model", Today()).Value);
 			Assert.Equal(BackupStatus.Success, revision.BackupStatus);

@@ -38,11 +38,19 @@ namespace TalreRix.GuiTool.Wizards.Backup.Models
 
         public override bool HasAction { get { return true; } }
 
+        /// <summary>
+        /// The agent answers when the backup has ended: the call waits off the window's thread,
+        /// behind the progress splash, and the wizard ends once it succeeded.
+        /// </summary>
         public override bool ExecuteAction(IWizardInformer informer)
         {
-            ServiceQueryResult result = _Data.RunBackup();
-            _View.AfterBackup(informer, result);
-            return string.IsNullOrEmpty(result.Error);
+            ServiceQueryResult result = null;
+            WizardModel.ExecuteAndMove(informer, this, () =>
+            {
+                result = _Data.RunBackup();
+                _View.AfterBackup(informer, result);
+            }, () => string.IsNullOrEmpty(result.Error) ? NextPageKey : Key);
+            return false;
         }
     }
 }
