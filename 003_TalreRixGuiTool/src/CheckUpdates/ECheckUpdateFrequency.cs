@@ -11,9 +11,5 @@ namespace TalreRix.GuiTool.CheckUpdates
 		Weekly   = 7,
 		Biweekly = 14,
 		Monthly  = 30,
-		/// <summary>
-		/// A check each time one is asked for, whatever the last check's date.
-		/// </summary>
-		Automatically = -1,
 	}
 }

@@ -222,7 +222,7 @@ namespace TalreRix.GuiTool.CheckUpdates
                 // With LastCheckDate at MinValue the span covers the whole calendar, so any
                 // frequency threshold is reached.
                 TimeSpan ts = DateTime.Now.Subtract(LastCheckDate);
-                if (CheckFrequency == ECheckUpdateFrequency.Automatically)
+                if (CheckFrequency == ECheckUpdateFrequency.OnStart)
                     _NeedToCheck = true;
                 else
                     _NeedToCheck = ts.Days >= (int)CheckFrequency;
