@@ -50,7 +50,7 @@ namespace TalreRix.GuiTool.Engine.Dashboard
         {
             string key = GetKey(instanceAndDb);
             if (result == null || string.IsNullOrEmpty(key)) return;
-            // Writes lock each dictionary, but the Get methods read without the lock.
+            // Writes lock each dictionary, and the Get methods read under the same lock.
             lock (DictSummary)
             {
                 // A newer result replaces the old one for the same key, so each key holds only the
@@ -132,31 +132,31 @@ namespace TalreRix.GuiTool.Engine.Dashboard
             string key = GetKey(instanceAndDb);
             // Returns null when nothing is cached, which callers must tell apart from a cached
             // result that carries an error.
-            return DictSummary.ContainsKey(key) ? DictSummary[key] : null;
+            lock (DictSummary) { return DictSummary.ContainsKey(key) ? DictSummary[key] : null; }
         }
 
         public ServiceQueryResult<TransRevisionInfo[]> GetBackupHistory(InstanceAndDb instanceAndDb)
         {
             string key = GetKey(instanceAndDb);
-            return DictHistory.ContainsKey(key) ? DictHistory[key] : null;
+            lock (DictHistory) { return DictHistory.ContainsKey(key) ? DictHistory[key] : null; }
         }
 
         public ServiceQueryResult<ErrorItem[]> GetErrors(InstanceAndDb instanceAndDb)
         {
             string key = GetKey(instanceAndDb);
-            return DictErrors.ContainsKey(key) ? DictErrors[key] : null;
+            lock (DictErrors) { return DictErrors.ContainsKey(key) ? DictErrors[key] : null; }
         }
 
         public ServiceQueryResult<ScheduleGroup[]> GetScheduledBackupTasks(InstanceAndDb instanceAndDb)
         {
             string key = GetKey(instanceAndDb);
-            return DictSchedules.ContainsKey(key) ? DictSchedules[key] : null;
+            lock (DictSchedules) { return DictSchedules.ContainsKey(key) ? DictSchedules[key] : null; }
         }
 
         public ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(InstanceAndDb instanceAndDb)
         {
             string key = GetKey(instanceAndDb);
-            return DictScheduledRestoreTasks.ContainsKey(key) ? DictScheduledRestoreTasks[key] : null;
+            lock (DictScheduledRestoreTasks) { return DictScheduledRestoreTasks.ContainsKey(key) ? DictScheduledRestoreTasks[key] : null; }
         }
 
         public void UpdateRestoreHistory(InstanceAndDb instanceAndDb, ServiceQueryResult<RestoredRevision[]> result)
@@ -173,7 +173,7 @@ namespace TalreRix.GuiTool.Engine.Dashboard
         public ServiceQueryResult<RestoredRevision[]> GetRestoreHistory(InstanceAndDb instanceAndDb)
         {
             string key = GetKey(instanceAndDb);
-            return DictScheduledRestoreHistory.ContainsKey(key) ? DictScheduledRestoreHistory[key] : null;
+            lock (DictScheduledRestoreHistory) { return DictScheduledRestoreHistory.ContainsKey(key) ? DictScheduledRestoreHistory[key] : null; }
         }
     }
 }
