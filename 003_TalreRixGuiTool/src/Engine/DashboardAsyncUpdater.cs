@@ -50,7 +50,7 @@ namespace TalreRix.GuiTool.Engine
 			// tick. While a refresh is still queued, the worker restarts the timer only once it
 			// has finished.
 			timerSummaryUpdate = new Timer(5000); //5 seconds
-			timerSummaryUpdate.AutoReset = true;
+			timerSummaryUpdate.AutoReset = false;
 			timerSummaryUpdate.Elapsed += new System.Timers.ElapsedEventHandler(timerSummaryUpdate_Elapsed);
 
 			// A tab switch clears the panels and re-requests only the sections belonging to the
@@ -102,6 +102,8 @@ namespace TalreRix.GuiTool.Engine
 				                             	}
 					);
 			}
+			else
+				timerSummaryUpdate.Start();
 			// Summary totals depend on history and errors, so they are refreshed whenever either
 			// changes or when forced.
 			if (force || ((state & (EGuiState.History | EGuiState.Errors)) != 0))
