@@ -47,11 +47,16 @@ namespace TalreRix.Tests.TaskQueue
 			Assert.True(File.Exists(StateFile));
 
 			var reloaded = new TaskQueueWorkerGui();
-			var states = Program.CreateTaskQueue(reloaded).GetDownloadRevisionStates().Value;
-			var state = Assert.Single(states);
+			var queue = Program.CreateTaskQueue(reloaded);
+			var state = Assert.Single(queue.GetDownloadRevisionStates().Value);
 			Assert.Equal(task.Id, state.TaskId);
 			Assert.Equal(UniversalTaskStatus.Interrupted, state.Status);
 			Assert.Equal(500, reloaded.GetCurrentPos(task.Id));
+
+			// Deleted from the list, the last task stays deleted at the next start.
+			Assert.Null(queue.DeleteDownloadFromList(state.RootTaskId).Error);
+			reloaded.SaveAllStatesToFile();
+			Assert.Empty(new TaskQueueWorkerGui().GetAllTasks());
 		}
 
 		/// <summary>

@@ -191,24 +191,33 @@ namespace TalreRix.GuiTool.Engine.Downloading
         {
             try
             {
-                // Reads Tasks without taking the lock.
+                // Reads a copy of Tasks taken under the lock.
                 var worker = new XmlTaskWorker(null); 
                 //берем 20 последних rootTask элементов
                 var limitedPackQty = 20;
                 // Root ids grow with insertion, so the 20 largest are the newest sets; with roots
                 // 1..25 the cutoff is 6.
-                var lastXPacks = Tasks.Select(x => x.Value.RootTaskId).Distinct().OrderByDescending(x => x).Take(limitedPackQty).ToArray();
+                List<BaseTask> snapshot;
+                lock (Tasks)
+                {
+                    snapshot = Tasks.Values.ToList();
+                }
+                var lastXPacks = snapshot.Select(x => x.RootTaskId).Distinct().OrderByDescending(x => x).Take(limitedPackQty).ToArray();
                 if (lastXPacks != null && lastXPacks.Length > 0)
                 {
                     var minRootPackId = lastXPacks[lastXPacks.Length - 1];
                     // Keeps every task whose root is at or above the cutoff, so whole sets are
                     // saved together.
-                    var goodTasks = Tasks.Where(x => x.Value.RootTaskId >= minRootPackId).Select(x => x.Value).ToList();
+                    var goodTasks = snapshot.Where(x => x.RootTaskId >= minRootPackId).ToList();
                     string xml = worker.ToXml(goodTasks, true);
                     //шифруем перед сохранением
                     var sc = new SettingsCrypter();
                     xml = sc.EncryptValue(xml);
                     File.WriteAllText(StateFilename, xml, Encoding.UTF8);
+                }
+                else
+                {
+                    IoWorker.DeleteFile(StateFilename);
                 }
             }
             catch
