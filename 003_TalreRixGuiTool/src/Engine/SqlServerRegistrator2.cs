@@ -198,26 +198,34 @@ namespace TalreRix.GuiTool.Engine
         {
             // Needs AgentWrapper from an earlier successful agent connection; the SQL login or
             // grant is made for the account the agent service runs under.
-            var serviceUserName = AgentWrapper.QueryExecutor.GetAgentServiceUserName(SqlServerInfo.Name);
-            if (!string.IsNullOrEmpty(serviceUserName.Error))
+            try
             {
-                OnFail(new Exception(serviceUserName.Error));
+                var serviceUserName = AgentWrapper.QueryExecutor.GetAgentServiceUserName(SqlServerInfo.Name);
+                if (!string.IsNullOrEmpty(serviceUserName.Error))
+                {
+                    OnFail(new Exception(serviceUserName.Error));
+                    return;
+                }
+
+                var sqlAdapter = new TalreRix.SharedLocalBLL.SqlAdapter(Connection);
+                // Set when the agent's permission check failed with a login error: the service account
+                // has no SQL login yet, so one is created instead of granting rights to an existing
+                // one.
+                if (NeedCreateSqlLoginForServiceUser)
+                {
+                    sqlAdapter.CreateSA_WinUser(serviceUserName.Value);
+                    NeedCreateSqlLoginForServiceUser = false;
+                }
+                else
+                {
+                    sqlAdapter.GrantSA_Privs(serviceUserName.Value);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                OnFail(ex);
                 return;
-            }
-
-            var sqlAdapter = new TalreRix.SharedLocalBLL.SqlAdapter(Connection);
-            // Set when the agent's permission check failed with a login error: the service account
-            // has no SQL login yet, so one is created instead of granting rights to an existing
-            // one.
-            if (NeedCreateSqlLoginForServiceUser)
-            {
-                sqlAdapter.CreateSA_WinUser(serviceUserName.Value);
-                NeedCreateSqlLoginForServiceUser = false;
-            }
-            else
-            {
-                sqlAdapter.GrantSA_Privs(serviceUserName.Value);
-
             }
             // Reconnects and checks the permissions again, so a grant that did not take effect
             // ends here instead of registering.
@@ -252,11 +260,12 @@ namespace TalreRix.GuiTool.Engine
 
         private Exception ConnectAndValidate(SqlServerInfo info)
         {
-            // Every call opens a new SqlConnection and overwrites the field; only the last one is
+            // Every call opens a new SqlConnection and disposes the previous one; the last one is
             // closed by Dispose.
             this.SqlServerInfo = info;
 
             string connectionString = ConnectionStringBuilder.GetConnectionString(info);
+            if (this.Connection != null) this.Connection.Dispose();
             this.Connection = new SqlConnection(connectionString);
             this.Connection.Open();
 
