@@ -192,11 +192,24 @@ namespace TalreRix.GuiTool.Forms
         private void GetServersList()
         {
             SqlServerListExtractor extractor = new SqlServerListExtractor();
-            List<SqlServerItem> list = extractor.GetSqlServerList();
+            List<SqlServerItem> list;
+            string error = null;
+            try
+            {
+                list = extractor.GetSqlServerList();
+            }
+            catch (Exception ex)
+            {
+                list = new List<SqlServerItem>();
+                error = ex.Message;
+            }
  
             
             // Call invoke which call OnGetServersCompleted
             this.Invoke(new GetSereversCompleted(this.OnGetSereversCompleted), new object[] { list });
+
+            if (error != null)
+                this.Invoke(new MethodInvoker(delegate { MsgBox.ShowError(this, error); }));
         }
 
         private void listServers_MouseDoubleClick(object sender, MouseEventArgs e)
