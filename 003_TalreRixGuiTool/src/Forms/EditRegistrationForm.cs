@@ -158,7 +158,7 @@ namespace TalreRix.GuiTool.Forms
             // comboInstance
             //
             this.comboInstance.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.comboInstance.Enabled = false;
+            this.comboInstance.Enabled = true;
             this.comboInstance.FormattingEnabled = true;
             this.comboInstance.Location = new Point(65, 10);
             this.comboInstance.Name = "comboInstance";
