@@ -77,10 +77,11 @@ namespace TalreRix.GuiTool.Forms.RemoteFileSystem
             ServiceQueryResult<TransFolderContent> oResult = null;
             // The service call runs on a worker thread. The loop below pumps UI messages so the
             // splash keeps painting until the worker ends.
-            _Thread = ThreadWorker.CreateBackgroundThread(() => { oResult = _ServiceManager.GetFolderContent(path, mask, "", false); });
+            System.Threading.Thread thread = ThreadWorker.CreateBackgroundThread(() => { oResult = _ServiceManager.GetFolderContent(path, mask, "", false); });
+            _Thread = thread;
             _WaitingSplash.Activate(this, "Please wait.");
-            _Thread.Start();
-            while (_Thread.IsAlive)
+            thread.Start();
+            while (thread.IsAlive)
             {
                 Application.DoEvents();
             }
@@ -155,10 +156,11 @@ namespace TalreRix.GuiTool.Forms.RemoteFileSystem
 		{
 			this.tree.Nodes.Clear();
             ServiceQueryResult<TransDriveInfo[]> oResult = null;
-            _Thread = ThreadWorker.CreateBackgroundThread(() => { oResult = _ServiceManager.GetDrives(); });
+            System.Threading.Thread thread = ThreadWorker.CreateBackgroundThread(() => { oResult = _ServiceManager.GetDrives(); });
+            _Thread = thread;
             _WaitingSplash.Activate(this, "Please wait.");
-            _Thread.Start();
-            while (_Thread.IsAlive)
+            thread.Start();
+            while (thread.IsAlive)
             {
                 Application.DoEvents();
             }
