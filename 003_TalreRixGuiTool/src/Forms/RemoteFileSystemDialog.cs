@@ -701,6 +701,12 @@ namespace TalreRix.GuiTool.Forms
 			while (thr.IsAlive) Application.DoEvents();
 			_WaitingSplash.Deactivate();
 			
+			// The folder content was never assigned, so nothing is filled in.
+			if (oResult == null)
+			{
+				return null;
+			}
+
 			// A service error shows a message and returns null, which also ends the descent in
 			// BuildTree_Body.
 			if (!string.IsNullOrEmpty(oResult.Error))
