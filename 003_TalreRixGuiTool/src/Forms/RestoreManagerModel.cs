@@ -38,7 +38,7 @@ namespace TalreRix.GuiTool.Forms
             _Listbox.ActionClicked += Listbox_ActionClicked;
 
             // System.Timers.Timer raises Elapsed on a thread-pool thread, so UpdateItems runs off
-            // the UI thread and can overlap a refresh started from a click.
+            // the UI thread; LogForms is read and changed there under its lock.
             _Timer = new System.Timers.Timer(2000);
             _Timer.Elapsed += timer_Elapsed;
             _Timer.Start();
@@ -101,7 +101,8 @@ namespace TalreRix.GuiTool.Forms
                     // opens a new window instead of activating a disposed one.
                     DontRequestDetailsFor(logForm.State.TaskId);
                 };
-                LogForms.Add(downloadInfo.TaskId, form);
+                lock (LogForms)
+                    LogForms.Add(downloadInfo.TaskId, form);
                 form.Show(Env.RestoreManager);
                 // Refreshes at once so the new window gets current state; restarting the timer
                 // then delays the next tick by a full two seconds.
@@ -117,7 +118,8 @@ namespace TalreRix.GuiTool.Forms
 
         public void DontRequestDetailsFor(int taskId)
         {
-            LogForms.Remove(taskId);
+            lock (LogForms)
+                LogForms.Remove(taskId);
         }
 
         public void CloseAllLogForms()
@@ -197,6 +199,7 @@ namespace TalreRix.GuiTool.Forms
             Env.ShowTaskMessages(Adapter, r.Value);
             if (r.Value != null)
             {
+                lock (LogForms)
                 foreach (var item in r.Value)
                 {
                     // Only tasks with an open log window receive the fresh state; tasks missing
