@@ -83,10 +83,10 @@ namespace TalreRix.GuiTool.Forms
 				AddAction("Verify", DownloadListAction.Verify, item.Info);
 				AddAction("Restore", DownloadListAction.Restore, item.Info);
 			}
-			// a download's post actions are changed while it waits or is paused, a restore's once it has
-			// ended (a failed one's Try Again runs them)
+			// a download's post actions are changed while it waits or is paused, a restore's while it
+			// waits or once it has failed (Try Again runs them)
 			if (download ? status == UniversalTaskStatus.New || status == UniversalTaskStatus.OnPause
-				: status == UniversalTaskStatus.Completed || status == UniversalTaskStatus.Failed)
+				: status == UniversalTaskStatus.New || status == UniversalTaskStatus.Failed)
 				AddAction("Options...", DownloadListAction.Options, item.Info);
 			if (running || (download && status == UniversalTaskStatus.OnPause))
 				AddAction("Cancel", DownloadListAction.Cancel, item.Info);

@@ -44,9 +44,10 @@ namespace TalreRix.GuiTool.Forms
 
         public override bool ExecuteAction(IWizardInformer informer)
         {
-            // Settings are only written for a task that has ended, with Success or Failed; for any
-            // other status OK closes without saving.
-            if (_DownloadItem.Status != UniversalTaskStatus.Success && _DownloadItem.Status != UniversalTaskStatus.Failed)
+            // Settings are written for a task that has not completed: a waiting one runs them when it
+            // completes, a failed one when Try Again runs it. For a completed task OK closes without
+            // saving.
+            if (_DownloadItem.Status == UniversalTaskStatus.Success)
             {
                 return true;
             }
