@@ -192,6 +192,8 @@ namespace TalreRix.GuiTool.Forms
 		private void checkInstall_CheckedChanged(object sender, EventArgs e)
 		{
 			// In the start step, OK is enabled only while the confirmation box is checked.
+			if (_Step != WizardStep.WaitToStart)
+				return;
 			this.buttonOK.Enabled = ((CheckBox) sender).Checked;
 		}
 
