@@ -323,7 +323,15 @@ namespace TalreRix.GuiTool.Forms
 
                     var oStorage = storages[i];
 					ThreadGuiWorker.Invoke(this, () => StartTest(i));
-                    var sError = _executor.RunSpeedTest(oStorage);
+                    String sError;
+                    try
+                    {
+                        sError = _executor.RunSpeedTest(oStorage);
+                    }
+                    catch (Exception ex)
+                    {
+                        sError = ex.Message;
+                    }
 
 					if (!String.IsNullOrEmpty(sError))
 					{
