@@ -125,6 +125,7 @@ namespace TalreRix.GuiTool.Forms.UploadProviders
                     var r = new Rectangle(bounds.Left + LeftIconMargin, bounds.Top + ((bounds.Height - ImageHeight) / 2), ImageWidth, ImageHeight);
 
                     g.DrawImage(img, r);
+                    img.Dispose();
                 }
             }
 
