@@ -61,13 +61,16 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options.Pages
         {
             CloudStorageInfo currentStorage = _Model.Data.CloudStorageTab.CurrentStorage;
             // When file backup is enabled with no storage region, the user is asked to choose one.
-            // No returns before the flag is stored, so _Data.EnableFileBackup keeps its old value.
+            // No clears the checkbox again, so _Data.EnableFileBackup stays off.
             // Yes switches to the Cloud Storage tab and still stores the flag.
             if (this.checkEnableFileBackup.Checked && currentStorage == null)
             {
                 DialogResult result = MsgBox.ShowYesNo(this, "SQL Cloud Backup offers storage servers in different regions. Choosing of the nearest storage region allows achieving fastest upload and downloading speed. Do you want to choose a storage region now?", 0);
                 if (result == DialogResult.No)
+                {
+                    this.checkEnableFileBackup.Checked = false;
                     return;
+                }
                 _Model.GotoTab(AgentOptionTab.CloudStorage);
             }
             _Data.EnableFileBackup = this.checkEnableFileBackup.Checked;
