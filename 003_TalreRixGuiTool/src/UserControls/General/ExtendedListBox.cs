@@ -452,7 +452,10 @@ namespace TalreRix.GuiTool.UserControls.General
 			// The bar is hidden once the content fits in the visible height, because LargeChange
 			// equals Height here.
 			if (scroller.Maximum < scroller.LargeChange)
+			{
+				scroller.Value = scroller.Minimum;
 				scroller.Visible = false;
+			}
 			else
 				scroller.Visible = true;
 
