@@ -82,6 +82,8 @@ namespace TalreRix.GuiTool.UserControls.General
 
             public bool Loaded { get; private set; }
 
+            public bool Loading { get; set; }
+
             public string LoadDirectory(bool onlyFolder)
             {
                 // FullPath is read here on the UI thread, since the worker thread must not touch
@@ -222,11 +224,26 @@ namespace TalreRix.GuiTool.UserControls.General
                 var i = (FSNode)e.Node;
                 if (!i.Loaded)
                 {
+                    if (i.Loading)
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
+
                     // The placeholder is removed before loading. On failure it is restored and the
                     // expansion cancelled, so the node can be retried.
                     i.Nodes[0].Remove();
 
-                    var res = i.LoadDirectory(false);
+                    i.Loading = true;
+                    string res;
+                    try
+                    {
+                        res = i.LoadDirectory(false);
+                    }
+                    finally
+                    {
+                        i.Loading = false;
+                    }
                     if (!string.IsNullOrEmpty(res))
                     {
                         MsgBox.ShowError(this.ParentForm, res);
@@ -255,6 +272,12 @@ namespace TalreRix.GuiTool.UserControls.General
             );
             thread.Start();
             while (thread.IsAlive) Application.DoEvents();
+
+            if (!string.IsNullOrEmpty(drivesResult.Error))
+            {
+                MsgBox.ShowError(this.ParentForm, drivesResult.Error);
+                return;
+            }
 
             tree.BeginUpdate();
 
