@@ -336,6 +336,7 @@ namespace TalreRix.GuiTool.UserControls
 			this.labelDatabaseName.Text = this._StorageInfo.Database;
 
 			this.gridRevisions.Rows.Clear();
+			this.RestoredRevision = null;
 
 			this.gridRevisions.Cols["FileName"].Visible = this._StorageInfo.SingleRevisionInFile;
 			string currentFileName = Path.GetFileName(fileName);
