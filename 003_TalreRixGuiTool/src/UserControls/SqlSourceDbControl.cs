@@ -535,8 +535,11 @@ namespace TalreRix.GuiTool.UserControls
                         // The login text is set before the password because changing the login
                         // text clears the password box; setting them the other way round would
                         // wipe the stored password.
-                        comboLogin.Text = sqlServersInfo.ServerLoginsInfo.LastLogins[0].Login;
-                        textPassword.Text = sqlServersInfo.ServerLoginsInfo.LastLogins[0].Password;
+                        if (comboLogin.Items.Count > 0)
+                        {
+                            comboLogin.Text = sqlServersInfo.ServerLoginsInfo.LastLogins[0].Login;
+                            textPassword.Text = sqlServersInfo.ServerLoginsInfo.LastLogins[0].Password;
+                        }
                     }
 
                     if (sqlServersInfo.ServerLoginsInfo.OwnAuth)
@@ -737,7 +740,7 @@ namespace TalreRix.GuiTool.UserControls
             if (oSqlServer != null)
             {
                 // Without an agent, remembered logins are read from this computer's registry.
-                if (!this.ExecuteByAgent)
+                if (!this.ExecuteByAgent && oSqlServer.SqlServerInfo != null)
                 {
                     oSqlServer.SqlServerInfo.ServerLoginsInfo = ServerLoginInfo.GetFromRegistry(sqlServerName);
                 }
