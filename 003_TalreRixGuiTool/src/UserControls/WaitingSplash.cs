@@ -198,7 +198,8 @@ namespace TalreRix.GuiTool.UserControls
             e.Graphics.DrawRectangle(SystemPens.WindowText, r);
             // Draws the image centred vertically at 10 pixels from the left; the text starts after
             // the image plus another 10-pixel gap.
-            e.Graphics.DrawImage(Image, 10, (r.Height - Image.Height) / 2);
+            if (Image != null)
+                e.Graphics.DrawImage(Image, 10, (r.Height - Image.Height) / 2);
 
             // FramesIndex stays -1 until the first timer tick, so the message only appears once
             // animation has started.
