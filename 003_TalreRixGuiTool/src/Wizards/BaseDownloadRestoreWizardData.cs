@@ -1029,6 +1029,7 @@ namespace TalreRix.GuiTool.Wizards
 			//sql server info
 			if (sqlServer.SqlServerInfo == null)
 			{
+				sqlServer.SqlServerInfo = new SqlServerInfo();
 				isDirty = true;
 			}
 
