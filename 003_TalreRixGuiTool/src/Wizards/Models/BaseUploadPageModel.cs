@@ -249,16 +249,24 @@ namespace TalreRix.GuiTool.Wizards.Models
             var thread = ThreadWorker.CreateBackgroundThread(() =>
             {
                 var informer = (IWizardInformer)_View.ParentForm;
-                ServiceQueryResult result = action.Invoke();
-                if (!String.IsNullOrEmpty(result.Error))
+                try
                 {
-                    informer.HideInformer();
-                    informer.ShowError(result.Error);
+                    ServiceQueryResult result = action.Invoke();
+                    if (!String.IsNullOrEmpty(result.Error))
+                    {
+                        informer.HideInformer();
+                        informer.ShowError(result.Error);
+                    }
+                    else
+                    {
+                        Load(informer);
+                        informer.HideInformer();
+                    }
                 }
-                else
+                catch (Exception ex)
                 {
-                    Load(informer);
                     informer.HideInformer();
+                    informer.ShowError(ex.Message);
                 }
             });
             thread.Start();
