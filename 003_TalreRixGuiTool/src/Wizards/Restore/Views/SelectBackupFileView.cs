@@ -443,7 +443,7 @@ namespace TalreRix.GuiTool.Wizards.Restore.Views
             gridRevisions.Cols["FileName"].Visible = _Data.RevisionInfo.LocalRevisionSet != null && _Data.RevisionInfo.LocalRevisionSet.Header.SingleRevisionInFile;
 
             string fileNameOnDisk = Path.GetFileName(_Data.RevisionInfo.FileName);
-            for (int i = 0; i < _Data.RevisionInfo.LocalRevisionSet.Revisions.Count; i++)
+            for (int i = 0; _Data.RevisionInfo.LocalRevisionSet != null && i < _Data.RevisionInfo.LocalRevisionSet.Revisions.Count; i++)
             {
                 SmallRevInfo item = _Data.RevisionInfo.LocalRevisionSet.Revisions[i];
                 iGRow row = gridRevisions.Rows.Add();
