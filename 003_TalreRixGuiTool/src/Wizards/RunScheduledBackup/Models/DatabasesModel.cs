@@ -42,7 +42,7 @@ namespace TalreRix.GuiTool.Wizards.RunScheduledBackup.Models
 		public override Boolean Validate(IWizardInformer informer)
 		{
 			// CheckedDatabases holds one flag per entry of ScheduleGroup.Databases, by index.
-			bool hasSelectedDbs = _Data.CheckedDatabases.Any(x => x);
+			bool hasSelectedDbs = _Data.CheckedDatabases != null && _Data.CheckedDatabases.Any(x => x);
 			if (!hasSelectedDbs)
 			{
 				informer.ShowInformation("Please specify at least one database to backup.");
