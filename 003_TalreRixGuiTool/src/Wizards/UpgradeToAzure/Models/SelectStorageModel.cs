@@ -75,9 +75,14 @@ namespace TalreRix.GuiTool.Wizards.UpgradeToAzure.Models
             // the list.
             if (_ListWasLoad) return;
 
-            // GetQueryExecutor returns null when the agent cannot execute queries, and the next
-            // line then dereferences it.
+            // GetQueryExecutor returns null when the agent cannot execute queries, and the load
+            // then stops without counting as loaded.
             var oExecutor = _Data.GetQueryExecutor();
+            if (oExecutor == null)
+            {
+                informer.ShowError("The agent is not accessible.");
+                return;
+            }
 
             var storageListResult = oExecutor.GetStorageList();
 
