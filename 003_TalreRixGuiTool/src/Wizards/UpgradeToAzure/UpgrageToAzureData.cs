@@ -107,8 +107,8 @@ namespace TalreRix.GuiTool.Wizards.UpgradeToAzure
 
 
         /// <summary>
-        /// Unlike GetCurrentCloudDataSize, this method reads oFeatures.Info without a null check,
-        /// so it relies on the features already being present.
+        /// Like GetCurrentCloudDataSize, this method tolerates missing features; the agent note is
+        /// then omitted.
         /// </summary>
         public string GetIntroMessage()
         {
@@ -117,7 +117,7 @@ namespace TalreRix.GuiTool.Wizards.UpgradeToAzure
 
             string sTmp;
             // The note about upgrading agents is added only when more than one agent is activated.
-            if (oFeatures.Info.ActivatedAgentCount > 1)
+            if (oFeatures != null && oFeatures.Info.ActivatedAgentCount > 1)
                 sTmp = " and you will need to upgrade all your SQL Cloud Backup agents to the latest version";
             else
                 sTmp = string.Empty;
