@@ -11,7 +11,8 @@ namespace CloudBLL.BLL
     public class TimeoutCache
     {
         /// <summary>
-        /// Counter and timestamp entries expire one day after they are first added.
+        /// Counter and timestamp entries expire one day after they are first added; the System.Web
+        /// overload's counter expires one day after its last call.
         /// </summary>
         private const int EXPIRATION_PERIOD_DAYS = 1;
 
@@ -160,7 +161,8 @@ namespace CloudBLL.BLL
             }
             n++;
 
-            cache[key] = (n);
+            cache.Insert(key, n, null, DateTime.Now.AddDays(EXPIRATION_PERIOD_DAYS),
+                         System.Web.Caching.Cache.NoSlidingExpiration);
             return Math.Max(minutesToWait, GetTimeoutByAttemptCount(n));
         }
 
