@@ -50,7 +50,8 @@ namespace TalreRix.GuiTool.Forms
 			_Listbox.ActionClicked += Listbox_ActionClicked;
 
 			// System.Timers.Timer raises Elapsed on a thread-pool thread, so UpdateItems also runs
-			// off the UI thread and can overlap calls made from UI handlers.
+			// off the UI thread and can overlap calls made from UI handlers; LogForms is read and
+			// changed there under its lock.
 			_Timer = new System.Timers.Timer(2000);//2 sec
 			_Timer.Elapsed += timer_Elapsed;
 			// Polling starts here, but UpdateItems returns at once until ChangeAdapter supplies an
@@ -271,6 +272,7 @@ namespace TalreRix.GuiTool.Forms
 			{
 				Env.ShowTaskMessages( AgentAdapter, ret.Value );
 				//обновляем детали только для тех тасков, которые нам интересны
+				lock ( LogForms )
 				foreach ( var item in ret.Value )
 				{
 					// Only tasks with an open log form get their details pushed, so closed forms
@@ -304,7 +306,8 @@ namespace TalreRix.GuiTool.Forms
 					var form = (DownloadRestoreLogForm)sender;
 					DontRequestDetailsFor( form.State.TaskId );
 				};
-				LogForms.Add( downloadInfo.TaskId, logForm );
+				lock ( LogForms )
+					LogForms.Add( downloadInfo.TaskId, logForm );
 				logForm.Show( Env.DownloadManager );
 				UpdateItems();
 				//только что добавили задание, надо как можно быстрее его проверить
@@ -335,7 +338,8 @@ namespace TalreRix.GuiTool.Forms
 				Debug.WriteLine( "remove interesting task {0}", taskId );
 			}
 
-			LogForms.Remove( taskId );
+			lock ( LogForms )
+				LogForms.Remove( taskId );
 		}
 
 		public void CloseAllLogForms()
