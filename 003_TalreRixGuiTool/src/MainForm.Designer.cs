@@ -48,7 +48,7 @@ namespace TalreRix.GuiTool
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbMakeActive;
         private System.Windows.Forms.ToolStripMenuItem menuFileDownloadManager;
         private System.Windows.Forms.ToolStripMenuItem menuFileDownload;
-        // Schedule backups (issue 13)
+        // Schedule backups
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerSchedule;
         private System.Windows.Forms.ToolStripMenuItem menuTreeServerRunSchedule;
         private System.Windows.Forms.ToolStripMenuItem menuTreeDbSchedule;

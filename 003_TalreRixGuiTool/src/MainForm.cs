@@ -76,7 +76,7 @@ namespace TalreRix.GuiTool
         }
 
         /// <summary>
-        /// Download (issue 15): the Download wizard of a revision uploaded to an FTP server or the web storage.
+        /// Download: the Download wizard of a revision uploaded to an FTP server or the web storage.
         /// </summary>
         private void sectionBackupHistory_DownloadRequested(object sender, Args<LocalRevisionInfo> e)
         {
@@ -163,7 +163,7 @@ namespace TalreRix.GuiTool
         }
 
         /// <summary>
-        /// Scheduled restore (issue 16): the selected server's task is added or edited in the
+        /// Scheduled restore: the selected server's task is added or edited in the
         /// schedule restore wizard, deleted or run now by its agent; the list is fetched again.
         /// </summary>
         private void sectionScheduledRestoringTasks_ActionRequested(object sender, Args<ScheduledRestoreTaskWithDetails> e)
@@ -444,7 +444,7 @@ namespace TalreRix.GuiTool
             }
         }
 
-        // Schedule backups (issue 13)
+        // Schedule backups
 
         /// <summary>
         /// The Schedule Backup wizard for a new schedule (groupId 0) or the agent's; afterwards
@@ -517,7 +517,7 @@ namespace TalreRix.GuiTool
             MA.instancesControl.treeInstances.SelectedNode = node;
             bool canQuery = server != null && server.CanExecuteQueries();
             menuTreeDbDeleteFromHistory.Enabled = menuTreeDbMakeActive.Enabled = canQuery && database.IsNotExists;
-            // Schedule backups (issue 13): the agent must be activated.
+            // Schedule backups: the agent must be activated.
             menuTreeDbSchedule.Enabled = server != null && server.Agent != null && server.Agent.Status == AgentStatus.Active;
             menuTreeDbRunSchedule.Enabled = menuTreeDbSchedule.Enabled && database.HasSchedule;
             menuTreeDbRestore.Enabled = canQuery;
@@ -741,7 +741,7 @@ namespace TalreRix.GuiTool
                 Env.ShowOptions(server, AgentOptionTab.Authentication);
         }
 
-        // Files backup and files download (issue 18)
+        // Files backup and files download
 
         private void menuFilesBackupSettings_Click(object sender, EventArgs e)
         {

@@ -41,7 +41,7 @@ namespace TalreRix.AgentBLL
 		private Thread _UmsPulseThread;
 
 		/// <summary>
-		/// The file backup job's worker (issue 18).
+		/// The file backup job's worker.
 		/// </summary>
 		public FilesUploader FilesUploader { get; private set; }
 

@@ -134,7 +134,7 @@ namespace TalreRix.GuiTool.Engine
         }
     
 
-        // Restore/download wizards (issue 14): where this agent's downloads go, kept for the user
+        // Restore/download wizards: where this agent's downloads go, kept for the user
         // under the agent's host in the registry.
 
         public string DownloadFilePathTemplate { get; private set; }

@@ -66,7 +66,7 @@ namespace TalreRix.GuiTool.Engine
                         P.BeginInvoke((MethodInvoker)(() => MsgBox.ShowInformation(P, message.ResultLogMessage)));
         }
 
-        // Restore (issue 14): the Restore Database wizard and the Restore Manager.
+        // Restore: the Restore Database wizard and the Restore Manager.
 
         /// <summary>
         /// The Restore Manager window while it is open.
@@ -84,7 +84,7 @@ namespace TalreRix.GuiTool.Engine
                 RestoreManager.Activate();
         }
 
-        // Download (issue 15): the Download Manager, on this machine's agent when it is active,
+        // Download: the Download Manager, on this machine's agent when it is active,
         // else on this program's queue
 
         internal Form DownloadManager { get; private set; }

@@ -98,7 +98,7 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetSchedules(sqlServerName);
         }
 
-        // Schedule backups (issue 13)
+        // Schedule backups
 
         public ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords)
         {
@@ -170,7 +170,7 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetScheduledRestoreTasks(sqlServerName);
         }
 
-        // Scheduled restore (issue 16)
+        // Scheduled restore
 
         public ServiceQueryResult<int> SaveScheduledRestoreTask(ScheduledRestoreTask task)
         {
@@ -202,7 +202,7 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.TryRestoreAgain(taskId, revisionGuid);
         }
 
-        // Restore (issue 14).
+        // Restore.
 
         public ServiceQueryResult<int> QueueTasks(string xmlTasks)
         {
@@ -304,7 +304,7 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.GetUploadLocations();
         }
 
-        // Backup now (issue 11).
+        // Backup now.
 
         public ServiceQueryResult RunBackup(RunBackupSettings settings)
         {
@@ -418,7 +418,7 @@ namespace TalreRix.GuiTool.Engine
             return _Remote.CancelFilesUploading();
         }
 
-        // Files backup and files download (issue 18)
+        // Files backup and files download
 
         public ServiceQueryResult<int> SetupFilesBackupTask(FileSetTask task)
         {

@@ -73,7 +73,7 @@ namespace TalreRix.GuiTool.Forms
 			var status = item.Info.Status;
 			bool running = status == UniversalTaskStatus.New || status == UniversalTaskStatus.Current;
 			bool download = item.Info.Type == UniversalTaskType.DownloadBackup;
-			// download (issue 15): a download is paused and resumed; a finished one is verified or restored
+			// download: a download is paused and resumed; a finished one is verified or restored
 			if (download && running)
 				AddAction("Pause", DownloadListAction.Pause, item.Info);
 			if (download && status == UniversalTaskStatus.OnPause)

@@ -49,7 +49,7 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<ScheduleGroup[]> GetSchedules(string sqlServerName);
 
-		// Schedule backups (issue 13)
+		// Schedule backups
 
 		/// <summary>
 		/// The group with that id; withPasswords false leaves its passwords and passphrase empty.
@@ -105,7 +105,7 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<RestoreSummarySectionContent> GetScheduledRestoreTasks(string sqlServerName);
 
-		// Scheduled restore (issue 16)
+		// Scheduled restore
 
 		/// <summary>
 		/// Keeps a new task (Id 0) or replaces the one with its Id; Value is the task's id.
@@ -129,7 +129,7 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult TryRestoreAgain(int taskId, Guid revisionGuid);
 
-		// Restore (issue 14): the restore wizard's checks and the agent's download/restore queue.
+		// Restore: the restore wizard's checks and the agent's download/restore queue.
 
 		/// <summary>
 		/// Queues the tasks (XmlTaskWorker's text: the first runs, the others follow it); Value is
@@ -201,7 +201,7 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult<UploadLocationInfo[]> GetUploadLocations();
 
-		// Backup now (issue 11).
+		// Backup now.
 
 		/// <summary>
 		/// Runs the backup and answers when its revision is written and registered (or failed:
@@ -311,7 +311,7 @@ namespace TalreRix.SharedLocalBLL
 
 		ServiceQueryResult CancelFilesUploading();
 
-		// Files backup and files download (issue 18)
+		// Files backup and files download
 
 		/// <summary>
 		/// Keeps the file backup job and scans it at once; Value is a CloudBLL.BLL.UmsFailReason,
@@ -380,7 +380,7 @@ namespace TalreRix.SharedLocalBLL
 		/// </summary>
 		ServiceQueryResult UpgradeToAzurePlan(int storageId);
 
-		// Download (issue 15): browsing the uploaded revisions, checking a download
+		// Download: browsing the uploaded revisions, checking a download
 
 		ServiceQueryResult<Downloading.QueuedTaskInfo[]> GetDownloadRevisionStates();
 
@@ -404,7 +404,7 @@ namespace TalreRix.SharedLocalBLL
 		/// </summary>
 		ServiceQueryResult<bool> ValidateRevisionPassphrase(int locationId, Guid revisionId, string passphraseHash);
 
-		// download (issue 15): the wizards' login and download destination pages
+		// download: the wizards' login and download destination pages
 
 		/// <summary>
 		/// Error is the web storage's refusal of the account's login and password.

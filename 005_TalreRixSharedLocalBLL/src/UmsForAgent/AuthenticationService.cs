@@ -47,7 +47,7 @@ namespace UmsForAgent
 			Invoke("SetCurrentStorage", new object[] { componentId, storageId });
 		}
 
-		// The file storage of the files backup and files download (issue 18)
+		// The file storage of the files backup and files download
 
 		[SoapDocumentMethod(ServiceNamespace + "ValidateFilesPassphrase", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace,
 			Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]

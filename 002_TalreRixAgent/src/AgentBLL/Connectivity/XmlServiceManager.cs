@@ -125,7 +125,7 @@ namespace TalreRix.AgentBLL.Connectivity
 			}, new ServiceQueryResult<ScheduleGroup[]>());
 		}
 
-		// Schedule backups (issue 13)
+		// Schedule backups
 
 		public ServiceQueryResult<ScheduleGroup> GetScheduleById(int scheduleGroupId, bool withPasswords)
 		{
@@ -310,7 +310,7 @@ namespace TalreRix.AgentBLL.Connectivity
 			}, new ServiceQueryResult<RestoreSummarySectionContent>());
 		}
 
-		// Scheduled restore (issue 16)
+		// Scheduled restore
 
 		public ServiceQueryResult<int> SaveScheduledRestoreTask(ScheduledRestoreTask task)
 		{
@@ -372,7 +372,7 @@ namespace TalreRix.AgentBLL.Connectivity
 			}, new ServiceQueryResult());
 		}
 
-		// Restore (issue 14): the agent's download/restore queue and the restore wizard's checks.
+		// Restore: the agent's download/restore queue and the restore wizard's checks.
 
 		public ServiceQueryResult<int> QueueTasks(string xmlTasks)
 		{
@@ -389,7 +389,7 @@ namespace TalreRix.AgentBLL.Connectivity
 			return Execute(r => r.Value = ServiceCore.Instance.TaskQueue.GetDownloadRevisionStates(), new ServiceQueryResult<QueuedTaskInfo[]>());
 		}
 
-		// download (issue 15): the revisions uploaded to the cloud storage and the FTP locations
+		// download: the revisions uploaded to the cloud storage and the FTP locations
 
 		private static Downloading.UploadedRevisionBrowser Uploads(int locationId)
 		{
@@ -557,7 +557,7 @@ namespace TalreRix.AgentBLL.Connectivity
 				new ServiceQueryResult<RevViewDetailsInfo>());
 		}
 
-		// Backup now (issue 11).
+		// Backup now.
 
 		public ServiceQueryResult RunBackup(RunBackupSettings settings)
 		{
@@ -753,7 +753,7 @@ namespace TalreRix.AgentBLL.Connectivity
 			}, new ServiceQueryResult());
 		}
 
-		// Files backup and files download (issue 18)
+		// Files backup and files download
 
 		/// <summary>
 		/// Files already kept in the cloud must have been encrypted with the job's passphrase;

@@ -21,7 +21,7 @@ namespace TalreRix.AgentBLL.DAL
 		}
 
 		/// <summary>
-		/// Scheduled restore (issue 16): the databases of the server restored into, which the tree
+		/// Scheduled restore: the databases of the server restored into, which the tree
 		/// lists with their restore history.
 		/// </summary>
 		public string[] GetTargetDatabases(int sqlServerId)

@@ -44,7 +44,7 @@ namespace TalreRix.AgentBLL.DalServiceObjects
 						"ALTER TABLE Rev2UploadLocations ADD COLUMN ExpireInDays INTEGER NOT NULL DEFAULT 1;" +
 						"ALTER TABLE Rev2UploadLocations ADD COLUMN ExpireLength INTEGER NOT NULL DEFAULT 0;" +
 						"ALTER TABLE Rev2UploadLocations ADD COLUMN UploadedUtc INTEGER;" +
-						// schedules (issue 13): the backup schedule groups
+						// schedules: the backup schedule groups
 						"CREATE TABLE ScheduleGroups (Id INTEGER PRIMARY KEY AUTOINCREMENT, SqlServerId INTEGER NOT NULL, Xml TEXT NOT NULL);";
 			}
 			return null;

@@ -89,7 +89,7 @@ namespace TalreRix.AgentBLL.Restoring
 			return new TaskExecutionResult(status, log.ToString());
 		}
 
-		// download (issue 15): the agent downloads from its FTP locations and its account's cloud storage
+		// download: the agent downloads from its FTP locations and its account's cloud storage
 
 		public bool SupportFtpDownload
 		{

@@ -117,7 +117,7 @@ namespace TalreRix.AgentBLL.Restoring
 			}
 		}
 
-		// download (issue 15): a download's progress, kept with the task
+		// download: a download's progress, kept with the task
 
 		public void SaveState(int taskId, long current, long total)
 		{

@@ -78,7 +78,7 @@ namespace TalreRix.GuiTool.Engine.Downloading
         }
 
         /// <summary>
-        /// Download (issue 15): without an agent the cloud storage is read as the account that the
+        /// Download: without an agent the cloud storage is read as the account that the
         /// task's login (else this queue's) signs in to.
         /// </summary>
         public CloudDownloader GetCloudDownloader(DownloadTask task)

@@ -28,7 +28,7 @@ namespace TalreRix.GuiTool.Wizards.Restore
 		public bool SavePassword { get; set; }
 
 		/// <summary>
-		/// Download (issue 15): the Download Manager's Restore of a downloaded file, whose wizard
+		/// Download: the Download Manager's Restore of a downloaded file, whose wizard
 		/// is opened on that revision (Immutable) and so starts at the target.
 		/// </summary>
 		public bool SkipSelectSourceType { get; set; }

@@ -16,7 +16,7 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public int LocationId;
 		public UploadStorageType LocationType;
 
-		// Download (issue 15): the copy on the location
+		// Download: the copy on the location
 
 		public string FileName;
 		public long Size;

@@ -11,11 +11,11 @@ namespace TalreRix.SharedLocalBLL.DAL
 		public string Name;
 
 		/// <summary>
-		/// Download (issue 15): its databases with uploaded revisions.
+		/// Download: its databases with uploaded revisions.
 		/// </summary>
 		public CloudDatabaseInfo[] Databases;
 
-		// Scheduled restore (issue 16): the cloud page's tree names the server and tells this
+		// Scheduled restore: the cloud page's tree names the server and tells this
 		// agent's servers from the others'.
 
 		/// <summary>

@@ -19,7 +19,7 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		/// </summary>
 		TaskExecutionResult ExecuteRestoreTask(RestoreDbTask task, IErrorManager errorManager);
 
-		// download (issue 15): where a download task's backup comes from
+		// download: where a download task's backup comes from
 
 		bool SupportFtpDownload { get; }
 

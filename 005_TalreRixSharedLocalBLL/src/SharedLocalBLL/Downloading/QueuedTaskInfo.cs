@@ -16,7 +16,7 @@ namespace TalreRix.SharedLocalBLL.Downloading
 
 		public UniversalTaskStatus Status { get; set; }
 
-		// Restore (issue 14): what the Restore Manager and its log window show of a task.
+		// Restore: what the Restore Manager and its log window show of a task.
 
 		public string SqlServerName { get; set; }
 
@@ -34,7 +34,7 @@ namespace TalreRix.SharedLocalBLL.Downloading
 
 		public DateTime DateFinishedUtc { get; set; }
 
-		// Download (issue 15): where a download comes from, how far it has come, and the task of its
+		// Download: where a download comes from, how far it has come, and the task of its
 		// set that runs now (a post action)
 
 		public int LocationId { get; set; }

@@ -153,7 +153,7 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		}
 
 		/// <summary>
-		/// Download (issue 15): the backup comes from its FTP location or the cloud storage; the
+		/// Download: the backup comes from its FTP location or the cloud storage; the
 		/// downloader stops when the task is paused or canceled.
 		/// </summary>
 		private TaskExecutionResult ExecuteDownloadTask(DownloadTask task, IErrorManager errorManager)

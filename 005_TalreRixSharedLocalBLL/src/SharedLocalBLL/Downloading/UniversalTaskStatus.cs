@@ -16,7 +16,7 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		Failed,
 		Interrupted,
 		CancelPending,
-		// download (issue 15): a task canceled in the Download Manager
+		// download: a task canceled in the Download Manager
 		Finished_Canceled,
 		Success = Completed,
 		Queued = New,

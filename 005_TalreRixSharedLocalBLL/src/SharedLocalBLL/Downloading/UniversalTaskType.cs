@@ -12,7 +12,7 @@ namespace TalreRix.SharedLocalBLL.Downloading
 		ValidateIntegrity,
 		RunSqlScript,
 		DeleteFile,
-		// download (issue 15): the Download Manager's name of the verification
+		// download: the Download Manager's name of the verification
 		VerifyBackup = ValidateIntegrity
 	}
 }

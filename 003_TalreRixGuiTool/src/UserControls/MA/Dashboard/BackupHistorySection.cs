@@ -557,7 +557,7 @@ namespace TalreRix.GuiTool.UserControls.MA.Dashboard
             // upload: Skip Upload, and the Download button while an upload is queued, give the
             // revision's uploads up
             menuItemSkip.Click += (s, e) => RaiseSkipUpload();
-            // download (issue 15): a revision uploaded somewhere is downloaded
+            // download: a revision uploaded somewhere is downloaded
             buttonDownload.Click += (s, e) =>
             {
                 var revision = SelectedRevision;
@@ -933,7 +933,7 @@ namespace TalreRix.GuiTool.UserControls.MA.Dashboard
                 }
             }
 
-            // download (issue 15): a revision uploaded somewhere can be downloaded
+            // download: a revision uploaded somewhere can be downloaded
             buttonDownload.Enabled = menuItemDownload.Enabled = hasUploadsToCancel ||
                 (revision != null && Wizards.BaseDownloadRestoreWizardData.Load_CanDownloadFrom(revision).Length > 0);
             // Skip Upload is hidden, not disabled, when nothing can be skipped.
