@@ -854,29 +854,29 @@ namespace EvteRio.Windows.iGridLib
 		private ImageList fImageList;
 		private bool fReadOnly;
 
-		// The lists behind the events of iGrid.2.cs.
-		private iGScrollBarCustomButtonMouseDownUpEventHandler er;
-		private iGScrollBarCustomButtonMouseEnterLeaveEventHandler es;
-		private iGScrollBarCustomButtonMouseEnterLeaveEventHandler et;
-		private iGScrollBarCustomButtonMouseMoveEventHandler eu;
-		private iGScrollBarCustomButtonClickEventHandler ev;
-		private iGScrollBarCustomButtonDrawEventHandler ew;
-		private iGScrollBarCustomButtonDrawEventHandler ex;
-		private iGScrollBarCustomButtonMouseDownUpEventHandler ey;
-		private iGScrollBarCustomButtonMouseDownUpEventHandler ez;
-		private iGScrollBarCustomButtonMouseEnterLeaveEventHandler fa;
-		private iGScrollBarCustomButtonMouseEnterLeaveEventHandler fb;
-		private iGScrollBarCustomButtonMouseMoveEventHandler fc;
-		private iGScrollBarCustomButtonClickEventHandler fd;
-		private iGCellDynamicContentsEventHandler fe;
-		private iGCustomDrawCellGetWidthEventHandler ff;
-		private iGCustomDrawCellGetHeightEventHandler fg;
-		private iGRequestCellToolTipTextEventHandler fh;
-		private iGRequestColHdrToolTipTextEventHandler fi;
-		private iGRequestFooterCellToolTipTextEventHandler fj;
-		private iGRequestElemControlToolTipTextEventHandler fk;
-		private iGRequestElemControlToolTipTextEventHandler fl;
-		private iGCustomGroupValueEventHandler fm;
+		// The lists behind the events of iGrid.Events.cs.
+		private iGScrollBarCustomButtonMouseDownUpEventHandler fVScrollBarCustomButtonMouseUp;
+		private iGScrollBarCustomButtonMouseEnterLeaveEventHandler fVScrollBarCustomButtonMouseEnter;
+		private iGScrollBarCustomButtonMouseEnterLeaveEventHandler fVScrollBarCustomButtonMouseLeave;
+		private iGScrollBarCustomButtonMouseMoveEventHandler fVScrollBarCustomButtonMouseMove;
+		private iGScrollBarCustomButtonClickEventHandler fVScrollBarCustomButtonClick;
+		private iGScrollBarCustomButtonDrawEventHandler fHScrollBarCustomButtonDrawForeground;
+		private iGScrollBarCustomButtonDrawEventHandler fHScrollBarCustomButtonDrawBackground;
+		private iGScrollBarCustomButtonMouseDownUpEventHandler fHScrollBarCustomButtonMouseDown;
+		private iGScrollBarCustomButtonMouseDownUpEventHandler fHScrollBarCustomButtonMouseUp;
+		private iGScrollBarCustomButtonMouseEnterLeaveEventHandler fHScrollBarCustomButtonMouseEnter;
+		private iGScrollBarCustomButtonMouseEnterLeaveEventHandler fHScrollBarCustomButtonMouseLeave;
+		private iGScrollBarCustomButtonMouseMoveEventHandler fHScrollBarCustomButtonMouseMove;
+		private iGScrollBarCustomButtonClickEventHandler fHScrollBarCustomButtonClick;
+		private iGCellDynamicContentsEventHandler fCellDynamicContents;
+		private iGCustomDrawCellGetWidthEventHandler fCustomDrawCellGetWidth;
+		private iGCustomDrawCellGetHeightEventHandler fCustomDrawCellGetHeight;
+		private iGRequestCellToolTipTextEventHandler fRequestCellToolTipText;
+		private iGRequestColHdrToolTipTextEventHandler fRequestColHdrToolTipText;
+		private iGRequestFooterCellToolTipTextEventHandler fRequestFooterCellToolTipText;
+		private iGRequestElemControlToolTipTextEventHandler fRequestCellElemControlToolTipText;
+		private iGRequestElemControlToolTipTextEventHandler fRequestColHdrElemControlToolTipText;
+		private iGCustomGroupValueEventHandler fCustomGroupValue;
 
 		public iGrid()
 		{

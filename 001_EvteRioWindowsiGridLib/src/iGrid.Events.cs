@@ -21,11 +21,11 @@ namespace EvteRio.Windows.iGridLib
             // Explicit accessors replace the compiler's thread-safe event logic, so adding and
             // removing here is not atomic. Subscribe and unsubscribe on the UI thread that owns
             // the control. Combining a null handler leaves the list unchanged.
-            add { er += value; }
+            add { fVScrollBarCustomButtonMouseUp += value; }
             // Removal drops only the last matching occurrence, so a handler added twice runs once
             // until it is removed a second time. Removing a handler that was never added does
             // nothing. Removing the only handler leaves the list null rather than empty.
-            remove { er -= value; }
+            remove { fVScrollBarCustomButtonMouseUp -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer enters a custom button of the vertical scroll bar.
@@ -35,8 +35,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Enter and Leave share one handler type, so a single method can serve both. It cannot
             // tell from the delegate type which of the two events invoked it.
-            add { es += value; }
-            remove { es -= value; }
+            add { fVScrollBarCustomButtonMouseEnter += value; }
+            remove { fVScrollBarCustomButtonMouseEnter -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer leaves a custom button of the vertical scroll bar.
@@ -46,8 +46,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // This list is kept apart from the Enter list, so removing a handler from one event
             // never affects the other, even when the same method is on both.
-            add { et += value; }
-            remove { et -= value; }
+            add { fVScrollBarCustomButtonMouseLeave += value; }
+            remove { fVScrollBarCustomButtonMouseLeave -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer moves over a custom button of the vertical scroll bar.
@@ -57,8 +57,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Move handlers may be invoked often while the pointer is over a button, so keep them
             // short.
-            add { eu += value; }
-            remove { eu -= value; }
+            add { fVScrollBarCustomButtonMouseMove += value; }
+            remove { fVScrollBarCustomButtonMouseMove -= value; }
         }
         /// <summary>
         /// Occurs when a custom button of the vertical scroll bar is clicked.
@@ -68,8 +68,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Click is a separate list from MouseUp. Subscribing to both means both handlers must
             // be written to run for the same release.
-            add { ev += value; }
-            remove { ev -= value; }
+            add { fVScrollBarCustomButtonClick += value; }
+            remove { fVScrollBarCustomButtonClick -= value; }
         }
 
         /// <summary>
@@ -80,8 +80,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Foreground and background drawing share one handler type but keep separate lists. A
             // method added to both must cope with being called for each.
-            add { ew += value; }
-            remove { ew -= value; }
+            add { fHScrollBarCustomButtonDrawForeground += value; }
+            remove { fHScrollBarCustomButtonDrawForeground -= value; }
         }
         /// <summary>
         /// Occurs when the background of a custom button of the horizontal scroll bar is redrawn.
@@ -91,8 +91,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Adding a handler here does not add it to the foreground list; each event must be
             // subscribed on its own.
-            add { ex += value; }
-            remove { ex -= value; }
+            add { fHScrollBarCustomButtonDrawBackground += value; }
+            remove { fHScrollBarCustomButtonDrawBackground -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer is over a custom button of the horizontal scroll bar and a mouse button is pressed.
@@ -102,8 +102,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // MouseDown and MouseUp use the same handler type. A shared method must take its
             // meaning from the event it was attached to, not from its signature.
-            add { ey += value; }
-            remove { ey -= value; }
+            add { fHScrollBarCustomButtonMouseDown += value; }
+            remove { fHScrollBarCustomButtonMouseDown -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer is over a custom button of the horizontal scroll bar and a mouse button is released.
@@ -113,8 +113,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // This list is kept apart from the vertical scroll bar's MouseUp list, so horizontal
             // and vertical buttons need their own subscriptions.
-            add { ez += value; }
-            remove { ez -= value; }
+            add { fHScrollBarCustomButtonMouseUp += value; }
+            remove { fHScrollBarCustomButtonMouseUp -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer enters a custom button of the horizontal scroll bar.
@@ -123,8 +123,8 @@ namespace EvteRio.Windows.iGridLib
         public event iGScrollBarCustomButtonMouseEnterLeaveEventHandler HScrollBarCustomButtonMouseEnter
         {
             // Same pattern as the vertical Enter event, but with its own list.
-            add { fa += value; }
-            remove { fa -= value; }
+            add { fHScrollBarCustomButtonMouseEnter += value; }
+            remove { fHScrollBarCustomButtonMouseEnter -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer leaves a custom button of the horizontal scroll bar.
@@ -134,8 +134,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Removing a handler from this event leaves the horizontal Enter subscription in
             // place.
-            add { fb += value; }
-            remove { fb -= value; }
+            add { fHScrollBarCustomButtonMouseLeave += value; }
+            remove { fHScrollBarCustomButtonMouseLeave -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer moves over a custom button of the horizontal scroll bar.
@@ -145,8 +145,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Same non-atomic add and remove as the other accessors. Keep changes on the UI
             // thread.
-            add { fc += value; }
-            remove { fc -= value; }
+            add { fHScrollBarCustomButtonMouseMove += value; }
+            remove { fHScrollBarCustomButtonMouseMove -= value; }
         }
         /// <summary>
         /// Occurs when a custom button of the horizontal scroll bar is clicked.
@@ -156,8 +156,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // This list is kept apart from the horizontal MouseUp list. Both may be subscribed at
             // once.
-            add { fd += value; }
-            remove { fd -= value; }
+            add { fHScrollBarCustomButtonClick += value; }
+            remove { fHScrollBarCustomButtonClick -= value; }
         }
 
         /// <summary>
@@ -169,8 +169,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Contents are requested whenever the grid needs them, so a handler should return
             // quickly and produce the same result for the same cell.
-            add { fe += value; }
-            remove { fe -= value; }
+            add { fCellDynamicContents += value; }
+            remove { fCellDynamicContents -= value; }
         }
         /// <summary>
         /// Occurs when the grid needs the width enough to display the contents of a custom draw cell 
@@ -181,8 +181,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Width and height are requested through separate events. A custom draw cell that
             // needs exact sizing should have handlers on both.
-            add { ff += value; }
-            remove { ff -= value; }
+            add { fCustomDrawCellGetWidth += value; }
+            remove { fCustomDrawCellGetWidth -= value; }
         }
         /// <summary>
         /// Occurs when the grid needs the height enough to display the contents of a custom draw cell 
@@ -193,8 +193,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Kept apart from the width list, so removing the width handler leaves this one in
             // place.
-            add { fg += value; }
-            remove { fg -= value; }
+            add { fCustomDrawCellGetHeight += value; }
+            remove { fCustomDrawCellGetHeight -= value; }
         }
 
         /// <summary>
@@ -206,8 +206,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // The cell, column header and footer tooltip events each have their own list.
             // Subscribing to one supplies no text for the others.
-            add { fh += value; }
-            remove { fh -= value; }
+            add { fRequestCellToolTipText += value; }
+            remove { fRequestCellToolTipText -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer enters a column header, and iGrid is determining whether a tool 
@@ -218,8 +218,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Kept apart from the cell tooltip list, even though both are requested when the
             // pointer enters an element.
-            add { fi += value; }
-            remove { fi -= value; }
+            add { fRequestColHdrToolTipText += value; }
+            remove { fRequestColHdrToolTipText -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer enters a footer cell, and iGrid is determining whether
@@ -229,8 +229,8 @@ namespace EvteRio.Windows.iGridLib
         public event iGRequestFooterCellToolTipTextEventHandler RequestFooterCellToolTipText
         {
             // Footer cells use their own handler type and list, not the cell tooltip event.
-            add { fj += value; }
-            remove { fj -= value; }
+            add { fRequestFooterCellToolTipText += value; }
+            remove { fRequestFooterCellToolTipText -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer enters an elementary control (such as combo btton) in a cell,
@@ -242,8 +242,8 @@ namespace EvteRio.Windows.iGridLib
             // Shares its handler type with the column header control event below. A method
             // attached to both cannot tell from the type whether the control is in a cell or a
             // header.
-            add { fk += value; }
-            remove { fk -= value; }
+            add { fRequestCellElemControlToolTipText += value; }
+            remove { fRequestCellElemControlToolTipText -= value; }
         }
         /// <summary>
         /// Occurs when the mouse pointer enters a control (such as combo btton) in a column header,
@@ -254,8 +254,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // Kept apart from the cell elementary control list, so each must be subscribed on its
             // own.
-            add { fl += value; }
-            remove { fl -= value; }
+            add { fRequestColHdrElemControlToolTipText += value; }
+            remove { fRequestColHdrElemControlToolTipText -= value; }
         }
 
         /// <summary>
@@ -266,8 +266,8 @@ namespace EvteRio.Windows.iGridLib
         {
             // The value is requested only for columns with custom grouping. The handler should
             // give the same value for the same cell so that rows group together consistently.
-            add { fm += value; }
-            remove { fm -= value; }
+            add { fCustomGroupValue += value; }
+            remove { fCustomGroupValue -= value; }
         }
     }
 }
