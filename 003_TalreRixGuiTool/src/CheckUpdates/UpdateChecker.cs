@@ -1,189 +1,333 @@
 using System;
-using System.Collections.Generic;
-using Microsoft.Win32;
+using System.Windows.Forms;
+using System.Text;
+using System.Globalization;
 using CloudBLL.BLL;
+using TalreRix.GuiTool.Engine;
+using UmsForAgent;
+using System.Net;
+using Microsoft.Win32;
+using TalreRix.SharedLocalBLL;
+using TalreRix.SharedLocalBLL.DAL;
+using TalreRix.SharedLocalBLL.Ums;
+using TalreRix.SharedLocalBLL.UmsLight;
+using TalreRix.SharedLocalBLL.Ums.UmsLight;
 
 namespace TalreRix.GuiTool.CheckUpdates
 {
-	public class UpdateInfoItem
-	{
-		public string Host;
-		public string Title;
-		public string Description;
-		public bool CanUploadRevisions;
-		public bool IsRemote;
-		public string InstalledVersion;
-	}
+    public class UpdateChecker : IUpdatesChecker
+    {
+        const string S_LAST_USED_VERSION_REGKEY = "MCLastExecutedVersion";
+        #region properties
 
-	public class Component2Version : IComparable
-	{
-		public string Host;
-		public Version Version;
-		public bool IsRemote;
-		public Engine.AgentWrapper Agent;
+        public bool NeedUpdate { get; private set; }
+        public EUpdateCheckType CheckType { get; private set; }
+        public DateTime LastCheckDate { get; private set; }
+        public string Password { get; private set; }
+        public string Summary { get; private set; }
 
-		public static Component2Version CreateForAgent(Engine.AgentWrapper agent)
-		{
-			return new Component2Version { Agent = agent, Host = agent.Host, IsRemote = !agent.IsLocalServer, Version = new Version(agent.Versions.Version) };
-		}
+        public NewVersionInfo VersionInfo { get; private set; }
+        public readonly AllItemsUpdatesChecker ResultInterpreter;
 
-		public static Component2Version CreateForConsole()
-		{
-			return new Component2Version { Version = new Version(SharedLocalBLL.AppInfo.Version), IsRemote = false };
-		}
+        #endregion
+        #region private
+        Version GetLastUsedVersion()
+        {
+            var result = new Version(AppInfo.Version);
+            result = new Version(result.Major, result.Minor);
+            return result;
+        }
+        private bool _FirstLaunch = false;
+        private string _Server_LastCheckDate = null;
+        private ECheckUpdateFrequency CheckFrequency;
+        private bool _NeedToCheck = false;
+        private bool _NeedUpdateVersionInRegistry;
+        #endregion
 
-		#region IComparable Members
+        private readonly string ServiceUrl;
+        private readonly Guid ComponentId;
+        #region ctor
 
-		public int CompareTo(object obj)
-		{
-			// Throws if obj is not a Component2Version; equal versions are ordered by host, and a
-			// null host sorts first.
-			Component2Version o = (Component2Version)obj;
-			int r = this.Version.CompareTo(o.Version);
-			if (r == 0)
-				r = string.Compare(this.Host, o.Host);
+        public UpdateChecker(ECheckUpdateFrequency checkFrequency, string serviceUrl, Guid componentId)
+            : this(checkFrequency, EUpdateCheckType.SilentCheck, serviceUrl, componentId)
+        {}
 
-			return r;
-		}
+        private int ProductId = 16;
 
-		#endregion
-	}
+        public UpdateChecker(ECheckUpdateFrequency checkFrequency, EUpdateCheckType checkType, string serviceUrl, Guid componentId)
+        {
+            LastCheckDate = DateTime.MinValue;
+            CheckType = checkType;
+            CheckFrequency = checkFrequency;
+            ServiceUrl = serviceUrl;
+            ComponentId = componentId;
+            ResultInterpreter = new AllItemsUpdatesChecker(this);
+            SetProductId();
+        }
+        #endregion
 
+        private void SetProductId()
+        {
+            _NeedUpdateVersionInRegistry = false;
+            using (var rk = RegistryWorker.Instance.GetRegistryKeyForUser())
+            {
+                var version = RegistryWorker.Instance.GetStringValue(rk, S_LAST_USED_VERSION_REGKEY, string.Empty);
+                if (ValidateUpgradeVersion(version))
+                {
+                    // Setting the low bit tags the update request as coming from a user whose
+                    // recorded version is missing, unparsable or older than the current
+                    // major.minor. With ProductId 16 this turns the value into 17. The bit stays
+                    // set for the lifetime of this instance.
+                    ProductId |= 1;
 
-	public class AllItemsUpdatesChecker
-	{
-		readonly IUpdatesChecker _Checker;
-		Component2Version[] Items;
-		string _Summary;
+                    _NeedUpdateVersionInRegistry = true;
+                }
+            }
+        }
 
-		List<UpdateInfoItem> _Results;
+        bool ValidateUpgradeVersion(string version)
+        {
+            // A missing registry value counts as an upgrade, so a first run on this account also
+            // sets the flag.
+            if (string.IsNullOrEmpty(version))
+                return true;
+            try
+            {
+                var currentVer = new Version(version);
+                var lastUsedVersion = GetLastUsedVersion();
+                // Only major.minor is compared. A stored "2.3" against a running 2.3.7 gives 2.3 <
+                // 2.3, which is false, so patch releases never set the flag.
+                return currentVer < lastUsedVersion;
+            }
+            catch
+            {
+                // An unparsable stored version is treated like an older one rather than failing
+                // construction.
+                return true;
+            }
+        }
 
-		public NewVersionInfo NewVersionInfo { get; private set; }
+        void UpdateLastUsedVersionInRegistry()
+        {
+            if (!_NeedUpdateVersionInRegistry)
+                return;
+            using (var rk = RegistryWorker.Instance.GetRegistryKeyForUser())
+            {
+                var lastUsedVersion = GetLastUsedVersion();
+                var version = string.Format("{0}.{1}", lastUsedVersion.Major, lastUsedVersion.Minor);
+                RegistryWorker.Instance.SetValue(rk, S_LAST_USED_VERSION_REGKEY, version);
+            }
+        }
 
-		public AllItemsUpdatesChecker(IUpdatesChecker checker)
-		{
-			this._Checker = checker;
-		}
+        private bool needUpdate(string nowVersion, string offeredVersion)
+        {
+            Version curVersion = new Version(nowVersion);
+            Version maxVersion = new Version(offeredVersion);
+            // Both strings must parse as Version, otherwise this throws. An offer equal to the
+            // current version is not an update.
+            return (maxVersion.CompareTo(curVersion) > 0);
+        }
 
-		public void SetVersions(List<Component2Version> products)
-		{
-			Items = products.ToArray();
-			// Sorting ascending by version is what the grouping and the upload check in
-			// CheckUpdates rely on.
-			Array.Sort(Items);
-		}
+        private void CheckUpdate()
+        {
+            ReadOptions();
 
-		/// <summary>
-		/// Returns the last server answer, or null when there are no items; an error answer stops
-		/// the check at once and leaves summary and results partial.
-		/// </summary>
-		public CheckUpdateResponse CheckUpdates()
-		{
-			CheckUpdateResponse res = null;
-			NewVersionInfo ver = null;
+            ResultInterpreter.CheckUpdates();
 
-			string localSummary = string.Empty;
-			string remoteSummary = string.Empty;
+            Summary = ResultInterpreter.GetSummary();
+            // An empty summary means no update was found. Any text at all marks the result as
+            // needing an update.
+            NeedUpdate = Summary.Length > 0;
+            // LastCheckDate is set only after the interpreter returns, so if CheckUpdates throws,
+            // the stored date is left unchanged.
+            LastCheckDate = DateTime.Now;
+        }
 
-			Version newAgentVer = null;
+        public CheckUpdateResponse CheckForVersion(AgentWrapper agent, string version)
+        {
+            CheckUpdateResponse updateResponse;
+            // Without an active agent that has a query executor, the service is called directly
+            // with empty credentials. Schedule counts of -1 mark the call as not coming from an
+            // agent.
+            if (agent == null || agent.Status != AgentStatus.Active || agent.QueryExecutor == null)
+            {
+                var srvFactory = new ServiceFactory();
+                var creds = UmsConnectionSettings.Create(ServiceUrl, ComponentId, string.Empty,
+                                                         string.Empty, string.Empty);
+                var server = srvFactory.CreateAuthServiceAdapter(creds);
 
-			_Results = new List<UpdateInfoItem>();
-			UpdateInfoItem itmConsole = null, itmAgent = null;
-			for (int i = 0; i < Items.Length; i++)
-			{
-				Component2Version item = Items[i];
-				// Items are sorted by version, so the server is queried only once per distinct
-				// version; entries with equal versions reuse the previous answer.
-				if (i == 0 || Items[i].Version != Items[i - 1].Version)
-				{
-					// Once a version that can still upload revisions has been checked, every
-					// later, higher version is assumed to upload too, so no further queries are
-					// made.
-					if (ver == null || !ver.CanUploadRevisions)
-					{
-						res = _Checker.CheckForVersion(item.Agent, item.Version.ToString());
-						if (res.Type == ResultType.Fail)
-							return res;
+                // important - we are not in agent
+                var checkUpdatesAgentInfo = new CheckUpdatesAgentInfo
+                                                {
+                                                    ActiveSchedulesCount = -1,
+                                                    SchedulesCount = -1,
+                                                    Version = version
+                                                };
 
-						ver = res.VersionInfo;
-						// The newest agent version comes from the first answer only and is the bar
-						// that every component is measured against.
-						if (newAgentVer == null)
-							newAgentVer = new Version(ver.NewAgentVersion);
-					}
-				}
+                updateResponse = server.CheckUpdates(ComponentId, ProductId, checkUpdatesAgentInfo);
+            }
+            else
+            {
+                var result = agent.QueryExecutor.CheckUpdates();
+                updateResponse = result.Value;
+            }
 
-				// Components already at or above the newest version get no update entry.
-				if (newAgentVer <= item.Version)
-					continue;
+            // A null response from either path is turned into a failure, so callers get a
+            // WebException instead of a null result.
+            if (updateResponse == null)
+            {
+                updateResponse = new CheckUpdateResponse { Type = ResultType.Fail };
+            }
 
+            if (updateResponse.Type == ResultType.Fail)
+            {
+                VersionInfo = null;
+                // VersionInfo is cleared before throwing, so a failed check never leaves the
+                // previous result visible.
+                throw new WebException(UmsResultManager.GetShortErrorMessage(updateResponse.FailReason));
+            }
 
-				// The console is the only entry made without a host and with IsRemote false; a
-				// local agent always carries a host.
-				if (!item.IsRemote && string.IsNullOrEmpty(item.Host))
-				{
-					localSummary = string.Format("A new version of the {0} (released on {2}) is available. Click \"Install now\" to download and install the {0} {1}.",
-						SharedLocalBLL.AppInfo.Name, ver.NewAgentVersion, ver.NewAgentVersionBuildDate.ToShortDateString());
+            VersionInfo = updateResponse.VersionInfo;
 
-					itmConsole = new UpdateInfoItem
-					{
-						CanUploadRevisions = true,
-						Description = string.Format("{0} Management Console имеет версию {1}. Вы можете обновить ее до версии {2} (released on {3})", 
-							SharedLocalBLL.AppInfo.Name, item.Version, ver.NewAgentVersion, ver.NewAgentVersionBuildDate.ToShortDateString()),
-						Host = string.Empty,
-						Title = "Management Console",
-						IsRemote = item.IsRemote,
-						InstalledVersion = item.Version.ToString()
-					};
-					_Results.Add(itmConsole);
-				}
-				else
-				{
-					itmAgent = new UpdateInfoItem
-					{
-						CanUploadRevisions = ver.CanUploadRevisions,
-						Description = string.Format("Агент на сервере {0} имеет версию {1}, Вы можете обновить ее до {2}.", item.Host, item.Version, newAgentVer),
-						Host = item.Host,
-						Title = "Agent on " + item.Host,
-						IsRemote = item.IsRemote,
-						InstalledVersion = item.Version.ToString()
-					};
-					if (!ver.CanUploadRevisions)
-					{
-						itmAgent.Description += "\r\nWe strongly recommend to install the new version of the software, because you cannot upload database backups to the Cloud Storage with this version.";
-					}
-					remoteSummary += itmAgent.Description + Environment.NewLine;
-					_Results.Add(itmAgent);
-				}
-			}
+            // The last used version is written only after a successful response. A failed check
+            // throws before this point, so the flag is sent again on the next check.
+            UpdateLastUsedVersionInRegistry();
 
-			// Local entries come before remote ones, and each group is ordered by host.
-			_Results.Sort(CompareUpdateInfoItem);
+            return updateResponse;
+        }
 
-			if (localSummary.Length > 0)
-				localSummary += Environment.NewLine;
+        #region read - save options
+        private void ReadOptions()
+        {
+            using (RegistryKey rk = RegistryWorker.Instance.GetRegistryKeyForUser())
+            {
+                string lastCheckDateStr = RegistryWorker.Instance.GetStringValue(rk, @"LastCheckDate", string.Empty);
+                DateTime lastCheckDate;
+                if (lastCheckDateStr.Length == 0)
+                    LastCheckDate = DateTime.MinValue;
+                else
+                    if (DateTime.TryParse(lastCheckDateStr, CultureInfo.InvariantCulture.DateTimeFormat, DateTimeStyles.None, out lastCheckDate))
+                    {
+                        DateTime now = DateTime.Now;
+                        // A stored date in the future, for example after the clock was moved back,
+                        // is discarded and treated as never checked. That forces a check.
+                        if (now.Subtract(lastCheckDate).Days < 0)
+                            LastCheckDate = DateTime.MinValue;
+                        else
+                            LastCheckDate = lastCheckDate;
+                    }
+                    else
+                        LastCheckDate = DateTime.MinValue;
 
-			_Summary = localSummary + remoteSummary;
-			this.NewVersionInfo = ver;
-			return res;
-		}
+                // With LastCheckDate at MinValue the span covers the whole calendar, so any
+                // frequency threshold is reached.
+                TimeSpan ts = DateTime.Now.Subtract(LastCheckDate);
+                if (CheckFrequency == ECheckUpdateFrequency.OnStart)
+                    _NeedToCheck = true;
+                else
+                    _NeedToCheck = ts.Days >= (int)CheckFrequency;
 
-		int CompareUpdateInfoItem(UpdateInfoItem x, UpdateInfoItem y)
-		{
-			if (x.IsRemote != y.IsRemote)
-				return x.IsRemote ? 1 : -1;
+                _Server_LastCheckDate = RegistryWorker.Instance.GetStringValue(rk, @"Server_LastCheckDate", string.Empty);
+                _FirstLaunch = string.IsNullOrEmpty(_Server_LastCheckDate);
+            }
+        }
 
-			return string.Compare(x.Host, y.Host);
-		}
+        private void SaveOptions()
+        {
+            using (RegistryKey rk = RegistryWorker.Instance.GetRegistryKeyForUser())
+            {
+                // The date is stored with the invariant format so that the invariant TryParse in
+                // ReadOptions can read it back whatever the user's culture is.
+                rk.SetValue(@"LastCheckDate", LastCheckDate.ToString(DateTimeFormatInfo.InvariantInfo));
+                // This writes back the value that ReadOptions read. If it was empty, an empty
+                // string is stored and the next launch again counts as a first launch.
+                rk.SetValue(@"Server_LastCheckDate", _Server_LastCheckDate);
+            }
+        }
+        #endregion
+        #region IAppUpdatesChecker Members
 
-		public string GetSummary()
-		{
-			return this._Summary;
-		}
+        public void DoIt(bool force)
+        {
+            // A forced check ignores the stored dates and the ask-first setting. It also switches
+            // this instance to silent checking.
+            if (force)
+            {
+                _NeedToCheck = true;
+                CheckType = EUpdateCheckType.SilentCheck;
+            }
+            // This relies on _NeedToCheck from an earlier ReadOptions call, usually through
+            // NeedCheckUpdates. On a fresh instance without force it is false, so nothing happens.
+            if (!_NeedToCheck)
+                return;
+            CheckUpdate();
+            SaveOptions();
+        }
 
-		public List<UpdateInfoItem> GetResults()
-		{
-			return _Results;
-		}
-	}
+        /// <summary>
+        /// Проверяет нуждается ли в проверке версия. При необходимости спрашивает пользователя разрешения сделать проверку.
+        /// </summary>
+        /// <returns>True - если пользователь разрешил проверку, или если установки приложения её разрешают.</returns>
+        public bool NeedCheckUpdates()
+        {
+            ReadOptions();
+            if (!_NeedToCheck)
+                return false;
+            switch (CheckType)
+            {
+                case EUpdateCheckType.AskBeforeCheck:
+                    return AskForChecking();
+                case EUpdateCheckType.NoCheck:
+                    return false;
+                default:
+                    return true;
+            }
+        }
+
+        /// <summary>
+        /// Спрашивает у пользователя разрешение на проверку обновлений.
+        /// </summary>
+        /// <returns>True - если пользователь разрешил</returns>
+        private bool AskForChecking()
+        {
+            bool checkBoxChecked;
+            DialogResult dr = MsgBox.Show(null, string.Format(@"The availability of new version of {0} will be tested now. Continue?", AppInfo.Name),
+                 MessageBoxButtons.YesNo, MessageBoxIcon.Warning, out checkBoxChecked);
+            // Ticking the dialog's check box switches this instance to silent checking, whatever
+            // the user answered.
+            if (checkBoxChecked)
+            {
+                CheckType = EUpdateCheckType.SilentCheck;
+                SaveOptions();
+            }
+            return (dr == DialogResult.Yes);
+        }
+        #endregion
+
+        #region base64
+        static string base64Decode(string psInput)
+        {
+            try
+            {
+                UTF8Encoding Encoder = new UTF8Encoding();
+                Decoder Decoder = Encoder.GetDecoder();
+
+                Byte[] lBytes = Convert.FromBase64String(psInput);
+                Int32 lCharCount = Decoder.GetCharCount(lBytes, 0, lBytes.Length);
+                Char[] lChars = new Char[lCharCount];
+
+                Decoder.GetChars(lBytes, 0, lBytes.Length, lChars, 0);
+
+                string lsHasil = new String(lChars);
+
+                return lsHasil;
+            }
+            catch
+            {
+                // Input that is not valid Base64 or UTF-8 is returned unchanged.
+                return psInput;
+            }
+        }
+        #endregion
+    }
 }
