@@ -17,11 +17,6 @@ namespace TalreRix.GuiTool.Forms.RemoteFileSystem
 	/// </summary>
 	public partial class RemoteFileSystemTree : UserControl
 	{
-		/// <summary>
-		/// Reused by every service call; each call starts a new worker and waits for it to finish
-		/// before the next call can begin.
-		/// </summary>
-		System.Threading.Thread _Thread;
 		private IServiceManager_10 _ServiceManager;
 		/// <summary>
 		/// Initializes instance of the <see cref="RemoteFileSystemTree"/> class.
@@ -78,7 +73,6 @@ namespace TalreRix.GuiTool.Forms.RemoteFileSystem
             // The service call runs on a worker thread. The loop below pumps UI messages so the
             // splash keeps painting until the worker ends.
             System.Threading.Thread thread = ThreadWorker.CreateBackgroundThread(() => { oResult = _ServiceManager.GetFolderContent(path, mask, "", false); });
-            _Thread = thread;
             _WaitingSplash.Activate(this, "Please wait.");
             thread.Start();
             while (thread.IsAlive)
@@ -157,7 +151,6 @@ namespace TalreRix.GuiTool.Forms.RemoteFileSystem
 			this.tree.Nodes.Clear();
             ServiceQueryResult<TransDriveInfo[]> oResult = null;
             System.Threading.Thread thread = ThreadWorker.CreateBackgroundThread(() => { oResult = _ServiceManager.GetDrives(); });
-            _Thread = thread;
             _WaitingSplash.Activate(this, "Please wait.");
             thread.Start();
             while (thread.IsAlive)
