@@ -143,14 +143,7 @@ namespace CloudBLL.BLL
 
             int n;
 
-            if (cacheValue == null)
-            {
-                n = 0;
-                cache.Add(key, 1, null, DateTime.Now.AddDays(EXPIRATION_PERIOD_DAYS),
-                          System.Web.Caching.Cache.NoSlidingExpiration,
-                          System.Web.Caching.CacheItemPriority.Normal, null);
-            }
-            // With a null value this also sets n to 0, so the first call gives n = 1.
+            // With a null value this sets n to 0, so the first call gives n = 1.
             if (!(cacheValue is int))
             {
                 n = 0;
