@@ -535,7 +535,7 @@ namespace TalreRix.GuiTool.UserControls
                         // The login text is set before the password because changing the login
                         // text clears the password box; setting them the other way round would
                         // wipe the stored password.
-                        if (comboLogin.Items.Count > 0)
+                        if (sqlServersInfo.ServerLoginsInfo.LastLogins.Length > 0)
                         {
                             comboLogin.Text = sqlServersInfo.ServerLoginsInfo.LastLogins[0].Login;
                             textPassword.Text = sqlServersInfo.ServerLoginsInfo.LastLogins[0].Password;
