@@ -395,70 +395,69 @@ namespace TalreRix.GuiTool.Forms
             if (!ValidateFields())
                 return;
             SqlServerInfo oInstance = GetInstanceInfo();
-            if (EditMode)
+            // Order on the worker: test the connection, ask about a missing sysadmin role on
+            // the GUI thread, check the service permission, then save. All UI work is
+            // marshalled through ThreadGuiWorker.Invoke.
+            threadWork = ThreadWorker.CreateBackgroundThread(() =>
             {
-                // Order on the worker: test the connection, ask about a missing sysadmin role on
-                // the GUI thread, check the service permission, then save. All UI work is
-                // marshalled through ThreadGuiWorker.Invoke.
-                threadWork = ThreadWorker.CreateBackgroundThread(() =>
+                bool bUserIsSA;
+                var oError = ValidateConnection(oInstance, out bUserIsSA);
+                if (oError != null)
                 {
-                    bool bUserIsSA;
-                    var oError = ValidateConnection(oInstance, out bUserIsSA);
-                    if (oError != null)
+                    ThreadGuiWorker.Invoke(this, () => ProccessQueryResult(oError));
+                    return;
+                }
+                bool bCanContinue = true;
+                // отображаем сообщение об ошибке из основного потока
+                ThreadGuiWorker.Invoke(this, () =>
+                {
+                    if (!bUserIsSA)
                     {
-                        ThreadGuiWorker.Invoke(this, () => ProccessQueryResult(oError));
-                        return;
+                        bCanContinue = SecurityHelper.InformWhenUserIsNotSysadmin(this, _Agent.IsLocalServer, oInstance);
+                        if (!bCanContinue)
+                            _WaitingSplash.Deactivate();
                     }
-                    bool bCanContinue = true;
-                    // отображаем сообщение об ошибке из основного потока
-                    ThreadGuiWorker.Invoke(this, () =>
-                    {
-                        if (!bUserIsSA)
-                        {
-                            bCanContinue = SecurityHelper.InformWhenUserIsNotSysadmin(this, _Agent.IsLocalServer, oInstance);
-                            if (!bCanContinue)
-                                _WaitingSplash.Deactivate();
-                        }
-                    });
-                    if (!bCanContinue)
-                        return;
-                    // The service permission check runs only for sysadmin users whose settings use
-                    // their own authentication.
-                    if (bUserIsSA)
-                    {
-                        string sMsgToSaW = string.Empty;
-                        var oSettings = oInstance.GetConnectionSettings(true);
-                        if (oSettings.OwnAuth)
-                        {
-                            ServiceQueryResult<bool> oResult = _Agent.QueryExecutor.IsServiceHasSaPermission(oSettings.Instance);
-                            if (!string.IsNullOrEmpty(oResult.Error))
-                                sMsgToSaW = oResult.Error;
-                            else if (!oResult.Value)
-                            {
-                                var sMsg = "The specified account does not have permissions to restore databases.";
-                                SecurityHelper.SuggestToGrantSaPermission(new MsgBoxInformer(this), _Agent, oSettings, sMsg);
-                            }
-                        }
-                    }
-                    // Set before the save, so it holds the new name even if the update fails.
-                    // Callers should check DialogResult.
-                    InstanceName = oInstance.Name;
-                    ServiceQueryResult oResult1 = _Agent.QueryExecutor.UpdateSqlServerInfo(oInstance);
-                    ThreadGuiWorker.Invoke(this, () =>
-                    {
-                        _WaitingSplash.Deactivate();
-                        if (string.IsNullOrEmpty(oResult1.Error))
-                        {
-                            // DialogResult OK makes the FormClosed handler copy the fields into
-                            // EditInstance.
-                            DialogResult = DialogResult.OK;
-                            Close();
-                        }
-                        else
-                            MsgBox.ShowError(this, oResult1.Error);
-                    });
                 });
-            }
+                if (!bCanContinue)
+                    return;
+                // The service permission check runs only for sysadmin users whose settings use
+                // their own authentication.
+                if (bUserIsSA)
+                {
+                    string sMsgToSaW = string.Empty;
+                    var oSettings = oInstance.GetConnectionSettings(true);
+                    if (oSettings.OwnAuth)
+                    {
+                        ServiceQueryResult<bool> oResult = _Agent.QueryExecutor.IsServiceHasSaPermission(oSettings.Instance);
+                        if (!string.IsNullOrEmpty(oResult.Error))
+                            sMsgToSaW = oResult.Error;
+                        else if (!oResult.Value)
+                        {
+                            var sMsg = "The specified account does not have permissions to restore databases.";
+                            SecurityHelper.SuggestToGrantSaPermission(new MsgBoxInformer(this), _Agent, oSettings, sMsg);
+                        }
+                    }
+                }
+                // Set before the save (an update, or an add in add mode), so it holds the new
+                // name even if the save fails.
+                // Callers should check DialogResult.
+                InstanceName = oInstance.Name;
+                ServiceQueryResult oResult1 = EditMode ? _Agent.QueryExecutor.UpdateSqlServerInfo(oInstance)
+                                                 : _Agent.QueryExecutor.AddSqlServerInfo(oInstance);
+                ThreadGuiWorker.Invoke(this, () =>
+                {
+                    _WaitingSplash.Deactivate();
+                    if (string.IsNullOrEmpty(oResult1.Error))
+                    {
+                        // In edit mode, DialogResult OK makes the FormClosed handler copy the
+                        // fields into EditInstance.
+                        DialogResult = DialogResult.OK;
+                        Close();
+                    }
+                    else
+                        MsgBox.ShowError(this, oResult1.Error);
+                });
+            });
             _WaitingSplash.Activate(this, "Please wait. Working.");
             threadWork.Start();
         }
