@@ -789,7 +789,8 @@ namespace TalreRix.GuiTool.TabbedDialogs.Options
 
                     ErrorReportsSpecifiedEmailList = textEmailOnError.Text.Trim(),
                     ErrorReportsUseDefaultEmails = checkOnErrorDefault.Checked,
-                    SendErrorReports = checkOnError.Checked
+                    SendErrorReports = checkOnError.Checked,
+                    ErrorReportsIncludeWarnings = comboSeverity.SelectedIndex == 1
                 };
 
             return settings;
