@@ -182,6 +182,15 @@ namespace TalreRix.Tests.Download
 				data.RestoringSettings.UpdateFilenames(false, target.Database);
 				data.ConnectionSettings = target;
 				Assert.Null(data.Queue());
+				// The history offers Download for the uploaded revision, not while its upload is
+				// only queued.
+				var history = form.MA.HistoryControl;
+				history.ViewHistory(new[] { new LocalRevisionInfo(revision) });
+				Assert.True(history.buttonDownload.Enabled);
+				var queued = new LocalRevisionInfo(revision);
+				queued.UploadLocations.Single().UploadStatus = UploadStatus.Queued;
+				history.ViewHistory(new[] { queued });
+				Assert.False(history.buttonDownload.Enabled);
 			}
 			var download = executor.GetDownloadRevisionStates().Value.Single();
 			Assert.Equal(UniversalTaskStatus.Completed, WaitUntilRun(() => executor.GetDownloadRevisionStates().Value, download.TaskId).Status);

@@ -554,8 +554,7 @@ namespace TalreRix.GuiTool.UserControls.MA.Dashboard
 
             buttonOpenFolder.Click += linkOpenFolder_Click;           
 
-            // upload: Skip Upload, and the Download button while an upload is queued, give the
-            // revision's uploads up
+            // upload: Skip Upload gives the revision's uploads up, queued ones too
             menuItemSkip.Click += (s, e) => RaiseSkipUpload();
             // download: a revision uploaded somewhere is downloaded
             buttonDownload.Click += (s, e) =>
@@ -934,10 +933,10 @@ namespace TalreRix.GuiTool.UserControls.MA.Dashboard
             }
 
             // download: a revision uploaded somewhere can be downloaded
-            buttonDownload.Enabled = menuItemDownload.Enabled = hasUploadsToCancel ||
-                (revision != null && Wizards.BaseDownloadRestoreWizardData.Load_CanDownloadFrom(revision).Length > 0);
-            // Skip Upload is hidden, not disabled, when nothing can be skipped.
-            menuItemSkip.Visible = hasUploadsToSkip ;
+            buttonDownload.Enabled = menuItemDownload.Enabled =
+                revision != null && Wizards.BaseDownloadRestoreWizardData.Load_CanDownloadFrom(revision).Length > 0;
+            // Skip Upload is hidden, not disabled, when nothing can be skipped or cancelled.
+            menuItemSkip.Visible = hasUploadsToSkip || hasUploadsToCancel;
         }
         #endregion        
     }
