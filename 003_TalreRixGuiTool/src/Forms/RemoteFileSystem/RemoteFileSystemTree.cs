@@ -137,8 +137,9 @@ namespace TalreRix.GuiTool.Forms.RemoteFileSystem
 		/// <param name="e">Event arguments.</param>
 		void tree_AfterSelect(object sender, TreeViewEventArgs e)
 		{
-			// This is only the node's own text, not the path kept in Tag.
-			SelectedPath = e.Node.Text;
+			// The full path: FullPath joins the node texts with the tree's "\" separator, and the
+			// drive's own text already ends with one ("C:\"), e.g. "C:\Backup\Daily".
+			SelectedPath = e.Node.FullPath.Replace("\\\\", "\\");
             IsFolderSelected = e.Node.SelectedImageIndex != I_IMAGE_FILE;
 		}
 
