@@ -562,8 +562,6 @@ namespace TalreRix.GuiTool.UserControls.MA.Dashboard
                 var revision = SelectedRevision;
                 if (revision != null && DownloadRequested != null && Wizards.BaseDownloadRestoreWizardData.Load_CanDownloadFrom(revision).Length > 0)
                     DownloadRequested(this, new Args<LocalRevisionInfo>(revision));
-                else
-                    RaiseSkipUpload();
             };
         }
 
