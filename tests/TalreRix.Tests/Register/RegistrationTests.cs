@@ -47,6 +47,7 @@ namespace TalreRix.Tests.Register
 		{
 			_Agent.StopService();
 			_StandIn.Kill();
+			_StandIn.WaitForExit();
 			_StandIn.Dispose();
 			Environment.SetEnvironmentVariable(AppInfo.DataFolderVariable, null);
 			Directory.Delete(_Folder, true);

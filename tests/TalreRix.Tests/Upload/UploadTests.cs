@@ -57,6 +57,7 @@ namespace TalreRix.Tests.Upload
 		public void Dispose()
 		{
 			_Ftp.Kill();
+			_Ftp.WaitForExit();
 			_Ftp.Dispose();
 			_Registered.Dispose();
 		}
@@ -177,6 +178,7 @@ namespace TalreRix.Tests.Upload
 		public void Dispose()
 		{
 			_Ftp.Kill();
+			_Ftp.WaitForExit();
 			_Ftp.Dispose();
 			Environment.SetEnvironmentVariable(TalreRix.RepositoryBLL.AppInfo.DataFolderVariable, null);
 			Directory.Delete(_Folder, true);
